@@ -1,0 +1,10 @@
+using UnityEngine;
+using SimpleJSON;
+
+/// <summary>
+/// Adds nothing, so it behaves like the base microphone.
+/// </summary>
+public class AudioMicrophoneAndroid : AudioMicrophone
+{
+
+}

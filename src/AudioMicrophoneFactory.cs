@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class AudioMicrophoneFactory
+{
+    public static AudioMicrophone CreateAudioMicrophoneFactory(GameObject go)
+    {
+        AudioMicrophone aus = null;
+#if UNITY_ANDROID
+        aus = null;
+#else
+        aus = new AudioMicrophonePhone(go);
+#endif
+
+        return aus;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CTriggerCtrl : MonoBehaviour
+{
+    public CTriggerData mData;
+
+    public void UpdateObjByData()
+    {
+    }
+}

@@ -1,0 +1,32 @@
+using csproto;
+using UnityEngine;
+
+public class PaySystem : CGameSystem
+{
+    public PaySystem()
+    {
+    }
+    public override bool SysEnter()
+    {
+        return true;
+    }
+
+    /// <summary>
+    /// Sends nothing and logs nothing if there is no network system.
+    /// </summary>
+    public void ReqQueryDiamond()
+    {
+        CSReqQueryDiamond req = new CSReqQueryDiamond();
+
+        csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
+        reqBody.stQueryDiamond = req;
+
+
+        CNetSys netSys = CGameRoot.GetGameSystem<CNetSys>();
+        if (netSys != null)
+        {
+            Debug.Log("ReqQueryDiamond");
+            netSys.SendMsg(reqBody, (int)csproto.CS_PROTO_ID.CS_PROTO_REQ_QUERY_DIAMOND);
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+using System.Collections;
+using System.IO;
+
+public class StreamMediaDownload : MonoBehaviour
+{
+    protected bool m_bDownloading;
+    protected string str_DownloadUrl;
+    public void DownloadFile(string strUrl)
+    {
+        // Only one download runs at a time; the flag is never cleared here, so later calls are
+        // refused.
+        if (!m_bDownloading)
+        {
+            m_bDownloading = true;
+            str_DownloadUrl = strUrl;
+            StartCoroutine(StartDownloadFileCo());
+        }
+        else
+        {
+            Debug.Log("Is Downloading, please Waiting");
+        }
+    }
+
+    IEnumerator StartDownloadFileCo()
+    {
+        // Polls each frame until the request finishes rather than yielding the request itself.
+        using (WWW m_www = new WWW(str_DownloadUrl))
+        {
+            while (m_www.isDone == false)
+            {
+                yield return null;
+            }
+            if (m_www.error == null)
+            {
+                // Writes the whole response to a fixed path, replacing any file already there.
+                using (FileStream fs = File.Create("c:/test.mp3"))
+                {
+                    fs.Write(m_www.bytes, 0, m_www.bytes.Length);
+                    fs.Close();
+                }
+                Debug.Log("Download sucess");             
+            }
+            else
+            {
+                Debug.Log(m_www.error);
+            }
+        }
+    }
+}

@@ -1,0 +1,128 @@
+using System;
+
+namespace csproto
+{
+	/// <summary>
+	/// Item attachment of 6 bytes: wCount comes first, then dwItemID, a layout that matches
+	/// CSAccPresent field for field.
+	/// </summary>
+	public class CSAccItem : tsf4g_tdr_csharp.IPackable, tsf4g_tdr_csharp.IUnpackable, tsf4g_csharp_interface
+	{
+
+		public static readonly uint BASEVERSION = (uint)1;
+		public static readonly uint CURRVERSION = (uint)1;
+
+		#region c# interface auto generate 
+		public tsf4g_tdr_csharp.TdrError.ErrorType construct()
+		{
+			tsf4g_tdr_csharp.TdrError.ErrorType __pack_result = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR;
+
+			return __pack_result;
+		}
+
+		public  tsf4g_tdr_csharp.TdrError.ErrorType pack(ref byte[] __buffer, int __size,ref int __usedsize,uint __cutver)
+		{
+
+              // Rejects a null or empty array, or a declared size beyond the array's length.
+              if (__buffer == null || __buffer.GetLength(0) == 0 
+			|| __size > __buffer.GetLength(0))
+		      {
+			  return tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_INVALID_BUFFER_PARAMETER;
+		      }
+
+			tsf4g_tdr_csharp.TdrWriteBuf __destBuf = new tsf4g_tdr_csharp.TdrWriteBuf(ref __buffer, __size);
+
+			tsf4g_tdr_csharp.TdrError.ErrorType __pack_result = 
+				pack(ref __destBuf, __cutver);
+
+			if(tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR == __pack_result)
+			{
+				// Written back only after both fields have packed without error.
+				__buffer = __destBuf.getBeginPtr();
+				__usedsize = __destBuf.getUsedSize();
+			}
+
+			return __pack_result;
+		}
+
+		public  tsf4g_tdr_csharp.TdrError.ErrorType pack(ref tsf4g_tdr_csharp.TdrWriteBuf __destBuf,uint __cutver)
+		{
+			tsf4g_tdr_csharp.TdrError.ErrorType __pack_result = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR;
+
+			// A cut version of 0 or one above CURRVERSION is treated as CURRVERSION.
+			if(__cutver == 0 || __cutver > CURRVERSION) {__cutver = CURRVERSION;}
+
+			if(__cutver < BASEVERSION) {return tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;}
+
+			// The count precedes the ID on the wire; swapping the two lines would break peers that
+			// read the count first.
+			__pack_result = __destBuf.writeUInt16((UInt16)wCount);
+			if(__pack_result != tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR)
+			{
+				return __pack_result;
+			}
+
+			__pack_result = __destBuf.writeUInt32((UInt32)dwItemID);
+			if(__pack_result != tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR)
+			{
+				return __pack_result;
+			}
+
+ 
+			return __pack_result;
+		}
+
+
+		public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref byte[] __buffer, int __size,ref int __usedsize,uint __cutver)
+		{
+              if (__buffer == null || __buffer.GetLength(0) == 0 
+			|| __size > __buffer.GetLength(0))
+		      {
+			  return tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_INVALID_BUFFER_PARAMETER;
+		      }
+
+			tsf4g_tdr_csharp.TdrReadBuf __srcBuf = new tsf4g_tdr_csharp.TdrReadBuf(ref __buffer, __size);
+
+			tsf4g_tdr_csharp.TdrError.ErrorType __unpack_result = 
+				unpack(ref __srcBuf, __cutver);
+
+			// Updated whether or not unpack succeeds.
+			__usedsize = __srcBuf.getUsedSize();
+
+			return __unpack_result;
+		}
+
+		public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBuf __srcBuf, uint __cutver)
+		{
+			tsf4g_tdr_csharp.TdrError.ErrorType __unpack_result = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR;
+
+			if(__cutver == 0 || __cutver > CURRVERSION) {__cutver = CURRVERSION;}
+
+			if(__cutver < BASEVERSION) {return tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;}
+
+			// A failure on wCount stops the read before dwItemID, leaving the ID unchanged.
+			__unpack_result = __srcBuf.readUInt16(ref wCount);
+			if(__unpack_result != tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR)
+			{
+				return __unpack_result;
+			}
+
+			__unpack_result = __srcBuf.readUInt32(ref dwItemID);
+			if(__unpack_result != tsf4g_tdr_csharp.TdrError.ErrorType.TDR_NO_ERROR)
+			{
+				return __unpack_result;
+			}
+
+ 
+			return __unpack_result;
+		}
+
+		#endregion
+
+        #region public members
+		public UInt16 wCount;
+		public UInt32 dwItemID;
+        #endregion
+	};
+
+}
