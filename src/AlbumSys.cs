@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ProtoTable;
 
 public class AlbumSys : CGameSystem
 {
@@ -37,7 +36,7 @@ public class AlbumSys : CGameSystem
         CRecordMgrSys sys = CGameRoot.GetGameSystem<CRecordMgrSys>();
         if (sys == null)
             return;
-        RecordTable<ResTable.ResAlbum> table = sys.LoadTable<ResTable.ResAlbum>((int)CRecordMgrSys.EProtoType.BaseType.ALBUM);
+        RecordTable<ResTable.ResAlbum> table = sys.LoadTable<ResTable.ResAlbum>(CRecordMgrSys.cIdxAlbum);
 
         for (int i = 0; i < table.Count; i++)
         {

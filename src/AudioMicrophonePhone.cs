@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 /// <summary>
 /// Microphone backed by the native platform bridge. The constructor initialises that bridge.

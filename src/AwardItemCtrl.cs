@@ -2,6 +2,12 @@ using UnityEngine;
 
 public class AwardItemCtrl : CBaseUICtrl
 {
+    public enum AWARD_UNIT_TYPE
+    {
+        AUT_COUNT = 1,
+        AUT_DAY = 2,
+    }
+
     public UISprite m_levelSprite;
 
     public UISprite m_awardSprite;

@@ -92,14 +92,14 @@ public class BagNodeUICtrl : MonoBehaviour, IBagNodeUICtrl
             m_Spt_Vip.gameObject.SetActive(false);
         }
         // The name background shows only for perpetual clothing.
-        m_Spt_God_Name_Bkg.gameObject.SetActive((stClothing.bType == (int)Clothing_Time_Type.Clothing_Time_Type_Perpetual));
+        m_Spt_God_Name_Bkg.gameObject.SetActive((stClothing.bType == (int)CSProto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_GODEQUIP));
 
-        if (stClothing.bType == (int)Clothing_Time_Type.Clothing_Time_Type_Interim)
+        if (stClothing.bType == (int)CSProto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_DURATIVE)
         {
             SetCountText(stClothing.stData.stDurEquip.dwExpTime);
             m_Spt_Bkg_Selected.gameObject.SetActive(false);
         }
-        else if (stClothing.bType == (int)Clothing_Time_Type.Clothing_Time_Type_Consumable)
+        else if (stClothing.bType == (int)CSProto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_PERMANENT)
         {
             m_Lab_CountText.gameObject.SetActive(true);
             // Color takes 0..1 floats, so 255 is clamped and this is white; the red in
@@ -108,7 +108,7 @@ public class BagNodeUICtrl : MonoBehaviour, IBagNodeUICtrl
             m_Lab_CountText.text = "永久 x" + stClothing.stData.stPerEquip.wCount.ToString();
             m_Spt_Bkg_Selected.gameObject.SetActive(false);
         }
-        else if (stClothing.bType == (int)Clothing_Time_Type.Clothing_Time_Type_Perpetual)
+        else if (stClothing.bType == (int)CSProto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_GODEQUIP)
         {
             m_Lab_CountText.gameObject.SetActive(false);
             // Perpetual items use the selection sprite as a permanent backdrop; SetSelected
@@ -315,7 +315,7 @@ public class BagNodeUICtrl : MonoBehaviour, IBagNodeUICtrl
         if (m_eType == ItemType.Clothing)
         {
             // get res data
-            ResData.ResEquip stResEquip = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResData.ResEquip>(EResId.RES_EQUIP_CLOTHING, m_stClothing.iResID);
+            ResData.ResEquip stResEquip = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResData.ResEquip>(CRecordMgrSys.cIdxEquip, m_stClothing.iResID);
             CGameRoot.GetGameSystem<CShopSys>().ShowDetailFrame(
                 CUtility.TdrBytesToString(stResEquip.szName),
                 (ResData.EResEquipLevel)stResEquip.iLevel,
@@ -324,7 +324,7 @@ public class BagNodeUICtrl : MonoBehaviour, IBagNodeUICtrl
         }
         else if (m_eType == ItemType.Props)
         {
-            ResData.ResProp stResProp = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResData.ResProp>(EResId.RES_PROP, m_stProp.iResID);
+            ResData.ResProp stResProp = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResData.ResProp>(CRecordMgrSys.cIdxProp, m_stProp.iResID);
             CGameRoot.GetGameSystem<CShopSys>().ShowDetailFrame(
                 CUtility.TdrBytesToString(stResProp.szName),
                 (ResData.EResEquipLevel)stResProp.iLevel,

@@ -5,7 +5,6 @@ using ResTable;
 using UnityEngine;
 using System.IO;
 using System;
-using ProtoTable;
 
 //购买系统
 public class BuyTokenSys : CGameSystem
@@ -21,7 +20,7 @@ public class BuyTokenSys : CGameSystem
     {
         return new SEventData[] 
         {
-            new SEventData((int)GameSystemEvent.ECSMart_Reply_BuySucceed, OnNetResponse_MartBuyMoney)
+            new SEventData((int)csproto.csprotoMacros.CS_RES_MART_BUY_MONEY, OnNetResponse_MartBuyMoney)
         };
     }
 
@@ -181,7 +180,7 @@ public class BuyTokenSys : CGameSystem
     //钻石不足的回掉
     public void markBuyDiamondNotEnoughCallBack(EMsgBoxBtnType btnType,bool hideByCode)
     {
-        if (btnType == EMsgBoxBtnType.OK)
+        if (btnType == EMsgBoxBtnType.Yes)
         {
             Show(ETokenType.BuyDiamond);
         }
@@ -189,7 +188,7 @@ public class BuyTokenSys : CGameSystem
 
     public void markBuyGoldNotEnoughCallBack(EMsgBoxBtnType btnType, bool hideByCode)
     {
-        if (btnType == EMsgBoxBtnType.OK)
+        if (btnType == EMsgBoxBtnType.Yes)
         {
             // Goes through ShowCo directly, which skips the platform payment branch in Show.
             StartCoroutine(CGameRoot.GetGameSystem<BuyTokenSys>().ShowCo(ETokenType.BuyGold));
@@ -212,7 +211,7 @@ public class BuyTokenSys : CGameSystem
         lastSelectItemController = controller;
         CGameRoot.GetGameSystem<MessageBoxSys>().Show("提示", "确认购买" + controller.GetTokenName() + " " + controller.label_Amount.text + "吗？", (EMsgBoxBtnType btnType, bool temp) =>
         {
-            if (btnType == EMsgBoxBtnType.OK)
+            if (btnType == EMsgBoxBtnType.Yes)
             {
                 SendRequest_MartBuyMoney(lastSelectItemController.id);
             }
@@ -228,10 +227,10 @@ public class BuyTokenSys : CGameSystem
     {
         UnityEngine.Debug.Log(new StackTrace().GetFrame(0).GetMethod().Name);
         csproto.CSMsgReqBody body = new csproto.CSMsgReqBody();
-        body.construct((long)CSDefine.ECSMart_Request_BuyMoney);
+        body.construct((long)csproto.csprotoMacros.CS_REQ_MART_BUY_MONEY);
         body.stMartBuyMoney.iMartSaleID = id;
 
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(body, (int)CSDefine.ECSMart_Request_BuyMoney);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(body, (int)csproto.csprotoMacros.CS_REQ_MART_BUY_MONEY);
     }
 
     bool OnNetResponse_MartBuyMoney(IEvent evt)
@@ -240,20 +239,20 @@ public class BuyTokenSys : CGameSystem
         CNetSysEvent e = evt as CNetSysEvent;
 
         csproto.CSResMartBuyMoney rspData = e.mMsg.stBody.stMartBuyMoney;
-        if (rspData.iResult != (int)SCErrors.C2CSMart_OK)
+        if (rspData.iResult != (int)csproto.csprotoMacros.CS_MART_BUY_SUCCESS)
         {
             UnityEngine.Debug.LogWarning("Result error: " + rspData.iResult + " (" + new StackTrace().GetFrame(0).GetMethod().Name + ")");
             // Returning true on a server error ends handling here without any success prompt.
             return true;
         }
-        ResMartMoney tempRes = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResMartMoney>((int)ERESTABLE.RES_MART_MONEY, (int)rspData.iMartSaleID);
+        ResMartMoney tempRes = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResMartMoney>(CRecordMgrSys.cIdxMartMoney, (int)rspData.iMartSaleID);
         // Only gold and diamond purchases show a success prompt; other money types finish
         // silently.
-        if (tempRes.iMoneyType == (int)ESuccessShowType.Gold)
+        if (tempRes.iMoneyType == (int)ResTable.EResItemType.RES_ITEM_TYPE_GOLD)
         {
             CGameRoot.GetGameSystem<MessageBoxSys>().ShowOK("提示", "成功购买" + tempRes.iMoneyCount + "金币",null);
         }
-        else if (tempRes.iMoneyType == (int)ESuccessShowType.Diamond)
+        else if (tempRes.iMoneyType == (int)ResTable.EResItemType.RES_ITEM_TYPE_DIAMOND)
         {
             CGameRoot.GetGameSystem<MessageBoxSys>().ShowOK("提示","成功购买" + tempRes.iMoneyCount + "钻石",null);
         }
@@ -268,7 +267,7 @@ public class BuyTokenSys : CGameSystem
         {
             return;
         }
-        RecordTable<ResMartMoney> martMoneyTab = recordSys.LoadTable<ResMartMoney>((int)ERESTABLE.RES_MART_MONEY);
+        RecordTable<ResMartMoney> martMoneyTab = recordSys.LoadTable<ResMartMoney>(CRecordMgrSys.cIdxMartMoney);
 
         for (int i = 0; i < martMoneyTab.Count; i++)
         {

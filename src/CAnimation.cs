@@ -128,7 +128,7 @@ public class CAnimation : MonoBehaviour, ITimingable
 	/// the played index so the first matching clip starts again. Every clip is added up front so
 	/// Update can switch clips without loading.
 	/// </summary>
-	public void BeginPlayAni(int gridindex, CAnimationStream stream, float currenttime)
+	public void BeginPlayAni(int gridindex, CAnimationStream stream, float currenttime = 0f)
 	{
         if(mStream==null)
 		    mStream = new CAnimationStream();

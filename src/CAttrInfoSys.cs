@@ -56,7 +56,7 @@ public class CAttrInfo
             CRecordMgrSys recordMgrSys = CGameRoot.GetGameSystem<CRecordMgrSys>();
             // The description row is looked up by attribute id; if it is missing, rank, name and
             // limit task keep their previous or default values.
-            this.mResData = recordMgrSys.GetRecord<ResTable.ResSkillAttrDesc>((int)ERecordType.AttritubeDesc, mSvrData.bAttrResID);
+            this.mResData = recordMgrSys.GetRecord<ResTable.ResSkillAttrDesc>(CRecordMgrSys.cIdxSkillAttr, mSvrData.bAttrResID);
 
             if (this.mResData != null)
             {
@@ -112,7 +112,7 @@ public class CAttrInfo
         }
 
         // The level-up row id packs the attribute id and level; see GetLevelUpTableId.
-        ResTable.ResSkillAttrLevelUp resLvl = CGameSystem.RecordSys.GetRecord<ResTable.ResSkillAttrLevelUp>((int)ERecordType.AttritubeLevelUp, CAttrInfo.GetLevelUpTableId(mSvrData.bAttrResID, mSvrData.bAttrLevel));
+        ResTable.ResSkillAttrLevelUp resLvl = CGameSystem.RecordSys.GetRecord<ResTable.ResSkillAttrLevelUp>(CRecordMgrSys.cIdxSkillAttrLevelUp, CAttrInfo.GetLevelUpTableId(mSvrData.bAttrResID, mSvrData.bAttrLevel));
         if (resLvl == null)
         {
             return 0f;
@@ -128,7 +128,7 @@ public class CAttrInfo
             return string.Empty;
         }
 
-        ResTable.ResSkillAttrLevelUp resLvl = CGameSystem.RecordSys.GetRecord<ResTable.ResSkillAttrLevelUp>((int)ERecordType.AttritubeLevelUp, CAttrInfo.GetLevelUpTableId(mSvrData.bAttrResID, mSvrData.bAttrLevel));
+        ResTable.ResSkillAttrLevelUp resLvl = CGameSystem.RecordSys.GetRecord<ResTable.ResSkillAttrLevelUp>(CRecordMgrSys.cIdxSkillAttrLevelUp, CAttrInfo.GetLevelUpTableId(mSvrData.bAttrResID, mSvrData.bAttrLevel));
         if (resLvl == null)
         {
             return string.Empty;
@@ -161,7 +161,7 @@ public class CAttrInfo
         {
             return false;
         }
-        ResTable.ResSkillAttrLevelUp resLvl = CGameSystem.RecordSys.GetRecord<ResTable.ResSkillAttrLevelUp>((int)ERecordType.AttritubeLevelUp, CAttrInfo.GetLevelUpTableId(mSvrData.bAttrResID, mSvrData.bAttrLevel));
+        ResTable.ResSkillAttrLevelUp resLvl = CGameSystem.RecordSys.GetRecord<ResTable.ResSkillAttrLevelUp>(CRecordMgrSys.cIdxSkillAttrLevelUp, CAttrInfo.GetLevelUpTableId(mSvrData.bAttrResID, mSvrData.bAttrLevel));
         if (resLvl == null)
         {
             return false;
@@ -266,8 +266,8 @@ public class CAttrInfoSys : CGameSystem
     {
         return new SEventData[]
             {
-                new SEventData((int)ENetGameEvent.ResSkillAttrData, OnResSkillAttrData),
-                new SEventData((int)ENetGameEvent.NotifyAttrAdvanced, OnNotifyAttrAdvanced),
+                new SEventData((int)csproto.csprotoMacros.CS_RES_SKILL_ATTR_DATA, OnResSkillAttrData),
+                new SEventData((int)csproto.csprotoMacros.CS_NOTIFY_ATTR_ADVANCED, OnNotifyAttrAdvanced),
             };
     }
 
@@ -303,7 +303,7 @@ public class CAttrInfoSys : CGameSystem
                     {
                         // The rank-up event is queued rather than triggered, so the popup runs
                         // after this update, while AttrPropertyChg below fires immediately.
-                        CGameSystem.EventMgr.QueueEvent(new CGameEvent((int)EGameEvent.AttrRankUp, attrInfo.SvrData.bAttrResID, attrInfo.Rank));
+                        CGameSystem.EventMgr.QueueEvent(new CGameEvent((int)ESysEvent.AttrRankUp, attrInfo.SvrData.bAttrResID, attrInfo.Rank));
                     }
                     break;
                 }
@@ -319,7 +319,7 @@ public class CAttrInfoSys : CGameSystem
             this.UpdateUI();
         }
 
-        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EGameEvent.AttrPropertyChg));
+        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.AttrInfoUpdate));
         // Returning false leaves the event available to other listeners.
         return false;
     }
@@ -345,7 +345,7 @@ public class CAttrInfoSys : CGameSystem
                     bool isRankChanged = oldAttrDatas[j].Rank < attrInfo.Rank;
                     if (isRankChanged)
                     {
-                        CGameSystem.EventMgr.QueueEvent(new CGameEvent((int)EGameEvent.AttrRankUp, attrInfo.SvrData.bAttrResID, attrInfo.Rank));
+                        CGameSystem.EventMgr.QueueEvent(new CGameEvent((int)ESysEvent.AttrRankUp, attrInfo.SvrData.bAttrResID, attrInfo.Rank));
                     }
                     break;
                 }
@@ -361,7 +361,7 @@ public class CAttrInfoSys : CGameSystem
             this.UpdateUI();
         }
 
-        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EGameEvent.AttrPropertyChg));
+        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.AttrInfoUpdate));
         return false;
     }
 
@@ -373,13 +373,13 @@ public class CAttrInfoSys : CGameSystem
     public override IEnumerator SysEnterCo()
     {
         csproto.CSMsgReqBody msg = new csproto.CSMsgReqBody();
-        msg.construct((long)(ENetGameCmd.ReqSkillAttrData));
+        msg.construct((long)(csproto.csprotoMacros.CS_REQ_SKILL_ATTR_DATA));
         msg.stReqSkillAttrData.bSkillID = 0;
         CNetSysEvent netEvt = null;
         bool sendFinish = false;
         // The window is created only after the guaranteed request replies; on a null reply it
         // never opens.
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)ENetGameCmd.ReqSkillAttrData, msg, (int)ENetGameEvent.ResSkillAttrData, delegate (bool success, CNetSysEvent netEvt1)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_SKILL_ATTR_DATA, msg, (int)csproto.csprotoMacros.CS_RES_SKILL_ATTR_DATA, delegate (bool success, CNetSysEvent netEvt1)
             {
                 sendFinish = true;
                 netEvt = netEvt1;
@@ -458,7 +458,7 @@ public class CAttrInfoSys : CGameSystem
             item.SetRank(attrInfo.Rank, attrInfo.MaxRank);
         }
 
-        RecordTable<ResTable.ResSkillAttrDesc> resTable = CGameSystem.RecordSys.LoadTable<ResTable.ResSkillAttrDesc>((int)ERecordType.AttritubeDesc);
+        RecordTable<ResTable.ResSkillAttrDesc> resTable = CGameSystem.RecordSys.LoadTable<ResTable.ResSkillAttrDesc>(CRecordMgrSys.cIdxSkillAttr);
         for (int i = 0, count = resTable.Count; i < count; i++)
         {
             ResTable.ResSkillAttrDesc attrResData = resTable.GetRecord(i);

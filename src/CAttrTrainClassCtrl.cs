@@ -70,7 +70,7 @@ public class CAttrTrainClassCtrl : MonoBehaviour
     public void SetData(CSCourseData courseData)
     {
         ResSkillAttrCourse res = CGameSystem.RecordSys.GetRecord<ResSkillAttrCourse>(
-                    (int)EResourceType.ResSkillAttrCourse, 
+                    (int)CRecordMgrSys.cIdxSkillAttrCourse, 
                     courseData.bNameResID);
         if (res != null)
         {

@@ -160,7 +160,7 @@ public class CAttrTrainUICtrl : CBaseUICtrl
             mAddAttrList.UpdateLayout();
 
             ResSkillAttrCourse res = CGameSystem.RecordSys.GetRecord<ResSkillAttrCourse>(
-                (int)EResourceType.ResSkillAttrCourse, selectCourse.bNameResID);
+                (int)CRecordMgrSys.cIdxSkillAttrCourse, selectCourse.bNameResID);
             if (res != null)
             {
                 mSkillDesc.text = CUtility.TdrBytesToString(res.szDesc);

@@ -36,10 +36,10 @@ public class CAttrTrainingSys : CGameSystem
     {
         return new SEventData[]
             {
-                new SEventData((int)EGameEvent.SkillAttrTaskChg, UpdateUIEvt),
-                new SEventData((int)EGameEvent.AttrPropertyChg, UpdateUIEvt),
-                new SEventData((int)EGameEvent.AttrRankUp, OnAttrRankUp),
-                new SEventData((int)ENetGameEvent.PlayerLoginAckOver, OnLogin),
+                new SEventData((int)ESysEvent.TaskUpdate, UpdateUIEvt),
+                new SEventData((int)ESysEvent.AttrInfoUpdate, UpdateUIEvt),
+                new SEventData((int)ESysEvent.AttrRankUp, OnAttrRankUp),
+                new SEventData((int)csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnLogin),
             };
     }
 
@@ -73,11 +73,11 @@ public class CAttrTrainingSys : CGameSystem
     public override IEnumerator SysEnterCo()
     {
         csproto.CSMsgReqBody msg = new csproto.CSMsgReqBody();
-        msg.construct((long)(ENetGameCmd.ReqCourseData));
+        msg.construct((long)(csproto.csprotoMacros.CS_REQ_COURSE_INFO));
         msg.stReqCourseData.bReserve = 0;
         CNetSysEvent netEvt = null;
         bool sendFinish = false;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)ENetGameCmd.ReqCourseData, msg, (int)ENetGameEvent.ResCourseData, delegate (bool success, CNetSysEvent netEvt1)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_COURSE_INFO, msg, (int)csproto.csprotoMacros.CS_RES_COURSE_INFO, delegate (bool success, CNetSysEvent netEvt1)
             {
                 sendFinish = true;
                 netEvt = netEvt1;
@@ -308,11 +308,11 @@ public class CAttrTrainingSys : CGameSystem
         }
 
         csproto.CSMsgReqBody msg = new csproto.CSMsgReqBody();
-        msg.construct((long)(ENetGameCmd.ReqRefreshCourse));
+        msg.construct((long)(csproto.csprotoMacros.CS_REQ_REFRESH_COURSE));
         msg.stReqRefreshCourse.bReserve = 0;
         CNetSysEvent netEvt = null;
         bool sendFinish = false;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)ENetGameCmd.ReqRefreshCourse, msg, (int)ENetGameEvent.ResRefreshCourse, delegate (bool success, CNetSysEvent netEvt1)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_REFRESH_COURSE, msg, (int)csproto.csprotoMacros.CS_RES_REFRESH_COURSE, delegate (bool success, CNetSysEvent netEvt1)
             {
                 sendFinish = true;
                 netEvt = netEvt1;
@@ -378,11 +378,11 @@ public class CAttrTrainingSys : CGameSystem
             }
 
             csproto.CSMsgReqBody msg = new csproto.CSMsgReqBody();
-            msg.construct((long)(ENetGameCmd.ReqAddLearnTimes));
+            msg.construct((long)(csproto.csprotoMacros.CS_REQ_ADD_LEARN_TIME));
             msg.stReqAddLearnTimes.bReserve = 0;
             CNetSysEvent netEvt = null;
             bool sendFinish = false;
-            CGameSystem.ReConnectSys.SendGuaranteedMsg((int)ENetGameCmd.ReqAddLearnTimes, msg, (int)ENetGameEvent.ResAddLearnTimes, delegate (bool success, CNetSysEvent netEvt1)
+            CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_ADD_LEARN_TIME, msg, (int)csproto.csprotoMacros.CS_RES_ADD_LEARN_TIME, delegate (bool success, CNetSysEvent netEvt1)
                 {
                     sendFinish = true;
                     netEvt = netEvt1;
@@ -414,7 +414,7 @@ public class CAttrTrainingSys : CGameSystem
 
         {
             csproto.CSMsgReqBody msg = new csproto.CSMsgReqBody();
-            msg.construct((long)(ENetGameCmd.ReqLearnCourse));
+            msg.construct((long)(csproto.csprotoMacros.CS_REQ_LEARN_COURSE));
             // The request sends mLastCourseIdx, which must still match mSelectCourse; both are set
             // together in UpdateSelectCource.
             msg.stReqLearCourse.bCourseIndex = (byte)this.mLastCourseIdx;
@@ -422,7 +422,7 @@ public class CAttrTrainingSys : CGameSystem
             CNetSysEvent netEvt = null;
             {
                 bool sendFinish = false;
-                CGameSystem.ReConnectSys.SendGuaranteedMsg((int)ENetGameCmd.ReqLearnCourse, msg, (int)ENetGameEvent.ResLearnCourse, delegate (bool success, CNetSysEvent netEvt1)
+                CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_LEARN_COURSE, msg, (int)csproto.csprotoMacros.CS_RES_LEARN_COURSE, delegate (bool success, CNetSysEvent netEvt1)
                     {
                         sendFinish = true;
                         netEvt = netEvt1;

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-using DataDefine;
-using Network;
 using csproto;
 
 /// <summary>
@@ -18,13 +16,13 @@ public class CBagClothing
     {
         // Item types other than these two leave mID at 0 and the expiry time at its default of the
         // construction moment.
-        if(item.bType == (byte)EquipInfoType.EQUIP_INFO_TYPE_DUREQUIP)
+        if(item.bType == (byte)CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_DURATIVE)
         {
             mID = item.iResID;
             mBuyOverTime = item.stData.stDurEquip.dwExpTime;
             mBagOverTime = CUtility.ServerTimeToLocalTime(mBuyOverTime);
         }
-        else if(item.bType == (byte)EquipInfoType.EQUIP_INFO_TYPE_NODUREQUIP)
+        else if(item.bType == (byte)CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_PERMANENT)
         {
             mID = item.iResID;
             mBuyOverTime = 0;

@@ -42,14 +42,14 @@ public class CBagSys : CGameSystem
     {
         return new SEventData[]
         {
-           new SEventData(WorldPacket.SMSG_ACCLOGINRES, new DGameEventHandle(OnNetRes_Login)),
-           new SEventData(WorldPacket.SMSG_BAGEQUIPNOTIFY, new DGameEventHandle(OnNetNot_ClothingInfo)),
-           new SEventData(WorldPacket.SMSG_BAGEQUIPUPDATENOTIFY, new DGameEventHandle(OnNetNot_UpdateOneClothing)),
-           new SEventData(WorldPacket.SMSG_WEAREQUIPRES, new DGameEventHandle(OnNetRes_WearClothing)),
-           new SEventData(WorldPacket.SMSG_BAGEQUIPDELETENOTIFY, new DGameEventHandle(OnNetNot_DelClothing)),
+           new SEventData(csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, new DGameEventHandle(OnNetRes_Login)),
+           new SEventData(csproto.csprotoMacros.CS_NOTIFY_BAG_EQUIP_INFO, new DGameEventHandle(OnNetNot_ClothingInfo)),
+           new SEventData(csproto.csprotoMacros.CS_NOTIFY_BAG_EQUIP_UPDATE, new DGameEventHandle(OnNetNot_UpdateOneClothing)),
+           new SEventData(csproto.csprotoMacros.CS_RES_UPDATE_WEAR_EQUIP, new DGameEventHandle(OnNetRes_WearClothing)),
+           new SEventData(csproto.csprotoMacros.CS_NOTIFY_BAG_EQUIP_DELETE, new DGameEventHandle(OnNetNot_DelClothing)),
 
-           new SEventData(WorldPacket.SMSG_BAGPROPUPDATENOTIFY, new DGameEventHandle(OnNetNot_UpdateOneProps)),
-           new SEventData(WorldPacket.SMSG_BAGEQUIPEXPIRENOTIFY, new DGameEventHandle(OnNetNot_ClothingExpire)),
+           new SEventData(csproto.csprotoMacros.CS_NOTIFY_BAG_PROP_UPDATE, new DGameEventHandle(OnNetNot_UpdateOneProps)),
+           new SEventData(csproto.csprotoMacros.CS_NOTIFY_EQUIP_EXPIRE_LIST, new DGameEventHandle(OnNetNot_ClothingExpire)),
         };
     }
 
@@ -262,19 +262,19 @@ public class CBagSys : CGameSystem
     {
         csproto.CSMsgReqBody req = new csproto.CSMsgReqBody();
 
-        req.construct((long)WorldPacket.CMSG_DELETEEQUIPREQ);
+        req.construct((long)csproto.csprotoMacros.CS_REQ_DELETE_BAG_EQUIP);
         req.stDeleteEquip.stEquip.iResID = m_listShowClothing[nIndex].iResID;
         req.stDeleteEquip.stEquip.wIndex = m_listShowClothing[nIndex].wIndex;
-        CGameSystem.NetSys.SendMsg(req, WorldPacket.CMSG_DELETEEQUIPREQ);
+        CGameSystem.NetSys.SendMsg(req, csproto.csprotoMacros.CS_REQ_DELETE_BAG_EQUIP);
     }
 
     public void OnBagPropsNodeDel(int nIndex)
     {
         csproto.CSMsgReqBody req = new csproto.CSMsgReqBody();
 
-        req.construct((long)WorldPacket.CMSG_DELETEPROPREQ);
+        req.construct((long)csproto.csprotoMacros.CS_REQ_DELETE_BAG_PROP);
         req.stDeleteProp.iResID = m_listShowProps[nIndex].iResID;
-        CGameSystem.NetSys.SendMsg(req, WorldPacket.CMSG_DELETEPROPREQ);
+        CGameSystem.NetSys.SendMsg(req, csproto.csprotoMacros.CS_REQ_DELETE_BAG_PROP);
     }
 
     bool OnNetRes_Login(IEvent evt)
@@ -311,7 +311,7 @@ public class CBagSys : CGameSystem
             m_listClothing.Add(tempRes.astEquip[i]);
         }
 
-        CGameSystem.EventMgr.TriggerEvent(new CGameEvent(EEventType.UpdatePlayerBag));
+        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.BagClothingChange));
 
         // The local list and listeners are updated even while the bag is hidden. Only the redraw
         // depends on the bag being on screen.
@@ -336,7 +336,7 @@ public class CBagSys : CGameSystem
         if(null == tempOne)
         {
             m_listClothing.Add(tempRes.stEquip);
-            CGameSystem.EventMgr.TriggerEvent(new CGameEvent(EEventType.UpdatePlayerBag));
+            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.BagClothingChange));
 
             if (IsShowing() && m_ePage == BagShowPage.Clothing)
             {
@@ -349,7 +349,7 @@ public class CBagSys : CGameSystem
             // Re-sorts the show-list in place because the update may change expiry time. The
             // number of nodes stays the same, so refreshing the visible ones is enough.
             SortShowClothingList();
-            CGameSystem.EventMgr.TriggerEvent(new CGameEvent(EEventType.UpdatePlayerBag));
+            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.BagClothingChange));
 
             UpdateNodes();
         }
@@ -393,7 +393,7 @@ public class CBagSys : CGameSystem
             CGameRoot.GetGameSystem<CShopSys>().PutOffClothing(tempRes.iResID, tempRes.wIndex);
         }
 
-        CGameSystem.EventMgr.TriggerEvent(new CGameEvent(EEventType.UpdatePlayerBag));
+        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.BagClothingChange));
 
         return false;
     }
@@ -408,7 +408,7 @@ public class CBagSys : CGameSystem
         if (null == tempOne)
         {
             m_listProps.Add(tempRes.stProp);
-            CGameSystem.EventMgr.TriggerEvent(new CGameEvent(EEventType.UpdatePlayerProps));
+            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.BagPropChange));
 
             if (IsShowing() && m_ePage == BagShowPage.Props)
             {
@@ -419,12 +419,12 @@ public class CBagSys : CGameSystem
         {
             tempOne.wCount = tempRes.stProp.wCount;
             UpdateNodes();
-            CGameSystem.EventMgr.TriggerEvent(new CGameEvent(EEventType.UpdatePlayerProps));
+            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.BagPropChange));
         }
         else
         {
             m_listProps.Remove(tempOne);
-            CGameSystem.EventMgr.TriggerEvent(new CGameEvent(EEventType.UpdatePlayerProps));
+            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.BagPropChange));
 
             if (IsShowing() && m_ePage == BagShowPage.Props)
             {
@@ -444,7 +444,7 @@ public class CBagSys : CGameSystem
         {
             // Only the first expired item is named, and the count is appended when there are more,
             // for example "Name等3件物品…".
-            var tempClothing = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(ResTable.ETableType.RES_EQUIP_TABLE, tempRes.astExpireList[0].iResID);
+            var tempClothing = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, tempRes.astExpireList[0].iResID);
             string str = CUtility.TdrBytesToString(tempClothing.szName);
             if(tempRes.wExpireCount > 1)
             {
@@ -457,7 +457,7 @@ public class CBagSys : CGameSystem
 
         if (tempRes.wDeleteCount > 0)
         {
-            var tempClothing = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(ResTable.ETableType.RES_EQUIP_TABLE, tempRes.DeleteList[0]);
+            var tempClothing = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, tempRes.DeleteList[0]);
             string str = CUtility.TdrBytesToString(tempClothing.szName);
             if (tempRes.wDeleteCount > 1)
             {
@@ -593,7 +593,7 @@ public class CBagSys : CGameSystem
         ShowClothing();
         // When the shop guide step is showing, the guide finger is moved onto the first bag item.
         if (null != CGameRoot.GetGameSystem<GuiderSys>() && null != CGameRoot.GetGameSystem<GuiderSys>().m_curGuiderUI &&
-            CGameRoot.GetGameSystem<GuiderSys>().m_bIsShowing[(uint)Guide_UIPoint.shopPoint])
+            CGameRoot.GetGameSystem<GuiderSys>().m_bIsShowing[(uint)EGuiderType.ECharmGuider])
         {
             Charm_GuiderUICtrl mctrl = CGameRoot.GetGameSystem<GuiderSys>().m_curGuiderUI.GetComponent<Charm_GuiderUICtrl>();
             if (null != mctrl)
@@ -654,7 +654,7 @@ public class CBagSys : CGameSystem
     {
         BagNodeUICtrl infinitNodeCtrl = t.GetComponent<BagNodeUICtrl>();
         //cloth infor
-        ResTable.ResEquip stRecordClothing = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(ResTable.ETableType.RES_EQUIP_TABLE, m_listShowClothing[nDataIndex].iResID);
+        ResTable.ResEquip stRecordClothing = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, m_listShowClothing[nDataIndex].iResID);
         infinitNodeCtrl.Show(m_listShowClothing[nDataIndex], ref stRecordClothing, CGameRoot.GetGameSystem<PlayerSys>().self.VIP, IsDefultClothing(m_listShowClothing[nDataIndex].iResID)? false : m_bDelNode, IsClothingWearing(m_listShowClothing[nDataIndex].iResID, m_listShowClothing[nDataIndex].wIndex));
 
         //load
@@ -664,7 +664,7 @@ public class CBagSys : CGameSystem
     void OnPropsNodeShow(Transform t, int nDataIndex)
     {
         BagNodeUICtrl infinitNodeCtrl = t.GetComponent<BagNodeUICtrl>();
-        ResTable.ResProp stRecordProp = CGameSystem.RecordSys.GetRecord<ResTable.ResProp>(ResTable.ETableType.RES_PROP_TABLE, m_listShowProps[nDataIndex].iResID);
+        ResTable.ResProp stRecordProp = CGameSystem.RecordSys.GetRecord<ResTable.ResProp>(CRecordMgrSys.cIdxProp, m_listShowProps[nDataIndex].iResID);
         infinitNodeCtrl.Show(m_listShowProps[nDataIndex], ref stRecordProp, m_bDelNode);
 
         LoadNodeIcon(m_listShowProps[nDataIndex].iResID, nDataIndex, BagShowPage.Props);
@@ -713,12 +713,12 @@ public class CBagSys : CGameSystem
 
             if (m_ePage == BagShowPage.Clothing)
             {
-                ResTable.ResEquip stRecordClothing = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(ResTable.ETableType.RES_EQUIP_TABLE, m_listShowClothing[i].iResID);
+                ResTable.ResEquip stRecordClothing = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, m_listShowClothing[i].iResID);
                 tempNode.GetComponent<BagNodeUICtrl>().Show(m_listShowClothing[i], ref stRecordClothing, CGameRoot.GetGameSystem<PlayerSys>().self.VIP, IsDefultClothing(m_listShowClothing[i].iResID)? false : m_bDelNode, IsClothingWearing(m_listShowClothing[i].iResID, m_listShowClothing[i].wIndex));
             }
             else if (m_ePage == BagShowPage.Props)
             {
-                ResTable.ResProp stRecordProp = CGameSystem.RecordSys.GetRecord<ResTable.ResProp>(ResTable.ETableType.RES_PROP_TABLE, m_listShowProps[i].iResID);
+                ResTable.ResProp stRecordProp = CGameSystem.RecordSys.GetRecord<ResTable.ResProp>(CRecordMgrSys.cIdxProp, m_listShowProps[i].iResID);
                 tempNode.GetComponent<BagNodeUICtrl>().Show(m_listShowProps[i], ref stRecordProp, m_bDelNode);
             }
             else { return; }
@@ -966,7 +966,7 @@ public class CBagSys : CGameSystem
         {
             // Slot filters look up the equip record for each item. Filters that have no branch
             // below, such as Wing, Handheld and Badge, match nothing.
-            ResTable.ResEquip record = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(ResTable.ETableType.RES_EQUIP_TABLE, stClothing.iResID);
+            ResTable.ResEquip record = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, stClothing.iResID);
             if (m_eFilter == FilterClothingIndex.Cloth)
             {
                 if (1 == record.iFirstType)
@@ -1068,7 +1068,7 @@ public class CBagSys : CGameSystem
 
     bool IsClothingVipLock(ref csproto.CSEquipItem stClothing)
     {
-        ResTable.ResEquip record = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(ResTable.ETableType.RES_EQUIP_TABLE, stClothing.iResID);
+        ResTable.ResEquip record = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, stClothing.iResID);
         // The VIP lock applies only to required levels from 1 to 12. A requirement outside that
         // range never blocks wearing.
         if((ulong)record.iVipLevel > CGameRoot.GetGameSystem<PlayerSys>().self.VIP && record.iVipLevel >= 1 && record.iVipLevel <= 12)

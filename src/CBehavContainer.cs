@@ -50,7 +50,7 @@ public class CBehavContainer:MonoBehaviour
 	// if next behav is the same behav as cur behav , will replay cur behav
 	// when replay cur behav, stop behav is not supported , action may look unnatural
 	
-	public void DoExcBehav (uint behavID, object param)
+	public void DoExcBehav (uint behavID, object param = null)
 	{
 		if (!mBehavMap.ContainsKey (behavID))
 			return;

@@ -555,7 +555,7 @@ public class CBrivoTixCore : CGameSystem, IDataEditSupportor, ITimingable
     {
         CalcEval();
         Pause();
-        CGameSystem.EventMgr.TriggerEvent(new CGameEvent(EGameEvent.PaPaOver));
+        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.PaPaTrackEnd));
     }
     private void UpdateVisualNotes()
     {
@@ -694,7 +694,7 @@ public class CBrivoTixCore : CGameSystem, IDataEditSupportor, ITimingable
         // empty.
         if (mHP == 0)
         {
-            CGameSystem.EventMgr.TriggerEvent(new CGameEvent(EGameEvent.PaPaLiveZero));
+            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.PaPaDead));
         }
     }
     public int MaxCombo
@@ -898,7 +898,7 @@ public class CBrivoTixCore : CGameSystem, IDataEditSupportor, ITimingable
                 StopLongNoteSound();
             }
         }
-        else if (note.mJudeState == EPaPaNoteJudeState.Begin)
+        else if (note.mJudeState == EPaPaNoteJudeState.None)
         {
             //未开始
             float tDelta = note.Time - CurNoteTime;
@@ -1001,7 +1001,7 @@ public class CBrivoTixCore : CGameSystem, IDataEditSupportor, ITimingable
         {
 
         }
-        else if (note.mJudeState == EPaPaNoteJudeState.Begin)
+        else if (note.mJudeState == EPaPaNoteJudeState.None)
         {
             if (tHitResult == EPaPaHitResult.Miss) //未击中
             {
@@ -1421,7 +1421,7 @@ public class CBrivoTixCore : CGameSystem, IDataEditSupportor, ITimingable
             RoomGamingUICtrl uiCtrl = tRoomBrivoTixSys.mUICtrl;
             if (uiCtrl != null)
             {
-                if (sectionType == ESectionType.Round)
+                if (sectionType == ESectionType.Stage)
                 {
                     // Round cues count down in beats before the section: round banner at 8, hidden
                     // at 5, countdown at 3, 2 and 1, section start queued at 0, countdown cleared
@@ -1486,7 +1486,7 @@ public class CBrivoTixCore : CGameSystem, IDataEditSupportor, ITimingable
             RoomGamingUICtrl uiCtrl = tRoomBrivoTixSys.mUICtrl;
             if (uiCtrl != null)
             {
-                if (sectionType == ESectionType.Round)
+                if (sectionType == ESectionType.Stage)
                 {
                     if (preBeatNum == 0)
                     {

@@ -343,7 +343,7 @@ public class CCharacter : MonoBehaviour
 				}
 			}
 		}
-		else if (showLevel == EAvatarShowLevel.Disappear)
+		else if (showLevel == EAvatarShowLevel.None)
 		{
 			if (this.mAvatar != null && this.mAvatar.mAvatarModel != null)
 			{
@@ -593,7 +593,7 @@ public class CCharacter : MonoBehaviour
 	public SkeletonCtrl GetSkeletonCtrl()
 	{
 		SkeletonCtrl result = null;
-		if (this.mCurShowLevel == EAvatarShowLevel.Simple || this.mCurShowLevel == EAvatarShowLevel.Disappear)
+		if (this.mCurShowLevel == EAvatarShowLevel.Simple || this.mCurShowLevel == EAvatarShowLevel.None)
 		{
 			if (this.mSimpleAvatar != null)
 			{

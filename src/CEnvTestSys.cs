@@ -67,7 +67,7 @@ public class CEnvTestSys : CGameSystem
                 msgBox.Show(EMsgBoxType.OKCancel, "提示", "您即将使用移动网络流量下载歌曲，建议您切换成WIFI网络进行游戏。", "继续", "返回",
                     (EMsgBoxBtnType btnType, bool hideByCode) =>
                      {
-                         if (btnType == EMsgBoxBtnType.OK)
+                         if (btnType == EMsgBoxBtnType.Yes)
                          {
                              callback();
                          }

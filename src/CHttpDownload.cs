@@ -15,15 +15,6 @@ public class HTTPException : System.Exception
     }
 }
 
-public enum EHttpDownloadFlag
-{
-    EFlag_None,
-    EFlag_Downloading,
-    EFlag_Pause,
-    EFlag_Error,
-    EFlag_Sucess
-}
-
 public class CHttpDownload
 {
     private const string cStrContentLen = "Content-Length";

@@ -152,7 +152,7 @@ public class CLoadingSys : CGameSystem
                 "演唱提示", "戴上耳机可以获得更好的演唱效果哦，但不同设备声音反馈可能有区别哦！", "确定", "不再提示",
                 (btnType, hideByCode) =>
                 {
-                    if (EMsgBoxBtnType.Btn_1 == btnType)
+                    if (EMsgBoxBtnType.Yes == btnType)
                     {
                         CGameRoot.SwitchToState(EStateType.SoundBeginShow);
                     }

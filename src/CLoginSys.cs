@@ -1,5 +1,4 @@
 using System;
-using Mono.Xml;
 using UnityEngine;
 using System.Xml.Serialization;
 using System.Collections;
@@ -95,9 +94,9 @@ public class CLoginSys : CGameSystem
 	public override SEventData[] GetEventMap()
 	{
 		return new SEventData[]{
-			new SEventData(GameEventID.NetEvent_AccountLogin, OnAccountLogin),
-			new SEventData(GameEventID.NetEvent_AccountLogout, OnAccountLogout),
-			new SEventData(GameEventID.NetEvent_NotifyAccountLogout, OnNotifyAccountLogout)};
+			new SEventData(csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnAccountLogin),
+			new SEventData(csprotoMacros.CS_RES_ACCOUNT_LOGOUT, OnAccountLogout),
+			new SEventData(csprotoMacros.CS_NOTIFY_ACCOUNT_LOGOUT, OnNotifyAccountLogout)};
 	}
 
 	bool OnAccountLogin(IEvent evt)
@@ -144,11 +143,11 @@ public class CLoginSys : CGameSystem
 	public IEnumerator ReqAccountLoginOut()
 	{
 		CSMsgReqBody msgBody = new CSMsgReqBody();
-		msgBody.construct(GameEventID.NetEvent_Logout);
+		msgBody.construct(csprotoMacros.CS_REQ_ACCOUNT_LOGOUT);
 		msgBody.stAccLogout.ullAccountGID = CGameRoot.GetGameSystem<PlayerSys>().self.id;
-		CGameRoot.GetGameSystem<CNetSys>().SendMsg(msgBody, GameEventID.NetEvent_Logout);
+		CGameRoot.GetGameSystem<CNetSys>().SendMsg(msgBody, csprotoMacros.CS_REQ_ACCOUNT_LOGOUT);
 		
-		CEvtWaiter waitLogin = new CEvtWaiter(GameEventID.NetEvent_AccountLogout, 1.0f);
+		CEvtWaiter waitLogin = new CEvtWaiter(csprotoMacros.CS_RES_ACCOUNT_LOGOUT, 1.0f);
 		
 		yield return StartCoroutine(EventMgr.WaitEvent(waitLogin));
 		
@@ -160,7 +159,7 @@ public class CLoginSys : CGameSystem
 		mCurLoginInfo.Reset();
 
 		//通知登出事件，各个系统响应注销清除
-		EventMgr.TriggerEvent(new CGameEvent(GameEventID.System_AccountLogout));
+		EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.LoginOut));
 	}
 
 	bool OnAccountLogout(IEvent evt)
@@ -176,7 +175,7 @@ public class CLoginSys : CGameSystem
 		mCurLoginInfo.Reset();
 
 		//通知登出事件，各个系统响应注销清除
-		EventMgr.TriggerEvent(new CGameEvent(GameEventID.System_AccountLogout));
+		EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.LoginOut));
 		return false;
 	}
 
@@ -315,7 +314,7 @@ public class CLoginSys : CGameSystem
 								CGameRoot.GetGameSystem<CMaskSys>().HideMask();
 								if(bConnected)
 								{
-									SendLoginMsg(mCurLoginInfo, mIsFirstLogin ? ELoginMsgType.FirstLogin : ELoginMsgType.Login);
+									SendLoginMsg(mCurLoginInfo, mIsFirstLogin ? ELoginMsgType.First : ELoginMsgType.Login);
 									mIsFirstLogin = false;
 								}
 								else
@@ -459,7 +458,7 @@ public class CLoginSys : CGameSystem
 		reqBody.wScreenWidth = (ushort)Screen.width;
 		
 		
-		if (type == ELoginMsgType.FirstLogin || type == ELoginMsgType.RoleChange)
+		if (type == ELoginMsgType.First || type == ELoginMsgType.RoleChange)
 		{
 			reqBody.bAccountType = 1;
 		}
@@ -484,7 +483,7 @@ public class CLoginSys : CGameSystem
 		CSMsgReqBody req = new CSMsgReqBody();
 		req.stAccLogin = reqBody;
 		
-		CGameSystem.NetSys.SendMsg(req, GameEventID.NetEvent_Login);
+		CGameSystem.NetSys.SendMsg(req, csprotoMacros.CS_REQ_ACCOUNT_LOGIN);
 
 		StartCoroutine(ShowMaskCo());
     }
@@ -493,7 +492,7 @@ public class CLoginSys : CGameSystem
 	{
 		using (MaskHolder holder = new MaskHolder())
 		{
-			CEvtWaiter evtWaiter = new CEvtWaiter(GameEventID.NetEvent_AccountLogin);
+			CEvtWaiter evtWaiter = new CEvtWaiter(csprotoMacros.CS_RES_ACCOUNT_LOGIN);
 			yield return StartCoroutine(CGameRoot.GetGameSystem<CEventMgr>().WaitEvent(evtWaiter));
 
 			//other wise return, because login failed message will open a messagebox

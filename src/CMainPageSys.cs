@@ -27,13 +27,13 @@ public class CMainPageSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[] {
-        new SEventData((int)EEvent.Net_NotifyLoginBonus,NetResponse_NotifyLoginBonus),
-        new SEventData((int)EEvent.Net_NotifyLoginBonus14Day,NetResponse_NotifyLoginBonus14Day),
-        new SEventData((int)EEvent.Net_LoginAward,NetResponse_LoginAward),
-        new SEventData((int)EEvent.Net_Notify_LevelUp, OnNetNotify_LevelUp),
-        new SEventData((int)EEvent.Level_Enter, OnEnterLevelUp),
-        new SEventData((int)EEvent.Level_Leave, OnLeaveLevelUp),
-        new SEventData((int)EEvent.ON_LOG_OUT, OnLogOut),
+        new SEventData((int)csprotoMacros.CS_NOTIFY_CONT_LOGIN_DAYS,NetResponse_NotifyLoginBonus),
+        new SEventData((int)csprotoMacros.CS_NOTIFY_SIGNIN_AWARD_INFO,NetResponse_NotifyLoginBonus14Day),
+        new SEventData((int)csprotoMacros.CS_RES_CONT_LOGIN_AWARD,NetResponse_LoginAward),
+        new SEventData((int)csprotoMacros.CS_NOTIFY_LEVEL_UP, OnNetNotify_LevelUp),
+        new SEventData((int)ESysEvent.EnterLevelUp, OnEnterLevelUp),
+        new SEventData((int)ESysEvent.LeaveLevelUp, OnLeaveLevelUp),
+        new SEventData((int)ESysEvent.LoginOut, OnLogOut),
         };
     }
 
@@ -433,12 +433,12 @@ public class CMainPageSys : CGameSystem
         if (sysEvent != null)
         {
             CSMsgResponse rsp = evt.GetParam1() as CSMsgResponse;
-            m_loginBonus14Day = rsp.stBody.stContLoginStatus.chDays;
-            // The server status array is copied for the fourteen days. ShowLoginBonus14Day reads
-            // it by slot index, so index 0 is day 1.
+            m_loginBonus14Day = rsp.stBody.stNotifySigninDays.bCurDay;
+            // The server award stamp holds one bit a day; the fourteen bits are copied. ShowLoginBonus14Day
+            // reads them by slot index, so index 0 (bit 0) is day 1.
             for (int i = 0; i < 14; ++i)
             {
-                m_loginBonus14DayState[i] = rsp.stBody.stContLoginStatus.achStatus[i];
+                m_loginBonus14DayState[i] = (rsp.stBody.stNotifySigninDays.iAwardStamp >> i) & 1;
             }
             // The logged value is the raw server day, before the range check.
             Debug.Log("NetResponse_NotifyLoginBonus14Day day:" + m_loginBonus14Day);
@@ -468,16 +468,16 @@ public class CMainPageSys : CGameSystem
         // When a 14-day claim arrives after the flag has been cleared, it is treated as a repeated
         // click and nothing is sent. The flag is cleared once the popup is queued and again on a
         // successful claim.
-        if (type == (int)ECSLoginAwardType.CS_LOGIN_AWARD_TYPE_FORTEEN && !m_bShowLoginBonus14Day)	// 14天登录是否已经显示
+        if (type == (int)csprotoMacros.CS_LOGIN_AWARD_TYPE_FORTEEN && !m_bShowLoginBonus14Day)	// 14天登录是否已经显示
         {
             Debug.Log("NetRequest_LoginAward.CS_LOGIN_AWARD_TYPE_FORTEEN 重复点击");
             return;
         }
         CSMsgReqBody body = new CSMsgReqBody();
-        body.construct((int)ECSProto.CS_MSG_REQ_CONT_LOGIN_AWARD);
+        body.construct((int)csprotoMacros.CS_REQ_CONT_LOGIN_AWARD);
         body.stContLoginAward.chType = (sbyte)type;
         // 发送保证送达协议
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)ECSProto.CS_MSG_REQ_CONT_LOGIN_AWARD, body, (int)EEvent.Net_LoginAward, null);
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_CONT_LOGIN_AWARD, body, (int)csprotoMacros.CS_RES_CONT_LOGIN_AWARD, null);
         Debug.Log("NetRequest_LoginAward");
     }
 
@@ -493,9 +493,9 @@ public class CMainPageSys : CGameSystem
 
             // A successful 14-day claim clears the flag and plays the receive effect, which hides
             // the panel itself after a delay. A successful 7-day claim hides its panel at once.
-            if (error == (int)ErrorCodeEnum.ECS_SUCC)
+            if (error == (int)csprotoMacros.CS_ERR_LOGIN_AWARD_SUCC)
             {
-                if (rsp.stBody.stContLoginAward.chType == (int)ECSLoginAwardType.CS_LOGIN_AWARD_TYPE_FORTEEN)
+                if (rsp.stBody.stContLoginAward.chType == (int)csprotoMacros.CS_LOGIN_AWARD_TYPE_FORTEEN)
                 {
                     m_bShowLoginBonus14Day = false;
                     StartCoroutine(ShowEffectRecieve());
@@ -505,14 +505,14 @@ public class CMainPageSys : CGameSystem
                 {
                     m_bShowLoginBonus = false;
                     m_loginBonusObj.SetActive(false);
-                    CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EEvent.MianPage_GuiData));
+                    CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.MainPageGuiData));
                 }
             }
             else
             {
                 // On failure, whichever panel matches the claim type is hidden before the error
                 // tip is shown.
-                if (rsp.stBody.stContLoginAward.chType == (int)ECSLoginAwardType.CS_LOGIN_AWARD_TYPE_FORTEEN)
+                if (rsp.stBody.stContLoginAward.chType == (int)csprotoMacros.CS_LOGIN_AWARD_TYPE_FORTEEN)
                 {
                     m_loginBonus14DayObj.SetActive(false);
                 }
@@ -578,7 +578,7 @@ public class CMainPageSys : CGameSystem
             itemList.Add(uiCtrl.m_item6);
             itemList.Add(uiCtrl.m_item7);
             CRecordMgrSys rmSys = CGameRoot.GetGameSystem<CRecordMgrSys>();
-            RecordTable<ResTable.ResAward> resTable = rmSys.LoadTable<ResTable.ResAward>((int)ResTable.TableID.TABLE_AWARD);
+            RecordTable<ResTable.ResAward> resTable = rmSys.LoadTable<ResTable.ResAward>((int)CRecordMgrSys.cIdxLoginBonus);
             if (resTable != null)
             {
                 for (int i = 0; i < itemList.Count; i++)
@@ -599,14 +599,14 @@ public class CMainPageSys : CGameSystem
                             // Rewards of this type use a local diamond texture. All other
                             // non-currency types load a sex-specific icon from the gift or item
                             // folder.
-                            if (robj.iAwardType == (int)ECSSubItemType.ECS_JING_YAN)        // 金钻
+                            if (robj.iAwardType == (int)ResTable.EResItemType.RES_ITEM_TYPE_DIAMOND)        // 金钻
                             {
                                 string diamonPath = "UI/LoginBonus/diamond";
                                 var diamon = (Texture2D)Resources.Load(diamonPath, typeof(Texture2D));
                                 itemList[i].m_textureIcon.mainTexture = diamon;
                                 itemList[i].m_labelPrice.text = robj.iAwardNum.ToString();
                             }
-                            else if (robj.iAwardType == (int)ECSSubItemType.ECS_GOD_DIAMOND)        // 点券
+                            else if (robj.iAwardType == (int)ResTable.EResItemType.RES_ITEM_TYPE_GOLD)        // 点券
                             {
                                 itemList[i].m_labelPrice.text = robj.iAwardNum.ToString();
                             }
@@ -616,7 +616,7 @@ public class CMainPageSys : CGameSystem
                                 itemList[i].m_labelPrice.text = string.Format("{0}天", robj.iAwardDuration.ToString());
                                 // 男
                                 int id = CGameRoot.GetGameSystem<PlayerSys>().self.sex == CommonEnum.Sex.Male ? robj.iAwardMaleID : robj.iAwardFemaleID;
-                                string txtPath = robj.iAwardType == (int)ECSSubItemType.ECS_GIFT ? "gift" : "item";
+                                string txtPath = robj.iAwardType == (int)ResTable.EResItemType.RES_ITEM_TYPE_GIFT ? "gift" : "item";
                                 // The loop variable is copied into a local so the callback keeps
                                 // this slot's index. Otherwise it would read whatever value the
                                 // loop variable held when the load finished.
@@ -701,7 +701,7 @@ public class CMainPageSys : CGameSystem
             m_14DayItemList.Add(uiCtrl.m_item13);
             m_14DayItemList.Add(uiCtrl.m_item14);
             CRecordMgrSys rmSys = CGameRoot.GetGameSystem<CRecordMgrSys>();
-            RecordTable<ResTable.ResAward> resTable = rmSys.LoadTable<ResTable.ResAward>((int)ResTable.TableID.TABLE_AWARD);
+            RecordTable<ResTable.ResAward> resTable = rmSys.LoadTable<ResTable.ResAward>((int)CRecordMgrSys.cIdxLoginBonus);
             if (resTable != null)
             {
                 for (int i = 0; i < m_14DayItemList.Count; i++)
@@ -719,20 +719,20 @@ public class CMainPageSys : CGameSystem
                         {
                             m_14DayItemList[i].m_labelPrice.text = "x" + robj.iAwardNum.ToString();
 
-                            if (robj.iAwardType == (int)ECSSubItemType.ECS_JING_YAN)        // 金钻
+                            if (robj.iAwardType == (int)ResTable.EResItemType.RES_ITEM_TYPE_DIAMOND)        // 金钻
                             {
                                 string diamonPath = "UI/LoginBonus/diamond";
                                 var diamon = (Texture2D)Resources.Load(diamonPath, typeof(Texture2D));
                                 m_14DayItemList[i].m_textureIcon.mainTexture = diamon;
                             }
-                            else if (robj.iAwardType == (int)ECSSubItemType.ECS_GOD_DIAMOND)        // 点券
+                            else if (robj.iAwardType == (int)ResTable.EResItemType.RES_ITEM_TYPE_GOLD)        // 点券
                             {
                             }
                             else
                             {
                                 // 男
                                 int id = CGameRoot.GetGameSystem<PlayerSys>().self.sex == CommonEnum.Sex.Male ? robj.iAwardMaleID : robj.iAwardFemaleID;
-                                string txtPath = robj.iAwardType == (int)ECSSubItemType.ECS_GIFT ? "gift" : "item";
+                                string txtPath = robj.iAwardType == (int)ResTable.EResItemType.RES_ITEM_TYPE_GIFT ? "gift" : "item";
                                 // 找到相应数据用于界面详情显示
                                 m_14DayItemList[i].m_id = id;   //资源id
                                 m_14DayItemList[i].m_type = robj.iAwardType;
@@ -746,7 +746,7 @@ public class CMainPageSys : CGameSystem
                                 // For an avatar reward, a fixed sex-specific icon is requested
                                 // first, and the id-based icon request that follows also runs.
                                 // Whichever callback finishes last sets the texture.
-                                if (robj.iAwardType == (int)ECSSubItemType.ECS_AVATAR)       //角色外观
+                                if (robj.iAwardType == (int)ResTable.EResItemType.RES_ITEM_TYPE_AVATAR)       //角色外观
                                 {
                                     int iconId = CGameRoot.GetGameSystem<PlayerSys>().self.sex == CommonEnum.Sex.Male ? 101041000 : 102041000;
                                     CGameSystem.ResourceSys.LoadIcon(EIconPoolType.MainPage,
@@ -841,7 +841,7 @@ public class CMainPageSys : CGameSystem
 
         //关闭UI
         m_loginBonus14DayObj.SetActive(false);
-        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EEvent.MianPage_GuiData));
+        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.MainPageGuiData));
     }
     /// <summary>
     /// This is a linear scan that returns the first award record whose act type and parameter match
@@ -986,7 +986,7 @@ public class CMainPageSys : CGameSystem
         if (gs != null && gs.m_CharmGuiderAvatarID == 0)
         {
             CRecordMgrSys rmSys = CGameRoot.GetGameSystem<CRecordMgrSys>();
-            RecordTable<ResTable.ResNewbie> resTable = rmSys.LoadTable<ResTable.ResNewbie>((int)ResTable.TableID.TABLE_NEWBIE);
+            RecordTable<ResTable.ResNewbie> resTable = rmSys.LoadTable<ResTable.ResNewbie>((int)CRecordMgrSys.cIdxGuider);
             ResTable.ResNewbie guiderReward = null;
             for (int i = 0; i < resTable.Count; ++i)
             {
@@ -1011,7 +1011,7 @@ public class CMainPageSys : CGameSystem
         gs.TriggerGuider(EGuiderType.ESoundGamingProcessGuider);
         // Main page listeners are notified so that they refresh their guide data after the guide
         // starts.
-        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EEvent.MianPage_GuiData));
+        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.MainPageGuiData));
     }
 
     /// <summary>
@@ -1104,7 +1104,7 @@ public class CMainPageSys : CGameSystem
         {
             GameObject item = mUICtrl.taskListController.table.transform.GetChild(i).gameObject;
             TaskItemUICtrl taskItemUICtrl = PrefabHelper.Find<TaskItemUICtrl>(item);
-            if (taskItemUICtrl.taskType == (int)CommonEnum.TaskType.AWARD_TASK)
+            if (taskItemUICtrl.taskType == (int)ResTable.EResTaskType.RES_TASK_TYPE_AWARD)
             {
                 taskItemUICtrl.taskID = data.stAwardTask.stData.iID;
                 break;
@@ -1182,7 +1182,7 @@ public class CMainPageSys : CGameSystem
                 CTaskSys tsys = CGameRoot.GetGameSystem<CTaskSys>();
                 if (tsys != null)
                 {
-                    tsys.FilterTaskEvent((int)CommonEnum.TaskDetailType.NEW_BEGINNER_GUIDE, 0);
+                    tsys.FilterTaskEvent((int)csproto.csprotoMacros.CS_TASK_EVENT_FINISH_NEWBIE, 0);
                 }
             }
         }

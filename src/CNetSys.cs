@@ -1,4 +1,3 @@
-using Engine;
 using UnityEngine;
 using csproto;
 
@@ -182,10 +181,10 @@ public class CNetSys : CGameSystem
     {
         CSMsgReqBody CSReqMsg = new CSMsgReqBody();
 
-        CSReqMsg.construct((long)EMsgCSProto.EMsgCSProto_Hello);
-        CSReqMsg.stHello.chReserve = (char)(0);
+        CSReqMsg.construct((long)csproto.csprotoMacros.CS_REQ_HELLO);
+        CSReqMsg.stHello.chReserve = (sbyte)(0);
 
-        SendMsg(CSReqMsg, (int)EMsgCSProto.EMsgCSProto_Hello);
+        SendMsg(CSReqMsg, (int)csproto.csprotoMacros.CS_REQ_HELLO);
     }
 
     /// <summary>
@@ -249,7 +248,7 @@ public class CNetSys : CGameSystem
 			CGameRoot.GetGameSystem<MessageBoxSys>().Show("网络异常", "连接服务器失败！",
 				(btnType, hideByCode) =>
 			{
-					if (btnType == EMsgBoxBtnType.OK)
+					if (btnType == EMsgBoxBtnType.Yes)
 				{						
 						CGameRoot.SwitchToState(EStateType.Login);
 					}
@@ -424,7 +423,7 @@ public class CNetSys : CGameSystem
 
     public override SEventData[] GetEventMap()
     {
-        return new SEventData[] { new SEventData((int)EGameEvent.eGame_Login, OnAccountLogin) };                
+        return new SEventData[] { new SEventData(csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnAccountLogin) };                
     }
 
     /// <summary>
@@ -435,7 +434,7 @@ public class CNetSys : CGameSystem
         CNetSysEvent loginEvent = evt as CNetSysEvent;
         if(loginEvent != null)
         {
-            if(loginEvent.mMsg.stBody.stAccLogin.dwResult != (uint)csproto.ErrorCode.HE_SUCCESS)
+            if(loginEvent.mMsg.stBody.stAccLogin.dwResult != (uint)ErrorCode.ERR_SUCCESS)
             {
                 return false;
             }

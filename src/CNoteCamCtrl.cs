@@ -1,8 +1,5 @@
 using UnityEngine;
 using System;
-using Common.Serializer;
-using UnityEngine.UI;
-using Common.UI;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 

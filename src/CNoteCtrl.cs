@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Xml.Serialization;
-using SQXTPlatform;
 
 /// <summary>
 /// Scene object for one note; keeps its position in sync with mNoteData and draws the link line.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.UI;
 
 /// <summary>
 /// Wraps one scene object; Show and Hide toggle it, so mGameObj must be assigned before either is

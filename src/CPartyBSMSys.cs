@@ -79,13 +79,13 @@ public class CPartyBSMSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[] {
-            new SEventData(CGameEvent.EventID.BehavStart, OnBehavStart),
-            new SEventData(CGameEvent.EventID.BehavLastEnter, OnBehavLast),
-            new SEventData(CGameEvent.EventID.BehavLeave, OnBehavLeave),
-            new SEventData(CGameEvent.EventID.BehavEnd, OnBehavEnd),
+            new SEventData((int)ESysEvent.BehavStart, OnBehavStart),
+            new SEventData((int)ESysEvent.BehavLast, OnBehavLast),
+            new SEventData((int)ESysEvent.BehavLeave, OnBehavLeave),
+            new SEventData((int)ESysEvent.BehavEnd, OnBehavEnd),
 
-            new SEventData(CGameEvent.EventID.InterUIEnter, OnInterUIEnter),
-            new SEventData(CGameEvent.EventID.InterUILeave, OnInterUILeave),
+            new SEventData((int)ESysEvent.PartyInterUIEnter, OnInterUIEnter),
+            new SEventData((int)ESysEvent.PartyInterUILeave, OnInterUILeave),
         };
     }
 
@@ -210,7 +210,7 @@ public class CPartyBSMSys : CGameSystem
                         object[] param = new object[] { mMoveToInteractObj.Pos, mMoveToInteractObj.FacingDir, mMoveToInteractObjIdx };
                         // Only Toilet objects start a behaviour. For any other type the flag stays
                         // set with no Hold to clear it.
-                        if(mMoveToInteractObj.mType == CSceneObjCtrl.EType.Toilet)
+                        if(mMoveToInteractObj.mType == ESceneObjType.Toilet)
                         {
                             mSelf.DoExcBehav(cBehavIdSit, param);
                         }
@@ -244,7 +244,7 @@ public class CPartyBSMSys : CGameSystem
     /// </summary>
     void DoInterOther(CCharacter other)
     {
-        CGameSystem.EventMgr.TriggerEvent(new CGameEvent(CGameEvent.EventID.InterUIEnter));
+        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.PartyInterUIEnter));
 
         mInteringOther = other;
 
@@ -605,7 +605,7 @@ public class CPartyBSMSys : CGameSystem
                 {
                     sys.mInteractObjUsed[mMoveToInteractObjIdx] = true;
                     object[] param = new object[] { mMoveToInteractObj.Pos, mMoveToInteractObj.FacingDir, mMoveToInteractObjIdx };
-                    if(mMoveToInteractObj.mType == CSceneObjCtrl.EType.Toilet)
+                    if(mMoveToInteractObj.mType == ESceneObjType.Toilet)
                     {
                         mBehavContainer.DoExcBehav(cBehavIdSit, param);
                     }

@@ -20,19 +20,19 @@ public class CPartyInterSys : CGameSystem {
 	public override SEventData[] GetEventMap() {
 		return new SEventData[] {
 			new SEventData(
-				(int)EEventType.RoomOperateNotify,
+				(int)csproto.csprotoMacros.CS_NOTIFY_ROOM_OPERATE,
 				OnNotifyRoomOperate),
 			new SEventData(
-				(int)EEventType.RoomSendGiftNotify,
+				(int)csproto.csprotoMacros.CS_NOTIFY_ROOM_SEND_GIFT,
 				OnNotifyRoomSendGift),
 			new SEventData(
-				(int)EEventType.RoomActionRes,
+				(int)csproto.csprotoMacros.CS_RES_ROOM_OPERATE,
 				OnResRoomOperate),
 			new SEventData(
-				(int)EEventType.RoomOperateAsk,
+				(int)csproto.csprotoMacros.CS_NOTIFY_ROOM_OPERATE_ASK,
 				OnNotifyRoomOperateAsk),
 			new SEventData(
-				(int)EEventType.RoomOperateResult,
+				(int)csproto.csprotoMacros.CS_NOTIFY_ROOM_OPERATE_RESULT,
 				OnNotifyRoomOperateResult),
 		};
 	}
@@ -48,7 +48,7 @@ public class CPartyInterSys : CGameSystem {
 	/// <param name="giftID">the GiftID in ResTable.RoomAction_Client</param>
 	public void ReqOperate(int actionId, ulong interId, int giftID) {
 		var msgBody = new csproto.CSMsgReqBody();
-		msgBody.construct((long)EMsgCmd.CSReqRoomOperate);
+		msgBody.construct((long)csproto.csprotoMacros.CS_REQ_ROOM_OPERATE);
 		// The action id is cut to a byte, so ids above 255 wrap on the wire.
 		msgBody.stRoomOperate.bActionId = (byte)actionId;
 		// State 1 asks; the reply from the target uses 2 for yes and 3 for no.
@@ -60,7 +60,7 @@ public class CPartyInterSys : CGameSystem {
 		CGameSystem.NetSys.SendMsg(
 			ENetConnectType.RoomConnection,
 			msgBody,
-			(int)EMsgCmd.CSReqRoomOperate);
+			(int)csproto.csprotoMacros.CS_REQ_ROOM_OPERATE);
 	}
 
 	private bool OnNotifyRoomOperateAsk(IEvent evt) {
@@ -72,7 +72,7 @@ public class CPartyInterSys : CGameSystem {
 		}
 		var msgSys = CGameRoot.GetGameSystem<MessageBoxSys>();
 		var cfg = CGameSystem.RecordSys.GetRecord<ResTable.RoomAction_Client>(
-			(int)RecordType.ROOMACTION_CLIENT,
+			CRecordMgrSys.cIdxRoomAction,
 			(short)operInfo.bActionId);
 		if (cfg == null) {
 			return true;
@@ -99,7 +99,7 @@ public class CPartyInterSys : CGameSystem {
 			(EMsgBoxBtnType btnType, bool hideByCode) => {
 				// Response to server
 				var msgBody = new csproto.CSMsgReqBody();
-				msgBody.construct((long)EMsgCmd.CSReqRoomOperate);
+				msgBody.construct((long)csproto.csprotoMacros.CS_REQ_ROOM_OPERATE);
 				msgBody.stRoomOperate.bActionId = operInfo.bActionId;
 				msgBody.stRoomOperate.bActionState =
 					btnType == EMsgBoxBtnType.Yes ? (byte)2 : (byte)3; // Yes为同意交互，No为拒绝交互
@@ -109,7 +109,7 @@ public class CPartyInterSys : CGameSystem {
 				CGameSystem.NetSys.SendMsg(
 					ENetConnectType.RoomConnection,
 					msgBody,
-					(int)EMsgCmd.CSReqRoomOperate);
+					(int)csproto.csprotoMacros.CS_REQ_ROOM_OPERATE);
 			}
 		);
 		return true;
@@ -137,7 +137,7 @@ public class CPartyInterSys : CGameSystem {
 
 		// 寻找该ACTION的取景场景
 		var desc = CGameSystem.RecordSys.GetRecord<ResTable.RoomAction_Client>(
-			(int)RecordType.ROOMACTION_CLIENT,
+			CRecordMgrSys.cIdxRoomAction,
 			(short)operate.bActionId);
 		if (desc == null) {
 			UnityEngine.Debug.LogError(
@@ -233,7 +233,7 @@ public class CPartyInterSys : CGameSystem {
 			var operate = this.mShowQueue.Dequeue();
 			// 当前互动动作的取景场景描述
 			var desc = CGameSystem.RecordSys.GetRecord<ResCfgType>(
-				(int)RecordType.ROOMACTION_CLIENT,
+				CRecordMgrSys.cIdxRoomAction,
 				(short)operate.bActionId);
 			if (desc == null) {
 				break;
@@ -275,7 +275,7 @@ public class CPartyInterSys : CGameSystem {
 				mSceneCfg.mChildScene[sceneIdx].mCamPos,
 				mSceneCfg.mChildScene[sceneIdx].mCamFov);
 			// 禁止输入操作(手机点击屏幕，电视键盘操作)
-			CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EEventType.RoomOperateBegin));
+			CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.PartyInterShowStart));
 			// 等持续时间
 			yield return new WaitForSeconds(desc.iDuration / 1000.0f);
 			// 回到场景内，退回场景摄像机
@@ -286,7 +286,7 @@ public class CPartyInterSys : CGameSystem {
 			charOpee.Clear();
 			charOpee = null;
 			// 取消禁止输入状态
-			CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EEventType.RoomOperateFinish));
+			CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.PartyInterShowEnd));
 		}
 		this.mShowCoRuning = false;
 	}

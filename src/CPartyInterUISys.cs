@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DG.Tweening;
 using ResCfgType = ResTable.RoomAction_Client;
 
 /// <summary>
@@ -19,7 +18,7 @@ public class CPartyInterUISys : CGameSystem {
 	public override SEventData[] GetEventMap() {
 		return new SEventData[] {
 			new SEventData(
-				(int)EEventType.RoomOut,
+				(int)ESysEvent.PartyRoleOut,
 				this.OnPartyRoleOut),
 		};
 	}
@@ -60,7 +59,7 @@ public class CPartyInterUISys : CGameSystem {
 		mInterUICtrl.Hide();
 
 		// 通知Role重置Priority
-		CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EEventType.PartyUIClose));
+		CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.PartyInterUILeave));
 	}
 
 	#region initialize & release
@@ -87,7 +86,7 @@ public class CPartyInterUISys : CGameSystem {
 	private void InitialGiftItems() {
 		var iconLoadReqList = new CLoadReqList();
 		var table = CGameSystem.RecordSys.LoadTable<ResCfgType>(
-			(int)RecordType.ROOMACTION_CLIENT);
+			CRecordMgrSys.cIdxRoomAction);
 		for (int i = 0; i < table.Count; i++) {
 			var desc = table.GetRecord(i);
 			// Only type 2 rows are gifts; list order matches load order, which the icon callback
@@ -144,7 +143,7 @@ public class CPartyInterUISys : CGameSystem {
 		for (int i = 0; i < ctrlArray.Length; i++) {
 			// 根据性别关系过滤
 			var record = CGameSystem.RecordSys.GetRecord<ResCfgType>(
-				(int)RecordType.ROOMACTION_CLIENT,
+				CRecordMgrSys.cIdxRoomAction,
 				ctrlArray[i].mActionId);
 			if (record == null) {
 				ctrlArray[i].Operable = false;
@@ -178,7 +177,7 @@ public class CPartyInterUISys : CGameSystem {
 		for (int i = 0; i < ctrlArray.Count; i++) {
 			// 根据性别关系过滤
 			var record = CGameSystem.RecordSys.GetRecord<ResCfgType>(
-				(int)RecordType.ROOMACTION_CLIENT,
+				CRecordMgrSys.cIdxRoomAction,
 				ctrlArray[i].mActionId);
 			if (record == null) {
 				ctrlArray[i].Operable = false;
@@ -210,7 +209,7 @@ public class CPartyInterUISys : CGameSystem {
 		var sys = CGameRoot.GetGameSystem<CPartyInterSys>();
 		// table & code integrity
 		var desc = CGameSystem.RecordSys.GetRecord<ResCfgType>(
-			(int)RecordType.ROOMACTION_CLIENT, actionId);
+			CRecordMgrSys.cIdxRoomAction, actionId);
 		if (desc == null) {
 			UnityEngine.Debug.LogError(
 				"OnInterOper Invaild ActionId: " + actionId);
@@ -231,7 +230,7 @@ public class CPartyInterUISys : CGameSystem {
 			actionId, mInterChar.Id)
 		);
 		var desc = CGameSystem.RecordSys.GetRecord<ResCfgType>(
-			(int)RecordType.ROOMACTION_CLIENT, actionId);
+			CRecordMgrSys.cIdxRoomAction, actionId);
 		if (desc == null) {
 			return;
 		}

@@ -19,9 +19,9 @@ public class CPartyRoleSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[] {
-            new SEventData((int)csproto.PartyNetMsgCode.CS_NOTIFY_ROOM_INFO, (DGameEventHandle)OnNotifyRoomInfo),
-            new SEventData((int)csproto.PartyNetMsgCode.CS_NOTIFY_ROOM_LOGIN, (DGameEventHandle)OnNotifyRoomLogin),
-            new SEventData((int)csproto.PartyNetMsgCode.CS_NOTIFY_ROOM_LOGOUT, (DGameEventHandle)OnNotifyRoomLogout)
+            new SEventData((int)csprotoMacros.CS_NOTIFY_ROOM_INFO, (DGameEventHandle)OnNotifyRoomInfo),
+            new SEventData((int)csprotoMacros.CS_NOTIFY_ROOM_LOGIN, (DGameEventHandle)OnNotifyRoomLogin),
+            new SEventData((int)csprotoMacros.CS_NOTIFY_ROOM_LOGOUT, (DGameEventHandle)OnNotifyRoomLogout)
         };
     }
 
@@ -32,7 +32,7 @@ public class CPartyRoleSys : CGameSystem
 
         // Clamps the server count to 0..PT_MAX_PARTNER_NUM so indexing astPartnerList never goes
         // past the fixed array; a count of 200 with a cap of 50 reads 50 entries.
-        var num = Mathf.Max(0, Mathf.Min((int)csproto.PartyConst.PT_MAX_PARTNER_NUM, (int)msg.bPartnerNum));
+        var num = Mathf.Max(0, Mathf.Min((int)csprotoMacros.MAX_PARTNER_NUM, (int)msg.bPartnerNum));
         Debug.Log("OnNotifyRoomInfo num: " + num);
 
         for (var i = 0; i < num; ++i)
@@ -71,7 +71,7 @@ public class CPartyRoleSys : CGameSystem
         var role = new CPartyRole(partnerInfo, false);
         mRoleMap.Add(role.mId, role);
 
-        var evt = new CGameEvent((int)EGameEvent.GE_PartyRoleIn, role.mId);
+        var evt = new CGameEvent((int)ESysEvent.PartyRoleIn, role.mId);
         EventMgr.TriggerEvent(evt);
         return true;
     }
@@ -84,7 +84,7 @@ public class CPartyRoleSys : CGameSystem
 
         // The event is raised before the role is removed, so a handler can still look the role up
         // through GetRole.
-        var evt = new CGameEvent((int)EGameEvent.GE_PartyRoleIn, logoutId);
+        var evt = new CGameEvent((int)ESysEvent.PartyRoleOut, logoutId);
         EventMgr.TriggerEvent(evt);
 
         // An unknown logout id is ignored after the event has been raised.

@@ -1,4 +1,3 @@
-using strGameConst;
 using UnityEngine;
 
 internal class CPlatformSys : CGameSystem

@@ -1,5 +1,4 @@
 using System;
-using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
@@ -27,12 +26,12 @@ public class CPlayStartNet : CGameSystem
     public void RhythmStart(ushort floorId, ulong[] friends, DStartCallBack callBack)
     {
         // Also passed with the UpdateBGM event once the server accepts the start.
-        mGameType = (SByte)((int)EPlayOpenType.RhythmOpen);
+        mGameType = (SByte)((int)csproto.csprotoMacros.CS_STAGE_GAME_RHYTHM);
         mFloorId = floorId;
         mFriends = friends;
 
         // No floor record means no request is sent and the callback is never called.
-        var rd = RecordSys.GetRecord<ResTable.ResRhythmFloorInfo>((ushort)ETableID.RhythmFloorInfo, floorId);
+        var rd = RecordSys.GetRecord<ResTable.ResRhythmFloorInfo>(CRecordMgrSys.cIdxRhythmFloor, floorId);
         if (rd == null) return;
         var songId = rd.iSongID;
 
@@ -40,12 +39,12 @@ public class CPlayStartNet : CGameSystem
         var hs = CGameRoot.GetGameSystem<CHistoryScoreSys>();
         // The high score comes back asynchronously, so RhythmCurHistoryScore holds the previous
         // value until this reply arrives.
-        hs.GetSongHighScore(songId, (int)EPlayOpenType.RhythmOpen, (int songId1,csproto.CSResGetSongHighScore score) => {
+        hs.GetSongHighScore(songId, (int)csproto.csprotoMacros.CS_STAGE_GAME_RHYTHM, (int songId1,csproto.CSResGetSongHighScore score) => {
             mRhythmCurHistoryScore = score.iHighScore;
         });
         var cfs = CGameRoot.GetGameSystem<CRhythmFloorSys>();
         var msg = new csproto.CSMsgReqBody();
-        msg.construct((UInt32)csproto.cs_cmd_id.CMDID_STARTRHYTHMFLOOR);
+        msg.construct((int)csproto.csprotoMacros.CS_REQ_START_RHYTHM_FLOOR);
         // The floor sent is the one CRhythmFloorSys is playing, not the floorId argument; only the
         // song lookup uses floorId.
         msg.stStartRhythmFloor.wFloorID = (ushort)cfs.CurPlayingFloorId;
@@ -61,7 +60,7 @@ public class CPlayStartNet : CGameSystem
         if (rLog != null) rLog.BeginRhythm();
         // On a failed send the callback is never called, so callers must not wait on it for that
         // case.
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((UInt32)csproto.cs_cmd_id.CMDID_STARTRHYTHMFLOOR, msg, (UInt32)csproto.cs_cmd_id.CMDID_STARTRHYTHMFLOOR_RES, (bool success, CNetSysEvent netEvt) =>
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_START_RHYTHM_FLOOR, msg, (int)csproto.csprotoMacros.CS_RES_START_RHYTHM_FLOOR, (bool success, CNetSysEvent netEvt) =>
         {
             if (success)
             {
@@ -81,7 +80,7 @@ public class CPlayStartNet : CGameSystem
                 attrSys.SetData(resbody.wMiss2Great,resbody.wGreat2Perfect,resbody.wComboLimit,resbody.dwComboAdd);
 
                 var eventMgr = CGameRoot.GetGameSystem<CEventMgr>();
-                eventMgr.TriggerEvent(new CGameEvent((int)EGameEvent.UpdateBGM, (int)mGameType));
+                eventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.UpdateBGM, (int)mGameType));
                 //加载轨道数据
                 var trackLoader = CGameRoot.GetGameSystem<CTrackDataLoader>();
                 trackLoader.SetSong((UInt32)songId);
@@ -115,7 +114,7 @@ public class CPlayStartNet : CGameSystem
 
     public void SongStart(UInt16 songId, ulong[] friends, DStartCallBack callBack)
     {
-        mGameType = (SByte)((int)EPlayOpenType.SongOpen);
+        mGameType = (SByte)((int)csproto.csprotoMacros.CS_STAGE_GAME_VOICE);
         mSongId = songId;
         mFriends = friends;
 
@@ -123,12 +122,12 @@ public class CPlayStartNet : CGameSystem
         var hs = CGameRoot.GetGameSystem<CHistoryScoreSys>();
         // Asynchronous like the rhythm case, so SoundCurHistoryScore may still hold the old value
         // when loading starts.
-        hs.GetSongHighScore(songId, (int)EPlayOpenType.SongOpen, (int songId1, csproto.CSResGetSongHighScore score) => {
+        hs.GetSongHighScore(songId, (int)csproto.csprotoMacros.CS_STAGE_GAME_VOICE, (int songId1, csproto.CSResGetSongHighScore score) => {
             mSoundCurHistoryScore = score.iHighScore;
         });
         //向服务器请求歌曲数据的接口
         var msg = new csproto.CSMsgReqBody();
-        msg.construct((UInt32)csproto.cs_cmd_id.CMDID_STARTVOICESTAGE);
+        msg.construct((int)csproto.csprotoMacros.CS_REQ_START_VOICE_STAGE);
         msg.stStartVoiceStage.iSongResID = mSongId;
         int dance = Mathf.Min(mFriends.Length, 2);
         msg.stStartVoiceStage.stDancer.wDanceCount = (ushort)(dance);
@@ -136,7 +135,7 @@ public class CPlayStartNet : CGameSystem
         {
             msg.stStartVoiceStage.stDancer.DanceFriend[i] = mFriends[i];
         }
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((UInt32)csproto.cs_cmd_id.CMDID_STARTVOICESTAGE, msg, (UInt32)csproto.cs_cmd_id.CMDID_STARTVOICESTAGE_RES, (bool success, CNetSysEvent netEvt) =>
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_START_VOICE_STAGE, msg, (int)csproto.csprotoMacros.CS_RES_START_VOICE_STAGE, (bool success, CNetSysEvent netEvt) =>
         {
 			if (success)
             {
@@ -152,7 +151,7 @@ public class CPlayStartNet : CGameSystem
                 attrSys.SetSoundData(resbody.iAttrAddScore);
 
                 CEventMgr eventMgr = CGameRoot.GetGameSystem<CEventMgr>();
-                eventMgr.TriggerEvent(new CGameEvent((int)EGameEvent.UpdateBGM, (int)mGameType));
+                eventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.UpdateBGM, (int)mGameType));
 
                 // Loads the song id the server returned, which is not always the requested one.
                 SongStart((UInt32)netEvt.mMsg.stBody.stStartVoiceStage.iSongResID);

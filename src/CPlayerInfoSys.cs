@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using csproto;
-using ProtoBuf;
 
 public class CPlayerInfoSys : CGameSystem
 {
@@ -121,23 +120,23 @@ public class CPlayerInfoSys : CGameSystem
     {
         return new SEventData[]
             {
-				new SEventData(NetDefine.SC_HomePage, new DGameEventHandle(NetResponse_HomePage) ),
-                new SEventData(NetDefine.SC_SongDetail, new DGameEventHandle(NetResponse_SongDetail)),
-				new SEventData(NetDefine.SC_SetLeadingSongResult, new DGameEventHandle(NetResponse_SetLeadingSong)),
-                new SEventData(NetDefine.SC_DelLeadingSongResult, new DGameEventHandle(NetResponse_DeleteLeadingSong)),
-                new SEventData(NetDefine.SC_FollowerDetail, new DGameEventHandle(NetResponse_FollowerDetail)),
-                new SEventData(NetDefine.SC_FollowerList, new DGameEventHandle(NetResponse_FollowerList)),
-				new SEventData(NetDefine.SC_FollowPlayer, new DGameEventHandle(NetResponse_FollowBtn)),
-				new SEventData(NetDefine.SC_UnFollowPlayer, new DGameEventHandle(NetResponse_UnFollowBtn)),
+				new SEventData(csprotoMacros.CS_RES_HOME_PAGE, new DGameEventHandle(NetResponse_HomePage) ),
+                new SEventData(csprotoMacros.CS_RES_HOMEPAGE_SONG_DETAIL, new DGameEventHandle(NetResponse_SongDetail)),
+				new SEventData(csprotoMacros.CS_RES_HOMEPAGE_SET_LEADING_SONG, new DGameEventHandle(NetResponse_SetLeadingSong)),
+                new SEventData(csprotoMacros.CS_RES_HOMEPAGE_DEL_LEADING_SONG, new DGameEventHandle(NetResponse_DeleteLeadingSong)),
+                new SEventData(csprotoMacros.CS_RES_HOMEPAGE_GET_FOLLOWERS_DETAIL, new DGameEventHandle(NetResponse_FollowerDetail)),
+                new SEventData(csprotoMacros.CS_RES_HOMEPAGE_GET_FOLLOWERS_LIST, new DGameEventHandle(NetResponse_FollowerList)),
+				new SEventData(csprotoMacros.CS_RES_HOMEPAGE_FOLLOW_PLAYER, new DGameEventHandle(NetResponse_FollowBtn)),
+				new SEventData(csprotoMacros.CS_RES_HOMEPAGE_UNFOLLOW_PLAYER, new DGameEventHandle(NetResponse_UnFollowBtn)),
                 new SEventData(10020, new DGameEventHandle(NetResponse_GetPopValue)),
-                new SEventData(NetDefine.SC_NotifyPopularity, new DGameEventHandle(NetResponse_NotfyPopularity)),                
+                new SEventData(csprotoMacros.CS_NOTIFY_POPULARITY_INFO, new DGameEventHandle(NetResponse_NotfyPopularity)),                
            };
     }
 
     public void NetRequest_HomePage(ulong uId)
     {
         CSMsgReqBody msg = new CSMsgReqBody();
-        msg.construct(csMsgId.CS_HomePage);
+        msg.construct(csprotoMacros.CS_REQ_HOME_PAGE);
         msg.stHomepage.ullPlayerGID = uId;
     }
 	
@@ -218,9 +217,9 @@ public class CPlayerInfoSys : CGameSystem
         CSMsgReqBody msgReq = new CSMsgReqBody();
         if (null != msgReq)
         {
-            msgReq.construct(csMsgId.CS_DeleteSong);
+            msgReq.construct(csprotoMacros.CS_REQ_HOMEPAGE_DELETE_SONG);
             msgReq.stDeleteSong.ullSongGID = ulSongID;
-            CGameRoot.GetGameSystem<CNetSys>().SendMsg(msgReq, csMsgId.CS_DeleteSong);
+            CGameRoot.GetGameSystem<CNetSys>().SendMsg(msgReq, csprotoMacros.CS_REQ_HOMEPAGE_DELETE_SONG);
         }
     }
     #region Section
@@ -253,11 +252,11 @@ public class CPlayerInfoSys : CGameSystem
     public void NetRequest_SetLeadingSong(ulong ulSongId)
     {
         CSMsgReqBody msgReq = new CSMsgReqBody();
-        msgReq.construct(csMsgId.CS_SetLeadingSong);
+        msgReq.construct(csprotoMacros.CS_REQ_HOMEPAGE_SET_LEADING_SONG);
         msgReq.stSetLeadingSong.ullSongGID = ulSongId;
 
-        ReConnectSys.SendGuaranteedMsg(csMsgId.CS_SetLeadingSong, msgReq,
-            csMsgId.SC_SetLeadingSongResult, null);
+        ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_HOMEPAGE_SET_LEADING_SONG, msgReq,
+            csprotoMacros.CS_RES_HOMEPAGE_SET_LEADING_SONG, null);
     }
 
     bool NetResponse_DeleteLeadingSong(IEvent evt)
@@ -289,10 +288,10 @@ public class CPlayerInfoSys : CGameSystem
     public void NetRequest_DeleteLeadingSong(ulong ulSongId)
     {
         CSMsgReqBody msgReq = new CSMsgReqBody();
-        msgReq.construct(csMsgId.CS_DelLeadingSong);
+        msgReq.construct(csprotoMacros.CS_REQ_HOMEPAGE_DEL_LEADING_SONG);
         msgReq.stDelLeadingSong.ullSongGID = ulSongId;
-        ReConnectSys.SendGuaranteedMsg(csMsgId.CS_DelLeadingSong, msgReq,
-            csMsgId.SC_DelLeadingSongResult, null);
+        ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_HOMEPAGE_DEL_LEADING_SONG, msgReq,
+            csprotoMacros.CS_RES_HOMEPAGE_DEL_LEADING_SONG, null);
     }
 
     public void NetRequest_ExpendLeadingSong()
@@ -303,9 +302,9 @@ public class CPlayerInfoSys : CGameSystem
         }
 
         CSMsgReqBody msgReq = new CSMsgReqBody();
-        msgReq.construct(NetDefine.CS_ExpandLeadingSongLimit);
-        ReConnectSys.SendGuaranteedMsg(NetDefine.CS_ExpandLeadingSongLimit, msgReq,
-            NetDefine.SC_ExpandLeadingSongLimit, delegate(bool success, CNetSysEvent netEvt)
+        msgReq.construct(csprotoMacros.CS_REQ_HOMEPAGE_EXPAND_LEADING_SONG_LIMIT);
+        ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_HOMEPAGE_EXPAND_LEADING_SONG_LIMIT, msgReq,
+            csprotoMacros.CS_RES_HOMEPAGE_EXPAND_LEADING_SONG_LIMIT, delegate(bool success, CNetSysEvent netEvt)
             {
                 // This callback reads the reply without checking success, unlike the upload
                 // version below.
@@ -329,9 +328,9 @@ public class CPlayerInfoSys : CGameSystem
         }
 
         CSMsgReqBody msgReq = new CSMsgReqBody();
-        msgReq.construct(NetDefine.CS_ExpandUploadSongLimit);
-        ReConnectSys.SendGuaranteedMsg(NetDefine.CS_ExpandUploadSongLimit, msgReq,
-            NetDefine.SC_ExpandUploadSongLimit, delegate(bool success, CNetSysEvent netEvt)
+        msgReq.construct(csprotoMacros.CS_REQ_HOMEPAGE_EXPAND_SONG_UPLOAD_LIMIT);
+        ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_HOMEPAGE_EXPAND_SONG_UPLOAD_LIMIT, msgReq,
+            csprotoMacros.CS_RES_HOMEPAGE_EXPAND_SONG_UPLOAD_LIMIT, delegate(bool success, CNetSysEvent netEvt)
             {
                 if (success)
                 {
@@ -356,26 +355,26 @@ public class CPlayerInfoSys : CGameSystem
         }
 
         CSMsgReqBody msg = new CSMsgReqBody();
-        msg.construct(csMsgId.CS_SongDetail);
+        msg.construct(csprotoMacros.CS_REQ_HOMEPAGE_SONG_DETAIL);
         // The count is cast to a byte, so lists longer than 255 wrap around; callers should keep
         // to MAX_REQ_DETAIL_COUNT.
         msg.stSongDetail.bCount = (byte)songList.Count;
         msg.stSongDetail.SongGIDList = songList.ToArray();
         msg.stSongDetail.ullPlayerGID = CurPlayer.id;
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(msg, csMsgId.CS_SongDetail);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(msg, csprotoMacros.CS_REQ_HOMEPAGE_SONG_DETAIL);
         Debug.Log("Req Song Detail Count:" + songList.Count);
     }
 
     public void NetRequest_ReqSongDetailAndWaiting(List<ulong> songList, ulong uPlayerId,DMsgReceiveCallback callback)
     {
         CSMsgReqBody msg = new CSMsgReqBody();
-        msg.construct(csMsgId.CS_SongDetail);
+        msg.construct(csprotoMacros.CS_REQ_HOMEPAGE_SONG_DETAIL);
         msg.stSongDetail.bCount = (byte)songList.Count;
         msg.stSongDetail.SongGIDList = songList.ToArray();
         msg.stSongDetail.ullPlayerGID = uPlayerId;
 
-        ReConnectSys.SendGuaranteedMsg(csMsgId.CS_SongDetail, msg,
-                    csMsgId.SC_SongDetail,delegate(bool bSucess,CNetSysEvent netEvt)
+        ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_HOMEPAGE_SONG_DETAIL, msg,
+                    csprotoMacros.CS_RES_HOMEPAGE_SONG_DETAIL,delegate(bool bSucess,CNetSysEvent netEvt)
                     {
                         if (callback != null)
                         {
@@ -389,16 +388,16 @@ public class CPlayerInfoSys : CGameSystem
     public void NetRequest_FollowingDetail()
     {
         CSMsgReqBody msg = new CSMsgReqBody();
-        msg.construct(NetDefine.CS_FollowingDetail);        
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(msg, NetDefine.CS_FollowingDetail);
+        msg.construct(csprotoMacros.CS_REQ_HOMEPAGE_GET_FOLLOWING_DETAIL);        
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(msg, csprotoMacros.CS_REQ_HOMEPAGE_GET_FOLLOWING_DETAIL);
         Debug.Log("NetRequest_FollowingDetail");
     }
 
     public void NetRequest_FollowerDetail()
     {
         CSMsgReqBody msg = new CSMsgReqBody();
-        msg.construct(NetDefine.CS_FollowerDetail);
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(msg, NetDefine.CS_FollowerDetail);
+        msg.construct(csprotoMacros.CS_REQ_HOMEPAGE_GET_FOLLOWERS_DETAIL);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(msg, csprotoMacros.CS_REQ_HOMEPAGE_GET_FOLLOWERS_DETAIL);
         Debug.Log("NetRequest_FollowerDetail");
     }
 
@@ -420,9 +419,9 @@ public class CPlayerInfoSys : CGameSystem
         }
 
         CSMsgReqBody msg = new CSMsgReqBody();
-        msg.construct(NetDefine.CS_FollowPlayer);
+        msg.construct(csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER);
 		msg.stFollowPlayer.ullPlayerGID = m_CurPlayer.id;
-        ReConnectSys.SendGuaranteedMsg(NetDefine.CS_FollowPlayer, msg, NetDefine.SC_FollowPlayer, null);
+        ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER, msg, csprotoMacros.CS_RES_HOMEPAGE_FOLLOW_PLAYER, null);
         Debug.Log("NetRequest_FollowBtn:"+m_CurPlayer.id);
     }
 	
@@ -484,9 +483,9 @@ public class CPlayerInfoSys : CGameSystem
             return;
         }
         CSMsgReqBody msg = new CSMsgReqBody();
-        msg.construct(NetDefine.CS_UnFollowPlayer);
+        msg.construct(csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER);
         msg.stUnFollowPlayer.ullPlayerGID = id;
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(msg, NetDefine.CS_UnFollowPlayer);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(msg, csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER);
         Debug.Log("NetRequest_UnFollowBtn:" + m_CurPlayer.id);
     }
 	
@@ -539,23 +538,23 @@ public class CPlayerInfoSys : CGameSystem
     public void NetRequest_PlatformInfo(ulong[] fans)
     {
         CSMsgReqBody msg = new CSMsgReqBody();
-        msg.construct(NetDefine.GC_GETPLATFORMINFO);
+        msg.construct(csprotoMacros.CS_REQ_GET_PLATFORM_INFO);
         // Each id is written into a fixed request array, so the number of ids must fit its size.
         msg.stGetPlatformInfo.iPlayerNum = fans.Length;
         for (int i = 0; i < fans.Length; ++i)
         {
             msg.stGetPlatformInfo.PlayerGID[i] = fans[i];
         }
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(msg, NetDefine.GC_GETPLATFORMINFO);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(msg, csprotoMacros.CS_REQ_GET_PLATFORM_INFO);
     }
 
     public void NetRequest_GetPopValue(ulong gid, byte type)
     {
         CSMsgReqBody msg = new CSMsgReqBody();
-        msg.construct(NetDefine.GC_GETASYNVALUE);
+        msg.construct(csprotoMacros.CS_REQ_GET_ASYNVALUE);
         msg.stGetAsynValue.ullPlayerGID = gid;
         msg.stGetAsynValue.bType = type;
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(msg, NetDefine.GC_GETASYNVALUE);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(msg, csprotoMacros.CS_REQ_GET_ASYNVALUE);
         Debug.Log( "NetRequest_GetPopValue");
     }
 
@@ -621,7 +620,7 @@ public class CPlayerInfoSys : CGameSystem
     public void NetRequest_GetWearInfo(List<ulong> playerIDList)
     {
         CSMsgReqBody msg = new CSMsgReqBody();
-        msg.construct(csMsgId.CS_GetWearInfo);
+        msg.construct(csprotoMacros.CS_REQ_GET_WEAR_INFO);
         // Caps the ids at the request array size; any extra ids are dropped silently.
         int playerCount = Math.Min(msg.stGetWearInfo.PlayerGID.Length, playerIDList.Count);
 
@@ -632,7 +631,7 @@ public class CPlayerInfoSys : CGameSystem
 
         msg.stGetWearInfo.iPlayerNum = playerCount;
 
-        ReConnectSys.SendGuaranteedMsg(csMsgId.CS_GetWearInfo, msg, csMsgId.SC_GetWearInfo, delegate(bool success, CNetSysEvent netEvt)
+        ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_GET_WEAR_INFO, msg, csprotoMacros.CS_RES_GET_WEAR_INFO, delegate(bool success, CNetSysEvent netEvt)
         {
             if (success)
             {
@@ -1132,7 +1131,7 @@ public class CPlayerInfoSys : CGameSystem
 
         for (int i = 0; i < player.mEquipList.Count; ++i)
         {
-            ResTable.AvatarConfig_Client info = RecordSys.GetRecord<ResTable.AvatarConfig_Client>((int)ResTable.eResAvatar_C.dwAvatarResID, player.mEquipList[i]);
+            ResTable.AvatarConfig_Client info = RecordSys.GetRecord<ResTable.AvatarConfig_Client>(CRecordMgrSys.cIdxAvatar, player.mEquipList[i]);
             if (null != info)
             {
                 if ((byte)CommonEnum.Sex.Male == info.bSex)
@@ -1301,7 +1300,7 @@ public class CPlayerInfoSys : CGameSystem
 
     private void ExpendUploadSpaceCallBack(EBuyPropDlgBtnType btnType)
     {
-        if (btnType == EBuyPropDlgBtnType.eType_OK)
+        if (btnType == EBuyPropDlgBtnType.Yes)
         {
             NetRequest_ExpendUploadSong();
         }
@@ -1333,7 +1332,7 @@ public class CPlayerInfoSys : CGameSystem
 
     private void ExpendLeadingSongCallback(EBuyPropDlgBtnType btnType)
     {
-        if (btnType == EBuyPropDlgBtnType.eType_OK)
+        if (btnType == EBuyPropDlgBtnType.Yes)
         {
             NetRequest_ExpendLeadingSong();
         }

@@ -17,7 +17,7 @@ public class CPopNoticeSys : CGameSystem
     {
         return new SEventData[]
 		{
-            new SEventData(EEvent.Net_OnGameSvrResponse_LogicLogin, OnAccountLogin),
+            new SEventData(csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnAccountLogin),
 		};
     }
 
@@ -102,7 +102,7 @@ public class CPopNoticeSys : CGameSystem
 
     private void FinishNotice()
     {
-        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EEvent.LoginMsg_Over));
+        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.LoginNoticeOver));
     }
 
     public IEnumerator ShowLoginNotice()

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using csvmap;
 using csproto;
 
 // 断线重连系统

@@ -207,7 +207,7 @@ public class CRecordMgrSys : CGameSystem
             reqList.Release();
 
             //1表刷新完毕
-            CGameEvent gameEvent = new CGameEvent((int)EResTableReload.Table1Reload);
+            CGameEvent gameEvent = new CGameEvent((int)ESysEvent.TableLoaded);
             // Fired only after all tables are in place, so listeners can read any of them.
             EventMgr.TriggerEvent(gameEvent);
         }
@@ -334,7 +334,7 @@ public class CRecordMgrSys : CGameSystem
 /// <summary>
 /// Holds one table's rows both in file order (mItemList) and keyed by id (mItemMap).
 /// </summary>
-public class RecordTable<T> where T : tsf4g_csharp_interface, new()
+public partial class RecordTable<T> where T : tsf4g_csharp_interface, new()
 {
     const int cHeadsize = 140;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using ProtoTable;
 
 public class CRecordSaveHelper : CGameSystem
 {
@@ -94,7 +93,7 @@ public class CRecordSaveHelper : CGameSystem
     IEnumerator UpdateSaveProgress(string strFilePath)
     {
         CMaskSys maskSys = CGameRoot.GetGameSystem<CMaskSys>();
-        maskSys.ShowMask(CMaskSys.EMaskType.Percent);
+        maskSys.ShowMask(1);
         maskSys.SetDescribe("正在保存作品！");
         int nPer = 0;
         for (int i = 0; i < 600; i++)//等待5分钟，若还不成功就算保存失败吧

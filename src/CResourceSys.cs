@@ -410,7 +410,7 @@ public class CResourceSys : CGameSystem {
             loadReq.LoadDone();
         } else if(loadReq.mLoadState == ELoadState.WebLoading) {
             loadReq.mLoadState = ELoadState.UserCancel;
-        } else if(loadReq.mLoadState == ELoadState.Init || loadReq.mLoadState == ELoadState.WebDownLoadError || loadReq.mLoadState == ELoadState.WebLoadError 
+        } else if(loadReq.mLoadState == ELoadState.None || loadReq.mLoadState == ELoadState.WebDownLoadError || loadReq.mLoadState == ELoadState.WebLoadError 
             || loadReq.mLoadState == ELoadState.CacheLoadError) {
             loadReq.HaveError = true;
             loadReq.Error = ELoadReqError.UserCancel;

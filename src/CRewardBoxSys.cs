@@ -67,8 +67,8 @@ public class CRewardBoxSys : CGameSystem
                 onClose();
             }
 
-            // Invalid means stay in the current state once the box is closed.
-            if (mGotoState != EStateType.Invalid)
+            // None means stay in the current state once the box is closed.
+            if (mGotoState != EStateType.None)
             {
                 CGameRoot.SwitchToState(mGotoState);
             }

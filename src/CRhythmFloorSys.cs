@@ -696,7 +696,7 @@ public class CRhythmFloorSys : CGameSystem
 
     public void markBuyDiamondNotEnoughCallBack(EMsgBoxBtnType btnType, bool hideByCode)
     {
-        if (btnType == EMsgBoxBtnType.Btn_OK)
+        if (btnType == EMsgBoxBtnType.Yes)
         {
             CGameRoot.GetGameSystem<BuyTokenSys>().Show(ETokenType.BuyDiamond);
         }

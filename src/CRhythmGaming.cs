@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
@@ -26,11 +25,11 @@ public class CRhythmGaming : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData((int)EGameEvent.GamePause, OnGamePause),
-            new SEventData((int)EGameEvent.AwakeFromPauseStart, OnAwakeFromPauseStart),
-            new SEventData((int)EGameEvent.RhythmDead, OnRhythmDead),
-            new SEventData((int)EGameEvent.RhythmTrackEnd, OnRhythmTrackEnd),
-            new SEventData((int)EGameEvent.ExitMsgBoxShow, OnExitMsgBoxShow),
+            new SEventData((int)ESysEvent.GamePause, OnGamePause),
+            new SEventData((int)ESysEvent.AwakeFromPauseStart, OnAwakeFromPauseStart),
+            new SEventData((int)ESysEvent.RhythmDead, OnRhythmDead),
+            new SEventData((int)ESysEvent.RhythmTrackEnd, OnRhythmTrackEnd),
+            new SEventData((int)ESysEvent.ExitMsgBoxShow, OnExitMsgBoxShow),
         };
     }
 
@@ -366,14 +365,14 @@ public class CRhythmGaming : CGameSystem
         var msg = new csproto.CSMsgReqBody();
 
         //请求复活倒计时的接口
-        msg.construct((UInt32)csproto.cs_cmd_id.CMDID_RHYTHMFLOORRELIVEINFO);
+        msg.construct((int)csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE_INFO);
         msg.stRhythmFloorReliveInfo.wFloorID = (ushort)floorSys.CurPlayingFloorId;
 
         var reliveInfo = (csproto.CSResRhythmFloorReliveInfo)null;
         // The coroutine polls this flag every frame until the server reply arrives.
         var receive = false;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((UInt32)csproto.cs_cmd_id.CMDID_RHYTHMFLOORRELIVEINFO, msg,
-        (UInt32)csproto.cs_cmd_id.CMDID_RHYTHMFLOORRELIVEINFO_RES, (bool success, CNetSysEvent netEvt1) =>
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE_INFO, msg,
+        (int)csproto.csprotoMacros.CS_RES_RHYTHM_FLOOR_RELIVE_INFO, (bool success, CNetSysEvent netEvt1) =>
         {
             receive = true;
 
@@ -441,10 +440,10 @@ public class CRhythmGaming : CGameSystem
         if (selectYes)
         {
             var reliveMsg = new csproto.CSMsgReqBody();
-            reliveMsg.construct((UInt32)csproto.cs_cmd_id.CMDID_RHYTHMFLOORRELIVE);
+            reliveMsg.construct((int)csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE);
             reliveMsg.stRhythmFloorRelive.wFloorID = (ushort)floorSys.CurPlayingFloorId;
-            CGameSystem.ReConnectSys.SendGuaranteedMsg((UInt32)csproto.cs_cmd_id.CMDID_RHYTHMFLOORRELIVE, reliveMsg,
-            (UInt32)csproto.cs_cmd_id.CMDID_RHYTHMFLOORRELIVE_RES, (bool success, CNetSysEvent netEvt1) =>
+            CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE, reliveMsg,
+            (int)csproto.csprotoMacros.CS_RES_RHYTHM_FLOOR_RELIVE, (bool success, CNetSysEvent netEvt1) =>
             {
                 // This reply is not waited on; the coroutine ends after sending.
                 receive = true;

@@ -1221,7 +1221,7 @@ public class CRhythmGamingCore : CGameSystem, IDataEditSupportor, ITimingable
         mMaxCombo = 641;
         mHitResultCnt[(int)ERhyHitResult.Prefect] = 99;
         mHitResultCnt[(int)ERhyHitResult.Great] = 11;
-        mHitResultCnt[(int)ERhyHitResult.Good] = 19;
+        mHitResultCnt[(int)ERhyHitResult.Amazing] = 19;
         mHitResultCnt[(int)ERhyHitResult.Miss] = 9;
         mEval = ERhythmEvalType.SSS;
     }

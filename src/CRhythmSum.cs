@@ -226,7 +226,7 @@ public class CRhythmSumNet : CGameSystem
                 }
                   
                 //节奏流历史充入    
-                ResTable.ResRhythmFloorInfo rhythmData = RecordSys.GetRecord<ResTable.ResRhythmFloorInfo>((int)ESys.RhythmFloorInfo, mNetFinishData.wFloorID);
+                ResTable.ResRhythmFloorInfo rhythmData = RecordSys.GetRecord<ResTable.ResRhythmFloorInfo>(CRecordMgrSys.cIdxRhythmFloor, mNetFinishData.wFloorID);
                 if (rhythmData != null)
                 {
                     int songID = rhythmData.iSongID;

@@ -1,5 +1,4 @@
 using csproto;
-using ResData;
 using System;
 using System.Collections.Generic;
 using ResTable;

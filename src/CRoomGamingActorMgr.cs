@@ -1,10 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ProCommon;
 using csproto;
-using SPKT;
-using ResData;
 using System.Linq;
 using System.Xml.Serialization;
 using ResTable;

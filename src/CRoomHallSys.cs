@@ -40,9 +40,9 @@ public class CRoomHallSys : CGameSystem
 		// re-entered and the room list fetched again on the new server.
 		SEventData[] events = new SEventData [] {
 			//注册网络事件
-			new SEventData((int)csproto.grouped_msgid_t.ID_MSG_DATATRANS_GROUPED_LOGIN, OnNetResponse_AccountLogin),
-			new SEventData((int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_INVITE_PLAYER_REQ, NetNotify_Player_Beinvite),
-			new SEventData((int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_ACC_INVITE_PLAYER_REQ, NetRes_Accept_Player_Invite)
+			new SEventData((int)csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnNetResponse_AccountLogin),
+			new SEventData((int)csproto.csprotoMacros.CS_NOTIFY_PLAYER_BEINVITE, NetNotify_Player_Beinvite),
+			new SEventData((int)csproto.csprotoMacros.CS_RES_ACCEPT_PLAYER_INVITE, NetRes_Accept_Player_Invite)
 		};
 		
 		return events;
@@ -80,7 +80,7 @@ public class CRoomHallSys : CGameSystem
 		{
 			// While the hall tutorial step is enabled, no room list is requested and no enter-hall
 			// message is sent. The tutorial room is created offline by ReqCreateRoomNoNet instead.
-			bNewBee = sysGuider.m_bIsEnable[(int)EGuiderStep.RoomHallStep];
+			bNewBee = sysGuider.m_bIsEnable[(int)EGuiderType.ERoomHallGuider];
 		}
 
 		// 通知界面监听事件
@@ -320,7 +320,7 @@ public class CRoomHallSys : CGameSystem
 	void OnBtnClick_CreateRoom(GameObject click)
 	{
 		GuiderSys sysGuider = CGameRoot.GetGameSystem<GuiderSys>();
-        if(sysGuider != null && sysGuider.m_bIsShowing[(int)EGuiderStep.RoomHallStep] && sysGuider.m_curGuiderUI != null)
+        if(sysGuider != null && sysGuider.m_bIsShowing[(int)EGuiderType.ERoomHallGuider] && sysGuider.m_curGuiderUI != null)
         {
             RoomHall_GuiderUICtrl guiderUICtrl = sysGuider.m_curGuiderUI.GetComponent<RoomHall_GuiderUICtrl>();
             if(guiderUICtrl != null)
@@ -375,7 +375,7 @@ public class CRoomHallSys : CGameSystem
         bool bGuider = false;
         GuiderSys sysGuider = CGameRoot.GetGameSystem<GuiderSys>();
         // During the tutorial the confirm creates a local room without any network request.
-        if(sysGuider != null && sysGuider.m_bIsShowing[(int)EGuiderStep.RoomHallStep])
+        if(sysGuider != null && sysGuider.m_bIsShowing[(int)EGuiderType.ERoomHallGuider])
         {
             bGuider = true;
             if(sysGuider.m_curGuiderUI != null)
@@ -458,13 +458,13 @@ public class CRoomHallSys : CGameSystem
 	{
 		string strCutName = CUtility.GetCutString(strName);
 		csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-		reqBody.construct((int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_CREATE_ROOM_REQ);
+		reqBody.construct((int)csproto.csprotoMacros.CS_REQ_NEW_CREATE_ROOM);
 		CUtility.StringToTdrBytes(reqBody.stCreateRoom.szRoomName, strCutName);
 		CUtility.StringToTdrBytes(reqBody.stCreateRoom.szPasswd, strPassword);
 
 		CGameSystem.ReConnectSys.SendGuaranteedMsg(
-			(int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_CREATE_ROOM_REQ, reqBody,
-			(int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_CREATE_ROOM_RSP,
+			(int)csproto.csprotoMacros.CS_REQ_NEW_CREATE_ROOM, reqBody,
+			(int)csproto.csprotoMacros.CS_RES_NEW_CREATE_ROOM,
 			(success, netEvt) => {
 				// The SysEnabled check drops responses that arrive after the hall was left,
 				// because m_RoomHallCtrl is null by then.
@@ -529,7 +529,7 @@ public class CRoomHallSys : CGameSystem
 	void ReqJoinRoom(uint uRoomID, string strPassword = null)
 	{
 		csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-		reqBody.construct((int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_JOIN_ROOM_REQ);
+		reqBody.construct((int)csproto.csprotoMacros.CS_REQ_NEW_JOIN_ROOM);
 		// Room ID 0 is the quick-start request (see OnBtnClick_QuickStart).
 		reqBody.stJoinRoom.dwRoomNum = uRoomID;
         
@@ -540,8 +540,8 @@ public class CRoomHallSys : CGameSystem
 			CUtility.StringToTdrBytes(reqBody.stJoinRoom.szPasswd, strPassword);
 		}
         CGameSystem.ReConnectSys.SendGuaranteedMsg(
-			(int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_JOIN_ROOM_REQ, reqBody,
-			(int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_JOIN_ROOM_RSP,
+			(int)csproto.csprotoMacros.CS_REQ_NEW_JOIN_ROOM, reqBody,
+			(int)csproto.csprotoMacros.CS_RES_NEW_JOIN_ROOM,
 			(success, netEvt) => {
 				// This callback has no SysEnabled check, unlike the others, and it can enter a
 				// waiting room after the hall was left.
@@ -568,13 +568,13 @@ public class CRoomHallSys : CGameSystem
 	void ReqFindJoinRoom(uint roomnum)
 	{
 		csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-		reqBody.construct((int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_SEARCH_ROOM_REQ);
+		reqBody.construct((int)csproto.csprotoMacros.CS_REQ_NEW_SEARCH_ROOM);
 		reqBody.stSearchRoom.dwRoomNum = roomnum;
 
 		// 发送查找房间请求
 		CGameSystem.ReConnectSys.SendGuaranteedMsg(
-			(int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_SEARCH_ROOM_REQ, reqBody,
-			(int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_SEARCH_ROOM_RSP,
+			(int)csproto.csprotoMacros.CS_REQ_NEW_SEARCH_ROOM, reqBody,
+			(int)csproto.csprotoMacros.CS_RES_NEW_SEARCH_ROOM,
 			(success, netEvt) => {
 				if (success && SysEnabled)
 				{
@@ -612,13 +612,13 @@ public class CRoomHallSys : CGameSystem
 	void ReqRoomList()
 	{
 		csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-		reqBody.construct((int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_GET_ROOM_LIST_REQ);
+		reqBody.construct((int)csproto.csprotoMacros.CS_REQ_NEW_GET_ROOMLIST);
 		reqBody.stGetRoomList.bType = 0;	// 目前是不使用的
 
 		// 发送请求
 		CGameSystem.ReConnectSys.SendGuaranteedMsg(
-			(int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_GET_ROOM_LIST_REQ, reqBody,
-			(int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_GET_ROOM_LIST_RSP,
+			(int)csproto.csprotoMacros.CS_REQ_NEW_GET_ROOMLIST, reqBody,
+			(int)csproto.csprotoMacros.CS_RES_NEW_GET_ROOMLIST,
 			(success, netEvt) => {
 				if (success && SysEnabled)
 				{
@@ -744,7 +744,7 @@ public class CRoomHallSys : CGameSystem
 		RoomNodeObj.transform.localRotation = Quaternion.identity;
 		
 		// 房间是否在游戏状态
-		if(stRoomData.bRoomState == (int)EMikeActionConfirm.EMikeActionConfirm_Play)
+		if(stRoomData.bRoomState == (int)csproto.csprotoMacros.E_ROOM_STATE_PLAYING)
 		{
 			RoomNodeCtrl.m_GamingMask.gameObject.SetActive(true);
 			
@@ -805,70 +805,70 @@ public class CRoomHallSys : CGameSystem
 		NodeCtrl.m_Spt_Member4_Forbiden.gameObject.SetActive(false);
 		
 		// 依次判断4个位置显示
-		if(GenderList[0] == (int)EPlayerPositionState.EPlayerPosition_Free)
+		if(GenderList[0] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_EMPTY)
 		{
 			NodeCtrl.m_Spt_Member1_Empty.gameObject.SetActive(true);
 		}
-		else if(GenderList[0] == (int)Defines.ECSPlayerGender.ECPG_Male)      // 和服务器的结尾绑定
+		else if(GenderList[0] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_MALE)      // 和服务器的结尾绑定
 		{
 			NodeCtrl.m_Spt_Member1_Boy.gameObject.SetActive(true);
 		}
-		else if(GenderList[0] == (int)Defines.ECSPlayerGender.ECPG_FeMale)
+		else if(GenderList[0] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_FEMALE)
 		{
 			NodeCtrl.m_Spt_Member1_Girl.gameObject.SetActive(true);
 		}
-		else if(GenderList[0] == (int)EPlayerPositionState.EPlayerPosition_Forbiden)
+		else if(GenderList[0] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_LOCK)
 		{
 			NodeCtrl.m_Spt_Member1_Forbiden.gameObject.SetActive(true);
 		}
 		
-		if(GenderList[1] == (int)EPlayerPositionState.EPlayerPosition_Free)
+		if(GenderList[1] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_EMPTY)
 		{
 			NodeCtrl.m_Spt_Member2_Empty.gameObject.SetActive(true);
 		}
-		else if(GenderList[1] == (int)Defines.ECSPlayerGender.ECPG_Male)      // 和服务器的结尾绑定
+		else if(GenderList[1] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_MALE)      // 和服务器的结尾绑定
 		{
 			NodeCtrl.m_Spt_Member2_Boy.gameObject.SetActive(true);
 		}
-		else if(GenderList[1] == (int)Defines.ECSPlayerGender.ECPG_FeMale)
+		else if(GenderList[1] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_FEMALE)
 		{
 			NodeCtrl.m_Spt_Member2_Girl.gameObject.SetActive(true);
 		}
-		else if(GenderList[1] == (int)EPlayerPositionState.EPlayerPosition_Forbiden)
+		else if(GenderList[1] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_LOCK)
 		{
 			NodeCtrl.m_Spt_Member2_Forbiden.gameObject.SetActive(true);
 		}
 		
-		if(GenderList[2] == (int)EPlayerPositionState.EPlayerPosition_Free)
+		if(GenderList[2] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_EMPTY)
 		{
 			NodeCtrl.m_Spt_Member3_Empty.gameObject.SetActive(true);
 		}
-		else if(GenderList[2] == (int)Defines.ECSPlayerGender.ECPG_Male)      // 和服务器的结尾绑定
+		else if(GenderList[2] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_MALE)      // 和服务器的结尾绑定
 		{
 			NodeCtrl.m_Spt_Member3_Boy.gameObject.SetActive(true);
 		}
-		else if(GenderList[2] == (int)Defines.ECSPlayerGender.ECPG_FeMale)
+		else if(GenderList[2] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_FEMALE)
 		{
 			NodeCtrl.m_Spt_Member3_Girl.gameObject.SetActive(true);
 		}
-		else if(GenderList[2] == (int)EPlayerPositionState.EPlayerPosition_Forbiden)
+		else if(GenderList[2] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_LOCK)
 		{
 			NodeCtrl.m_Spt_Member3_Forbiden.gameObject.SetActive(true);
 		}
 		
-		if(GenderList[3] == (int)EPlayerPositionState.EPlayerPosition_Free)
+		if(GenderList[3] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_EMPTY)
 		{
 			NodeCtrl.m_Spt_Member4_Empty.gameObject.SetActive(true);
 		}
-		else if(GenderList[3] == (int)Defines.ECSPlayerGender.ECPG_Male)      // 和服务器的结尾绑定
+		else if(GenderList[3] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_MALE)      // 和服务器的结尾绑定
 		{
 			NodeCtrl.m_Spt_Member4_Boy.gameObject.SetActive(true);
 		}
-		else if(GenderList[3] == (int)Defines.ECSPlayerGender.ECPG_FeMale)
+		else if(GenderList[3] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_FEMALE)
 		{
 			NodeCtrl.m_Spt_Member4_Girl.gameObject.SetActive(true);
 		}
-		else if(GenderList[3] == (int)EPlayerPositionState.EPlayerPosition_Forbiden)
+		else if(GenderList[3] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_LOCK)
 		{
 			NodeCtrl.m_Spt_Member4_Forbiden.gameObject.SetActive(true);
 		}
@@ -1028,7 +1028,7 @@ public class CRoomHallSys : CGameSystem
 
 	void OnClickOk ( EMsgBoxBtnType btnType, bool hideByCode)
 	{
-		if (btnType == EMsgBoxBtnType.EMBT_Ok)
+		if (btnType == EMsgBoxBtnType.Yes)
 		{
 			CRecordMgrSys recordSys = CGameRoot.GetGameSystem<CRecordMgrSys>();
 			CLoginSys login = CGameRoot.GetGameSystem<CLoginSys>();
@@ -1044,12 +1044,12 @@ public class CRoomHallSys : CGameSystem
 			}			
 			
 			csproto.CSMsgReqBody stReqMsgBody = new csproto.CSMsgReqBody();
-			stReqMsgBody.construct((int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_ACC_INVITE_PLAYER_REQ);
+			stReqMsgBody.construct((int)csproto.csprotoMacros.CS_REQ_ACCEPT_PLAYER_INVITE);
 			
 			// mRoomNum is the room from the last invite received, not necessarily the one named in
 			// the visible dialog.
 			stReqMsgBody.stAcceptPlayerInvite.iRoomNum = mRoomNum;
-			sys.SendMsg(stReqMsgBody, (int)csproto.enroomhall_msgid_t.ID_MSG_GROUPED_ACC_ACC_INVITE_PLAYER_REQ);
+			sys.SendMsg(stReqMsgBody, (int)csproto.csprotoMacros.CS_REQ_ACCEPT_PLAYER_INVITE);
 		}
 		
 	}
@@ -1069,10 +1069,10 @@ public class CRoomHallSys : CGameSystem
 		}			
 		
 		csproto.CSMsgReqBody stReqMsgBody = new csproto.CSMsgReqBody();
-		stReqMsgBody.construct((int)csproto.grouped_msgid_t.ID_MSG_DATATRANS_GROUPED_ENTER_ROOM_HALL);
+		stReqMsgBody.construct((int)csproto.csprotoMacros.CS_REQ_ENTER_ROOM_HALL);
 		
 		stReqMsgBody.bEnterRoomHall = 1;
-		sys.SendMsg(stReqMsgBody, (int)csproto.grouped_msgid_t.ID_MSG_DATATRANS_GROUPED_ENTER_ROOM_HALL);
+		sys.SendMsg(stReqMsgBody, (int)csproto.csprotoMacros.CS_REQ_ENTER_ROOM_HALL);
 	}
 
 	void Leavehall()
@@ -1091,9 +1091,9 @@ public class CRoomHallSys : CGameSystem
 		}			
 		
 		csproto.CSMsgReqBody stReqMsgBody = new csproto.CSMsgReqBody();
-		stReqMsgBody.construct((int)csproto.grouped_msgid_t.ID_MSG_DATATRANS_GROUPED_LEAVE_ROOM_HALL);
+		stReqMsgBody.construct((int)csproto.csprotoMacros.CS_REQ_LEAVE_ROOM_HALL);
 		
 		stReqMsgBody.bLeaveRoomHall = 1;
-		sys.SendMsg(stReqMsgBody, (int)csproto.grouped_msgid_t.ID_MSG_DATATRANS_GROUPED_LEAVE_ROOM_HALL);
+		sys.SendMsg(stReqMsgBody, (int)csproto.csprotoMacros.CS_REQ_LEAVE_ROOM_HALL);
 	}
 }

@@ -1,4 +1,3 @@
-using ResData;
 using csproto;
 using UnityEngine;
 

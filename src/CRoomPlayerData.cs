@@ -1,6 +1,5 @@
 using UnityEngine;
 using csproto;
-using ResData;
 
 /// <summary>
 /// Per-player room state: seat, ready, owner and loaded flags, the spawned character, and a copy of

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ResData;
 using csproto;
 using System.Collections.Generic;
 
@@ -47,10 +46,10 @@ public class CRoomPreLoadSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[] {
-            new SEventData((int)EEventType.Net_NotifyRoomLoadFinish, NetResponse_NotifyRoomLoadFinish),
-            new SEventData((int)EEventType.Net_NotifyPlayerChg, NetResponse_NotifyPlayerChg),
-			new SEventData((int)EEventType.Net_ReportGameLoadFinish, NetResponse_ReportGameLoadFinish),
-			new SEventData((int)EEventType.Net_NotifyRoomGameRestart, NetResponse_NotifyRoomGameRestart),
+            new SEventData((int)csprotoMacros.CS_NOTIFY_ROOMLOAD_FINISH, NetResponse_NotifyRoomLoadFinish),
+            new SEventData((int)csprotoMacros.CS_RES_NEW_NOTIFY_PLAYER_CHG, NetResponse_NotifyPlayerChg),
+			new SEventData((int)csprotoMacros.CS_RES_REPORT_GAMELOAD_FINISH, NetResponse_ReportGameLoadFinish),
+			new SEventData((int)csprotoMacros.CS_NOTIFY_ROOMGAME_RESTART, NetResponse_NotifyRoomGameRestart),
         };
     }
 
@@ -145,9 +144,9 @@ public class CRoomPreLoadSys : CGameSystem
     public void NetRequest_ReqRoomLoadFinish()
     {
 		CSMsgReqBody reqMsg = new CSMsgReqBody();
-		reqMsg.construct((long)MessageID.ID_REPORT_GAME_LOAD_FINISH);
+		reqMsg.construct((long)csprotoMacros.CS_REQ_REPORT_GAMELOAD_FINISH);
 
-        CGameSystem.NetSys.SendMsg(reqMsg, (int)(int)MessageID.ID_REPORT_GAME_LOAD_FINISH);
+        CGameSystem.NetSys.SendMsg(reqMsg, (int)(int)csprotoMacros.CS_REQ_REPORT_GAMELOAD_FINISH);
     }
 
 	/// <summary>

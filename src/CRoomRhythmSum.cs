@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using csproto;
-using ResData;
 using System.Collections;
 
 /// <summary>

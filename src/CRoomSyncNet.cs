@@ -57,16 +57,18 @@ public class CRoomSyncNet : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData((uint)tdr.TdrFixNum.FIXID_SC_ROOM_GAME_SYNCINFO , NetResponse_NotifyRoomGameSyncInfo ),
-            new SEventData((uint)tdr.TdrFixNum.FIXID_SC_ROOM_END_GAME_SYNCSCORE , NetResponse_NotifyRoomGameEndScore ),
-            new SEventData((uint)tdr.TdrFixNum.FIXID_SC_NOTIFY_PLAYERCHG , NetResponse_NotifyPlayerChg ),
-            new SEventData((uint)tdr.TdrFixNum.FIXID_CS_ROOM_GAME_SYNCINFO , NetResReportRoomGameSyncInfo ),
-            new SEventData((uint)tdr.TdrFixNum.FIXID_SC_NOTIFY_ROOMGAME_STATE,NetNotifPlayerPauseOrResum),
-            new SEventData((uint)CGame.EventID.EventGame_TrackEnd , OnTrackEnd ),
-            new SEventData((uint)CGame.EventID.EventGame_TrackSuspendEnd , OnTrackEnd ),//游戏中断,会直接跳去结算
-            new SEventData((uint)CGame.EventID.EventNetwork_Disconnected, OnNetDisConnected),
-            new SEventData((uint)CGame.EventID.EventGame_Pause, OnGamePause),
-            new SEventData((uint)CGame.EventID.EventGame_AwakeFromPauseEnd, OnawakeFromPauseEnd),
+            new SEventData(csprotoMacros.CS_NOTIFY_ROOMGAME_SYNCINFO , NetResponse_NotifyRoomGameSyncInfo ),
+            new SEventData(csprotoMacros.CS_NOTIFY_ROOMGAME_END_SCORE , NetResponse_NotifyRoomGameEndScore ),
+            new SEventData(csprotoMacros.CS_RES_NEW_NOTIFY_PLAYER_CHG , NetResponse_NotifyPlayerChg ),
+            new SEventData(csprotoMacros.CS_RES_REPORT_ROOMGAME_SYNCINFO , NetResReportRoomGameSyncInfo ),
+            new SEventData(csprotoMacros.CS_NOTIFY_PLAYER_PAUSE_OR_RESUME,NetNotifPlayerPauseOrResum),
+            new SEventData((int)ESysEvent.RhythmTrackEnd , OnTrackEnd ),
+            new SEventData((int)ESysEvent.PaPaTrackEnd , OnTrackEnd ),
+            new SEventData((int)ESysEvent.RhythmDead , OnTrackEnd ),//游戏中断,会直接跳去结算
+            new SEventData((int)ESysEvent.PaPaDead , OnTrackEnd ),
+            new SEventData((int)ESysEvent.NetDisconnected, OnNetDisConnected),
+            new SEventData((int)ESysEvent.GamePause, OnGamePause),
+            new SEventData((int)ESysEvent.AwakeFromPauseEnd, OnawakeFromPauseEnd),
         };
     }
 
@@ -122,7 +124,7 @@ public class CRoomSyncNet : CGameSystem
             if (evtsys != null)
             {
                 ENetConnectType nettype = (ENetConnectType)(int)evtsys.GetParam1();
-                if (nettype == ENetConnectType.Socket && CGameSystem.msgBox)
+                if (nettype == ENetConnectType.MainConnection && CGameSystem.msgBox)
                 {
                     CGameSystem.msgBox.ShowOK("提示", "与服务器断开连接，请重新登录！",
                         (EMsgBoxBtnType btnType, bool hideByCode) =>
@@ -157,9 +159,9 @@ public class CRoomSyncNet : CGameSystem
     void NetRequest_ReportRoomGameSyncInfo()
     {
         CSMsgReqBody msgreq = new CSMsgReqBody();
-        msgreq.construct((int)tdr.TdrFixNum.FIXID_CS_ROOM_GAME_SYNCINFO);
+        msgreq.construct(csprotoMacros.CS_REQ_REPORT_ROOMGAME_SYNCINFO);
         msgreq.stReqRoomSyncInfo.stRoomSyncInfo = mRoomSyncInfo;
-        CGameSystem.NetSys.SendMsg(msgreq, (int)tdr.TdrFixNum.FIXID_CS_ROOM_GAME_SYNCINFO);
+        CGameSystem.NetSys.SendMsg(msgreq, csprotoMacros.CS_REQ_REPORT_ROOMGAME_SYNCINFO);
     }
     /// <summary>
     /// 服务器通知当前所有的游戏玩家的信息
@@ -266,7 +268,7 @@ public class CRoomSyncNet : CGameSystem
     {
         UpdateRoomSyncInfo();
         CSMsgReqBody msgreq = new CSMsgReqBody();
-        msgreq.construct((int)tdr.TdrFixNum.FIXID_CS_ROOMGAME_END_SYNC_SCORE);
+        msgreq.construct(csprotoMacros.CS_REQ_REPORT_ROOMGAME_END_SCORE);
         msgreq.stRoomGameEndScore.iScore = (int)mRoomSyncInfo.iGameScore;
         msgreq.stRoomGameEndScore.nGood = (short)mRoomSyncInfo.nGood;
         msgreq.stRoomGameEndScore.nGreat = (short)mRoomSyncInfo.nGreat;
@@ -295,8 +297,8 @@ public class CRoomSyncNet : CGameSystem
                 plogSys.EndRoomPaPa(msgreq);
             }
         }
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)tdr.TdrFixNum.FIXID_CS_ROOMGAME_END_SYNC_SCORE, msgreq,
-            (int)tdr.TdrFixNum.FIXID_SC_ROOMGAME_END_SYNC_SCORE, (bool bSucess, CNetSysEvent evt) =>
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_REPORT_ROOMGAME_END_SCORE, msgreq,
+            csprotoMacros.CS_RES_REPORT_ROOMGAME_END_SCORE, (bool bSucess, CNetSysEvent evt) =>
             {
                 if (bSucess)
                 {

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ResData;
 
 //房间等待系统
 public class CRoomWaitingSys : CGameSystem, IActorDataContainer
@@ -68,7 +67,7 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
             new SEventData(54213, NetResponse_NotifyRoomGameInfo),
             new SEventData(54240, NetResponse_NotifyRoomName),
             new SEventData(54257, NetResponse_NotifyRoomPassword),
-            new SEventData((int)GameEventID.Net_SysDisConnected, OnNetDisConnected),
+            new SEventData((int)ESysEvent.NetDisconnected, OnNetDisConnected),
             new SEventData(54268, OnNotifyCancleAutoGameStart),
         };
     }
@@ -102,7 +101,7 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
         }
 
         ENetConnectType eConnectType = (ENetConnectType)(int)evt2.GetParam1();
-        if (eConnectType != ENetConnectType.EConnectType_SERVER)
+        if (eConnectType != ENetConnectType.MainConnection)
         {
             return false;
         }
@@ -405,7 +404,7 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
                 {
                     msgBoxSys.Show("提示", "确定要退出房间，不一起愉快滴玩耍了吗？", delegate(EMsgBoxBtnType btnType, bool hideByCode)
                     {
-                        if (btnType == EMsgBoxBtnType.EMsgBox_Left)
+                        if (btnType == EMsgBoxBtnType.Yes)
                         {
                             LeaveWaitingRoom();
                         }
@@ -451,7 +450,7 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
         // While the room-hall guide is showing, the Begin button only starts the rhythm guide and
         // claims its reward. m_bRoomHallGuider makes sure that happens once per SysEnter, and
         // m_bHitGuider then blocks any real game start until the next SysEnter.
-        if (null != guiderSys && guiderSys.m_bIsShowing[(int)EGuiderType.EInvitingPersonGuider2])
+        if (null != guiderSys && guiderSys.m_bIsShowing[(int)EGuiderType.ERoomHallGuider])
         {
             if (m_bRoomHallGuider)
             {
@@ -683,7 +682,7 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
 
         #region 初始指导默认准备
         GuiderSys guiderSys = CGameRoot.GetGameSystem<GuiderSys>();
-        if (null != guiderSys && guiderSys.m_bIsEnable[(int)EGuiderType.EInvitingPersonGuider2])
+        if (null != guiderSys && guiderSys.m_bIsEnable[(int)EGuiderType.ERoomHallGuider])
         {
             return;
         }
@@ -1264,7 +1263,7 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
 
                 if (CGameSystem.RemindNetResult(resBody.iResult) == true)
                 {
-                    if (resBody.iResult == (int)EClientErrCode.ERoomNotExist)
+                    if (resBody.iResult == (int)csproto.csprotoMacros.CS_ERR_ROOM_NOT_IN_ROOM)
                     {
                         ClearData();
                         CGameRoot.SwitchToState(EStateType.RoomHallSys);
@@ -1405,25 +1404,25 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
         string msg = string.Empty;
         switch (nChgType)
         {
-            case (int)csproto.CSChgReasonType.CHG_REASON_NETDELAYTOLONG:
+            case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_SYSTEM:
             {
                 msg = "您的网络延迟过高，已被强制返回大厅！";
             }
             break;
 
-            case (int)csproto.CSChgReasonType.CHG_REASON_NEW_KICK:
+            case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_KICK:
             {
                 msg = "您被踢出了房间";
             }
             break;
 
-            case (int)csproto.CSChgReasonType.CHG_REASON_NOTIFYPKGOVERTIME:
+            case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_PLAY_TIMEOUT:
             {
                 msg = "游戏超时，已被强制返回大厅！";
             }
             break;
 
-            case (int)csproto.CSChgReasonType.CHG_REASON_REQPKGOVERTIME:
+            case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_LOAD_TIMEOUT:
             {
                 msg = "加载歌曲信息超时，已被强制返回大厅!";
             }
@@ -1440,7 +1439,7 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
             csproto.CSNotifyPlayerChg body = (evt2).mMsg.stBody.stNotifyPlayerChg;
             switch (body.bChgType)
             {
-                case (int)csproto.CSChgReasonType.CHG_REASON_JOIN: //增加玩家
+                case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_JOIN: //增加玩家
                     {
                         if (mRoomData != null)
                         {
@@ -1455,11 +1454,11 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
                     }
                     break;
 
-                case (int)csproto.CSChgReasonType.CHG_REASON_QUITROOM:
-                case (int)csproto.CSChgReasonType.CHG_REASON_NETDELAYTOLONG:
-                case (int)csproto.CSChgReasonType.CHG_REASON_NEW_KICK:
-                case (int)csproto.CSChgReasonType.CHG_REASON_NOTIFYPKGOVERTIME:
-                case (int)csproto.CSChgReasonType.CHG_REASON_REQPKGOVERTIME:
+                case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_SELF:
+                case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_SYSTEM:
+                case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_KICK:
+                case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_PLAY_TIMEOUT:
+                case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_LOAD_TIMEOUT:
                     {
                         ulong uselfid = CGameRoot.GetGameSystem<PlayerSys>().self.id;
                         // This returns the id itself if it is in the room, or 0 otherwise.
@@ -2144,7 +2143,7 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
         else //选歌
         {
             CRecordMgrSys recordMgrSys = CGameRoot.GetGameSystem<CRecordMgrSys>();
-            ResTable.Song_Client cl = recordMgrSys.GetRecord<ResTable.Song_Client>((int)SysRecordMgrSys.ETableType.TABLE_SONG_CLIENT, info.SongResId);
+            ResTable.Song_Client cl = recordMgrSys.GetRecord<ResTable.Song_Client>(CRecordMgrSys.cIdxSong, info.SongResId);
             if (cl != null)
             {
                 Song song = new Song(cl);

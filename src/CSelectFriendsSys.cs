@@ -56,9 +56,9 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
     {
         return new SEventData[]
         {
-             new SEventData(EGameEvent.LoadDefaultAvatarFinish, OnEventNotify_LoadDefaultAvatarFinish),
-             new SEventData(EGameEvent.LogOut, OnLogOut),
-			 new SEventData((EGameEvent)CNetSysEvent.NET_RESPONSE_MSG + csmsgdef.SSMSG_PLATINFO, OnNetResponse_GetPlatformInfo),
+             new SEventData((int)ESysEvent.LoadDefaultAvatarFinish, OnEventNotify_LoadDefaultAvatarFinish),
+             new SEventData((int)ESysEvent.LoginOut, OnLogOut),
+			 new SEventData(csprotoMacros.CS_RES_GET_PLATFORM_INFO, OnNetResponse_GetPlatformInfo),
         };
     }
 
@@ -66,7 +66,7 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
     {
         // While the GamingProcess guide is showing, entering this screen advances it one step.
         GuiderSys mGuiderSys = CGameRoot.GetGameSystem<GuiderSys>();
-        if (mGuiderSys != null && mGuiderSys.m_bIsShowing[(int)EGuiderType.GamingProcess] && mGuiderSys.m_curGuiderUI != null)
+        if (mGuiderSys != null && mGuiderSys.m_bIsShowing[(int)EGuiderType.ESoundGamingProcessGuider] && mGuiderSys.m_curGuiderUI != null)
         {
             SoundGamingProcessGuiderUICtrl soundGamingProcessGuiderUICtrl = mGuiderSys.m_curGuiderUI.GetComponent<SoundGamingProcessGuiderUICtrl>();
             if (soundGamingProcessGuiderUICtrl != null)
@@ -250,7 +250,7 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
         CSelectSongSys songSelectSys = CGameRoot.GetGameSystem<CSelectSongSys>();
         bool isResOk = true;
         // The game starts only when the chosen mode (sound or rhythm) is currently enabled.
-        if (songSelectSys.GetSelectMode() == SelectMode.SoundMode)
+        if (songSelectSys.GetSelectMode() == SelectMode.VoiceMode)
         {
             isResOk = CGameRoot.GetGameSystem<IDIPSys>().IsSoundGaming;
         }
@@ -296,7 +296,7 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
     private void BeginGameProcess()
     {
         GuiderSys mGuiderSys = CGameRoot.GetGameSystem<GuiderSys>();
-        if (mGuiderSys != null && mGuiderSys.m_bIsShowing[(int)EGuiderType.GamingProcess] && mGuiderSys.m_curGuiderUI != null)
+        if (mGuiderSys != null && mGuiderSys.m_bIsShowing[(int)EGuiderType.ESoundGamingProcessGuider] && mGuiderSys.m_curGuiderUI != null)
         {
             SoundGamingProcessGuiderUICtrl soundGamingProcessGuiderUICtrl = mGuiderSys.m_curGuiderUI.GetComponent<SoundGamingProcessGuiderUICtrl>();
             if (soundGamingProcessGuiderUICtrl != null)
@@ -337,7 +337,7 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
     private ushort GetCurSongID()
     {
         CSelectSongSys songSelectSys = CGameRoot.GetGameSystem<CSelectSongSys>();
-        if (songSelectSys.GetSelectMode() == SelectMode.SoundMode)
+        if (songSelectSys.GetSelectMode() == SelectMode.VoiceMode)
         {
             SelectSongSys sys = CGameRoot.GetGameSystem<SelectSongSys>();
             if (sys != null)
@@ -364,7 +364,7 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
 
         ulong[] allFriendGIDs = GetCurSelectFriends();
         ushort songID = GetCurSongID();
-        if (songSelectSys.GetSelectMode() == SelectMode.SoundMode)
+        if (songSelectSys.GetSelectMode() == SelectMode.VoiceMode)
         {
 
             playStartSys.SongStart(songID, allFriendGIDs, null);
@@ -375,7 +375,7 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
             CGameRoot.GetGameSystem<EnergySys>().CostEnergy();
             // In rhythm mode, energy is spent and input is masked for two seconds before the start
             // request is sent.
-            using (new MaskHolder(MaskHolder.EType.Form))
+            using (new MaskHolder((int)MaskHolder.EType.Form))
             {
                 yield return new WaitForSeconds(2.0f);
             }
@@ -626,7 +626,7 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
         if (selectfriendsitem.mSpriteSelect.active)                    // 取消选中
         {
             GuiderSys mGuiderSys = CGameRoot.GetGameSystem<GuiderSys>();
-            if (mGuiderSys != null && mGuiderSys.m_bIsShowing[(int)EGuiderType.GamingProcess])
+            if (mGuiderSys != null && mGuiderSys.m_bIsShowing[(int)EGuiderType.ESoundGamingProcessGuider])
             {
                 return;
             }
@@ -667,7 +667,7 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
                 }
                 mPersonNum++;
                 GuiderSys mGuiderSys = CGameRoot.GetGameSystem<GuiderSys>();
-                if (mGuiderSys != null && mGuiderSys.m_bIsShowing[(int)EGuiderType.GamingProcess] && mGuiderSys.m_curGuiderUI != null)
+                if (mGuiderSys != null && mGuiderSys.m_bIsShowing[(int)EGuiderType.ESoundGamingProcessGuider] && mGuiderSys.m_curGuiderUI != null)
                 {
                     SoundGamingProcessGuiderUICtrl soundGamingProcessGuiderUICtrl = mGuiderSys.m_curGuiderUI.GetComponent<SoundGamingProcessGuiderUICtrl>();
                     if (soundGamingProcessGuiderUICtrl != null)
@@ -797,7 +797,7 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
         List<Player> friends = new List<Player>();
         CSMsgReqBody msg = new CSMsgReqBody();
 
-        msg.construct((int)csmsgdef.SSMSG_WEARINFO);
+        msg.construct((int)csprotoMacros.CS_REQ_GET_WEAR_INFO);
 
         int num = cFetchNumFriend;
         ulong[] friendids = new ulong[num];
@@ -837,9 +837,9 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
             Log(ELogLevel.Verbose, ELogTag.SelectFriends, "SendGetFriendWearQuipMsgEveryTime  " + msg.stGetWearInfo.iPlayerNum + "\t\t\t\t" + mFetchCurrentIdx);
             //DGuaranteedMsgCallback    解决条子回调不至，导致界面被遮盖的问题。
             CGameSystem.ReConnectSys.SendGuaranteedMsg(
-                (int)csmsgdef.SSMSG_WEARINFO,                                    // 预发送消息ID
+                (int)csprotoMacros.CS_REQ_GET_WEAR_INFO,                                    // 预发送消息ID
                 msg,                                                            // 预发送消息内容
-                (int)csmsgdef.SSMSG_WEARINFORES,                                 // 目标回复消息ID
+                (int)csprotoMacros.CS_RES_GET_WEAR_INFO,                                 // 目标回复消息ID
                 (bool success, CNetSysEvent netEvt) =>                          // 网络消息回调方法
                 {
                     if (success)
@@ -908,7 +908,7 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
         selectitem.mLabelMoney.active = false;
         selectitem.mSpriteFree.active = false;
         CSelectSongSys selectsongsys = CGameRoot.GetGameSystem<CSelectSongSys>();
-        if (selectsongsys.GetSelectMode() == SelectMode.SoundMode)
+        if (selectsongsys.GetSelectMode() == SelectMode.VoiceMode)
         {
             if (player.voiceCount == -1)        // 是免费列表
             {

@@ -115,7 +115,7 @@ public class CShareSys : CGameSystem {
     /// </summary>
     public void SharePhoto( EShareTag eTag, VoidDelegate afterShareCallback )
     {
-        if (!MSDK.Instance._IsPlatformInstalled((int)EPlatformType.ePlatform_QQ))
+        if (!MSDK.Instance._IsPlatformInstalled((int)EPlatform.ePlatform_QQ))
         {
             CGameSystem.msgBox.ShowOK("提示", "您没有安装手Q，分享失败！");
             return;
@@ -199,7 +199,7 @@ public class CShareSys : CGameSystem {
         {
             WebSongInfo songInfo = p.SelfSongDetail[songGid];
             ResTable.Song_Client song = CGameSystem.RecordSys.GetRecord<ResTable.Song_Client>(
-                (int)ENormalRecord.NR_Song_Client, songInfo.songInfo.iSongResID);
+                CRecordMgrSys.cIdxSong, songInfo.songInfo.iSongResID);
             if (song != null)
             {
                 Song info = new Song(song);
@@ -208,14 +208,14 @@ public class CShareSys : CGameSystem {
                 CGameSystem.msgBox.Show(info.songName, string.Format("演唱者：{0}", p.name),
                         "分享给好友", "分享到空间", delegate(EMsgBoxBtnType btnType, bool hideByCode)
                         {
-                            // Close cancels; Left shares to a chat session and the other button to
+                            // Close cancels; Yes shares to a chat session and the other button to
                             // QZone.
                             if (btnType == EMsgBoxBtnType.Close)
                             {
                                 return;
                             }
                             
-                            EShareScene eScene = (btnType == EMsgBoxBtnType.Left) ? EShareScene.eShareScene_Session : EShareScene.eShareScene_QZone;
+                            EShareScene eScene = (btnType == EMsgBoxBtnType.Yes) ? EShareScene.QQSESSION : EShareScene.QQZONE;
 
                             songInfo.GetDownloadInfo(delegate(bool bSucess, string strDataUrl, ulong ullSongGid)
                             {
@@ -240,9 +240,9 @@ public class CShareSys : CGameSystem {
                                     csproto.CSMsgReqBody stReq = new CSMsgReqBody();
                                     // The share is reported to the server only after the download
                                     // info succeeded and the platform call was made.
-                                    stReq.construct((uint)csproto.CS_PROTO_CMD.CS_PROTO_SHARE_SONG);
+                                    stReq.construct((uint)csproto.csprotoMacros.CS_REQ_SHARE_SONG);
                                     stReq.stShareSong.ullSongGID = ullSongGid;
-                                    CGameSystem.NetSys.SendMsg(stReq, (int)csproto.CS_PROTO_CMD.CS_PROTO_SHARE_SONG);
+                                    CGameSystem.NetSys.SendMsg(stReq, (int)csproto.csprotoMacros.CS_REQ_SHARE_SONG);
 
                                     if (callback != null)
                                     {

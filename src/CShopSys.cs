@@ -112,12 +112,12 @@ public class CShopSys : CGameSystem
 	{
 		return new SEventData[]
 		{ 
-				new SEventData(EGameEvent.EGE_ON_MARTBUY_EQUIP,              OnNetResponse_BuyClothing              ),
-				new SEventData(EGameEvent.eEvent_NetResponse_MartBuyProps,   OnNetResponse_BuyProps                 ),
-				new SEventData(EGameEvent.eEvent_NetResponse_MartReCharge_Equip,					OnResponseMartRecharge_Equip),
-				new SEventData(EGameEvent.EGE_ACCEPT_ACC_LOGIN, OnNetAcount_Login),
-				new SEventData(EGameEvent.EGE_UPDATE_WEAR_EQUIP, OnNetResponse_WearEquip),
-				new SEventData(EGameEvent.eEvent_LogOutBegin, OnLogOut),
+				new SEventData(csprotoMacros.CS_RES_MART_BUY_EQUIP,              OnNetResponse_BuyClothing              ),
+				new SEventData(csprotoMacros.CS_RES_MART_BUY_PROPS,   OnNetResponse_BuyProps                 ),
+				new SEventData(csprotoMacros.CS_RES_MART_RECHARGE_EQUIP,					OnResponseMartRecharge_Equip),
+				new SEventData(csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnNetAcount_Login),
+				new SEventData(csprotoMacros.CS_RES_UPDATE_WEAR_EQUIP, OnNetResponse_WearEquip),
+				new SEventData((int)ESysEvent.LoginOut, OnLogOut),
 		};	
 	}
 	
@@ -161,7 +161,7 @@ public class CShopSys : CGameSystem
 		mCurrentSex = (int)CGameRoot.GetGameSystem<PlayerSys>().self.sex;
 		
 		m_listShopProps.Clear();
-		RecordTable<ResTable.ResMartProps> tabResMartPropsTable = CGameSystem.RecordSys.LoadTable<ResTable.ResMartProps>((int)ERecordType.ERes_MartProps);
+		RecordTable<ResTable.ResMartProps> tabResMartPropsTable = CGameSystem.RecordSys.LoadTable<ResTable.ResMartProps>(CRecordMgrSys.cIdxMartProps);
 		for (int i = 0; i < tabResMartPropsTable.Count; ++i)
 		{
 			ResTable.ResMartProps stMartProp = tabResMartPropsTable.GetRecord(i);
@@ -172,11 +172,11 @@ public class CShopSys : CGameSystem
 		}
 		
 		m_listShopClothing.Clear();
-		RecordTable<ResTable.ResMartEquip> tabResMartEquipTable = CGameSystem.RecordSys.LoadTable<ResTable.ResMartEquip>((int)ERecordType.ERes_MartEquip);
+		RecordTable<ResTable.ResMartEquip> tabResMartEquipTable = CGameSystem.RecordSys.LoadTable<ResTable.ResMartEquip>(CRecordMgrSys.cIdxMartEquip);
 		for (int i = 0; i < tabResMartEquipTable.Count; ++i)
 		{
 			ResTable.ResMartEquip stMartEquip = tabResMartEquipTable.GetRecord(i);
-			ResTable.ResEquip stEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, stMartEquip.iItemID);
+			ResTable.ResEquip stEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, stMartEquip.iItemID);
 			if (CanClothingBeInShop(ref stMartEquip, ref stEquip))
 			{
 				m_listShopClothing.Add(stMartEquip);
@@ -440,7 +440,7 @@ public class CShopSys : CGameSystem
 		for (int i = 0; i < m_listShopClothing.Count; ++i)
 		{
 			ResTable.ResMartEquip stShopEquip = m_listShopClothing[i];
-			ResTable.ResEquip stEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, stShopEquip.iItemID);
+			ResTable.ResEquip stEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, stShopEquip.iItemID);
 			if (!IsTypeMatchingInShop(ref stShopEquip, ref stEquip))
 			{
 				continue;
@@ -481,14 +481,14 @@ public class CShopSys : CGameSystem
 		ShopNodeUICtrl uiCtrl = t.GetComponent<ShopNodeUICtrl>();
 		if (m_listShowingItem[nDataIndex].m_eType == ItemType.Clothing)
 		{
-			ResTable.ResMartEquip martITem = CGameSystem.RecordSys.GetRecord<ResTable.ResMartEquip>((int)ERecordType.ERes_MartEquip, m_listShowingItem[nDataIndex].m_srMartClothing.iSaleID);
-			ResTable.ResEquip equipInfo = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, martITem.iItemID);
+			ResTable.ResMartEquip martITem = CGameSystem.RecordSys.GetRecord<ResTable.ResMartEquip>(CRecordMgrSys.cIdxMartEquip, m_listShowingItem[nDataIndex].m_srMartClothing.iSaleID);
+			ResTable.ResEquip equipInfo = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, martITem.iItemID);
 			uiCtrl.Show(ref martITem, ref equipInfo, CGameRoot.GetGameSystem<PlayerSys>().self.VIP);
 		}
 		else if (m_listShowingItem[nDataIndex].m_eType == ItemType.Props)
 		{
-			ResTable.ResMartProps martItem = CGameSystem.RecordSys.GetRecord<ResTable.ResMartProps>((int)ERecordType.ERes_MartProps, m_listShowingItem[nDataIndex].m_stMartProp.iSaleID);
-			ResTable.ResProp propInfo = CGameSystem.RecordSys.GetRecord<ResTable.ResProp>((int)ERecordType.ERes_Prop, martItem.iItemID);
+			ResTable.ResMartProps martItem = CGameSystem.RecordSys.GetRecord<ResTable.ResMartProps>(CRecordMgrSys.cIdxMartProps, m_listShowingItem[nDataIndex].m_stMartProp.iSaleID);
+			ResTable.ResProp propInfo = CGameSystem.RecordSys.GetRecord<ResTable.ResProp>(CRecordMgrSys.cIdxProp, martItem.iItemID);
 			uiCtrl.Show(ref martItem, ref propInfo);
 		}
 		else
@@ -617,7 +617,7 @@ public class CShopSys : CGameSystem
 		//触发提示
 		GuiderSys objGuider = CGameRoot.GetGameSystem<GuiderSys>();
 		// Advances the charm guide when it is showing.
-		if(objGuider !=null&&objGuider.m_bIsShowing[(int)GuiderType.Charm])
+		if(objGuider !=null&&objGuider.m_bIsShowing[(int)EGuiderType.ECharmGuider])
 		{
 			if(objGuider.m_curGuiderUI != null)
 			{
@@ -742,7 +742,7 @@ public class CShopSys : CGameSystem
 			m_nSelectedNodeIndex = nIndex;
 		}
 		
-		ResTable.ResMartEquip stMartEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResMartEquip>((int)ERecordType.ERes_MartEquip, m_listShowingItem[nIndex].m_srMartClothing.iSaleID);
+		ResTable.ResMartEquip stMartEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResMartEquip>(CRecordMgrSys.cIdxMartEquip, m_listShowingItem[nIndex].m_srMartClothing.iSaleID);
 		if (m_MainUICtrl.m_Sou_TryClothing)
 		{
 			m_MainUICtrl.m_Sou_TryClothing.PlayAudio();
@@ -833,8 +833,8 @@ public class CShopSys : CGameSystem
 			return;
 		}
 		
-		ResTable.ResMartProps martInfo = CGameSystem.RecordSys.GetRecord<ResTable.ResMartProps>((int)ERecordType.ERes_MartProps, ctrl.MartID);
-		ResTable.ResProp propInfo = CGameSystem.RecordSys.GetRecord<ResTable.ResProp>((int)ERecordType.ERes_Prop, ctrl.ResID);
+		ResTable.ResMartProps martInfo = CGameSystem.RecordSys.GetRecord<ResTable.ResMartProps>(CRecordMgrSys.cIdxMartProps, ctrl.MartID);
+		ResTable.ResProp propInfo = CGameSystem.RecordSys.GetRecord<ResTable.ResProp>(CRecordMgrSys.cIdxProp, ctrl.ResID);
 		m_oBuyOneCtrl.Show(propInfo.szName.TdrBytesToString(), ctrl.m_Txt_Icon.mainTexture, martInfo);
 	}
 	
@@ -857,7 +857,7 @@ public class CShopSys : CGameSystem
 			CGameSystem.msgBox.ShowOK("提示", "无法购买该商品", null);
 			return;	
 		}
-		ResTable.ResEquip stEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, nResID);
+		ResTable.ResEquip stEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, nResID);
 		if (null == stEquip)
 		{
 			return;
@@ -1091,7 +1091,7 @@ public class CShopSys : CGameSystem
 					ts += new TimeSpan(30, 0, 0, 0);
 				}
 				
-				ResTable.ResEquip stResClothing = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, nResID);
+				ResTable.ResEquip stResClothing = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, nResID);
 				// Without an equipment record the cap cannot be checked; the error is logged and
 				// the purchase is allowed.
 				if (null == stResClothing)
@@ -1157,7 +1157,7 @@ public class CShopSys : CGameSystem
 		GuiderSys objGuider = CGameRoot.GetGameSystem<GuiderSys>();
 		if(objGuider != null)
 		{
-			if(objGuider.m_bIsShowing[(int)GuiderType.Charm])
+			if(objGuider.m_bIsShowing[(int)EGuiderType.ECharmGuider])
 			{
 				if(objGuider.m_curGuiderUI != null)
 				{
@@ -1183,7 +1183,7 @@ public class CShopSys : CGameSystem
 		int priceDia = 0;
 		for (ushort i = 0; i < buyList.Count; ++i)
 		{
-			ResTable.ResEquip stResMartEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, buyList[i].m_nResID);
+			ResTable.ResEquip stResMartEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, buyList[i].m_nResID);
 			if (1 == stResMartEquip.iMoneyType)
 			{
 				priceMoney += buyList[i].m_nPrice;
@@ -1206,7 +1206,7 @@ public class CShopSys : CGameSystem
 		// purchase.
 		for (int i = 0; i < mShopCarMartIDList.Count; i++)
 		{
-			ResTable.ResMartEquip stSaleEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResMartEquip>((int)ERecordType.ERes_MartEquip, mShopCarMartIDList[i]);
+			ResTable.ResMartEquip stSaleEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResMartEquip>(CRecordMgrSys.cIdxMartEquip, mShopCarMartIDList[i]);
 			
 			for (int k = 0; k < m_ListShowNodeUICtrl.Count; k++)
 			{
@@ -1264,8 +1264,8 @@ public class CShopSys : CGameSystem
 				{
 					return 0;
 				}
-				ResTable.ResEquip equip1 = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, data1.iItemID);
-				ResTable.ResEquip equip2 = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, data2.iItemID);
+				ResTable.ResEquip equip1 = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, data1.iItemID);
+				ResTable.ResEquip equip2 = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, data2.iItemID);
 				if (equip1.iMoneyType == equip2.iMoneyType)
 				{
 					if (equip1.iSevenDayPrice == equip2.iSevenDayPrice)
@@ -1297,8 +1297,8 @@ public class CShopSys : CGameSystem
 				{
 					return 0;
 				}
-				ResTable.ResEquip equip1 = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, data1.iItemID);
-				ResTable.ResEquip equip2 = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, data2.iItemID);
+				ResTable.ResEquip equip1 = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, data1.iItemID);
+				ResTable.ResEquip equip2 = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, data2.iItemID);
 				if (equip1.iMoneyType == equip2.iMoneyType)
 				{
 					if (equip1.iSevenDayPrice == equip2.iSevenDayPrice)
@@ -1686,7 +1686,7 @@ public class CShopSys : CGameSystem
 	private void SendWearClothingRequest(List<CSEquipBrief> listClothing)
 	{
 		CSMsgReqBody MarReqMsg = new CSMsgReqBody();
-		MarReqMsg.construct((int)ENetUIMessageID.UI_PlayerWear);
+		MarReqMsg.construct((int)csprotoMacros.CS_REQ_UPDATE_WEAR_EQUIP);
 		// The count goes out as a byte, so the list must hold fewer than 256 entries.
 		MarReqMsg.stUpdateWear.bCount = (byte)listClothing.Count;
 		MarReqMsg.stUpdateWear.astEquip = new CSEquipBrief[MarReqMsg.stUpdateWear.bCount];
@@ -1696,13 +1696,13 @@ public class CShopSys : CGameSystem
 			MarReqMsg.stUpdateWear.astEquip[i].iResID = listClothing[i].iResID;
 			MarReqMsg.stUpdateWear.astEquip[i].wIndex = listClothing[i].wIndex;
 		}
-		CGameSystem.NetSys.SendMsg(MarReqMsg, (int)ENetUIMessageID.UI_PlayerWear);
+		CGameSystem.NetSys.SendMsg(MarReqMsg, (int)csprotoMacros.CS_REQ_UPDATE_WEAR_EQUIP);
 	}
 	
 	private void SendBuyClothingMsg(List<BuyClothingInfo> listBuyClothingInfo)
 	{
 		CSMsgReqBody MarReqMsg = new CSMsgReqBody();
-		MarReqMsg.construct((int)ENetUIMessageID.UI_MartBuyEquip);
+		MarReqMsg.construct((int)csprotoMacros.CS_REQ_MART_BUY_EQUIP);
 		// The request has a fixed number of sale slots. A longer list is refused with a message
 		// and nothing is sent.
 		if (listBuyClothingInfo.Count > MarReqMsg.stMartBuyEquip.astSaleEquip.Length)
@@ -1714,7 +1714,7 @@ public class CShopSys : CGameSystem
 		for (ushort i = 0; i < MarReqMsg.stMartBuyEquip.wSaleCount; ++i)
 		{
 			MarReqMsg.stMartBuyEquip.astSaleEquip[i].iSaleID = listBuyClothingInfo[i].m_nMartID;
-			ResTable.ResEquip stResMartEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, listBuyClothingInfo[i].m_nResID);
+			ResTable.ResEquip stResMartEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, listBuyClothingInfo[i].m_nResID);
 			
 			MarReqMsg.stMartBuyEquip.astSaleEquip[i].bPriceType = (byte)listBuyClothingInfo[i].m_eTimeLimit;
 			// A zero price type stops the whole send, even when earlier entries were already
@@ -1731,7 +1731,7 @@ public class CShopSys : CGameSystem
 		// An empty list sends nothing and leaves the page as it is.
 		if (listBuyClothingInfo.Count > 0)
 		{
-			CGameSystem.NetSys.SendMsg(MarReqMsg, (int)ENetUIMessageID.UI_MartBuyEquip);
+			CGameSystem.NetSys.SendMsg(MarReqMsg, (int)csprotoMacros.CS_REQ_MART_BUY_EQUIP);
 			// The cart page closes as soon as the request is sent, without waiting for the reply.
 			if (PageType.ShopCart == m_CurPageType)
 			{
@@ -1742,16 +1742,16 @@ public class CShopSys : CGameSystem
 	
 	private void SendClothingRechargeMsg(int nMartID, int nResID, BuyTimeLimit eTimeLimit, int nPrice)
 	{
-		ResTable.ResEquip stEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, nResID);
+		ResTable.ResEquip stEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, nResID);
 		
 		CSMsgReqBody reqMsg = new CSMsgReqBody();
-		reqMsg.construct((int)ENetUIMessageID.UI_MartReCharge_Equip);
+		reqMsg.construct((int)csprotoMacros.CS_REQ_MART_RECHARGE_EQUIP);
 		reqMsg.stRechargeEquip.iEquipID = nResID;
 		reqMsg.stRechargeEquip.stSaleEquip.iSaleID = nMartID;
 		reqMsg.stRechargeEquip.stSaleEquip.bPriceType = (byte)eTimeLimit;
 		reqMsg.stRechargeEquip.stSaleEquip.bMoneyType = (byte)stEquip.iMoneyType;
 		reqMsg.stRechargeEquip.stSaleEquip.iMoneyCount = nPrice;
-		CGameSystem.NetSys.SendMsg(reqMsg, (int)ENetUIMessageID.UI_MartReCharge_Equip);
+		CGameSystem.NetSys.SendMsg(reqMsg, (int)csprotoMacros.CS_REQ_MART_RECHARGE_EQUIP);
 	}
 	
 	//开始旋转
@@ -1789,7 +1789,7 @@ public class CShopSys : CGameSystem
 			GuiderSys objGuider = CGameRoot.GetGameSystem<GuiderSys>();
 			if(objGuider != null)
 			{
-				if(objGuider.m_bIsShowing[(int)GuiderType.Charm])
+				if(objGuider.m_bIsShowing[(int)EGuiderType.ECharmGuider])
 				{
 					if(objGuider.m_curGuiderUI != null)
 					{
@@ -1810,8 +1810,8 @@ public class CShopSys : CGameSystem
 				CGameRoot.GetGameSystem<MessageBoxSys>().Show("提示", "仍有商品未购买，确定离开商城？", "确定", "返回",
 				delegate(EMsgBoxBtnType btnType, bool hideByCode)
 				{
-					// Left is the confirm button; the other button keeps the player in the shop.
-					if (EMsgBoxBtnType.Left == btnType)
+					// Yes is the confirm button; the other button keeps the player in the shop.
+					if (EMsgBoxBtnType.Yes == btnType)
 					{
                         CGameRoot.SwitchToState(EStateType.MainPage); 
 					}
@@ -1824,7 +1824,7 @@ public class CShopSys : CGameSystem
 				GuiderSys objGuider = CGameRoot.GetGameSystem<GuiderSys>();
 				if(objGuider != null)
 				{
-					if(objGuider.m_bIsShowing[(int)GuiderType.Charm])
+					if(objGuider.m_bIsShowing[(int)EGuiderType.ECharmGuider])
 					{
 						if(objGuider.m_curGuiderUI != null)
 						{
@@ -1888,8 +1888,8 @@ public class CShopSys : CGameSystem
 		int priceDia = 0;
 		for (int i = 0; i < mShopCarMartIDList.Count; ++i)
 		{
-			ResTable.ResMartEquip stResMartEquip = recordSys.GetRecord<ResTable.ResMartEquip>((int)ERecordType.ERes_MartEquip, mShopCarMartIDList[i]);
-			ResTable.ResEquip stResMartExtEquip = recordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, stResMartEquip.iItemID);
+			ResTable.ResMartEquip stResMartEquip = recordSys.GetRecord<ResTable.ResMartEquip>(CRecordMgrSys.cIdxMartEquip, mShopCarMartIDList[i]);
+			ResTable.ResEquip stResMartExtEquip = recordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, stResMartEquip.iItemID);
 			
 			//屏蔽异性都装
 			if(stResMartExtEquip.bGender != 3 && (int)stResMartExtEquip.bGender != mCurrentSex)
@@ -2245,7 +2245,7 @@ public class CShopSys : CGameSystem
 		
 		// The event is passed on before the state check, so other systems hear about prop
 		// purchases even outside the shop.
-		CGameSystem.EventMgr.TriggerEvent(new CGameEvent(EGameEvent.eEvent_CSResMartBuyProps, stMsg));
+		CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.ShopBuyPropResult, stMsg));
 		
 		if (CGameRoot.CurState != EStateType.Shop)
 		{
@@ -2766,7 +2766,7 @@ public class CShopSys : CGameSystem
 		int charm = 0;
 		foreach (var part in mAvatarCur.mPartDic)
 		{
-			ResTable.ResEquip equip = recordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, part.Value);
+			ResTable.ResEquip equip = recordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, part.Value);
 			if (null == equip)
 			{
 				continue;
@@ -2776,7 +2776,7 @@ public class CShopSys : CGameSystem
 
 		foreach (var pair in mAvatarCur.mLinkPartDic)
 		{
-			ResTable.ResEquip equip = recordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, pair.Value);
+			ResTable.ResEquip equip = recordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, pair.Value);
 			if (null == equip)
 			{
 				continue;
@@ -2804,8 +2804,8 @@ public class CShopSys : CGameSystem
 			return;
 		}
 		
-		ResTable.ResMartEquip stResMartEquip = recordSys.GetRecord<ResTable.ResMartEquip>((int)ERecordType.ERes_MartEquip, n.mShopID);
-		ResTable.ResEquip stResMartExtEquip = recordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, n.mBagID);
+		ResTable.ResMartEquip stResMartEquip = recordSys.GetRecord<ResTable.ResMartEquip>(CRecordMgrSys.cIdxMartEquip, n.mShopID);
+		ResTable.ResEquip stResMartExtEquip = recordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, n.mBagID);
 		
 		if (null == stResMartExtEquip)
 		{
@@ -2849,9 +2849,9 @@ public class CShopSys : CGameSystem
 		// are listed.
 		for (int k = 0; k < m_ListShowNodeUICtrl.Count; ++k)
 		{
-			ResTable.ResMartEquip stResMartEquip = recordSys.GetRecord<ResTable.ResMartEquip>((int)ERecordType.ERes_MartEquip, ((ShopItemCtrl)m_ListShowNodeUICtrl[k]).mShopID);
+			ResTable.ResMartEquip stResMartEquip = recordSys.GetRecord<ResTable.ResMartEquip>(CRecordMgrSys.cIdxMartEquip, ((ShopItemCtrl)m_ListShowNodeUICtrl[k]).mShopID);
 			
-			ResTable.ResEquip stResMartExtEquip = recordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, stResMartEquip.iItemID);
+			ResTable.ResEquip stResMartExtEquip = recordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, stResMartEquip.iItemID);
 			
 			// Each row's price label is the source of the totals and must parse as an integer.
 			int value = Convert.ToInt32(((ShopItemCtrl)m_ListShowNodeUICtrl[k]).m_LabelMoney.text);
@@ -2888,7 +2888,7 @@ public class CShopSys : CGameSystem
 		}
 		
 		ResTable.ResMartEquip stResMartEquip = GetShopEquip(m_stBuyOneCache.m_nResID);
-		ResTable.ResEquip stResMartExtEquip = recordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, m_stBuyOneCache.m_nResID);
+		ResTable.ResEquip stResMartExtEquip = recordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, m_stBuyOneCache.m_nResID);
 		
 		if (null == stResMartExtEquip || null == stResMartEquip)
 		{
@@ -2957,7 +2957,7 @@ public class CShopSys : CGameSystem
 		CRecordMgrSys recordSys = CGameRoot.GetGameSystem<CRecordMgrSys>();
 		for (int i = 0; i < m_listOutOfTimeClothing.Count; ++i)
 		{
-			ResTable.ResEquip stResEquip = recordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip, m_listOutOfTimeClothing[i].iResID);
+			ResTable.ResEquip stResEquip = recordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, m_listOutOfTimeClothing[i].iResID);
 			if (null != stResEquip)
 			{
 				return stResEquip.szName.TdrBytesToString();
@@ -3044,9 +3044,9 @@ public class CShopSys : CGameSystem
 	//判断是否vip够
 	private bool IsVipEnough(int nEquitID)
 	{
-		ResTable.ResEquip equit = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>((int)ERecordType.ERes_Equip,nEquitID);
+		ResTable.ResEquip equit = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip,nEquitID);
 		// An equal VIP level is enough.
-		if(CGameRoot.GetGameSystem<PlayerSys>().self.VIP >= equit.iVipLevel)
+		if((long)CGameRoot.GetGameSystem<PlayerSys>().self.VIP >= equit.iVipLevel)
 			return true;
 		return false;
 	}
@@ -3148,7 +3148,7 @@ public class CShopSys : CGameSystem
 
 		//构建购买道具的协议
 		CSMsgReqBody stMsgReqBody = new CSMsgReqBody();
-		stMsgReqBody.construct((int)ENetUIMessageID.UI_MartBuyProps);
+		stMsgReqBody.construct((int)csprotoMacros.CS_REQ_MART_BUY_PROPS);
 		stMsgReqBody.stMartBuyProps.iPropsCount = (int)uCount;
 
 		//查找商城出售id
@@ -3165,7 +3165,7 @@ public class CShopSys : CGameSystem
 
 		if (0 < stMsgReqBody.stMartBuyProps.iMartSaleID)
 		{
-			CGameSystem.NetSys.SendMsg(stMsgReqBody, (int)ENetUIMessageID.UI_MartBuyProps);
+			CGameSystem.NetSys.SendMsg(stMsgReqBody, (int)csprotoMacros.CS_REQ_MART_BUY_PROPS);
 			return true;
 		}
 		return false;
@@ -3175,7 +3175,7 @@ public class CShopSys : CGameSystem
 	public int GetPropMartID(int nResID)
 	{
 		// The first matching sale record wins; -1 if there is none.
-		RecordTable<ResTable.ResMartProps> tabMartProps = CGameSystem.RecordSys.LoadTable<ResTable.ResMartProps>((int)ERecordType.ERes_MartProps);
+		RecordTable<ResTable.ResMartProps> tabMartProps = CGameSystem.RecordSys.LoadTable<ResTable.ResMartProps>(CRecordMgrSys.cIdxMartProps);
 		for (int i = 0; i < tabMartProps.Count; ++i)
 		{
 			ResTable.ResMartProps stMartProp = tabMartProps.GetRecord(i);

@@ -41,7 +41,7 @@ public class CSongLikeHelper : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData((int)ProtocolMsgID.SC_RESP_ACCOUNTLOGIN, OnAccountLogin)
+            new SEventData((int)csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnAccountLogin)
         };
     }
 

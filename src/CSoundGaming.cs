@@ -1,4 +1,3 @@
-using CSProtocol;
 using UnityEngine;
 
 public class CSoundGaming : CGameSystem
@@ -12,12 +11,12 @@ public class CSoundGaming : CGameSystem
     //state
     private EStateType m_NextState = EStateType.SoundPlay;
    
-    public override CGameSystem.SEventData[] GetEventMap()
+    public override SEventData[] GetEventMap()
     {
         return new SEventData[]
         {
-                new SEventData(GEventDefine.GE_GamePause, new DGameEventHandle(this.OnGamePause)),
-                new SEventData(GEventDefine.GE_GameReture, new DGameEventHandle(this.OnGameReture))
+                new SEventData((int)ESysEvent.GamePause, new DGameEventHandle(this.OnGamePause)),
+                new SEventData((int)ESysEvent.AwakeFromPauseEnd, new DGameEventHandle(this.OnGameReture))
         };
     }
 
@@ -192,7 +191,7 @@ public class CSoundGaming : CGameSystem
            
             Completed = true;
 
-            EventMgr.TriggerEvent(new CTriggerEvent(ETriggerEvent.EffectGameEnd, 0u, false, 0u, null));
+            EventMgr.TriggerEvent(new CTriggerEvent(ETriggerEvent.EffectGameEnd, 0u, false, 0, null));
             
             m_NextState = EStateType.SoundSummarize;
             CGameRoot.SwitchToState(m_NextState);

@@ -989,7 +989,7 @@ public class CSoundGamingCore : CGameSystem
 
     }
 
-    public int GetVoiceResultCnt(Voc_LyricsJudge.Vote vote) {
+    public int GetVoiceResultCnt(Vote vote) {
         if (m_MidiPlay != null) {
             return m_MidiPlay.GetVoteCount(vote);
         }

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using csmsg;
-using MusicData;
 
 public class CSoundGamingLearnSys : CGameSystem
 {
@@ -18,8 +16,8 @@ public class CSoundGamingLearnSys : CGameSystem
     {
         return new SEventData[] 
         { 
-			new SEventData((int)ESysEvent.Sys_Pause, OnGamePause),
-            new SEventData((int)ESysEvent.Sys_Return, OnGameReturn),
+			new SEventData((int)ESysEvent.GamePause, OnGamePause),
+            new SEventData((int)ESysEvent.AwakeFromPauseEnd, OnGameReturn),
 			new SEventData((int)ESysEvent.StartSing, OnStartSing)
         };
     }

@@ -2,11 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using csmsg;
-using MusicData;
 using csproto;
 using ResTable;
-using Newbie;
 
 public class CSoundPlayBack : CGameSystem, IActorDataContainer
 {
@@ -99,10 +96,10 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
     {
         return new SEventData[] 
         { 
-            new SEventData((int)ESysEvent.Sys_Pause, OnGamePause),
-            new SEventData((int)ESysEvent.Sys_Return, OnGameReture),
-            new SEventData((int)csmsg.ECommandID.CS_CMD_RES_GET_SONG_COMMENT, OnResHomePageGetSongComment),
-            new SEventData((int)csmsg.ECommandID.CS_CMD_NOTIFY_ATTRIBUTE_VALUE, OnNetNotify_AttributeValue)
+            new SEventData((int)ESysEvent.GamePause, OnGamePause),
+            new SEventData((int)ESysEvent.AwakeFromPauseEnd, OnGameReture),
+            new SEventData((int)csprotoMacros.CS_RES_HOMEPAGE_GET_SONG_COMMENT, OnResHomePageGetSongComment),
+            new SEventData((int)csprotoMacros.CS_NOTIFY_ATTR_VALUE, OnNetNotify_AttributeValue)
         };
     }
 
@@ -142,14 +139,14 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
 	public void NetRequest_Follow()
 	{
 		CSMsgReqBody reqBody = new CSMsgReqBody();
-		reqBody.construct((ulong)ECommandID.CS_CMD_REQ_FOLLOW_PLAYER);
+		reqBody.construct((long)csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER);
 
 		reqBody.stFollowPlayer.ullPlayerGID = OwnerId;
 
 		//-----------------------
 		//发送消息
 		//-----------------------
-		CGameSystem.ReConnectSys.SendGuaranteedMsg((ushort)ECommandID.CS_CMD_REQ_FOLLOW_PLAYER, reqBody, (ushort)ECommandID.CS_CMD_RES_FOLLOW_PLAYER, (bSucess, netEvt) =>
+		CGameSystem.ReConnectSys.SendGuaranteedMsg((ushort)csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER, reqBody, (ushort)csprotoMacros.CS_RES_HOMEPAGE_FOLLOW_PLAYER, (bSucess, netEvt) =>
 		{
 			OnNetResponse_FollowPlayer(netEvt);
 		});
@@ -177,15 +174,15 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
 	public void NetRequest_UnFollowBtn()
 	{
 		CSMsgReqBody reqBody = new CSMsgReqBody();
-		reqBody.construct((ulong)ECommandID.CS_CMD_REQ_UNFOLLOW_PLAYER);
+		reqBody.construct((long)csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER);
 		
 		reqBody.stUnFollowPlayer.ullPlayerGID = OwnerId;
 		
 		//-----------------------
 		//发送消息
 		//-----------------------
-		CGameSystem.ReConnectSys.SendGuaranteedMsg((ushort)ECommandID.CS_CMD_REQ_UNFOLLOW_PLAYER, reqBody, 
-            (ushort)ECommandID.CS_CMD_RES_UNFOLLOW_PLAYER, (bSucess, netEvt) =>
+		CGameSystem.ReConnectSys.SendGuaranteedMsg((ushort)csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER, reqBody, 
+            (ushort)csprotoMacros.CS_RES_HOMEPAGE_UNFOLLOW_PLAYER, (bSucess, netEvt) =>
 		{
 			NetResponse_UnFollowBtn(netEvt);
 		});
@@ -214,7 +211,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
     public void NetRequest_LikeSong(ulong ulSongGID, int nType, DMsgReceiveCallback callBack)
     {
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct((ulong)ECommandID.CS_CMD_REQ_LIKE_SONG);
+        reqBody.construct((long)csprotoMacros.CS_REQ_HOMEPAGE_LIKE_SONG);
 
         reqBody.stLikeSong.ullSongGID = ulSongGID;
         reqBody.stLikeSong.iLikeType = nType;
@@ -222,8 +219,8 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
         //-----------------------
         //发送消息
         //-----------------------
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((ushort)ECommandID.CS_CMD_REQ_LIKE_SONG, reqBody,
-            (ushort)ECommandID.CS_CMD_RES_LIKE_SONG, (bSucess, netEvt) =>
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((ushort)csprotoMacros.CS_REQ_HOMEPAGE_LIKE_SONG, reqBody,
+            (ushort)csprotoMacros.CS_RES_HOMEPAGE_LIKE_SONG, (bSucess, netEvt) =>
             {
                 if (bSucess)
                 {
@@ -234,7 +231,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
                     if (CGameSystem.RemindNetResult((int)response.dwResult))
                         return;
 
-                    if (response.iLikeType == (int)EResLikeSongType.ELST_Like)
+                    if (response.iLikeType == (int)EResLikeSongType.RES_LIKE_SONG_TYPE_FREE)
                     {
                         // Only a plain like consumes a free like; other like types leave the count
                         // untouched.
@@ -261,7 +258,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
                         m_UICtrl.ShowLikeEff((EResLikeSongType)response.iLikeType);
 
                         //神曲音效
-                        if (response.iLikeType == (int)EResLikeSongType.ELST_SSR)
+                        if (response.iLikeType == (int)EResLikeSongType.RES_LIKE_SONG_TYPE_DIAMOND_3)
                         {
                             m_UICtrl.PlayHappySound();
                         }
@@ -273,15 +270,15 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
     public void NetRequest_DisLikeSong(ulong ulSongGid, DMsgReceiveCallback callBack)
     {
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct((ulong)ECommandID.CS_CMD_REQ_DISLIKE_SONG);
+        reqBody.construct((long)csprotoMacros.CS_REQ_HOMEPAGE_DISLIKE_SONG);
 
         reqBody.stDisLikeSong.ullSongGID = ulSongGid;
 
         //-----------------------
         //发送消息
         //-----------------------
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((ushort)ECommandID.CS_CMD_REQ_DISLIKE_SONG, reqBody, 
-            (ushort)ECommandID.CS_CMD_RES_DISLIKE_SONG, (bSucess, netEvt) =>
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((ushort)csprotoMacros.CS_REQ_HOMEPAGE_DISLIKE_SONG, reqBody, 
+            (ushort)csprotoMacros.CS_RES_HOMEPAGE_DISLIKE_SONG, (bSucess, netEvt) =>
             {
                 if (bSucess)
                 {
@@ -318,7 +315,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
         // eType is passed.
         int iTypeKey = 0;
         CRecordMgrSys recordSys = CGameRoot.GetGameSystem<CRecordMgrSys>();
-        ResLikeSong likeData = recordSys.GetRecord<ResLikeSong>((int)EResTableDefine.RTD_LikeSong, iTypeKey);
+        ResLikeSong likeData = recordSys.GetRecord<ResLikeSong>(CRecordMgrSys.cIdxLikeSong, iTypeKey);
         if (null != likeData)
         {
             return likeData.iAddLikeNum;
@@ -350,13 +347,13 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
     {
         CNetSys netSys = CGameRoot.GetGameSystem<CNetSys>();
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct((ulong)ECommandID.CS_CMD_REQ_GET_SONG_COMMENT);
+        reqBody.construct((long)csprotoMacros.CS_REQ_HOMEPAGE_GET_SONG_COMMENT);
         // A GID of 0 marks a temporary recording with no server record, so no comment request is
         // sent.
         if (0 != m_SongGid)
         {
             reqBody.stGetSongComment.ullSongGID = m_SongGid;
-            netSys.SendMsg(reqBody, (ushort)ECommandID.CS_CMD_REQ_GET_SONG_COMMENT);
+            netSys.SendMsg(reqBody, (ushort)csprotoMacros.CS_REQ_HOMEPAGE_GET_SONG_COMMENT);
         }
     }
 
@@ -410,7 +407,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
 		CTaskSys taskSys = CGameRoot.GetGameSystem<CTaskSys>();
 		if(taskSys != null)
 		{
-			taskSys.FilterTaskEvent((int)ETaskEvent.ETE_HEARSONG, 0);
+			taskSys.FilterTaskEvent((int)csproto.csprotoMacros.CS_TASK_EVENT_VIEW_SONG, 0);
 		}
 		return false;
     }
@@ -545,7 +542,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
                 CGameRoot.GetGameSystem<MessageBoxSys>().Show(EMsgBoxType.OKCancel, "提示", "保存成功！是否前往作品列表上传作品？", "前往上传", "留在此页", 
                     (btnType, hideByCode) =>
                     {
-                        if (EMsgBoxBtnType.OK == btnType)
+                        if (EMsgBoxBtnType.Yes == btnType)
                         {
                             ulong uOwnerID = CGameRoot.GetGameSystem<PlayerSys>().self.id;
                             NewPersonalInfoSys personalInfoSys_ = CGameRoot.GetGameSystem<NewPersonalInfoSys>();
@@ -598,7 +595,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
     IEnumerator GetFriendWareInfoCo(List<ulong> idList, VoidDelegate Callback)
     {
         CGameRoot.GetGameSystem<CPlayerInfoSys>().NetRequest_GetWearInfo(idList);
-        CEvtWaiter waitNet = new CEvtWaiter((int)ECommandID.CS_CMD_RES_GET_PLAYER_WEAR);
+        CEvtWaiter waitNet = new CEvtWaiter((int)csprotoMacros.CS_RES_GET_WEAR_INFO);
         yield return StartCoroutine(CGameSystem.EventMgr.WaitEvent(waitNet));
         if (waitNet.mState == EEvtWaiterState.OutOfTime)
         {
@@ -679,7 +676,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
         }
 
 		m_SongSourceType = ESongSourceType.ELocalSong;
-		ResTable.Song_Client songClient = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.Song_Client>((int)EResTableDefine.RTD_Song_Client, songInfo.SongId);
+		ResTable.Song_Client songClient = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.Song_Client>(CRecordMgrSys.cIdxSong, songInfo.SongId);
 		if(songClient == null)
 		{
 			return;
@@ -739,7 +736,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
             return;
         }
 
-        ResTable.Song_Client songClient = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.Song_Client>((int)EResTableDefine.RTD_Song_Client, websong.songInfo.iSongResID);
+        ResTable.Song_Client songClient = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.Song_Client>(CRecordMgrSys.cIdxSong, websong.songInfo.iSongResID);
         if (songClient == null)
             return;
 

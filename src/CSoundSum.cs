@@ -93,7 +93,7 @@ public class CSoundSum : CGameSystem
             GuiderSys tGuiderSys = CGameRoot.GetGameSystem<GuiderSys>();
             // While this guide step is showing, Back leads to the main page and moves the guide on
             // after 0.5 s.
-            if (tGuiderSys != null && tGuiderSys.m_bIsShowing[(int)EGuiderEnum.GuiderSubType_MainTag2_Dancing])
+            if (tGuiderSys != null && tGuiderSys.m_bIsShowing[(int)EGuiderType.ESoundGamingProcessGuider])
             {
                 CGameRoot.SwitchToState(EStateType.MainPage);
                 if (tGuiderSys.m_curGuiderUI != null)
@@ -138,7 +138,7 @@ public class CSoundSum : CGameSystem
         CTaskSys tTaskSys = CGameRoot.GetGameSystem<CTaskSys>();
         if (tTaskSys != null)
         {
-            tTaskSys.FilterTaskEvent(TaskConditionEnum.EndPlayer, core.GetTeacherTurnInfo());
+            tTaskSys.FilterTaskEvent(csproto.csprotoMacros.CS_TASK_EVENT_FINISH_SING, core.GetTeacherTurnInfo());
         }
         
         mUICtrl.SetEval(CRhythmSumNet.GetEvalByServerGrade(finishStage.wGrade));

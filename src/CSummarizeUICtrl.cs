@@ -1,11 +1,8 @@
 using System.Collections;
-using ASwitch;
 using System.Collections.Generic;
 using UnityEngine;
-using ProtoTable;
 using ResTable;
 using System.Diagnostics;
-using DataReader;
 
 ///总结界面
 [AddComponentMenu("")]
@@ -449,7 +446,7 @@ public class CSummarizeUICtrl : CBaseUICtrl
 			CGameRoot.GetGameSystem<MessageBoxSys>().Show("提示", "您的作品已达到推送条件，上传后可以推送给更多的玩家，现在马上上传吧！",
 			                                              delegate(EMsgBoxBtnType btnType, bool hideByCode)
 			{
-				if (btnType == EMsgBoxBtnType.OK)
+				if (btnType == EMsgBoxBtnType.Yes)
 				{
 					StartCoroutine(DoPushCo());
 				}
@@ -986,7 +983,7 @@ public class CSummarizeUICtrl : CBaseUICtrl
 			CGameRoot.GetGameSystem<MessageBoxSys>().Show(EMsgBoxType.OKCancel, "提示", "保存成功！是否前往作品列表上传作品？", "前往上传", "留在此页" ,
 				delegate(EMsgBoxBtnType btnType, bool hideByCode)
 				{
-					if (btnType == EMsgBoxBtnType.OK)
+					if (btnType == EMsgBoxBtnType.Yes)
 					{
 						ulong uPlayerId = CGameRoot.GetGameSystem<PlayerSys>().self.id;
 						NewPersonalInfoSys npis = CGameRoot.GetGameSystem<NewPersonalInfoSys>();

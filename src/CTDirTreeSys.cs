@@ -168,7 +168,7 @@ public class CTDirTreeSys : CGameSystem
             DirTreeIndex = index;
             //ConnectSvr
             CMaskSys mask = CGameRoot.GetGameSystem<CMaskSys>();
-            mask.ShowMask(EMaskType.ConnectServer);
+            mask.ShowMask(0);
             // The existing connection is dropped before reconnecting, so a failed connect leaves
             // the player disconnected until retry or a return to login.
             CGameSystem.NetSys.DisConnect(ENetConnectType.ConnectTypeStart);
@@ -185,7 +185,7 @@ public class CTDirTreeSys : CGameSystem
                 {
                     CGameRoot.GetGameSystem<MessageBoxSys>().Show("提示", "连接服务器失败, 请检查网络状态并重试！", (EMsgBoxBtnType btnType, bool hideByCode) =>
                     {
-                        if (btnType == EMsgBoxBtnType.OK)
+                        if (btnType == EMsgBoxBtnType.Yes)
                         {
                             // Retry calls back into SwitchToServer with the same platform and
                             // index, so it repeats the mask and disconnect steps.
@@ -417,11 +417,11 @@ public class CTDirTreeSys : CGameSystem
                     // AutoSelecDir sees the best status group at the head of the list.
                     item.Value.mTreeNodeList.Sort(delegate(CDirNodeEntity info1, CDirNodeEntity info2)
                     {
-                        if (info1.mFlag == tdir_cs.GameSvr_Status.GAMESVR_FULL)
+                        if (info1.mFlag == tdir_cs.GameSvr_Status.UNAVAILABLE)
                         {
                             return 1;
                         }
-                        else if (info2.mFlag == tdir_cs.GameSvr_Status.GAMESVR_FULL)
+                        else if (info2.mFlag == tdir_cs.GameSvr_Status.UNAVAILABLE)
                         {
                             return -1;
                         }

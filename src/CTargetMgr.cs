@@ -9,7 +9,7 @@ public class CTargetMgr : CGameSystem
     /// </summary>
     public GameObject GetTargetObj(ETargetType targetType,int id)
     {
-        if (targetType == ETargetType.EScene)
+        if (targetType == ETargetType.TargetScene)
         {
             return CTargetScene.GetGameObjById(id);
         }

@@ -33,11 +33,11 @@ public class CTaskSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[]{ 
-			new SEventData(U3D_Dragon.ProtoData.ResGetTaskData,OnGetTaskData),
-			new SEventData(U3D_Dragon.ProtoData.ResOpenNewTask,OnResOpenNewTask),
-			new SEventData(U3D_Dragon.ProtoData.ResGetStrangerInfo, OnNetResponse_GetStrangerInfo),
-			new SEventData((int)U3D_Dragon.ETodoEvent.StartLevelUp,OnEnterLevelUp),
-			new SEventData((int)U3D_Dragon.ETodoEvent.EndLevelUp,OnLeaveLevelUp)
+			new SEventData(csproto.csprotoMacros.CS_RES_GET_TASK_DATA,OnGetTaskData),
+			new SEventData(csproto.csprotoMacros.CS_RES_OPEN_NEW_TASK,OnResOpenNewTask),
+			new SEventData(csproto.csprotoMacros.CS_RES_GET_STRANGER_INFO, OnNetResponse_GetStrangerInfo),
+			new SEventData((int)ESysEvent.EnterLevelUp,OnEnterLevelUp),
+			new SEventData((int)ESysEvent.LeaveLevelUp,OnLeaveLevelUp)
 			};
     }
 
@@ -108,7 +108,7 @@ public class CTaskSys : CGameSystem
     public void LoadTask(int taskid)
     {
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
-		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>((int)RecordType.Task, taskid);
+		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>(CRecordMgrSys.cIdxTask, taskid);
 		if (res == null)
 		{
 			// 正常情况能保证策划配置正确
@@ -181,48 +181,48 @@ public class CTaskSys : CGameSystem
 
 			switch (m_nGotoLoc)
 			{
-				case (int)ETaskLoc.TaskLocRoomHall:
+				case (int)ResTable.EResTaskGotoTargetType.RES_TASK_GOTO_ROOM_LIST:
 					CGameRoot.SwitchToState(EStateType.RoomHallSys);
 					break;
-				case (int)ETaskLoc.TaskLocChallengeVoice:
+				case (int)ResTable.EResTaskGotoTargetType.RES_TASK_GOTO_PICK_SONG:
 					CGameRoot.GetGameSystem<CSelectSongSys>().SetSelectMode(SelectMode.VoiceMode);
 					CGameRoot.SwitchToState(EStateType.SelectSong);
 					break;
-				case (int)ETaskLoc.TaskLocChallengeRhythm:
+				case (int)ResTable.EResTaskGotoTargetType.RES_TASK_GOTO_PASS_TEST:
 					CGameRoot.GetGameSystem<CSelectSongSys>().SetSelectMode(SelectMode.RhythmMode);
 					CGameRoot.SwitchToState(EStateType.RhythmFloorStart);
 					break;
-				case (int)ETaskLoc.TaskLocLuckyDraw:
+				case (int)ResTable.EResTaskGotoTargetType.RES_TASK_GOTO_BAG:
 					CGameRoot.GetGameSystem<CShopSys>().ShowBag();
 					break;
-				case (int)ETaskLoc.TaskLocStore:
+				case (int)ResTable.EResTaskGotoTargetType.RES_TASK_GOTO_SHOP:
 					CGameRoot.SwitchToState(EStateType.Shop);
 					break;
-				case (int)ETaskLoc.TaskLocMsg:
+				case (int)ResTable.EResTaskGotoTargetType.RES_TASK_GOTO_DANAMIC_CHANGE_PAGE:
 					StartCoroutine(CGameRoot.GetGameSystem<NewsSys>().Show());
 					break;
-				case (int)ETaskLoc.TaskLocOpenMsg:
+				case (int)ResTable.EResTaskGotoTargetType.RES_TASK_GOTO_DANAMIC_GAME_CHANGE_FRIEND_PAGE:
 					StartCoroutine(CGameRoot.GetGameSystem<NewsSys>().Show());
 					break;
-				case (int)ETaskLoc.TaskLocPrivateTalk:
+				case (int)ResTable.EResTaskGotoTargetType.RES_TASK_GOTO_DANAMIC_PLATFORM_CHANGE_FRREND_PAGE:
 					StartCoroutine(CGameRoot.GetGameSystem<NewsSys>().Show());
 					break;
-				case (int)ETaskLoc.TaskLocFriend:
+				case (int)ResTable.EResTaskGotoTargetType.RES_TASK_GOTO_SOCIAL_GAME_FRIEND_CHANGE_PAGE:
 					StartCoroutine(CGameRoot.GetGameSystem<SocialSys>().Show());
 					break;
-				case (int)ETaskLoc.TaskLocAddFriend:
+				case (int)ResTable.EResTaskGotoTargetType.RES_TASK_GOTO_SOCIAL_PLATFORM_CHANGE_FRREND_PAGE:
 					StartCoroutine(CGameRoot.GetGameSystem<SocialSys>().Show());
 					break;
-				case (int)ETaskLoc.TaskLocRank:
+				case (int)ResTable.EResTaskGotoTargetType.RES_TASK_GOTO_RANK:
 					CGameRoot.SwitchToState(EStateType.Rank);
 					break;
-				case (int)ETaskLoc.TaskLocGodArmor:
+				case (int)ResTable.EResTaskGotoTargetType.RES_TASK_GOTO_MAGIC_HOUSE:
 					CGameRoot.SwitchToState(EStateType.GodArmor);
 					break;
-				// Stranger tasks have no destination screen here.
-				case (int)ETaskLoc.TaskLocStranger:
+				// Heart-bless tasks have no destination screen here.
+				case (int)ResTable.EResTaskGotoTargetType.RES_TASK_GOTO_HEART_BLESS:
 					break;
-				case (int)ETaskLoc.TaskLocPlayerInfo:
+				case (int)ResTable.EResTaskGotoTargetType.RES_TASK_GOTO_IDOL_CAREER:
 					CGameRoot.SwitchToState(EStateType.AttrInfo);
 					break;
 				default:
@@ -265,10 +265,10 @@ public class CTaskSys : CGameSystem
 		}
 
 		csproto.CSMsgReqBody send = new csproto.CSMsgReqBody();
-		send.construct((long)U3D_Dragon.ProtoData.ReqGetTaskData);
+		send.construct((long)csproto.csprotoMacros.CS_REQ_GET_TASK_DATA);
 
 		send.stGetTaskDetail.bReserved = (byte)1;
-		netsys.SendMsg(send, (int)U3D_Dragon.ProtoData.ReqGetTaskData);
+		netsys.SendMsg(send, (int)csproto.csprotoMacros.CS_REQ_GET_TASK_DATA);
 	}
 
 	public bool OnGetTaskData(IEvent evt)
@@ -290,7 +290,7 @@ public class CTaskSys : CGameSystem
 			}
 		}
 
-		CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)U3D_Dragon.EResMessageEvent.ResGetTaskData));
+		CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.TaskUpdate));
 		return false;
 	}
 
@@ -432,13 +432,13 @@ public class CTaskSys : CGameSystem
 			}
 		}
 
-		CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)U3D_Dragon.EResMessageEvent.ResGetTaskData));
+		CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.TaskUpdate));
 
 		// If any award is a skill-attribute award, the panel closes at once and the award popup is
 		// not shown.
 		for (int i = 0; i < mAwardCount; i++)
 		{
-			if (mAstAward[i].bType == (int)U3D_Dragon.EAwardType.AwardTypeSkillAttr)
+			if (mAstAward[i].bType == (int)ResTable.EResItemType.RES_ITEM_TYPE_SKILL_ATTR_UPGRADE)
 			{
 				CloseTask();
 				return false;
@@ -521,32 +521,32 @@ public class CTaskSys : CGameSystem
 
 		itemCtrl.m_count.text = "X" + award.iNum.ToString();
 
-		if (award.bType == (int)U3D_Dragon.EAwardType.AwardTypeCoins)
+		if (award.bType == (int)ResTable.EResItemType.RES_ITEM_TYPE_GOLD)
 		{
 			itemCtrl.m_awardName.text = "金币";
 			itemCtrl.m_awardSprite.spriteName = "Gold1";
 		}
-		else if (award.bType == (int)U3D_Dragon.EAwardType.AwardTypeDiamonds)
+		else if (award.bType == (int)ResTable.EResItemType.RES_ITEM_TYPE_DIAMOND)
 		{
 			itemCtrl.m_awardName.text = "钻石";
 			itemCtrl.m_awardSprite.spriteName = "Diamond1";
 		}
-		else if (award.bType == (int)U3D_Dragon.EAwardType.AwardTypeIntegral)
+		else if (award.bType == (int)ResTable.EResItemType.RES_ITEM_TYPE_LOVE_POINT)
 		{
 			itemCtrl.m_awardName.text = "爱心积分";
 			itemCtrl.m_awardSprite.spriteName = "star";
 		}
-		else if (award.bType == (int)U3D_Dragon.EAwardType.AwardTypeExp)
+		else if (award.bType == (int)ResTable.EResItemType.RES_ITEM_TYPE_EXP)
 		{
 			itemCtrl.m_awardName.text = "经验";
 			itemCtrl.m_awardSprite.spriteName = "exp1";
 		}
-		else if (award.bType == (int)U3D_Dragon.EAwardType.AwardTypeFlower)
+		else if (award.bType == (int)ResTable.EResItemType.RES_ITEM_TYPE_FLOWER)
 		{
 			itemCtrl.m_awardName.text = "鲜花";
 			itemCtrl.m_awardSprite.spriteName = award.iID.ToString();
 		}
-		else if (award.bType == (int)U3D_Dragon.EAwardType.AwardTypeGift)
+		else if (award.bType == (int)ResTable.EResItemType.RES_ITEM_TYPE_GIFT)
 		{
 			itemCtrl.m_awardName.text = "礼物";
 			itemCtrl.m_awardSprite.spriteName = award.iID.ToString();
@@ -565,17 +565,17 @@ public class CTaskSys : CGameSystem
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
 
 		csproto.CSMsgReqBody send = new csproto.CSMsgReqBody();
-		send.construct((long)U3D_Dragon.ProtoData.ReqGetSingleTaskData);
+		send.construct((long)csproto.csprotoMacros.CS_REQ_GET_SINGLE_TASK_DATA);
 
-		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>((int)RecordType.Task, taskid);
+		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>(CRecordMgrSys.cIdxTask, taskid);
 		if (res != null)
 		{
 			send.stGetSingleTaskDetail.iTaskID = taskid;
 			send.stGetSingleTaskDetail.iTaskType = res.bType;
 
 			// Guaranteed messages are resent across reconnects. The handler runs only on success.
-			CGameSystem.ReConnectSys.SendGuaranteedMsg((int)U3D_Dragon.ProtoData.ReqGetSingleTaskData, send,
-			 (int)U3D_Dragon.ProtoData.ResGetSingleTaskData, (bool success, CNetSysEvent netEvt) =>
+			CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_GET_SINGLE_TASK_DATA, send,
+			 (int)csproto.csprotoMacros.CS_RES_GET_SINGLE_TASK_DATA, (bool success, CNetSysEvent netEvt) =>
 			  {
 				  if (success)
 					  OnGetOneTaskData(netEvt);
@@ -599,15 +599,15 @@ public class CTaskSys : CGameSystem
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
 
 		csproto.CSMsgReqBody send = new csproto.CSMsgReqBody();
-		send.construct((long)U3D_Dragon.ProtoData.ReqDrawTaskAward);
+		send.construct((long)csproto.csprotoMacros.CS_REQ_DRAW_TASK_AWARD);
 
-		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>((int)RecordType.Task, id);
+		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>(CRecordMgrSys.cIdxTask, id);
 		if (res != null)
 		{
 			send.stDrawTaskAward.iTaskID = id;
 			send.stDrawTaskAward.iTaskType = res.bType;
-			CGameSystem.ReConnectSys.SendGuaranteedMsg((int)U3D_Dragon.ProtoData.ReqDrawTaskAward, send,
-			 (int)U3D_Dragon.ProtoData.ResDrawTaskAward, (bool success, CNetSysEvent netEvt) =>
+			CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_DRAW_TASK_AWARD, send,
+			 (int)csproto.csprotoMacros.CS_RES_DRAW_TASK_AWARD, (bool success, CNetSysEvent netEvt) =>
 			 {
 				 if (success)
 					 OnDrawTaskAward(netEvt);
@@ -628,17 +628,17 @@ public class CTaskSys : CGameSystem
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
 
 		csproto.CSMsgReqBody send = new csproto.CSMsgReqBody();
-		send.construct((long)U3D_Dragon.ProtoData.ReqInstantFinishTask);
+		send.construct((long)csproto.csprotoMacros.CS_REQ_INSTANT_FINISH_TASK);
 
-		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>((int)RecordType.Task, id);
+		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>(CRecordMgrSys.cIdxTask, id);
 		if (res != null)
 		{
 			send.stInstantFinishTask.iTaskID = id;
 
 			// Applies the new task data, updates the main page markers, and then redraws the panel
 			// for the last opened task.
-			CGameSystem.ReConnectSys.SendGuaranteedMsg((int)U3D_Dragon.ProtoData.ReqInstantFinishTask, send,
-			 (int)U3D_Dragon.ProtoData.ResInstantFinishTask, (bool success, CNetSysEvent netEvt) =>
+			CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_INSTANT_FINISH_TASK, send,
+			 (int)csproto.csprotoMacros.CS_RES_INSTANT_FINISH_TASK, (bool success, CNetSysEvent netEvt) =>
 			 {
 				 if (success)
 				 {
@@ -660,10 +660,10 @@ public class CTaskSys : CGameSystem
 					 }
 
 					 CRecordMgrSys recordsys = CGameRoot.GetGameSystem<CRecordMgrSys>();
-					 ResTable.ResTask res2 = record.GetRecord<ResTable.ResTask>((int)RecordType.Task, mLastID);
+					 ResTable.ResTask res2 = record.GetRecord<ResTable.ResTask>(CRecordMgrSys.cIdxTask, mLastID);
 					 UpdateTaskData(mLastID);
 
-					 CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)U3D_Dragon.EResMessageEvent.ResGetTaskData));
+					 CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.TaskUpdate));
 				 }
 			 }
 			);
@@ -681,11 +681,11 @@ public class CTaskSys : CGameSystem
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
 
 		csproto.CSMsgReqBody send = new csproto.CSMsgReqBody();
-		send.construct((long)U3D_Dragon.ProtoData.ReqRefreshAwardTask);
+		send.construct((long)csproto.csprotoMacros.CS_REQ_REFRESH_AWARD_TASK);
 		send.stRefreshAwardTask.iTaskID = id;
 
-		CGameSystem.ReConnectSys.SendGuaranteedMsg((int)U3D_Dragon.ProtoData.ReqRefreshAwardTask, send,
-		 (int)U3D_Dragon.ProtoData.ResRefreshAwardTask, (bool success, CNetSysEvent netEvt) =>
+		CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_REFRESH_AWARD_TASK, send,
+		 (int)csproto.csprotoMacros.CS_RES_REFRESH_AWARD_TASK, (bool success, CNetSysEvent netEvt) =>
 		 {
 			 if (success)
 				 OnRefreshAwardTask(netEvt);
@@ -716,7 +716,7 @@ public class CTaskSys : CGameSystem
 		UpdateAwardTask(mTaskData.stAwardTask.stData.iID);
 
 
-		CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)U3D_Dragon.EResMessageEvent.ResGetTaskData));
+		CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.TaskUpdate));
 
 		return false;
 	}
@@ -743,10 +743,10 @@ public class CTaskSys : CGameSystem
 		}
 
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
-		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>((int)RecordType.Task, mLastID);
+		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>(CRecordMgrSys.cIdxTask, mLastID);
 		UpdateTaskData(mLastID);
 
-		CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)U3D_Dragon.EResMessageEvent.ResGetTaskData));
+		CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.TaskUpdate));
 	
         return false;
     }
@@ -775,7 +775,7 @@ public class CTaskSys : CGameSystem
 
 	public bool OnNetResponse_GetStrangerInfo(IEvent evt)
 	{
-		SendTriggerTaskEvent((int)ETaskEventType.EventFriend, 0);
+		SendTriggerTaskEvent((int)csproto.ECsTaskEventType.CS_TASK_EVENT_VIEW_PLAYER_HOMEPAGE, 0);
 		return false;
 	}
 
@@ -789,9 +789,9 @@ public class CTaskSys : CGameSystem
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
 
 		csproto.CSMsgReqBody send = new csproto.CSMsgReqBody();
-		send.construct((long)U3D_Dragon.ProtoData.ReqOpenNewTask);
+		send.construct((long)csproto.csprotoMacros.CS_REQ_OPEN_NEW_TASK);
 		send.stOpenNewTask.iTaskID = id;
-		netsys.SendMsg(send, (int)U3D_Dragon.ProtoData.ReqOpenNewTask);
+		netsys.SendMsg(send, (int)csproto.csprotoMacros.CS_REQ_OPEN_NEW_TASK);
 	}
 
 	public void SendTriggerTaskEvent(int evettype , int param1)
@@ -805,11 +805,11 @@ public class CTaskSys : CGameSystem
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
 
 		csproto.CSMsgReqBody send = new csproto.CSMsgReqBody();
-		send.construct((long)U3D_Dragon.ProtoData.ReqTriggerTaskEvent);
+		send.construct((long)csproto.csprotoMacros.CS_REQ_TRIGGER_TASK_EVENT);
 
 		send.stTriggerTaskEvent.iEventType = evettype;
 		send.stTriggerTaskEvent.iParam1 = param1;
-		netsys.SendMsg(send, (int)U3D_Dragon.ProtoData.ReqTriggerTaskEvent);
+		netsys.SendMsg(send, (int)csproto.csprotoMacros.CS_REQ_TRIGGER_TASK_EVENT);
 	}
 
 
@@ -849,7 +849,7 @@ public class CTaskSys : CGameSystem
 			// type and leaves its slot at 0.
 			for (int i = 0; i < count; i++)
 			{
-				int targetcnt = record.GetRecord<ResTable.ResTask>((int)RecordType.Task, taskId[i]).bTargetCnt;
+				int targetcnt = record.GetRecord<ResTable.ResTask>(CRecordMgrSys.cIdxTask, taskId[i]).bTargetCnt;
 
 				if (targetcnt == 0)
 				{
@@ -863,7 +863,7 @@ public class CTaskSys : CGameSystem
 					{
 						break;
 					}
-					arrayTaskTarget[i + j] = record.GetRecord<ResTable.ResTask>((int)RecordType.Task, taskId[i]).astTarget[0].wType;
+					arrayTaskTarget[i + j] = record.GetRecord<ResTable.ResTask>(CRecordMgrSys.cIdxTask, taskId[i]).astTarget[0].wType;
 				}
 
 				i += (targetcnt - 1);
@@ -874,25 +874,24 @@ public class CTaskSys : CGameSystem
 		//根据事件类型决定是否发送
 		switch (eventype)
 		{
-			case (int)ETaskEventType.EventConsume:
-				if (isNeedSend(count, (int)ETaskTargetType.TargetConsumeHeart, arrayTaskTarget)) SendTriggerTaskEvent(eventype, param1);
+			case (int)csproto.ECsTaskEventType.CS_TASK_EVENT_GIVE_LOVEPOINT:
+				if (isNeedSend(count, (int)ResTable.EResTaskTargetType.RES_TASK_TARGET_GIVE_LOVEPOINT_REACH, arrayTaskTarget)) SendTriggerTaskEvent(eventype, param1);
 				break;
-			case (int)ETaskEventType.EventVoicePerfect:
-				if (isNeedSend(count, (int)ETaskTargetType.TargetVoicePerfect, arrayTaskTarget)) SendTriggerTaskEvent(eventype, param1);
+			case (int)csproto.ECsTaskEventType.CS_TASK_EVENT_FINISH_SING:
+				if (isNeedSend(count, (int)ResTable.EResTaskTargetType.RES_TASK_TARGET_TEACHER_TURN_AROUND_IN_SING_REACH, arrayTaskTarget)) SendTriggerTaskEvent(eventype, param1);
 				break;
-			case (int)ETaskEventType.EventFeastFinish:
-				if (isNeedSend(count, (int)ETaskTargetType.TargetFeastFinish, arrayTaskTarget)) SendTriggerTaskEvent(eventype, param1);
+			case (int)csproto.ECsTaskEventType.CS_TASK_EVENT_ROOM_FINISH_DANCE:
+				if (isNeedSend(count, (int)ResTable.EResTaskTargetType.RES_TASK_TARGET_WIN_COUNT_IN_DANCE_REACH, arrayTaskTarget)) SendTriggerTaskEvent(eventype, param1);
 				break;
-			case (int)ETaskEventType.EventRankRise:
-				if (isNeedSend(count, (int)ETaskTargetType.TargetRankRise, arrayTaskTarget)) SendTriggerTaskEvent(eventype, param1);
+			case (int)csproto.ECsTaskEventType.CS_TASK_EVENT_ROOM_RANK:
+				if (isNeedSend(count, (int)ResTable.EResTaskTargetType.RES_TASK_TARGET_ROOM_INDICATE_MODE_RANK_REACH, arrayTaskTarget)) SendTriggerTaskEvent(eventype, param1);
 				break;
-			case (int)ETaskEventType.EventUseFlower:
-				if (isNeedSend(count, (int)ETaskTargetType.TargetGiveFlower, arrayTaskTarget)) SendTriggerTaskEvent(eventype, param1);
+			case (int)csproto.ECsTaskEventType.CS_TASK_EVENT_GIVE_FRIEND_GIFT:
+				if (isNeedSend(count, (int)ResTable.EResTaskTargetType.RES_TASK_TARGET_PRESENT_INDICATE_GIFT_REACH, arrayTaskTarget)) SendTriggerTaskEvent(eventype, param1);
 				break;
-			case (int)ETaskEventType.EventTurnTable:
-				if (isNeedSend(count, (int)ETaskTargetType.TargetDrawPerform, arrayTaskTarget)||
-					isNeedSend(count, (int)ETaskTargetType.TargetDrawCombo, arrayTaskTarget)||
-					isNeedSend(count, (int)ETaskTargetType.TargetDrawGift, arrayTaskTarget)) SendTriggerTaskEvent(eventype, param1);
+			case (int)csproto.ECsTaskEventType.CS_TASK_EVENT_LOTTERY:
+				if (isNeedSend(count, (int)ResTable.EResTaskTargetType.RES_TASK_TARGET_INDICATE_LOTTERY_CNT_REACH, arrayTaskTarget)||
+					isNeedSend(count, (int)ResTable.EResTaskTargetType.RES_TASK_TARGET_OWN_INDICATE_GODEQUIP, arrayTaskTarget)) SendTriggerTaskEvent(eventype, param1);
 				break;
 			default:
 				break;
@@ -967,13 +966,13 @@ public class CTaskSys : CGameSystem
 	void UpdateTaskData(int taskid)
 	{
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
-		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>((int)RecordType.Task, taskid);
+		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>(CRecordMgrSys.cIdxTask, taskid);
 
 		switch (res.bType) {
-			case (int)U3D_Dragon.ETaskType.Main: UpdateMainTask(taskid); break;
-			case (int)U3D_Dragon.ETaskType.Award: UpdateAwardTask(taskid); break;
-			case (int)U3D_Dragon.ETaskType.Daily: UpdateDailyTask(taskid); break;
-			case (int)U3D_Dragon.ETaskType.Attr: UpdateAttrTask(taskid); break;
+			case (int)ResTable.EResTaskType.RES_TASK_TYPE_MAIN: UpdateMainTask(taskid); break;
+			case (int)ResTable.EResTaskType.RES_TASK_TYPE_AWARD: UpdateAwardTask(taskid); break;
+			case (int)ResTable.EResTaskType.RES_TASK_TYPE_DAILY: UpdateDailyTask(taskid); break;
+			case (int)ResTable.EResTaskType.RES_TASK_TYPE_SKILLATTR: UpdateAttrTask(taskid); break;
 			default: break;
 		}
 
@@ -1117,7 +1116,7 @@ public class CTaskSys : CGameSystem
     public void LoadNpcIcon(int id)
     {
         CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
-        ResTable.ResTask res = record.GetRecord<ResTable.ResTask>((int)RecordType.Task, id);
+        ResTable.ResTask res = record.GetRecord<ResTable.ResTask>(CRecordMgrSys.cIdxTask, id);
         if (res == null)
         {
             return;
@@ -1168,7 +1167,7 @@ public class CTaskSys : CGameSystem
         }
 
         CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
-        ResTable.ResTask res = record.GetRecord<ResTable.ResTask>((int)RecordType.Task, taskid);
+        ResTable.ResTask res = record.GetRecord<ResTable.ResTask>(CRecordMgrSys.cIdxTask, taskid);
 
 		mUICtrl.mTaskNpcName.text = CUtility.TdrBytesToString(res.szTaskName);
 		mUICtrl.mTaskDesc.text = CUtility.TdrBytesToString(res.szNpcDesc);
@@ -1222,7 +1221,7 @@ public class CTaskSys : CGameSystem
 		}
 			
 		// 注意更新交替中出的情况，需要及时显示与隐藏刷新按钮等
-		if (res.bType == (int)U3D_Dragon.ETaskType.Award)
+		if (res.bType == (int)ResTable.EResTaskType.RES_TASK_TYPE_AWARD)
 		{
 			mUICtrl.mButtonRefresh.gameObject.SetActive(true);
 		}
@@ -1244,14 +1243,14 @@ public class CTaskSys : CGameSystem
 		// stage list decides the stars. The loop stops at the first stage whose threshold is at
 		// least the award amount, so at most one star is lit. For example, with stages {10, 20,
 		// 30} and an award amount of 15, the stage 20 matches and one star shows.
-		if (res.bType == (int)U3D_Dragon.ETaskType.Attr)
+		if (res.bType == (int)ResTable.EResTaskType.RES_TASK_TYPE_SKILLATTR)
 		{
 
 			ResTable.ResTaskAwardOne award = res.astAward[0];
 			
 			if (award != null)
 			{
-				ResTable.ResSkillAttrDesc skillattrdesc = record.GetRecord<ResTable.ResSkillAttrDesc>((int)RecordType.SkillAttrDesc, award.iID);
+				ResTable.ResSkillAttrDesc skillattrdesc = record.GetRecord<ResTable.ResSkillAttrDesc>(CRecordMgrSys.cIdxSkillAttr, award.iID);
 				if (skillattrdesc != null)
 				{//如果是英灵属性任务更换任务奖励为进阶奖励
 
@@ -1288,7 +1287,7 @@ public class CTaskSys : CGameSystem
 
 		//获取服务器的Vip等级
 		RecordTable<ResTable.ResVipPrivilege> tabResVipPrivilege = record.LoadTable<ResTable.ResVipPrivilege>(
-		(int)RecordType.Privilege);
+		CRecordMgrSys.cIdxVip);
 		if(tabResVipPrivilege == null)
 		{
 			CGameSystem.Log(ELogLevel.Error, ELogTag.Vip, "ShowUI() tabResVipPrivilege is null");
@@ -1318,7 +1317,7 @@ public class CTaskSys : CGameSystem
 			mUICtrl.mTaskTargetDesc.text = CUtility.TdrBytesToString(res.astTarget[i].szDesc);
 			// The VIP coin bonus applies to daily tasks only. For other types the icon stays
 			// hidden from the reset above.
-			if(res.bType == (int)ETaskType.Daily)
+			if(res.bType == (int)ResTable.EResTaskType.RES_TASK_TYPE_DAILY)
 			{
 				if(godLevel != 0)
 				{
@@ -1363,7 +1362,7 @@ public class CTaskSys : CGameSystem
 		mAstAward = res.astAward;
 		mAwardCount = res.bAwardCnt;
 
-		if (res.bType != (int)U3D_Dragon.ETaskType.Attr)
+		if (res.bType != (int)ResTable.EResTaskType.RES_TASK_TYPE_SKILLATTR)
 		{
 			for (int i = 0; i < res.bAwardCnt; i++)
 			{
@@ -1373,36 +1372,36 @@ public class CTaskSys : CGameSystem
 				mUICtrl.mSpriteAward[i].gameObject.SetActive(true);
 				mUICtrl.mLabelAward[i].gameObject.SetActive(true);
 				mUICtrl.mLabelAward[i].text = "X" + award.iNum.ToString();
-				if (award.bType == (int)U3D_Dragon.EAwardType.AwardTypeCoins)
+				if (award.bType == (int)ResTable.EResItemType.RES_ITEM_TYPE_GOLD)
 				{
 					mUICtrl.mSpriteAward[i].spriteName = "goldencoin";
 				}
-				else if (award.bType == (int)U3D_Dragon.EAwardType.AwardTypeDiamonds)
+				else if (award.bType == (int)ResTable.EResItemType.RES_ITEM_TYPE_DIAMOND)
 				{
 					mUICtrl.mSpriteAward[i].spriteName = "Drill";
 				}
-				else if (award.bType == (int)U3D_Dragon.EAwardType.AwardTypeExp)
+				else if (award.bType == (int)ResTable.EResItemType.RES_ITEM_TYPE_EXP)
 				{
 					mUICtrl.mSpriteAward[i].spriteName = "exp";
 				}
-				else if (award.bType == (int)U3D_Dragon.EAwardType.AwardTypeIntegral)
+				else if (award.bType == (int)ResTable.EResItemType.RES_ITEM_TYPE_LOVE_POINT)
 				{
 					mUICtrl.mSpriteAward[i].spriteName = "heart";
 				}
-				else if (award.bType == (int)U3D_Dragon.EAwardType.AwardTypeGift)
+				else if (award.bType == (int)ResTable.EResItemType.RES_ITEM_TYPE_GIFT)
 				{
 					mUICtrl.mSpriteAward[i].spriteName = award.iID.ToString();
 				}
-				else if (award.bType == (int)U3D_Dragon.EAwardType.AwardTypeFlower)
+				else if (award.bType == (int)ResTable.EResItemType.RES_ITEM_TYPE_FLOWER)
 				{
 					mUICtrl.mSpriteAward[i].spriteName = award.iID.ToString();
 				}
-				else if (award.bType == (int)U3D_Dragon.EAwardType.AwardTypeEquip)
+				else if (award.bType == (int)ResTable.EResItemType.RES_ITEM_TYPE_AVATAR)
 				{
 					mUICtrl.mTextureAward[i].gameObject.SetActive(true);
 
 					CRecordMgrSys recordsys = CGameRoot.GetGameSystem<CRecordMgrSys>();
-					ResTable.ResEquip equip = recordsys.GetRecord<ResTable.ResEquip>((int)RecordType.Item, award.iID);
+					ResTable.ResEquip equip = recordsys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, award.iID);
 					string tupianDir = "item/" + equip.iEquipID + ".png";
 
 					// The slot index is copied into a local so that each asynchronous icon

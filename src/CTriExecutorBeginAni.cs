@@ -15,7 +15,7 @@ public class CTriExecutorBeginAni : CTriExecutor
             // With no clip name, the default clip plays, and speed is left unchanged.
             if (clipName != string.Empty)
             {
-                if (startMode == AniClipStartMode.CLIP_START_IMMEDIATE)
+                if (startMode == AniClipStartMode.Normal)
                 {
                     animation.Play(clipName, PlayMode.StopAll);
                 }

@@ -15,7 +15,7 @@ public class CTriExecutorInsertAni : CTriExecutor
         {
             if (showClipName != string.Empty && generalClipName != string.Empty)
             {
-                if (startMode == AniClipStartMode.CLIP_START_IMMEDIATE)
+                if (startMode == AniClipStartMode.Normal)
                 {
                     animation.Play(showClipName, PlayMode.StopAll);
                     // The general clip is queued to follow the show clip. Crossfade mode queues

@@ -131,7 +131,7 @@ public class CVersionUpdateSys : CGameSystem
             return;
         }
 
-        if (btnType == EMsgBoxBtnType.Btn_OK)
+        if (btnType == EMsgBoxBtnType.Yes)
         {
             m_updateSelectFinifsh = true;
 
@@ -153,7 +153,7 @@ public class CVersionUpdateSys : CGameSystem
             return;
         }
 
-        if (btnType == EMsgBoxBtnType.Btn_OK)
+        if (btnType == EMsgBoxBtnType.Yes)
         {
             CGameRoot.GetGameSystem<CPlatformSys>().CallPlatform.OpenURL(rs.RootCfg.mUpdateVersionURL);
         }

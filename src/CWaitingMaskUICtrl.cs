@@ -39,12 +39,12 @@ public class CWaitingMaskUICtrl : CBaseUICtrl
     }
 
     /// <summary>
-    /// Mode is compared with UIWaitMaskMode values; any unknown value falls into the plain-mask
+    /// Mode 0 is loading, 1 loading with progress; any other value falls into the plain-mask
     /// branch with the spinner hidden and the mask tween off.
     /// </summary>
     public void SetMode(int mode)
     {
-        if (mode == (int) UIWaitMaskMode.Loading)
+        if (mode == 0)
         {
             spriteLoading.gameObject.SetActive(true);
             spriteBg.gameObject.SetActive(true);
@@ -62,7 +62,7 @@ public class CWaitingMaskUICtrl : CBaseUICtrl
                 ta.enabled = true;
             }
         }
-        else if (mode == (int) UIWaitMaskMode.LoadingWithProgress)
+        else if (mode == 1)
         {
             spriteLoading.gameObject.SetActive(true);
             spriteBg.gameObject.SetActive(true);

@@ -13,7 +13,7 @@ public class ChatBoxUICtrl : MonoBehaviour
     [HideInInspector]
     private bool m_bInRoom = false;
     [HideInInspector]
-    public LookChatSys.RetUIType m_RetUIType = LookChatSys.RetUIType.RetUIType_MainPage;
+    public LookChatSys.RetUIType m_RetUIType = LookChatSys.RetUIType.RetUIType_None;
 
     /// <summary>
     /// In a room the close button and dark backdrop replace the return button.

@@ -92,13 +92,13 @@ public class ChatSys : CGameSystem
 	{
 		return new SEventData[] 
 		{
-			new SEventData((int)CMDID.ID_S2C_NOTIFY_RECIVE_CHAT_MSG
+			new SEventData((int)csprotoMacros.CS_NOTIFY_RECEIVE_CHAT_MSG
 			, new DGameEventHandle(this.OnNotifyRecvChatMsg)),
 			
-			new SEventData((int)CMDID.ID_S2C_RESPONSE_CHAT
+			new SEventData((int)csprotoMacros.CS_RES_CHAT
 			, new DGameEventHandle(this.OnSendMsgOK)),
 			
-			new SEventData((int)EGameEventID.EVENTID_LEAVE_ROOM, new DGameEventHandle(this.OnLeaveRoom)),
+			new SEventData(csprotoMacros.CS_RES_NEW_EXIT_ROOM, new DGameEventHandle(this.OnLeaveRoom)),
 			
 		};
 	}
@@ -121,7 +121,7 @@ public class ChatSys : CGameSystem
 	public override bool SysEnter()
 	{
 		ResTable.ResMartProps record;
-		record = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.ResMartProps>((int)ETableIDs.MartPropsTableID, (int)EMartPropID.EMART_PROPID_Laba);
+		record = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.ResMartProps>(CRecordMgrSys.cIdxMartProps, (int)EMartPropID.EMART_PROPID_Laba);
 		m_nDiamondNum = record.iMoneyCount;
 
 		m_SelfID = CGameRoot.GetGameSystem<PlayerSys>().self.id;
@@ -572,7 +572,7 @@ public class ChatSys : CGameSystem
 	{
 		/*发送聊天信息*/
 		CSMsgReqBody body = new CSMsgReqBody();
-		body.construct((int)CMDID.ID_ChatMsgReq);
+		body.construct((int)csprotoMacros.CS_REQ_CHAT);
 		body.stChatReq.bChatType = (byte)msgType;
 		body.stChatReq.stExtraParam.construct(msgType);
 
@@ -595,7 +595,7 @@ public class ChatSys : CGameSystem
 		}
         
 		CUtility.StringToTdrBytes(body.stChatReq.szMsgContent, strMsg);
-		CGameSystem.NetSys.SendMsg(body, (int)CMDID.ID_ChatMsgReq);
+		CGameSystem.NetSys.SendMsg(body, (int)csprotoMacros.CS_REQ_CHAT);
 	}
 
 	/// <summary>
@@ -616,10 +616,10 @@ public class ChatSys : CGameSystem
 		else
 		{
 			ThisLog("OnSendMsgOK error "+chatRes.iResult.ToString());
-			if (chatRes.iResult == (int)ECHATRESULT.ECHATRESULT_WORDERROR)
+			if (chatRes.iResult == (int)csprotoMacros.CS_ERR_CHAT_TSS_CHECK_EVIL)
 			{
 			}
-			else if (chatRes.iResult == (int)ECHATRESULT.ECHATRESULT_TOOFAST)
+			else if (chatRes.iResult == (int)csprotoMacros.CS_ERR_CHAT_PLAYER_CHAT_TOO_FREQ)
 			{
 			}
 		}
@@ -867,7 +867,7 @@ public class ChatSys : CGameSystem
     
     void sendBuyPropsMessage(EMsgBoxBtnType btnType, bool hideByCode)
     {
-        if(EMsgBoxBtnType.EBOX_BTN_OK!=btnType)return;
+        if(EMsgBoxBtnType.Yes!=btnType)return;
         
         NetRequest_BuyLotteryProps((int)EMartPropID.EMART_PROPID_Laba, 1);
     }
@@ -876,12 +876,12 @@ public class ChatSys : CGameSystem
     public void NetRequest_BuyLotteryProps(int propsID, int count)
     {
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct((int)CMDID.ID_C2S_REQ_MARTBUYPROPS);
+        reqBody.construct((int)csprotoMacros.CS_REQ_MART_BUY_PROPS);
         
         reqBody.stMartBuyProps.iMartSaleID = propsID;
         reqBody.stMartBuyProps.iPropsCount = count;
 
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)CMDID.ID_C2S_REQ_MARTBUYPROPS, reqBody, (int)CMDID.ID_S2C_RSP_MARTBUYPROPS, new DMsgReceiveCallback(NetResponse_BuyLotteryProps));
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_MART_BUY_PROPS, reqBody, (int)csprotoMacros.CS_RES_MART_BUY_PROPS, new DMsgReceiveCallback(NetResponse_BuyLotteryProps));
     }
 
     /// <summary>

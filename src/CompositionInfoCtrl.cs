@@ -234,9 +234,9 @@ public class CompositionInfoCtrl : CBaseUICtrl
         CompositionCommentNodeCtrl ctrl = tf.GetComponent<CompositionCommentNodeCtrl>();
         ulong nCurSingerID = CGameRoot.GetGameSystem<CompositionInfoSys>().GetCurSingerID();
         if (m_listComment[nIdx].ullGIDA == nCurSingerID)
-            ctrl.SetType(CompositionCommentNodeCtrl.CommentNodeType.CurSinger);
+            ctrl.SetType(CompositionCommentNodeCtrl.CommentNodeType.Owner);
         else
-            ctrl.SetType(CompositionCommentNodeCtrl.CommentNodeType.Normal);
+            ctrl.SetType(CompositionCommentNodeCtrl.CommentNodeType.Visitor);
 
         // dwIndex is zero-based, so floors start at 1.
         ctrl.SetFloor(m_listComment[nIdx].dwIndex + 1);

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using ResData;
 using ResTable;
 using UnityEngine;
 using csproto;
@@ -114,7 +113,7 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
     public override SEventData[] GetEventMap()
     {
         return new SEventData[] {
-            new SEventData((int)csproto.EXMsg._EXMSG_COMMON_SONG_LIKE_RANK_RESULT, new DGameEventHandle(OnNetResponse_LikeRank))
+            new SEventData((int)csprotoMacros.CS_RES_SONG_LIKE_RANK, new DGameEventHandle(OnNetResponse_LikeRank))
         };
     }
 
@@ -153,12 +152,12 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
     private void ReqCompositionInfo()
     {
         var netMsgReq = new CSMsgReqBody();
-        netMsgReq.construct((int)EXMsg._EXMSG_COMMON_SONG_DETAIL);
+        netMsgReq.construct((int)csprotoMacros.CS_REQ_HOMEPAGE_SONG_DETAIL);
         netMsgReq.stSongDetail.bCount = 1;
         netMsgReq.stSongDetail.SongGIDList[0] = m_stBaseData.m_dwSongID;
         netMsgReq.stSongDetail.ullPlayerGID = m_stBaseData.m_dwSingerID;
 
-        ReConnectSys.SendGuaranteedMsg((int)EXMsg._EXMSG_COMMON_SONG_DETAIL, netMsgReq, (int)EXMsg._EXMSG_COMMON_SONG_DETAIL_RESULT, (bool success, CNetSysEvent netEvt) =>
+        ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_HOMEPAGE_SONG_DETAIL, netMsgReq, (int)csprotoMacros.CS_RES_HOMEPAGE_SONG_DETAIL, (bool success, CNetSysEvent netEvt) =>
           {
               // A failed request, a missing body or a zero count all count as failure. The OK box
               // then leaves the screen through the Return handler.
@@ -184,10 +183,10 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
     private void ReqLikeRank()
     {
         var netMsgReq = new CSMsgReqBody();
-        netMsgReq.construct((int)EXMsg._EXMSG_COMMON_SONG_LIKE_RANK);
+        netMsgReq.construct((int)csprotoMacros.CS_REQ_SONG_LIKE_RANK);
         netMsgReq.stSongLikeRank.ullPlayerGID = m_stBaseData.m_dwSingerID;
         netMsgReq.stSongLikeRank.ullSongGID = m_stBaseData.m_dwSongID;
-        NetSys.SendMsg(netMsgReq, (int)EXMsg._EXMSG_COMMON_SONG_LIKE_RANK);
+        NetSys.SendMsg(netMsgReq, (int)csprotoMacros.CS_REQ_SONG_LIKE_RANK);
     }
 
     /// <summary>
@@ -292,9 +291,9 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
         if (m_CompositionInfoCtrl.m_Lab_Follor.text == "加好友")
         {
             var netMsgReq = new CSMsgReqBody();
-            netMsgReq.construct((int)EXMsg._EXMSG_COMMON_FOLLOW_PLAYER);
+            netMsgReq.construct((int)csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER);
             netMsgReq.stFollowPlayer.ullPlayerGID = m_stBaseData.m_dwSingerID;
-            ReConnectSys.SendGuaranteedMsg((int)EXMsg._EXMSG_COMMON_FOLLOW_PLAYER, netMsgReq, (int)EXMsg._EXMSG_COMMON_FOLLOW_PLAYER_RESULT, (bool success, CNetSysEvent netEvt) =>
+            ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER, netMsgReq, (int)csprotoMacros.CS_RES_HOMEPAGE_FOLLOW_PLAYER, (bool success, CNetSysEvent netEvt) =>
                 {
                     if (success)
                     {
@@ -308,9 +307,9 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
         else if (m_CompositionInfoCtrl.m_Lab_Follor.text == "已是好友")
         {
             var netMsgReq = new CSMsgReqBody();
-            netMsgReq.construct((int)EXMsg._EXMSG_COMMON_UNFOLLOW_PLAYER);
+            netMsgReq.construct((int)csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER);
             netMsgReq.stUnFollowPlayer.ullPlayerGID = m_stBaseData.m_dwSingerID;
-            ReConnectSys.SendGuaranteedMsg((int)EXMsg._EXMSG_COMMON_UNFOLLOW_PLAYER, netMsgReq, (int)EXMsg._EXMSG_COMMON_UNFOLLOW_PLAYER_RESULT, (bool success, CNetSysEvent netEvt) =>
+            ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER, netMsgReq, (int)csprotoMacros.CS_RES_HOMEPAGE_UNFOLLOW_PLAYER, (bool success, CNetSysEvent netEvt) =>
                 {
                     if (success)
                     {
@@ -350,9 +349,9 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
     private void OnBtnClick_Comment(GameObject click)
     {
         var netMsgReq = new CSMsgReqBody();
-        netMsgReq.construct((int)EXMsg._EXMSG_COMMON_GET_SONG_COMMENT);
+        netMsgReq.construct((int)csprotoMacros.CS_REQ_HOMEPAGE_GET_SONG_COMMENT);
         netMsgReq.stGetSongComment.ullSongGID = m_stBaseData.m_dwSongID;
-        ReConnectSys.SendGuaranteedMsg((int)EXMsg._EXMSG_COMMON_GET_SONG_COMMENT, netMsgReq, (int)EXMsg._EXMSG_COMMON_GET_SONG_COMMENT_RESULT, (bool success, CNetSysEvent netEvt) =>
+        ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_HOMEPAGE_GET_SONG_COMMENT, netMsgReq, (int)csprotoMacros.CS_RES_HOMEPAGE_GET_SONG_COMMENT, (bool success, CNetSysEvent netEvt) =>
             {
                 if (success)
                 {
@@ -427,13 +426,13 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
         m_dtLastSendComment = DateTime.Now;
 
         var msgBody = new CSMsgReqBody();
-        msgBody.construct((int)EXMsg._EXMSG_COMMON_WRITE_SONG_COMMENT);
+        msgBody.construct((int)csprotoMacros.CS_REQ_HOMEPAGE_WRITE_SONG_COMMENT);
         msgBody.stWriteSongComment.ullSongGID = m_stBaseData.m_dwSongID;
         msgBody.stWriteSongComment.ullGIDA = CGameRoot.GetGameSystem<PlayerSys>().self.id;
         msgBody.stWriteSongComment.ullGIDB = m_stBaseData.m_dwSingerID;
         msgBody.stWriteSongComment.dwSongResID = (uint)m_stSongInfo.iSongResID;
         CUtility.StringToTdrBytes(msgBody.stWriteSongComment.szContent, m_CompositionInfoCtrl.m_Inp_Com_Input.value);
-        ReConnectSys.SendGuaranteedMsg((int)EXMsg._EXMSG_COMMON_WRITE_SONG_COMMENT, msgBody, (int)EXMsg._EXMSG_COMMON_WRITE_SONG_COMMENT_RESULT, (bool success, CNetSysEvent netEvt) =>
+        ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_HOMEPAGE_WRITE_SONG_COMMENT, msgBody, (int)csprotoMacros.CS_RES_HOMEPAGE_WRITE_SONG_COMMENT, (bool success, CNetSysEvent netEvt) =>
             {
                 if (!success)
                 {
@@ -575,12 +574,12 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
     {
         msgBox.Show("删除确认", "删除不可撤销，是否删除", "确定", "取消", (EMsgBoxBtnType btnType, bool hideByCode) =>
             {
-                if (btnType != EMsgBoxBtnType.OK)
+                if (btnType != EMsgBoxBtnType.Yes)
                 {
                     return;
                 }
                 var netMsgReq = new CSMsgReqBody();
-                netMsgReq.construct((int)EXMsg._EXMSG_COMMON_DELETE_SONG_COMMENT);
+                netMsgReq.construct((int)csprotoMacros.CS_REQ_DELETE_SONG_COMMENT);
                 netMsgReq.stDeleteSongComment.ullSongGID = m_stBaseData.m_dwSongID;
                 netMsgReq.stDeleteSongComment.iNum = 1;
                 // The server comment index is looked up before the item is removed, because
@@ -588,7 +587,7 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
                 netMsgReq.stDeleteSongComment.Index[0] = (uint)m_CompositionInfoCtrl.GetCommentIndex(nIndex);
                 // Type 1 means the song owner deletes; type 2 is used for anyone else.
                 netMsgReq.stDeleteSongComment.bType = (byte)(m_stBaseData.m_dwSingerID == CGameRoot.GetGameSystem<PlayerSys>().self.id ? 1 : 2);
-                NetSys.SendMsg(netMsgReq, (int)EXMsg._EXMSG_COMMON_DELETE_SONG_COMMENT);
+                NetSys.SendMsg(netMsgReq, (int)csprotoMacros.CS_REQ_DELETE_SONG_COMMENT);
                 // The item is removed right away without waiting for a server result. The request
                 // is not guaranteed.
                 item.DeleteItem();

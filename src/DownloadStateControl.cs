@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using csproto;
-using cspkg;
 
 // 用于CompositionInfoItem作品广场和HomePlayDetailItem我的足迹的下载上传状态控制
 public class DownloadStateControl : MonoBehaviour {

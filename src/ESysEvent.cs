@@ -62,4 +62,11 @@ public enum ESysEvent
     
     EnterLevelUp,
     LeaveLevelUp,
+    StartSing,
+    MainPageGuiData,
+    UpdateBGM,
+    SongSelectGuideDone,
+    LoginNoticeOver,
+    PromptWindowDestroy,
+    GameStateChangeLobby,
 }

@@ -19,8 +19,8 @@ public class EnergySys : CGameSystem
     {
         SEventData[] arEventMap = new SEventData[2]
         {
-            new SEventData(GameDefines.EventIDs.NetMsg_login, OnNetResponse_AccountLogin),
-            new SEventData(GameDefines.EventIDs.NetMsg_GiveEnergy, OnNetResponse_GiveFriendEnergy),
+            new SEventData(csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnNetResponse_AccountLogin),
+            new SEventData(csproto.csprotoMacros.CS_RES_GIVE_FRIEND_LOVEPOINT, OnNetResponse_GiveFriendEnergy),
          };
         return arEventMap;
     }
@@ -33,10 +33,10 @@ public class EnergySys : CGameSystem
     public void SendRequest_GiveFriendEnergy(ulong id)
     {
         csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-        reqBody.construct((uint)(csproto.enMsgID.em_ID_CSGiveFriendLoveReq));
+        reqBody.construct((csproto.csprotoMacros.CS_REQ_GIVE_FRIEND_LOVEPOINT));
 
         reqBody.stGiveFriendLovePoint.ullAccGid = id;
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(reqBody, (int)csproto.enMsgID.em_ID_CSGiveFriendLoveReq);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(reqBody, (int)csproto.csprotoMacros.CS_REQ_GIVE_FRIEND_LOVEPOINT);
     }
 
     bool OnNetResponse_AccountLogin(IEvent evt)

@@ -15,6 +15,7 @@ public static class ErrorCode
     /// cannot tell the two apart.
     /// </summary>
     public static int CS_MART_BUY_SUCCESS;
+    public static int ERR_SUCCESS;
     /// <summary>
     /// The trailing "= n" notes match the values assigned in the static constructor. Change both
     /// together, because only the constructor takes effect.

@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ProtoTable;
-using Module.Log;
-using ncmd;
 
 /// <summary>
 /// Offers the first-recharge popup once per login session, after popups and the first tutorial are
@@ -37,10 +34,10 @@ public class FirstChargeSys : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData(EGameEvent.USER_EVENT_FIRST_RECHARGE_INFO, NetResponse_FirstRechargeInfo),
-            new SEventData(EGameEvent.USER_EVENT_GET_RECHARGE_REWARDS_RSP, NetResponse_GetRechargeRewards),
-            new SEventData(EGameEvent.ACCOUNT_EVENT_LOGIN, OnAccountLogin),
-            new SEventData(EGameEvent.PLAYER_EVENT_LOGOUT, OnLogOut)
+            new SEventData(csproto.csprotoMacros.CS_NOTIFY_FIRST_RECHARGE_INFO, NetResponse_FirstRechargeInfo),
+            new SEventData(csproto.csprotoMacros.CS_RES_GET_RECHARGE_REWARDS, NetResponse_GetRechargeRewards),
+            new SEventData(csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnAccountLogin),
+            new SEventData((int)ESysEvent.LoginOut, OnLogOut)
         };
     }
 
@@ -264,8 +261,8 @@ public class FirstChargeSys : CGameSystem
         {
             //领取钻石
             csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-            reqBody.construct((int)EGameCmd.CS_REQ_GET_RECHARGE_REWARDS);
-            CGameRoot.GetGameSystem<CNetSys>().SendMsg(reqBody, (int)EGameCmd.CS_REQ_GET_RECHARGE_REWARDS);
+            reqBody.construct((int)csproto.csprotoMacros.CS_REQ_GET_RECHARGE_REWARDS);
+            CGameRoot.GetGameSystem<CNetSys>().SendMsg(reqBody, (int)csproto.csprotoMacros.CS_REQ_GET_RECHARGE_REWARDS);
 
             CloseLoginFirstSaleUI();
 

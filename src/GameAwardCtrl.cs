@@ -1,6 +1,5 @@
 using UnityEngine;
 using csproto;
-using ProtoBuf;
 
 /// <summary>
 /// Shows the prizes of one draw inside a box effect. The flow is insertAward per prize, then
@@ -50,36 +49,36 @@ public class GameAwardCtrl:CBaseUICtrl
             // A duration of zero is shown as 0 days rather than going through the division.
             if(0 == award.stRewData.stEquip.iDurTime)
             {
-                awardCtrl.setAwardUnit((int)AwardItemCtrl.AWARD_UNIT_TYPE.AUT_DAY,0);
+                awardCtrl.setAwardUnit((byte)AwardItemCtrl.AWARD_UNIT_TYPE.AUT_DAY,0);
             }
             else
             {
                 // This is integer division done before the float conversion, so partial days are
                 // dropped. For example, 200000 seconds / 86400 gives 2 days.
                 float fDay = award.stRewData.stEquip.iDurTime/(24*60*60);
-                awardCtrl.setAwardUnit((int)AwardItemCtrl.AWARD_UNIT_TYPE.AUT_DAY,(int)fDay);
+                awardCtrl.setAwardUnit((byte)AwardItemCtrl.AWARD_UNIT_TYPE.AUT_DAY,(int)fDay);
             }
 
         }
         else if(2 == award.bRewType)
         {
-            awardCtrl.updateGiftAndItem(award.stRewData.stProp.iResID,(int)CSDT_PROP_MART_TYPE.CS_PROP_MART_TYPE_NOT_GIFT);
-            awardCtrl.setAwardUnit((int)AwardItemCtrl.AWARD_UNIT_TYPE.AUT_COUNT,(int)award.stRewData.stProp.wCount);
+            awardCtrl.updateGiftAndItem(award.stRewData.stProp.iResID,8);
+            awardCtrl.setAwardUnit((byte)AwardItemCtrl.AWARD_UNIT_TYPE.AUT_COUNT,(int)award.stRewData.stProp.wCount);
         }
         else if(3 == award.bRewType)
         {
             awardCtrl.updateGoldAward();
-            awardCtrl.setAwardUnit((int)AwardItemCtrl.AWARD_UNIT_TYPE.AUT_COUNT,award.stRewData.iGold);
+            awardCtrl.setAwardUnit((byte)AwardItemCtrl.AWARD_UNIT_TYPE.AUT_COUNT,award.stRewData.iGold);
         }
         else if(4 == award.bRewType)
         {
             awardCtrl.updateDiamondAward();
-            awardCtrl.setAwardUnit((int)AwardItemCtrl.AWARD_UNIT_TYPE.AUT_COUNT,award.stRewData.iDiamond);
+            awardCtrl.setAwardUnit((byte)AwardItemCtrl.AWARD_UNIT_TYPE.AUT_COUNT,award.stRewData.iDiamond);
         }
         else if(5 == award.bRewType)
         {
             awardCtrl.updateExpAward();
-            awardCtrl.setAwardUnit((int)AwardItemCtrl.AWARD_UNIT_TYPE.AUT_COUNT,award.stRewData.iExp);
+            awardCtrl.setAwardUnit((byte)AwardItemCtrl.AWARD_UNIT_TYPE.AUT_COUNT,award.stRewData.iExp);
         }
     }
 

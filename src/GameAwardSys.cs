@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using csprotocol;
 
 public class GameAwardSys : CGameSystem
 {
@@ -37,9 +36,9 @@ public class GameAwardSys : CGameSystem
     {
         return new SEventData[]
             {
-                new SEventData(ProtoID.SC_NOTIFY_ACTIVITY_REWARDS, OnNetResponse_Reward),
-                new SEventData(ProtoID.SC_LOGIN_FINISH, OnNetResponse_LoginFinish),
-                new SEventData(CGameEvent.ID_LOGOUT, OnLogOut)
+                new SEventData(csproto.csprotoMacros.CS_NOTIFY_ACTIVITY_REWARDS, OnNetResponse_Reward),
+                new SEventData(csproto.csprotoMacros.CS_NOTIFY_LOGIN_FINISH, OnNetResponse_LoginFinish),
+                new SEventData((int)ESysEvent.LoginOut, OnLogOut)
             };
     }
 
@@ -66,11 +65,11 @@ public class GameAwardSys : CGameSystem
                 
         m_uiTitle = CUtility.TdrBytesToString(revent.mMsg.stBody.stActivityRewards.szActName);
 
-        if (revent.mMsg.stBody.stActivityRewards.wActType == csproto.CSActivityRewardsType.CS_ACT_DAILY_LOGIN_GIFT)
+        if (revent.mMsg.stBody.stActivityRewards.wActType == csproto.csprotoMacros.CS_ACT_DAILY_LOGIN_GIFT)
         {
             Debug.Log("[OnNetResponse_Reward] type == CS_ACT_DAILY_LOGIN_GIFT");
         }
-        else if (revent.mMsg.stBody.stActivityRewards.wActType == csproto.CSActivityRewardsType.CS_ACT_GAME_EXTRA_BONUS)
+        else if (revent.mMsg.stBody.stActivityRewards.wActType == csproto.csprotoMacros.CS_ACT_GAME_EXTRA_BONUS)
         {
             Debug.Log("[OnNetResponse_Reward] type == CS_ACT_GAME_EXTRA_BONUS");
         }
@@ -161,7 +160,7 @@ public class GameAwardSys : CGameSystem
         // reward that arrived directly; otherwise the next queued reward is shown at once.
         if (haveAward() == false && m_selfTrigger == false)
         {
-            CGameSystem.EventMgr.TriggerEvent(new CGameEvent(CGameEvent.GAME_STATE_CHANGE_LOBBY));
+            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.GameStateChangeLobby));
         }
         else
         {

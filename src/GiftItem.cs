@@ -58,7 +58,7 @@ public class GiftItem : MonoBehaviour
         ctrl.m_popValue = m_popValue;
         ctrl.m_weekScore = m_weekScore;
 
-        ResTable.ResGift record = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.ResGift>((int)TsRes.ResTableConst.RState_Table_GIFT, m_giftId);
+        ResTable.ResGift record = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.ResGift>(CRecordMgrSys.cIdxGift, m_giftId);
         if(record != null)
         {
             ctrl.m_addTreasure.text = "+"+record.iAddTreasure.ToString();
@@ -67,7 +67,7 @@ public class GiftItem : MonoBehaviour
         // reflects a purchase or a send made in the popup.
         ctrl.closeDelegate = delegate()
         {
-            ResTable.ResGift staggerRes = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.ResGift>((int)TsRes.ResTableConst.RState_Table_GIFT, m_giftId);
+            ResTable.ResGift staggerRes = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.ResGift>(CRecordMgrSys.cIdxGift, m_giftId);
             if(staggerRes != null)
             {
                 int intCount = (int)CGameRoot.GetGameSystem<CBagSys>().PropCount(staggerRes.iCostItem);

@@ -35,7 +35,7 @@ public class GiftPageUICtrl : CBaseUICtrl
         CRecordMgrSys recordSys = CGameRoot.GetGameSystem<CRecordMgrSys>();
         if (recordSys != null)
         {
-            RecordTable<ResTable.ResGift> resTable = recordSys.LoadTable<ResTable.ResGift>((int)TsRes.ResTableConst.RState_Table_GIFT);
+            RecordTable<ResTable.ResGift> resTable = recordSys.LoadTable<ResTable.ResGift>(CRecordMgrSys.cIdxGift);
             // Only records with iIsOnline == 1 get a tile; the others are skipped entirely.
             for (int i = 0; i < resTable.Count; i++)
             {

@@ -55,9 +55,9 @@ public class GiftPopupUICtrl : MonoBehaviour
     public void NetRequest_BuyGiftProps(int propsID, int count)
     {
         csproto.CSMsgReqBody msgBody = new csproto.CSMsgReqBody();
-        msgBody.construct(msg_ids.C2G_MARTBUYPROPS);
+        msgBody.construct(csproto.csprotoMacros.CS_REQ_MART_BUY_PROPS);
 
-        ResTable.ResGift giftRes = CGameSystem.RecordSys.GetRecord<ResTable.ResGift>((int)TsRes.ResTableConst.RState_Table_GIFT, propsID); ;
+        ResTable.ResGift giftRes = CGameSystem.RecordSys.GetRecord<ResTable.ResGift>(CRecordMgrSys.cIdxGift, propsID); ;
         if (giftRes == null)
         {
             return;
@@ -71,9 +71,9 @@ public class GiftPopupUICtrl : MonoBehaviour
         }
         msgBody.stMartBuyProps.iMartSaleID = MartID;
         msgBody.stMartBuyProps.iPropsCount = count;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)msg_ids.C2G_MARTBUYPROPS,
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_MART_BUY_PROPS,
                                                     msgBody,
-                                                    (int)msg_ids.G2C_MARTBUYPROPS_RESULT,
+                                                    (int)csproto.csprotoMacros.CS_RES_MART_BUY_PROPS,
                                                     new DMsgReceiveCallback(NetResponse_BuyGiftProps));
     }
 
@@ -105,7 +105,7 @@ public class GiftPopupUICtrl : MonoBehaviour
         {
             return;
         }
-        ResTable.ResGift giftRes = CGameSystem.RecordSys.GetRecord<ResTable.ResGift>((int)TsRes.ResTableConst.RState_Table_GIFT, m_giftId); ;
+        ResTable.ResGift giftRes = CGameSystem.RecordSys.GetRecord<ResTable.ResGift>(CRecordMgrSys.cIdxGift, m_giftId); ;
         if (giftRes == null)
         {
             return;

@@ -276,9 +276,9 @@ public class GodArmorSelectItemUICtrl : CBaseUICtrl
             {
                 // Two different types where neither is god equipment fall through to the
                 // resEquip.iLevel comparison below.
-                if (left.clientEquip.bType == (byte)EEquipType.EET_GodEquip || right.clientEquip.bType == (byte)EEquipType.EET_GodEquip)
+                if (left.clientEquip.bType == (byte)csproto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_GODEQUIP || right.clientEquip.bType == (byte)csproto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_GODEQUIP)
                 {
-                    if (left.clientEquip.bType == (byte)EEquipType.EET_GodEquip)
+                    if (left.clientEquip.bType == (byte)csproto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_GODEQUIP)
                     {
                         if (m_itemSortType == GodArmorSys.SORT_TYPE.ST_ASC_SORT)
                         {
@@ -304,7 +304,7 @@ public class GodArmorSelectItemUICtrl : CBaseUICtrl
             }
 
             //两者都是神装
-            if (left.clientEquip.bType == (byte)EEquipType.EET_GodEquip)
+            if (left.clientEquip.bType == (byte)csproto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_GODEQUIP)
             {
                 if (left.clientEquip.stData.stGodEquip.wLevel > right.clientEquip.stData.stGodEquip.wLevel)
                 {
@@ -419,7 +419,7 @@ public class GodArmorSelectItemUICtrl : CBaseUICtrl
             // The god-equipment selection page lists only EET_GodEquip items.
             if (godSys.m_currentPage == GodArmorSys.GOD_ARMOR_PAGE.GAP_SELECT_GOD_EQUIP)
             {
-                if (allList[i].clientEquip.bType != (byte)EEquipType.EET_GodEquip)
+                if (allList[i].clientEquip.bType != (byte)csproto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_GODEQUIP)
                 {
                     continue;
                 }

@@ -129,8 +129,8 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 	{
 		return new SEventData[]
 		{
-			new SEventData(EGameEvent.EVENT_BAG_EQUIP_UPDATE, OnBagEquipChange),
-			new SEventData((int)csproto.CSMessageID.ID_CS_NOTIFY_BAG_EQUIP_UPDATE, OnNetRequest_UpdateOneEquip),
+			new SEventData((int)ESysEvent.BagClothingChange, OnBagEquipChange),
+			new SEventData((int)csproto.csprotoMacros.CS_NOTIFY_BAG_EQUIP_UPDATE, OnNetRequest_UpdateOneEquip),
 		};
 	}
 
@@ -182,10 +182,10 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 	IEnumerator buildInverEquipUpgradeMap()
 	{
 		s_inverEquipUpgradeMap.Clear ();
-		RecordTable<ResTable.ResEquipUpgrade> table = CGameSystem.RecordSys.LoadTable<ResTable.ResEquipUpgrade> ((int)RES_TABLE_ID.RTID_EQUIP_UPGRADE);
+		RecordTable<ResTable.ResEquipUpgrade> table = CGameSystem.RecordSys.LoadTable<ResTable.ResEquipUpgrade> (CRecordMgrSys.cIdxEquipUpgrade);
 		while (table == null) {
 			yield return null;
-			table = CGameSystem.RecordSys.LoadTable<ResTable.ResEquipUpgrade> ((int)RES_TABLE_ID.RTID_EQUIP_UPGRADE);
+			table = CGameSystem.RecordSys.LoadTable<ResTable.ResEquipUpgrade> (CRecordMgrSys.cIdxEquipUpgrade);
 		}
 		for (int i = 0; i < table.Count; ++i) {
 			ResTable.ResEquipUpgrade equip = table.GetRecord (i);
@@ -381,7 +381,7 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 		}
 		m_CurAvatar.DestoryAvatar();
 		m_CurAvatar.CreateAvatar();
-		m_CurAvatar.SetLayout((int)AvatarLayout.ALTER_EQUIP);
+		m_CurAvatar.SetLayout(11);
 
 		if(m_AvatarCameraObj == null)
 		{
@@ -392,7 +392,7 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 			m_AvatarCameraObj.transform.position = Vector3.zero;		
 			retCamera.clearFlags = CameraClearFlags.Nothing;
 			
-			retCamera.cullingMask = 1 << (int)GameLayer.LM_AVATARCAMERA;	
+			retCamera.cullingMask = 1 << 11;	
 			retCamera.transform.position = Vector3.zero;
 			retCamera.transform.localEulerAngles = new Vector3(8.816843f, 0, 0);
 			retCamera.fieldOfView = 30;
@@ -449,7 +449,7 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 		}
 		RecordTable<ResTable.ResEquipUpgrade> table = null;
 		while (table == null) {
-			table = recordMgrSys.LoadTable<ResTable.ResEquipUpgrade> ((int)RES_TABLE_ID.RTID_EQUIP_UPGRADE);
+			table = recordMgrSys.LoadTable<ResTable.ResEquipUpgrade> (CRecordMgrSys.cIdxEquipUpgrade);
 			if (table == null) {
 				yield return null;
 			}
@@ -590,7 +590,7 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 	/// </summary>
 	bool isTimeOut(csproto.CSEquipItem equip)
 	{
-		if (equip.bType == (byte)csproto.enComponentType.COM_DURATION_EQUIP) {
+		if (equip.bType == (byte)csproto.csprotoMacros.CS_EQUIP_TYPE_DURATIVE) {
 			System.DateTime timeOut = CUtility.ServerTimeToLocalTime(equip.stData.stDurEquip.dwExpTime);
 			return timeOut <= GameTime.Now;
 		}
@@ -619,7 +619,7 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 				if (bagSys.IsDefultClothing (equip.iResID)) {
 					continue;
 				}
-				ResTable.ResEquip resEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>((int)RES_TABLE_ID.RTID_EQUIP,
+				ResTable.ResEquip resEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip,
 				                                                                      equip.iResID);
 				if (resEquip == null) {
 					continue;
@@ -691,7 +691,7 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 		if (godEquip == null) {
 			return false;
 		}
-		ResTable.ResEquipUpgradeConsume consume = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgradeConsume>((int)RES_TABLE_ID.RTID_EQUIP_UPGRADE_CONSUME,
+		ResTable.ResEquipUpgradeConsume consume = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgradeConsume>(CRecordMgrSys.cIdxEquipUpgradeConsume,
 		                                                             godEquip.wLevel);
 		if (consume == null) {
 			return false;
@@ -752,7 +752,7 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 			yield break;
 		}
 		csproto.CSMsgReqBody msgBody = new csproto.CSMsgReqBody();
-		msgBody.construct((uint)csproto.CSMessageID.ID_CS_REQ_EQUIP_LEVEL_UP);
+		msgBody.construct((int)csproto.csprotoMacros.CS_REQ_EQUIP_LEVEL_UP);
 		
 		m_equipUpgradeMode = csproto.CS_EQUIP_LEVEL_UP_MODE.CS_EQUIP_LEVEL_UP_BY_AVATAR;
 		// With no materials selected the level-up is paid with money. The request is sent only
@@ -802,8 +802,8 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 			material.iCount = item.Value.m_selectCount;
 			materialCount++;
 		}
-		CGameSystem.ReConnectSys.SendGuaranteedMsg((uint)csproto.CSMessageID.ID_CS_REQ_EQUIP_LEVEL_UP, msgBody,
-		                                           (uint)csproto.CSMessageID.ID_SC_ACK_EQUIP_LEVEL_UP,
+		CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_EQUIP_LEVEL_UP, msgBody,
+		                                           (int)csproto.csprotoMacros.CS_RES_EQUIP_LEVEL_UP,
 		                                           NetResponse_EquipUpgrade);
 	}
 
@@ -845,7 +845,7 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 		}
 		// The upgrade record is looked up by the equip ID of the selected item; its iStepEquipID
 		// is the item the advance produces.
-		ResTable.ResEquipUpgrade equipUpgrade = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgrade> ((int)RES_TABLE_ID.RTID_EQUIP_UPGRADE,
+		ResTable.ResEquipUpgrade equipUpgrade = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgrade> (CRecordMgrSys.cIdxEquipUpgrade,
 		                                                                       				itemContainer.resEquip.iEquipID);
 		if (equipUpgrade == null || 
 		    itemContainer.clientEquip.stData.stGodEquip == null) {
@@ -856,12 +856,12 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 		}
 		s_advanceEquipInfo.nextStepEquipID = equipUpgrade.iStepEquipID;
 		csproto.CSMsgReqBody msgBody = new csproto.CSMsgReqBody ();
-		msgBody.construct ((int)csproto.CSMessageID.ID_CS_REQ_EQUIP_STEP_UP);
+		msgBody.construct ((int)csproto.csprotoMacros.CS_REQ_EQUIP_STEP_UP);
 		msgBody.stEquipStepUp.iEquipID = itemContainer.clientEquip.iResID;
 		msgBody.stEquipStepUp.wIndex = itemContainer.clientEquip.wIndex;
 		
-		CGameSystem.ReConnectSys.SendGuaranteedMsg ((int)csproto.CSMessageID.ID_CS_REQ_EQUIP_STEP_UP, msgBody,
-		                                           (int)csproto.CSMessageID.ID_SC_ACK_EQUIP_STEP_UP,
+		CGameSystem.ReConnectSys.SendGuaranteedMsg ((int)csproto.csprotoMacros.CS_REQ_EQUIP_STEP_UP, msgBody,
+		                                           (int)csproto.csprotoMacros.CS_RES_EQUIP_STEP_UP,
 		                                           NetResponse_EquipAdvance);
 	}
 	
@@ -910,14 +910,14 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 	public static int getGodEquipCharm(csproto.CSEquipItem godEquip)
 	{
 		int charm = -1;
-		if (godEquip.bType != (byte)csproto.enComponentType.COM_GODEQUIP) {
+		if (godEquip.bType != (byte)csproto.csprotoMacros.CS_EQUIP_TYPE_GODEQUIP) {
 			return charm;
 		}
 		if (godEquip.stData.stGodEquip == null) {
 			return charm;
 		}
 		ResTable.ResEquipUpgrade godEquipUpgrade = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgrade>(
-		   (int)RES_TABLE_ID.RTID_EQUIP_UPGRADE,
+		   CRecordMgrSys.cIdxEquipUpgrade,
 		   godEquip.iResID);
 		if (godEquipUpgrade == null) {
 			return charm;
@@ -936,7 +936,7 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 		// increment of 3 adds 6 to the base iCharm.
 		int upgradeCharm = (godEquip.stData.stGodEquip.wLevel - maxLevel) * godEquipUpgrade.iCharmIncrement;
 		ResTable.ResEquip clothEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(
-			(int)RES_TABLE_ID.RTID_EQUIP, godEquip.iResID);
+			CRecordMgrSys.cIdxEquip, godEquip.iResID);
 		if (clothEquip == null) {
 			return charm;
 		}

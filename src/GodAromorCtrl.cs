@@ -257,12 +257,12 @@ public class GodAromorCtrl :CBaseUICtrl
         }
         // Only god equips have a growth record and a stGodEquip block, so other equip types leave
         // the info labels as they were.
-        if (itemContainer.clientEquip.bType != (byte)csproto.CSEquip.EQUIP_TYPE.EQUIP_TYPE_GOD)
+        if (itemContainer.clientEquip.bType != (byte)csproto.csprotoMacros.CS_EQUIP_TYPE_GODEQUIP)
         {
             return;
         }
 
-        ResTable.ResEquipUpgrade equipUpgradeRecord = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgrade>(ResParser.TableType.TABLE_EQUIP_GROW, itemContainer.clientEquip.iResID);
+        ResTable.ResEquipUpgrade equipUpgradeRecord = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgrade>(CRecordMgrSys.cIdxEquipUpgrade, itemContainer.clientEquip.iResID);
         if (equipUpgradeRecord == null)
         {
             return;
@@ -276,7 +276,7 @@ public class GodAromorCtrl :CBaseUICtrl
         m_equipLevel.text = godEquip.wLevel.ToString() + "/" + equipUpgradeRecord.iMaxLevel.ToString();
         // The consume table is keyed by current level, and its iNeedExp is the experience needed
         // to leave that level.
-        ResTable.ResEquipUpgradeConsume equipUpgradeConsumeRecord = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgradeConsume>(ResParser.TableType.TABLE_EQUIP_GROW_CONSUME, godEquip.wLevel);
+        ResTable.ResEquipUpgradeConsume equipUpgradeConsumeRecord = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgradeConsume>(CRecordMgrSys.cIdxEquipUpgradeConsume, godEquip.wLevel);
         if (equipUpgradeConsumeRecord == null)
         {
             return;
@@ -379,13 +379,13 @@ public class GodAromorCtrl :CBaseUICtrl
         {
             return;
         }
-        ResTable.ResEquipUpgrade equipUpgradeRecord = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgrade>(ResParser.TableType.TABLE_EQUIP_GROW, itemContainer.clientEquip.iResID);
+        ResTable.ResEquipUpgrade equipUpgradeRecord = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgrade>(CRecordMgrSys.cIdxEquipUpgrade, itemContainer.clientEquip.iResID);
         if (equipUpgradeRecord == null)
         {
             return;
         }
         int maxLevel = equipUpgradeRecord.iMaxLevel;
-        ResTable.ResEquipUpgradeConsume equipUpgradeConsumeRecord = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgradeConsume>(ResParser.TableType.TABLE_EQUIP_GROW_CONSUME, godEquip.wLevel);
+        ResTable.ResEquipUpgradeConsume equipUpgradeConsumeRecord = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgradeConsume>(CRecordMgrSys.cIdxEquipUpgradeConsume, godEquip.wLevel);
         if (equipUpgradeConsumeRecord == null)
         {
             return;
@@ -397,7 +397,7 @@ public class GodAromorCtrl :CBaseUICtrl
         while (m_godEquipChangeInfo.chExp >= totalExp && upLevel <= maxLevel)
         {
             upLevel++;
-            equipUpgradeConsumeRecord = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgradeConsume>(ResParser.TableType.TABLE_EQUIP_GROW_CONSUME, upLevel);	
+            equipUpgradeConsumeRecord = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgradeConsume>(CRecordMgrSys.cIdxEquipUpgradeConsume, upLevel);	
             if (equipUpgradeConsumeRecord == null)
             {
                 break;
@@ -443,11 +443,11 @@ public class GodAromorCtrl :CBaseUICtrl
         }
         int price = itemContainer.resEquip.iAllDayPrice;
         addExp = price;
-        if (itemContainer.resEquip.iMoneyType == (byte)ResTable.moneyType.MONEY_T_CONIN)
+        if (itemContainer.resEquip.iMoneyType == 1)
         {
             addExp /= 100;
         }
-        if (itemContainer.clientEquip.bType == (byte)csproto.CSEquip.EQUIP_TYPE.EQUIP_TYPE_DURATION)
+        if (itemContainer.clientEquip.bType == (byte)csproto.csprotoMacros.CS_EQUIP_TYPE_DURATIVE)
         {
             System.DateTime endTime = CUtility.ServerTimeToLocalTime(itemContainer.clientEquip.stData.stDurEquip.dwExpTime);
             System.TimeSpan leftTime = endTime - GameTime.Now;
@@ -457,15 +457,15 @@ public class GodAromorCtrl :CBaseUICtrl
             float percent = day / 356f;
             addExp = (int)(percent * addExp);
         }
-        else if (itemContainer.clientEquip.bType == (byte)csproto.CSEquip.EQUIP_TYPE.EQUIP_TYPE_SINGLE)
+        else if (itemContainer.clientEquip.bType == (byte)csproto.csprotoMacros.CS_EQUIP_TYPE_PERMANENT)
         {
             // Only single-type items multiply by the selected count. Time-limited and god items
             // each count once, whatever count was selected.
             addExp *= count;
         }
-        else if (itemContainer.clientEquip.bType == (byte)csproto.CSEquip.EQUIP_TYPE.EQUIP_TYPE_GOD)
+        else if (itemContainer.clientEquip.bType == (byte)csproto.csprotoMacros.CS_EQUIP_TYPE_GODEQUIP)
         {
-            ResTable.ResEquipUpgradeConsume equipUpgradeConsumeRecord = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgradeConsume>(ResParser.TableType.TABLE_EQUIP_GROW_CONSUME, itemContainer.clientEquip.stData.stGodEquip.wLevel);
+            ResTable.ResEquipUpgradeConsume equipUpgradeConsumeRecord = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgradeConsume>(CRecordMgrSys.cIdxEquipUpgradeConsume, itemContainer.clientEquip.stData.stGodEquip.wLevel);
             if (equipUpgradeConsumeRecord != null)
             {
                 // A god item used as material passes on 80% of its iTotalExp at its level plus its
@@ -620,12 +620,12 @@ public class GodAromorCtrl :CBaseUICtrl
             for (int grid = 0; grid < m_godArmorSys.m_allItemList.Count; grid++)
             {
                 GodArmorSys.ItemContainer itemContainer = m_godArmorSys.m_allItemList[grid];
-                if (itemContainer.clientEquip.bType == (byte)csproto.CSEquip.EQUIP_TYPE.EQUIP_TYPE_GOD)
+                if (itemContainer.clientEquip.bType == (byte)csproto.csprotoMacros.CS_EQUIP_TYPE_GODEQUIP)
                 {
                     // This lookup uses resEquip.iEquipID, while the upgrade code uses
                     // clientEquip.iResID for the same table. Only god equips already at their max
                     // level are offered for advance.
-                    ResTable.ResEquipUpgrade upgradeRecord = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgrade>(ResParser.TableType.TABLE_EQUIP_GROW, itemContainer.resEquip.iEquipID);
+                    ResTable.ResEquipUpgrade upgradeRecord = CGameSystem.RecordSys.GetRecord<ResTable.ResEquipUpgrade>(CRecordMgrSys.cIdxEquipUpgrade, itemContainer.resEquip.iEquipID);
                     if (upgradeRecord == null)
                     {
                         continue;

@@ -64,10 +64,10 @@ public class GuiderSys : CGameSystem
     {
         return new SEventData[]
 			{
-				new SEventData((int)ClientEventID.RHYTHM_TRACK_END, OnRhythmTrackEnd),
-				new SEventData((int)ClientEventID.SOUNDGAMING_END, OnSoundGamingEnd),
-				new SEventData((int)ProtocolMsgID.SC_RESP_ACCOUNTLOGIN, NetResponse_AccountLogin),
-				new SEventData((int)ProtocolMsgID.SC_RESP_NEWBIETEACHCHOOSE, NetResponse_GetGuiderReward),
+				new SEventData((int)ESysEvent.RhythmTrackEnd, OnRhythmTrackEnd),
+				new SEventData((int)ESysEvent.SoundGamingEnd, OnSoundGamingEnd),
+				new SEventData((int)csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, NetResponse_AccountLogin),
+				new SEventData((int)csproto.csprotoMacros.CS_RES_NEWBIE_TEACH_CHOOSE, NetResponse_GetGuiderReward),
 			};
     }
 
@@ -206,7 +206,7 @@ public class GuiderSys : CGameSystem
             || nGuiderType == 2
 		    || nGuiderType == 4)
 		{
-			CGameRoot.GetGameSystem<CEventMgr>().TriggerEvent(new CGameEvent((int)ClientEventID.SONGSELECT_GUIDE_DONE));
+			CGameRoot.GetGameSystem<CEventMgr>().TriggerEvent(new CGameEvent((int)ESysEvent.SongSelectGuideDone));
 		}
     }
 
@@ -229,7 +229,7 @@ public class GuiderSys : CGameSystem
             || nGuiderType == 2
 			|| nGuiderType == 4)
 		{
-			CGameRoot.GetGameSystem<CEventMgr>().TriggerEvent(new CGameEvent((int)ClientEventID.SONGSELECT_GUIDE_DONE));
+			CGameRoot.GetGameSystem<CEventMgr>().TriggerEvent(new CGameEvent((int)ESysEvent.SongSelectGuideDone));
 		}
     }
 
@@ -271,10 +271,10 @@ public class GuiderSys : CGameSystem
         // Remembered so the response can choose the skip reward row over the enter reward row.
         m_isRewardSkip = isSkip;
         CSMsgReqBody reqMsgBody = new CSMsgReqBody();
-        reqMsgBody.construct((int)ProtocolMsgID.CS_REQ_NEWBIETEACHCHOOSE);
+        reqMsgBody.construct((int)csproto.csprotoMacros.CS_REQ_NEWBIE_TEACH_CHOOSE);
         reqMsgBody.stNewbieTeachChoose.bType = (byte)type;
         reqMsgBody.stNewbieTeachChoose.bIsIgnore = (byte)(isSkip ? 1 : 0);
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(reqMsgBody, (int)ProtocolMsgID.CS_REQ_NEWBIETEACHCHOOSE);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(reqMsgBody, (int)csproto.csprotoMacros.CS_REQ_NEWBIE_TEACH_CHOOSE);
 
         Debug.Log("NetRequest_GetGuiderReward");
     }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using csproto;
 
-public delegate void DHistoryScore(int songId, CSResGetSongHighScore score);
-
 /// <summary>
 /// Caches per-song high scores from the server, one map for rhythm and one for sound, and queues
 /// callbacks while a request is in flight.
@@ -24,8 +22,8 @@ public class CHistoryScoreSys : CGameSystem
 	{
 		return new SEventData[] 
         {
-			new SEventData((int)PlayerNetMsgCode.CS_SONG_HIGH_SCORE, (DGameEventHandle)OnSongHighScore),
-			new SEventData((int)PlayerNetMsgCode.CS_LOGIN, (DGameEventHandle)OnLogin),	
+			new SEventData((int)csprotoMacros.CS_RES_GET_SONG_HIGH_SCORE, (DGameEventHandle)OnSongHighScore),
+			new SEventData((int)csprotoMacros.CS_RES_ACCOUNT_LOGIN, (DGameEventHandle)OnLogin),	
         };
 	}
 
@@ -62,7 +60,7 @@ public class CHistoryScoreSys : CGameSystem
 
 	    var songId = result.iSongResID;
 
-        if (result.chGameType == (SByte)EGameType.GT_Rhythm)
+        if (result.chGameType == (SByte)csproto.csprotoMacros.CS_STAGE_GAME_RHYTHM)
         {
             // Rhythm results merge by keeping the larger grade and score, so local updates from
             // FloorUpdateScore are not lowered by an older server value.
@@ -90,7 +88,7 @@ public class CHistoryScoreSys : CGameSystem
 
             return true;
         }
-        else if (result.chGameType == (SByte)EGameType.GT_Sound)
+        else if (result.chGameType == (SByte)csproto.csprotoMacros.CS_STAGE_GAME_VOICE)
         {
             if (mSouSongHighScores.ContainsKey(songId))
             {
@@ -125,7 +123,7 @@ public class CHistoryScoreSys : CGameSystem
 	/// </summary>
 	public void GetSongHighScore(int songId, int gameType, DHistoryScore callback)
 	{
-        if (gameType == (int)EGameType.GT_Rhythm)
+        if (gameType == (int)csproto.csprotoMacros.CS_STAGE_GAME_RHYTHM)
         {
             if (mRhySongHighScores.ContainsKey(songId))
             {
@@ -152,14 +150,14 @@ public class CHistoryScoreSys : CGameSystem
                 mRhyCallBacks.Add(songId, callbacks);
 
                 var pkg = new CSMsgReqBody();
-                pkg.construct((int)PlayerNetMsgCode.CS_REQ_GET_SONG_HIGH_SCORE);
+                pkg.construct((int)csprotoMacros.CS_REQ_GET_SONG_HIGH_SCORE);
                 pkg.stGetSongScore.iSongResID = (int)songId;
                 pkg.stGetSongScore.chGameType = (SByte)gameType;
 
-                NetSys.SendMsg(ENetConnectType.ConnectTypeStart, pkg, (int)PlayerNetMsgCode.CS_REQ_GET_SONG_HIGH_SCORE);
+                NetSys.SendMsg(ENetConnectType.ConnectTypeStart, pkg, (int)csprotoMacros.CS_REQ_GET_SONG_HIGH_SCORE);
             }
         }
-        else if (gameType == (int)EGameType.GT_Sound)
+        else if (gameType == (int)csproto.csprotoMacros.CS_STAGE_GAME_VOICE)
         {
             if (mSouSongHighScores.ContainsKey(songId))
             {
@@ -186,11 +184,11 @@ public class CHistoryScoreSys : CGameSystem
                 mSouCallBacks.Add(songId, callbacks);
 
                 var pkg = new CSMsgReqBody();
-                pkg.construct((int)PlayerNetMsgCode.CS_REQ_GET_SONG_HIGH_SCORE);
+                pkg.construct((int)csprotoMacros.CS_REQ_GET_SONG_HIGH_SCORE);
                 pkg.stGetSongScore.iSongResID = (int)songId;
                 pkg.stGetSongScore.chGameType = (SByte)gameType;
 
-                NetSys.SendMsg(ENetConnectType.ConnectTypeStart, pkg, (int)PlayerNetMsgCode.CS_REQ_GET_SONG_HIGH_SCORE);
+                NetSys.SendMsg(ENetConnectType.ConnectTypeStart, pkg, (int)csprotoMacros.CS_REQ_GET_SONG_HIGH_SCORE);
 
                 Debug.Log("CS_REQ_GET_SONG_HIGH_SCORE SOUND: " + songId);
             }

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Framework.Data;
 using System;
-using Table;
 
 /// <summary>
 /// Shows an endless list of mRealCnt items with a fixed pool of widgets. Each widget's data index

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using CPlayerNS;
-using CVoiceNS;
-using CGameNS;
 using csproto;
 
 
@@ -23,7 +20,7 @@ public class IDIPSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[] { 
-            new SEventData(csproto.CSCmdId._CS_CMD_NOTIFY_SECURITY_LIMITE_USER_INFO, OnNotifyLimInfo)  
+            new SEventData(csproto.csprotoMacros.CS_NOTIFY_SEC_LIMIT_INFO, OnNotifyLimInfo)  
         };
     }
 

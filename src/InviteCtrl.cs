@@ -1,6 +1,4 @@
 using UnityEngine;
-using Table;
-using Protocol;
 
 /// <summary>
 /// Its prefab path constant has the same value as the one in InviteItemCtrl.

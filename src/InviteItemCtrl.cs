@@ -1,5 +1,4 @@
 using UnityEngine;
-using Table;
 
 /// <summary>
 /// The prefab path is declared here and in InviteCtrl separately, so a change must be made in both.

@@ -25,7 +25,7 @@ public class LeadingSongItem : MonoBehaviour
 
     public void RefreshLeadingItem(csproto.CSSongInfo songInfo)
     {
-        ResTable.Song_Client data = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.Song_Client>((int)TsRes.ResTableConst.RState_Table_SONG, (int)songInfo.iSongResID);
+        ResTable.Song_Client data = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.Song_Client>(CRecordMgrSys.cIdxSong, (int)songInfo.iSongResID);
         if (data != null)
         {
             // Reloads the cover only when the song changes, which keeps the texture from

@@ -161,7 +161,7 @@ public class LeadingSongUICtrl : MonoBehaviour
         if (mPlayer.SelfSongDetail.ContainsKey(mSongID))
         {
             csproto.CSSongInfo songInfo = mPlayer.SelfSongDetail[mSongID].songInfo;
-            ResTable.Song_Client data = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.Song_Client>((int)TsRes.ResTableConst.RState_Table_SONG, (int)songInfo.iSongResID);
+            ResTable.Song_Client data = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.Song_Client>(CRecordMgrSys.cIdxSong, (int)songInfo.iSongResID);
             if (data != null)
             {
                 Song song = new Song(data);

@@ -91,7 +91,7 @@ public class LikeItemUICtrl : CBaseUICtrl
 
                     UnityEngine.Debug.Log(nResId.ToString());
 
-                    CEvtWaiter waiter = new CEvtWaiter((int)EEvents.EResBuyCallBack);
+                    CEvtWaiter waiter = new CEvtWaiter((int)ESysEvent.ShopBuyPropResult);
                     yield return StartCoroutine(CGameRoot.GetGameSystem<CEventMgr>().WaitEvent(waiter));
                     if(waiter.mState == EEvtWaiterState.OutOfTime)
                     {
@@ -200,10 +200,10 @@ public class LikeItemUICtrl : CBaseUICtrl
     private int GetMoneyCost()
     {
         CRecordMgrSys sys = CGameRoot.GetGameSystem<CRecordMgrSys>();
-        ResLikeSong likeInfo = sys.GetRecord<ResLikeSong>((int)EResId.LikeSong, (int)eType);
+        ResLikeSong likeInfo = sys.GetRecord<ResLikeSong>(CRecordMgrSys.cIdxLikeSong, (int)eType);
         if(likeInfo != null)
         {
-            RecordTable<ResMartProps> list = sys.LoadTable<ResMartProps>((int)EResId.MartProps);
+            RecordTable<ResMartProps> list = sys.LoadTable<ResMartProps>(CRecordMgrSys.cIdxMartProps);
             for(int i = 0; i<list.Count; i++)
             {
                 ResMartProps item = list.GetRecord(i);
@@ -219,7 +219,7 @@ public class LikeItemUICtrl : CBaseUICtrl
     private int GetPointAdd()
     {
         CRecordMgrSys sys = CGameRoot.GetGameSystem<CRecordMgrSys>();
-        ResLikeSong likeInfo = sys.GetRecord<ResLikeSong>((int)EResId.LikeSong, (int)eType);
+        ResLikeSong likeInfo = sys.GetRecord<ResLikeSong>(CRecordMgrSys.cIdxLikeSong, (int)eType);
         if (likeInfo != null)
         {
             return likeInfo.iAddLikeNum;

@@ -88,7 +88,7 @@ public class LoadingUICtrl : CBaseUICtrl
         }
         else
         {
-            currentSong = CGameRoot.GetGameSystem<CSelectSongSys>().CurrentSelectSong;
+            currentSong = CGameRoot.GetGameSystem<SelectSongSys>().CurrentSelectSong;
         }
 
         Sprite_Progress.fillAmount = 0.0f;

@@ -1,7 +1,6 @@
 using csproto;
 using UnityEngine;
 using System.Xml.Serialization;
-using ClientCacheProto;
 
 /// <summary>
 /// Root type for an XML array of songs stored under an "Items" element.

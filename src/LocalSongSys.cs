@@ -25,7 +25,7 @@ public class LocalSongSys : CGameSystem
 
 	public override SEventData[] GetEventMap()
 	{
-		return new SEventData[] { new SEventData(GameEventID.NetEvent_AccountLogin, OnAccountLogin) };
+		return new SEventData[] { new SEventData(csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnAccountLogin) };
 	}
 
 	public bool OnAccountLogin(IEvent evt)

@@ -57,7 +57,7 @@ public class LotteryButtonCtrl : CBaseUICtrl {
 
         m_costProsCount.text = "x" + m_lotteryCount;
 
-        if(propTab.iMoneyType == (int)csproto.CSDT_PROP_MART_MONEY_TYPE.CS_MONEY_TYPE_GOLD)
+        if(propTab.iMoneyType == 1)
         {
             if(tabInfo.costCountMap.ContainsKey(m_lotteryCount))
             {
@@ -70,7 +70,7 @@ public class LotteryButtonCtrl : CBaseUICtrl {
             m_costProsCount.text = "x" +musicBoxSys.getCostMoney(m_lotteryCount).ToString();
             m_goldSprite.active = true;
         }
-        else if(propTab.iMoneyType == (int)csproto.CSDT_PROP_MART_MONEY_TYPE.CS_MONEY_TYPE_DIAMOND)
+        else if(propTab.iMoneyType == 3)
         {
             if(tabInfo.costCountMap.ContainsKey(m_lotteryCount))
             {
@@ -81,7 +81,7 @@ public class LotteryButtonCtrl : CBaseUICtrl {
             }
             m_diamondSprite.active = true;
         }
-        else if(propTab.iMoneyType == (int)csproto.CSDT_PROP_MART_MONEY_TYPE.CS_MONEY_TYPE_PROP)
+        else if(propTab.iMoneyType == 9)
         {
             if(tabInfo.costCountMap.ContainsKey(m_lotteryCount))
             {

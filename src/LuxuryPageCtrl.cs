@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ProtoBuf;
 using csproto;
 
 /// <summary>
@@ -88,7 +87,7 @@ public class LuxuryPageCtrl : CBaseUICtrl
         // updateScrollView.
         m_luxuryGridMap.Clear();
 
-        RecordTable<ResTable.ResGift> resGiftTable = recordMgr.LoadTable<ResTable.ResGift>((int)ERecordType.ResGift);
+        RecordTable<ResTable.ResGift> resGiftTable = recordMgr.LoadTable<ResTable.ResGift>(CRecordMgrSys.cIdxGift);
         for(int i = 0; i < resGiftTable.Count;++i)
         {
             ResTable.ResGift gift = resGiftTable.GetRecord(i);
@@ -187,7 +186,7 @@ public class LuxuryPageCtrl : CBaseUICtrl
             if(null == lec)
                 return;
 
-            CPlayerChartData chartData = CGameRoot.GetGameSystem<PlayerSys>().GetPlayer(lastSenderID);
+            Player chartData = CGameRoot.GetGameSystem<PlayerSys>().GetPlayer(lastSenderID);
             lec.m_head_small.active = true;
             PlayerPlatformInfo.Instance.Set(EIconPoolType.PlayerInfo, chartData, null, lec.m_headIcon);
         }

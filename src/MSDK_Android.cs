@@ -186,7 +186,7 @@ public class MSDK
         CTaskSys taskSys = CGameRoot.GetGameSystem<CTaskSys>();
         if (taskSys != null && tag == EShareTag.ROOM_SUM)
         {
-            taskSys.FilterTaskEvent(ETaskConditionType.TaskTypeFirstTime, 0);
+            taskSys.FilterTaskEvent(csproto.csprotoMacros.CS_TASK_EVENT_SHARE_ROOM_ACCOUNT, 0);
         }
 		if ( m_MsdkBase!=null )
         {

@@ -1,4 +1,3 @@
-using ClientServiceCommon;
 using UnityEngine;
 using System;
 using System.Collections;
@@ -122,11 +121,11 @@ public class MailSys : CGameSystem
 	public override SEventData[] GetEventMap()
 	{
 		return new SEventData[]{
-			new SEventData( (int)EGameEvent.eGameEvent_Net_Rsp_GetMailList, OnNetResponse_GetMailList),
-			new SEventData( (int)EGameEvent.eGameEvent_Net_Rsp_GetMailResult, OnNetResponse_GetMailResult),
-			new SEventData( (int)EGameEvent.eGameEvent_Net_LogoutSuccess, OnLogOut),
-			new SEventData( (int)EGameEvent.eGameEvent_EnterState_Logout, OnLogOut),
-			new SEventData( (int)EGameEvent.eGameEvent_ReturnToLoginScene, OnLogOut),
+			new SEventData( (int)csprotoMacros.CS_RES_GET_MAIL_LIST, OnNetResponse_GetMailList),
+			new SEventData( (int)csprotoMacros.CS_RES_GET_MAILACCESSORY, OnNetResponse_GetMailResult),
+			new SEventData( (int)csprotoMacros.CS_RES_ACCOUNT_LOGOUT, OnLogOut),
+			new SEventData( (int)ESysEvent.LoginOut, OnLogOut),
+			new SEventData( (int)csprotoMacros.CS_NOTIFY_ACCOUNT_LOGOUT, OnLogOut),
 		};
 	}
 
@@ -926,7 +925,7 @@ public class MailSys : CGameSystem
 
 			// Equipment missing from the resource table is only logged and the row keeps its
 			// prefab text.
-			ResTable.ResEquip res = mRecord.GetRecord<ResTable.ResEquip>(RES_SPEC_EQUIP.RES_SPEC_EQUIP_EQUIP, resid);
+			ResTable.ResEquip res = mRecord.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, resid);
 			if (res != null)
 			{
 				itemUI.SetDisplayText("送给您" + iCount + "件" + CUtility.TdrBytesToString(res.szName));
@@ -1275,7 +1274,7 @@ public class MailSys : CGameSystem
 	string GetPresentGiftItemName(int resid)
 	{
 		CRecordMgrSys recordmgr = CGameRoot.GetGameSystem<CRecordMgrSys>();
-		RecordTable<ResTable.ResProp> presentTable = recordmgr.LoadTable<ResTable.ResProp>((int)ERESOURCE_TYPE.RES_PROP);
+		RecordTable<ResTable.ResProp> presentTable = recordmgr.LoadTable<ResTable.ResProp>(CRecordMgrSys.cIdxProp);
 		ResTable.ResProp present = presentTable.FindRecord(resid);
 		if (present != null)
 		{
@@ -1287,7 +1286,7 @@ public class MailSys : CGameSystem
 	string GetPresentGiftName(int resid)
 	{
 		CRecordMgrSys recordmgr = CGameRoot.GetGameSystem<CRecordMgrSys>();
-		RecordTable<ResTable.ResGift> presentTable = recordmgr.LoadTable<ResTable.ResGift>((int)ERESOURCE_TYPE.RES_GIFT);
+		RecordTable<ResTable.ResGift> presentTable = recordmgr.LoadTable<ResTable.ResGift>(CRecordMgrSys.cIdxGift);
 		ResTable.ResGift present = presentTable.FindRecord(resid);
 		if (present != null)
 		{
@@ -1299,7 +1298,7 @@ public class MailSys : CGameSystem
 	int GetPresentGiftPopValue(int resID)
 	{
 		CRecordMgrSys recordmgr = CGameRoot.GetGameSystem<CRecordMgrSys>();
-		RecordTable<ResTable.ResGift> presentTable = recordmgr.LoadTable < ResTable.ResGift > ((int)ERESOURCE_TYPE.RES_GIFT);
+		RecordTable<ResTable.ResGift> presentTable = recordmgr.LoadTable < ResTable.ResGift > (CRecordMgrSys.cIdxGift);
 		ResTable.ResGift present = presentTable.FindRecord(resID);
 		if (present != null)
 		{
@@ -1522,7 +1521,7 @@ public class MailSys : CGameSystem
 			int iCount = 1;
 			int resid = (int)equip.dwEquipID;
 
-			ResTable.ResEquip res = mRecord.GetRecord<ResTable.ResEquip>(RES_SPEC_EQUIP.RES_SPEC_EQUIP_EQUIP, resid);
+			ResTable.ResEquip res = mRecord.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, resid);
 			if (res != null)
 			{
 				itemUI.SetDisplayText("送给您" + iCount + "件" + CUtility.TdrBytesToString(res.szName));
@@ -1868,7 +1867,7 @@ public class MailSys : CGameSystem
 		CNetSys sys = CGameRoot.GetGameSystem<CNetSys>();
 		if (sys != null)
 		{
-			sys.SendMsg(body, (int)EProId.eProReqDeleteMail);
+			sys.SendMsg(body, (int)csprotoMacros.CS_REQ_DELETE_MAIL);
 		}
 	}
 
@@ -1897,7 +1896,7 @@ public class MailSys : CGameSystem
 		CNetSys sys = CGameRoot.GetGameSystem<CNetSys>();
 		if (sys != null)
 		{
-			sys.SendMsg(body, (int)EProId.eProReqGetMailAccessory);
+			sys.SendMsg(body, (int)csprotoMacros.CS_REQ_GET_MAILACCESSORY);
 		}
 	}
 
@@ -1919,7 +1918,7 @@ public class MailSys : CGameSystem
 
 	public void CheckLovePointCallBack(EMsgBoxBtnType btnType, bool hideByCode)
 	{
-		if (btnType == EMsgBoxBtnType.OK)
+		if (btnType == EMsgBoxBtnType.Yes)
 		{
 			// OK leaves the mail screen for the music box, opened on the named tab.
 			CGameRoot.SwitchToState(EStateType.MusicBox);
@@ -1964,7 +1963,7 @@ public class MailSys : CGameSystem
 				if (sys != null)
 				{
 					Debug.Log("RequestGetAllMailByType ok");
-					sys.SendMsg(body, (int)EProId.eProReqBatGetMailAccessory);
+					sys.SendMsg(body, (int)csprotoMacros.CS_REQ_BATGET_MAILACCESSORY);
 				}
 			}
 		}

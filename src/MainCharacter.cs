@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameDefines;
 
 
 
@@ -16,8 +15,8 @@ public class MainCharacter : CGameSystem
     public override SEventData[] GetEventMap()
     {
         SEventData[] arEventMap = new SEventData[2]{
-            new SEventData(EventIDs.MainCharHide, OnEnterLevelUp),
-            new SEventData(EventIDs.MainCharShow, OnLeaveLevelUp),
+            new SEventData((int)ESysEvent.EnterLevelUp, OnEnterLevelUp),
+            new SEventData((int)ESysEvent.LeaveLevelUp, OnLeaveLevelUp),
         };
         return arEventMap;
     }

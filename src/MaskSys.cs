@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using csvmap;
 using csproto;
 /**
  * @brief  遮罩系统. 加载遮罩资源, 显示并关闭触摸.
@@ -135,6 +134,11 @@ public class CMaskSys : CGameSystem
 /// </summary>
 public class MaskHolder : IDisposable
 {
+    public enum EType
+    {
+        Form = -1,
+    }
+
     public MaskHolder()
     {
         CMaskSys sys = CGameRoot.GetGameSystem<CMaskSys>();

@@ -98,9 +98,9 @@ public class MaterialPrefabCtrl : CBaseUICtrl
         m_materialIcon.gameObject.SetActive(true);
         m_count.gameObject.SetActive(true);
         m_count.text = itemState.m_selectCount.ToString();
-        if (itemState.type == (byte)csproto.CSEquip.EQUIP_TYPE.EQUIP_TYPE_GOD)
+        if (itemState.type == (byte)csproto.csprotoMacros.CS_EQUIP_TYPE_GODEQUIP)
         {
-            ResEquipUpgrade equipUpgradeRecord = CGameSystem.RecordSys.GetRecord<ResEquipUpgrade>(ResParser.TableType.TABLE_EQUIP_GROW, itemContainer.clientEquip.iResID);
+            ResEquipUpgrade equipUpgradeRecord = CGameSystem.RecordSys.GetRecord<ResEquipUpgrade>(CRecordMgrSys.cIdxEquipUpgrade, itemContainer.clientEquip.iResID);
             if (equipUpgradeRecord != null)
             {
                 updateStar(equipUpgradeRecord.iStep);

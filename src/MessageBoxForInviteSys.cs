@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Module.Log;
 
 /// <summary>
 /// Stack of invitation confirm boxes on one shared prefab. Only the top entry is shown, and a shown

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Module.Log;
 
 /// <summary>
 /// General confirm box with a stack. Only the top is shown, later boxes cover earlier ones, and
@@ -215,7 +214,7 @@ public class MessageBoxSys : CGameSystem
         mUICtrl.Show();
     }
 
-    public int ShowOK(string title, string content, DMsgBoxCallback callback)
+    public int ShowOK(string title, string content, DMsgBoxCallback callback = null)
     {
         CMsgBoxInfo info = new CMsgBoxInfo();
         info.mSeq = AddSeq();

@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameCmd;
-using ProtoTable;
 using csproto;
 
 public class MusicBoxSys : CGameSystem
@@ -72,8 +70,8 @@ public class MusicBoxSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[2]{
-			new SEventData(ENetEvent.MARTLUCK_SYNCSINGLE, OnNetResponse_LUCK),
-			new SEventData(ENetEvent.BAG_ACCOUNT_LOGIN, OnNetResponse_BagAccountLogin)
+			new SEventData(csprotoMacros.CS_NOTIFY_SINGLE_LUCKVALUE, OnNetResponse_LUCK),
+			new SEventData(csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnNetResponse_BagAccountLogin)
 		};
     }
 
@@ -284,7 +282,7 @@ public class MusicBoxSys : CGameSystem
         // map is filled one frame later.
         while (table == null)
         {
-            table = recordMgrSys.LoadTable<ResTable.ResMartProps>((int)SelfRecordTable.MartProps);
+            table = recordMgrSys.LoadTable<ResTable.ResMartProps>(CRecordMgrSys.cIdxMartProps);
             yield return null;
         }
 
@@ -332,7 +330,7 @@ public class MusicBoxSys : CGameSystem
 
         while (table == null)
         {
-            table = recordMgrSys.LoadTable<ResTable.ResDailyLotteryLimit>((int)SelfRecordTable.DAILYLOTTERYLIMIT);
+            table = recordMgrSys.LoadTable<ResTable.ResDailyLotteryLimit>(CRecordMgrSys.cIdxLotteryCountLimit);
             if (table == null)
             {
                 yield return null;
@@ -364,7 +362,7 @@ public class MusicBoxSys : CGameSystem
 
         while (table == null)
         {
-            table = recordMgrSys.LoadTable<ResTable.ResLotteryInfo>((int)SelfRecordTable.Lottery);
+            table = recordMgrSys.LoadTable<ResTable.ResLotteryInfo>(CRecordMgrSys.cIdxLotteryTable);
             if (table == null)
             {
                 yield return null;
@@ -470,7 +468,7 @@ public class MusicBoxSys : CGameSystem
         int count = 0;
         foreach (KeyValuePair<string, LotteryTabInfo> tab in m_lotteryTabMap)
         {
-            if(tab.Value.Character == (byte)MusicBoxCtrl.EN_LOCATTERY_CHARACTER.ENLC_DIAMOND_FREE)
+            if(tab.Value.Character == (byte)ResTable.EResLotteryCharacter.RES_LOTTERY_CHARACTER_TIME_LIMIT)
             {
                 if(tab.Value.m_beginTime > GameTime.Now || GameTime.Now > tab.Value.m_endTIme)
                 {
@@ -563,7 +561,7 @@ public class MusicBoxSys : CGameSystem
             uiCtrl.m_buyTokenTips.text = "星运卡不足时将自动购买并开启";
             uiCtrl.m_diamondPropsTips.text = "星运卡=" + getCostMoney(1).ToString() + "钻石";
         }
-        else if(props.iMoneyType == (int)CSDEFINE.vmPointCard)
+        else if(props.iMoneyType == 9)
         {
             uiCtrl.m_leftBottomPropsIcon_xing.active = false;
             uiCtrl.m_leftBottomPropsIcon_goldandDia.active = false;
@@ -718,16 +716,16 @@ public class MusicBoxSys : CGameSystem
         go.active = true;
         switch (grade)
         {
-            case (int)CommonEnum.Higher.S:
+            case (int)ResTable.EResEquipLevel.RES_EQUIP_LEVEL_S:
                 go.spriteName = "s";
                 break;
-            case (int)CommonEnum.Higher.A:
+            case (int)ResTable.EResEquipLevel.RES_EQUIP_LEVEL_A:
                 go.spriteName = "a";
                 break;
-            case (int)CommonEnum.Higher.B:
+            case (int)ResTable.EResEquipLevel.RES_EQUIP_LEVEL_B:
                 go.spriteName = "b";
                 break;
-            case (int)CommonEnum.Higher.C:
+            case (int)ResTable.EResEquipLevel.RES_EQUIP_LEVEL_C:
                 go.spriteName = "c";
                 break;
             default:
@@ -775,19 +773,19 @@ public class MusicBoxSys : CGameSystem
         itemCtrl.m_awardTex.active = false;
         itemCtrl.m_gradeLevel.active = false;
 
-        if (award.iAwardType == (int)CommonEnum.PrizeType.LOVEPOINT)
+        if (award.iAwardType == (int)ResTable.EResItemType.RES_ITEM_TYPE_LOVE_POINT)
         {
             itemCtrl.updateLovePointAward();
         }
-        else if (award.iAwardType == (int)CommonEnum.PrizeType.GOLD)
+        else if (award.iAwardType == (int)ResTable.EResItemType.RES_ITEM_TYPE_GOLD)
         {
             itemCtrl.updateGoldAward();
         }
-        else if (award.iAwardType == (int)CommonEnum.PrizeType.DIAMOND)
+        else if (award.iAwardType == (int)ResTable.EResItemType.RES_ITEM_TYPE_DIAMOND)
         {
             itemCtrl.updateDiamondAward();
         }
-        else if (award.iAwardType == (int)CommonEnum.PrizeType.EQUIPMENT)
+        else if (award.iAwardType == (int)ResTable.EResItemType.RES_ITEM_TYPE_AVATAR)
         {
             CRecordMgrSys recordSys = CGameRoot.GetGameSystem<CRecordMgrSys>();
             if (recordSys != null)
@@ -810,7 +808,7 @@ public class MusicBoxSys : CGameSystem
                 itemCtrl.updateEquipAward(itmeID);
             }
         }
-        else if (award.iAwardType == (int)CommonEnum.PrizeType.GIFT || (award.iAwardType == (int)CommonEnum.PrizeType.ITEM))
+        else if (award.iAwardType == (int)ResTable.EResItemType.RES_ITEM_TYPE_GIFT || (award.iAwardType == (int)ResTable.EResItemType.RES_ITEM_TYPE_COMMON_ITEM))
         {
             CRecordMgrSys recordSys = CGameRoot.GetGameSystem<CRecordMgrSys>();
             if (recordSys == null)
@@ -842,7 +840,7 @@ public class MusicBoxSys : CGameSystem
 
         while (table == null)
         {
-            table = recordMgrSys.LoadTable<ResTable.ResLotteryAward>((int)SelfRecordTable.LotteryAward);
+            table = recordMgrSys.LoadTable<ResTable.ResLotteryAward>(CRecordMgrSys.cIdxLotteryAward);
             yield return null;
         }
 
@@ -979,15 +977,15 @@ public class MusicBoxSys : CGameSystem
             if (playerSys != null)
             {
                 int haveToken = 0;
-                if (propsInfo.iMoneyType == (byte)CommonEnum.EMunyType.jinbi)
+                if (propsInfo.iMoneyType == (byte)ResTable.EResItemType.RES_ITEM_TYPE_GOLD)
                 {
                     haveToken = (int)playerSys.self.gold;
                 }
-                else if (propsInfo.iMoneyType == (byte)CommonEnum.EMunyType.zuanshi)
+                else if (propsInfo.iMoneyType == (byte)ResTable.EResItemType.RES_ITEM_TYPE_DIAMOND)
                 {
                     haveToken = (int)playerSys.self.diamond;
                 }
-                else if (propsInfo.iMoneyType == (int)CSDEFINE.vmPointCard)
+                else if (propsInfo.iMoneyType == 9)
                 {
                     haveToken = (int)playerSys.self.lovePoint;
                 }
@@ -1024,12 +1022,12 @@ public class MusicBoxSys : CGameSystem
     public void NetRequest_BuyLotteryProps(int propsID, int count)
     {
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct((long)ENetCmd.MARTBUYPROPS_C2LS_REQ);
+        reqBody.construct((long)csprotoMacros.CS_REQ_MART_BUY_PROPS);
         reqBody.stMartBuyProps.iMartSaleID = propsID;
         reqBody.stMartBuyProps.iPropsCount = count;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)ENetCmd.MARTBUYPROPS_C2LS_REQ
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_MART_BUY_PROPS
                                       , reqBody
-                                      , (int)ENetCmd.MARTBUYPROPS_C2LS_RSP
+                                      , (int)csprotoMacros.CS_RES_MART_BUY_PROPS
                                       , NetResponse_BuyLotteryProps);
     }
 
@@ -1066,11 +1064,11 @@ public class MusicBoxSys : CGameSystem
         // are cached rather than shown.
         m_musicBoxCtrl.m_awardStage = MusicBoxCtrl.SHOW_AWARD_STAGE.SAS_PREPARE_LOTTERY;
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct((long)ENetCmd.LOTTERY_C2LS_REQ);
+        reqBody.construct((long)csprotoMacros.CS_REQ_LOTTERY);
         reqBody.stLottery.iLotteryResID = m_currentLotteryID;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)ENetCmd.LOTTERY_C2LS_REQ
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_LOTTERY
                                       , reqBody
-                                      , (int)ENetCmd.LOTTERY_C2LS_RSP
+                                      , (int)csprotoMacros.CS_RES_LOTTERY
                                       , NetResponse_Lottery);
     }
 
@@ -1126,10 +1124,10 @@ public class MusicBoxSys : CGameSystem
     public void NetRequest_LotteryCount()
     {
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct((long)ENetCmd.DAILYLOTTERY_C2LS_REQ);
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)ENetCmd.DAILYLOTTERY_C2LS_REQ
+        reqBody.construct((long)csprotoMacros.CS_REQ_GET_DAILYLOTTERY);
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_GET_DAILYLOTTERY
                                       , reqBody
-                                      , (int)ENetCmd.DAILYLOTTERY_C2LS_RSP
+                                      , (int)csprotoMacros.CS_RES_GET_DAILYLOTTERY
                                       , NetResponse_LotteryCount);
     }
 
@@ -1366,7 +1364,7 @@ public class MusicBoxSys : CGameSystem
         {
             moneyDes = "钻石";
         }
-        else if (moneyType == (int)CSDEFINE.vmPointCard)
+        else if (moneyType == 9)
         {
             CGameRoot.GetGameSystem<MessageBoxSys>().Show("提示", "爱心积分不足", "确定", "取消", null);
             return;
@@ -1413,7 +1411,7 @@ public class MusicBoxSys : CGameSystem
         // The tip reports the full card price without discount. For money type 1 or point cards it
         // is then cleared.
         m_musicBoxCtrl.m_buyPropTips.text = "已使用" + (buyPropsCount * propsRate).ToString() + moneyDes + "购买了" + buyPropsCount.ToString() + "张" + propsDes;
-        if (moneyType == 1 || moneyType == (int)CSDEFINE.vmPointCard)
+        if (moneyType == 1 || moneyType == 9)
         {
             m_musicBoxCtrl.m_buyPropTips.text = string.Empty; 
         }
@@ -1447,7 +1445,7 @@ public class MusicBoxSys : CGameSystem
 
     private void popGoldAndDiamondBuyUI(EMsgBoxBtnType btnType, bool hideByCode)
     {
-        if (btnType != EMsgBoxBtnType.Left)
+        if (btnType != EMsgBoxBtnType.Yes)
         {
             return;
         }
@@ -1534,7 +1532,7 @@ public class MusicBoxSys : CGameSystem
         }
         // Diamond-free tabs show the time left in days and hours. Tabs with a daily limit show the
         // draws left, clamped at 0. All other tabs hide the limit panel.
-        if(tabInfo.Character == (byte)MusicBoxCtrl.EN_LOCATTERY_CHARACTER.ENLC_DIAMOND_FREE)
+        if(tabInfo.Character == (byte)ResTable.EResLotteryCharacter.RES_LOTTERY_CHARACTER_TIME_LIMIT)
         {
             m_musicBoxCtrl.m_limitDes.text = "剩余时间";
             m_musicBoxCtrl.m_limitTimeUI.active = true;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using ResData;
 using csproto;
 
 public class MySavedSongItem : SongItemBaseUICtrl
@@ -274,11 +273,11 @@ public class MySavedSongItem : SongItemBaseUICtrl
         CGameRoot.GetGameSystem<MessageBoxSys>().Show("提示", "删除的作品将无法恢复，是否确认删除？",
             (EMsgBoxBtnType btnType, bool hideByCode) =>
             {
-                if(btnType == EMsgBoxBtnType.OK)
+                if(btnType == EMsgBoxBtnType.Yes)
                 {
                     // Removing shifts the later indices, so the event makes the list rebuild.
                     CGameRoot.GetGameSystem<LocalSongSys>().RemoveLocalSongAt(ItemIndex);
-                    PlayerInfoSys.TriggerEvent(CPlayerInfoSys.EEventType.E_SongDetailEvent);
+                    PlayerInfoSys.TriggerEvent(CPlayerInfoSys.EEventType.E_SongDetailEvent, PlayerInfoSys.CurPlayer, null);
                 }
             });
     }
@@ -294,7 +293,7 @@ public class MySavedSongItem : SongItemBaseUICtrl
             CPlayerInfoSys sys = CGameRoot.GetGameSystem<CPlayerInfoSys>();
             if (sys != null)
             {
-                sys.TriggerEvent(CPlayerInfoSys.EEventType.E_SongDetailEvent);
+                sys.TriggerEvent(CPlayerInfoSys.EEventType.E_SongDetailEvent, sys.CurPlayer, null);
             }
         }
         else if(!songConfig.IsCancleByUser)             // 不是用户取消/暂停的话，询问失败重连
@@ -302,7 +301,7 @@ public class MySavedSongItem : SongItemBaseUICtrl
             CGameRoot.GetGameSystem<MessageBoxSys>().Show("上传失败", "上传失败,是否尝试重新上传?",
                (EMsgBoxBtnType btnType, bool hideByCode) =>
                {
-                   if (btnType == EMsgBoxBtnType.OK)
+                   if (btnType == EMsgBoxBtnType.Yes)
                    {
                        OnUploadClick(null);
                    }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol;
 
 /// <summary>
 /// Controls the player's own song page: one of two tables (locally saved or uploaded) is shown at a

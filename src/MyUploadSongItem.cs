@@ -157,7 +157,7 @@ public class MyUploadSongItem : SongItemBaseUICtrl
 		if(mPlayer.SelfSongDetail.ContainsKey(songGid))
 		{
 			int iSongId = mPlayer.SelfSongDetail[songGid].songInfo.iSongResID;
-			ResTable.Song_Client resSong = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.Song_Client>((int)ERecordType.CLIENT_SONG, (int)iSongId);
+			ResTable.Song_Client resSong = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.Song_Client>(CRecordMgrSys.cIdxSong, (int)iSongId);
 			if(resSong!=null)
 			{
 				Song song = new Song(resSong);

@@ -592,7 +592,7 @@ public class NetConnectionTGCP : NetConnectionBase
         if (retCode != 0) return false;
 
 
-        eAccountType account = loginSys.IsWeiXin ? eAccountType.TGCP_ACCOUNT_WEIXIN : eAccountType.TGCP_ACCOUNT_QQ;
+        eAccountType account = loginSys.IsWeiXin ? eAccountType.TGCP_ACCOUNT_TYPE_WX_OPENID : eAccountType.TGCP_ACCOUNT_TYPE_QQ_OPENID;
         retCode = mTGCPApi.SetOpenIDAccount(account, loginSys.OpenId);
         if (retCode != 0) return false;
 

@@ -16,14 +16,8 @@ public enum ELoginMsgType
     RoleChange,
     Reconnet,
     AwakeFromPause,
-}
-
-public enum EPartyEnterType
-{
-    None = 0,
-    Create,
-    Goto,
-    TestRoomServer,
+    Login,
+    UnlockNewSwitch,
 }
 
 public enum eMSG_NOTICETYPE

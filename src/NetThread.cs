@@ -1,4 +1,3 @@
-using Engine;
 using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;

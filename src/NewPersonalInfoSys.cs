@@ -71,8 +71,8 @@ public class NewPersonalInfoSys : CGameSystem,IFootprintSys
 	public override SEventData[] GetEventMap()
 	{
 		return new SEventData[]{
-			new SEventData((int)csmsg_code.DAREN_GET_PLAYER_GIFT_RES, OnNetResponse_GIFT),
-			new SEventData((int)csmsg_code.DAREN_GET_PLAYER_GIFT_LIST_RES, OnNetResponse_GIFTLIST),
+			new SEventData((int)csprotoMacros.CS_RES_GET_PLAYER_GIFTS, OnNetResponse_GIFT),
+			new SEventData((int)csprotoMacros.CS_RES_GET_PLAYER_GIFTS_LIST, OnNetResponse_GIFTLIST),
 		};
 	}
 
@@ -85,12 +85,12 @@ public class NewPersonalInfoSys : CGameSystem,IFootprintSys
 		m_receiveFirstGiftResponse = false;
 		//send request
 		CSMsgReqBody stReq = new CSMsgReqBody();
-		stReq.construct((uint)csmsg_code.DAREN_GET_PLAYER_GIFT_REQ);
+		stReq.construct((uint)csprotoMacros.CS_REQ_GET_PLAYER_GIFTS);
 		PlayerSys playerSys = CGameRoot.GetGameSystem<PlayerSys>();
 		// The request always carries the viewed player's id, so the responses are filed under that
 		// player in m_giftMap.
 		stReq.stGetPlayerGifts.ullPlayerGID = m_currentState.playerID;
-		CGameRoot.GetGameSystem<CNetSys>().SendMsg(stReq, (int)csmsg_code.DAREN_GET_PLAYER_GIFT_REQ);
+		CGameRoot.GetGameSystem<CNetSys>().SendMsg(stReq, (int)csprotoMacros.CS_REQ_GET_PLAYER_GIFTS);
 		Debug.Log("NetRequest_Gifts");
 	}
 	
@@ -353,12 +353,12 @@ public class NewPersonalInfoSys : CGameSystem,IFootprintSys
 		m_levelExpList.Clear();
 		RecordTable<ResTable.ResLevelExp> table = null;
 		//异步加载
-		table = recordMgr.LoadTable<ResTable.ResLevelExp>((int)TABLE.LEVELEXP);
+		table = recordMgr.LoadTable<ResTable.ResLevelExp>(CRecordMgrSys.cIdxLevelUpExp);
 		// LoadTable is retried once per frame until the table is available. Level lookups return 0
 		// until this loop finishes.
 		while(table == null)
 		{
-			table = recordMgr.LoadTable<ResTable.ResLevelExp>((int)TABLE.LEVELEXP);
+			table = recordMgr.LoadTable<ResTable.ResLevelExp>(CRecordMgrSys.cIdxLevelUpExp);
 			yield return null;
 		}
 		
@@ -717,7 +717,7 @@ public class NewPersonalInfoSys : CGameSystem,IFootprintSys
 			CTaskSys taskSys = CGameRoot.GetGameSystem<CTaskSys>();
 			if(taskSys!=null)
 			{
-				taskSys.FilterTaskEvent((int)Task_Event_Type.TaskEventType_Check_Profile,0);
+				taskSys.FilterTaskEvent((int)csproto.csprotoMacros.CS_TASK_EVENT_VIEW_PLAYER_HOMEPAGE,0);
 			}
 		}
 
@@ -743,12 +743,12 @@ public class NewPersonalInfoSys : CGameSystem,IFootprintSys
 	public void NetRequest_SelfIntroduction(string selfIntroduction)
 	{
 		CSMsgReqBody stReq = new CSMsgReqBody();
-		stReq.construct((uint)csmsg_code.DAREN_UPDATE_SELFINTRODUCTION_REQ);
+		stReq.construct((uint)csprotoMacros.CS_REQ_UPDATE_SELF_INTRODUCTION);
 		CUtility.StringToTdrBytes(stReq.stUpdateSelfIntroduction.szIntroduction, selfIntroduction);
 		
 		// Guaranteed send; the UI and the cached Player update only when the server echoes the
 		// text back.
-		CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csmsg_code.DAREN_UPDATE_SELFINTRODUCTION_REQ, stReq, (int)csmsg_code.DAREN_UPDATE_SELFINTRODUCTION_RES, new DMsgReceiveCallback(NetResponse_SelfIntroduction));
+		CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_UPDATE_SELF_INTRODUCTION, stReq, (int)csprotoMacros.CS_RES_UPDATE_SELF_INTRODUCTION, new DMsgReceiveCallback(NetResponse_SelfIntroduction));
 
 	}
 	
@@ -781,9 +781,9 @@ public class NewPersonalInfoSys : CGameSystem,IFootprintSys
 	public void NetRequest_GiftRank(ulong uId)
 	{
 		CSMsgReqBody stReq = new CSMsgReqBody();
-		stReq.construct((uint)csmsg_code.DAREN_GET_GIFT_VALUE_RANK_REQ);
+		stReq.construct((uint)csprotoMacros.CS_REQ_GIFT_VALUE_RANK);
 		stReq.stGiftValueRank.ullPlayerGID = uId;
-		CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csmsg_code.DAREN_GET_GIFT_VALUE_RANK_REQ, stReq, (int)csmsg_code.DAREN_GET_GIFT_VALUE_RANK_RES, new DMsgReceiveCallback(NetResponse_GiftRank));
+		CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_GIFT_VALUE_RANK, stReq, (int)csprotoMacros.CS_RES_GIFT_VALUE_RANK, new DMsgReceiveCallback(NetResponse_GiftRank));
 	}
 	
 	void NetResponse_GiftRank(bool seccuss,CNetSysEvent netEvt)
@@ -898,9 +898,9 @@ public class NewPersonalInfoSys : CGameSystem,IFootprintSys
 	public void NetRequest_HomePage(ulong uId)
 	{
 		CSMsgReqBody stReq = new CSMsgReqBody();
-		stReq.construct((uint)csmsg_code.DAREN_GET_HOMEPAGE_REQ);
+		stReq.construct((uint)csprotoMacros.CS_REQ_HOME_PAGE);
 		stReq.stHomepage.ullPlayerGID = uId;
-		CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csmsg_code.DAREN_GET_HOMEPAGE_REQ, stReq, (int)csmsg_code.DAREN_GET_HOMEPAGE_RES, new DMsgReceiveCallback(NetResponse_HomePage));
+		CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_HOME_PAGE, stReq, (int)csprotoMacros.CS_RES_HOME_PAGE, new DMsgReceiveCallback(NetResponse_HomePage));
 		Debug.Log(uId.ToString());
 	}
 

@@ -155,7 +155,7 @@ public class NewsSys : CGameSystem
     }
     else if (newState == EStateType.CompositionInfo)
     {
-      recentVisitRecord.Add(CGameRoot.GetGameSystem<CompositionInfoSys>().GetBaseData().m_dwSingerID, GameTime.Now);
+      recentVisitRecord.Add(CGameRoot.GetGameSystem<CompositionInfoSys>().GetCurSingerID(), GameTime.Now);
     }
   }
 

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.Assertions;
 using ResData = ResTable.ResVipPrivilege;
 using ResPrivilege = ResTable.ResVipPrivilegeOne;
 
@@ -71,8 +70,8 @@ public class NobleSys : CGameSystem, IDargCallback
     {
         SEventData[] aData =
         {
-            new SEventData((int)csproto.EPKGMETA.CsCmd_Notify_AttrValue, OnNetNotify_AttributeValue),
-            new SEventData((int)csproto.EPKGMETA.CsCmd_VipLevel_Change_Response, OnNetResponse_VipLevelChange)
+            new SEventData((int)csproto.csprotoMacros.CS_NOTIFY_ATTR_VALUE, OnNetNotify_AttributeValue),
+            new SEventData((int)csproto.csprotoMacros.CS_NOTIFY_VIP_LEVEL_CHANGE, OnNetResponse_VipLevelChange)
         };
         return aData;
     }
@@ -136,7 +135,7 @@ public class NobleSys : CGameSystem, IDargCallback
 
         switch (attrType)
         {
-            case (ushort)csproto.RoleAttribute.ROLE_ATTRIBUTE_DIAMOND:
+            case (ushort)csproto.csprotoMacros.CS_ATTR_TYPE_DIAMOND:
                 {
                     m_nRechargeDiamond = notifyAttrValue.iAttrValue;
 
@@ -195,7 +194,7 @@ public class NobleSys : CGameSystem, IDargCallback
         }
 
         // 读取贵族配置表
-        RecordTable<ResData> tabResVipPrivilege = CGameSystem.RecordSys.LoadTable<ResData>((int)EStateType.VipPrivilege);
+        RecordTable<ResData> tabResVipPrivilege = CGameSystem.RecordSys.LoadTable<ResData>((int)CRecordMgrSys.cIdxVip);
         if (tabResVipPrivilege == null)
         {
             CGameSystem.Log(ELogLevel.Error, ELogTag.Vip, "ShowUI() tabResVipPrivilege is null");
@@ -247,7 +246,7 @@ public class NobleSys : CGameSystem, IDargCallback
     void ShowPrivilegeUI()
     {
         // 读取贵族配置表
-        RecordTable<ResData> tabResVipPrivilege = CGameSystem.RecordSys.LoadTable<ResData>((int)EStateType.VipPrivilege);
+        RecordTable<ResData> tabResVipPrivilege = CGameSystem.RecordSys.LoadTable<ResData>((int)CRecordMgrSys.cIdxVip);
 
         // The privilege table is read with a zero-based index, level minus one, unlike the
         // progress lookup above, which uses the level itself.
@@ -346,19 +345,19 @@ public class NobleSys : CGameSystem, IDargCallback
     {
         switch (privilegeOne.iType)
         {
-            case (int)EPrivilegeType.Flower:
+            case (int)ResTable.EResVipPrivilegeType.RES_VIP_PRIVILEGE_TYPE_FREE_LIKE_SONG_COUNT:
                 return string.Format("每日免费鲜花数+{0}\n\n", privilegeOne.iParam1);
-            case (int)EPrivilegeType.Exp:
+            case (int)ResTable.EResVipPrivilegeType.RES_VIP_PRIVILEGE_TYPE_BONUS_EXP:
                 return string.Format("单局游戏经验加成{0}%\n\n", privilegeOne.iParam1);
-            case (int)EPrivilegeType.Contact:
+            case (int)ResTable.EResVipPrivilegeType.RES_VIP_PRIVILEGE_TYPE_FELLOW_LIMIT:
                 return string.Format("游戏好友人数上限+{0}\n\n", privilegeOne.iParam1);
-            case (int)EPrivilegeType.TaskCoin:
+            case (int)ResTable.EResVipPrivilegeType.RES_VIP_PRIVILEGE_TYPE_DAILY_TASK_GOLD_EXTRA:
                 return string.Format("完成日常任务奖励额外金币+{0}\n\n", privilegeOne.iParam1);
-            case (int)EPrivilegeType.TaskCount:
+            case (int)ResTable.EResVipPrivilegeType.RES_VIP_PRIVILEGE_TYPE_AWARD_TASK_REFRESH_COUNT:
                 return string.Format("每日悬赏任务完成次数+{0}\n\n", privilegeOne.iParam1);
-            case (int)EPrivilegeType.Fashion:
+            case (int)ResTable.EResVipPrivilegeType.RES_VIP_PRIVILEGE_TYPE_VIP_AWARTAR:
                 return "开放贵族专属限定时装\n\n";
-            case (int)EPrivilegeType.Room:
+            case (int)ResTable.EResVipPrivilegeType.RES_VIP_PRIVILEGE_TYPE_VIP_ROOM:
                 return "开启贵族专属房间\n\n";
             default:
                 break;
@@ -453,7 +452,7 @@ public class NobleSys : CGameSystem, IDargCallback
 
         // [使用新数据] 读取贵族配置表
         CRecordMgrSys ResSys = CGameRoot.GetGameSystem<CRecordMgrSys>();
-        RecordTable<ResData> tabResVipPrivilege = ResSys.LoadTable<ResData>((int)EStateType.VipPrivilege);
+        RecordTable<ResData> tabResVipPrivilege = ResSys.LoadTable<ResData>((int)CRecordMgrSys.cIdxVip);
 
         // 显示当前贵族等级
         m_LevelUpUICtrl.m_Lab_GiftTitle.text = TransToTitle(m_nCurLevelUpShowLevel) + "特权";

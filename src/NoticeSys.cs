@@ -2,9 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Globalization;
-using Export;
-using Export.Utility;
-using UnityEngine.Assertions;
 
 /// <summary>
 /// 公告系统
@@ -62,7 +59,7 @@ public class NoticeSys : CGameSystem
         if (resRecord != null)
         {
             //读取表
-            RecordTable<ResTable.ResNotice> tabResNotice = resRecord.LoadTable<ResTable.ResNotice>((int)EStateType.Notice);
+            RecordTable<ResTable.ResNotice> tabResNotice = resRecord.LoadTable<ResTable.ResNotice>((int)CRecordMgrSys.cIdxNotice);
             if (tabResNotice != null)
             {
                 //先把上次的数据清空
@@ -183,7 +180,7 @@ public class NoticeSys : CGameSystem
                 m_UICtrl = null;
                 SaveXml();
                 //发送登陆界面公告显示完毕消息
-                CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EGameEvent.eGE_LoginUpdateEvent));
+                CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.LoginNoticeOver));
             }
         }
     }
@@ -224,7 +221,7 @@ public class NoticeSys : CGameSystem
                 m_UICtrl = null;
                 SaveXml();
                 //发送公告显示完毕消息
-                CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EGameEvent.eGE_LoginUpdateEvent));
+                CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.LoginNoticeOver));
             }
         }
     }

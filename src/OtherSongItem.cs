@@ -56,7 +56,7 @@ public class OtherSongItem : CBaseUICtrl
 		if(mPlayer.SelfSongDetail.ContainsKey(songGid))
 		{
             int iSongId = mPlayer.SelfSongDetail[songGid].songInfo.iSongResID;
-			ResTable.Song_Client resSong = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.Song_Client>((int)ERecordType.CLIENT_SONG, iSongId);
+			ResTable.Song_Client resSong = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.Song_Client>(CRecordMgrSys.cIdxSong, iSongId);
 			if(resSong!=null)
 			{
 				Song song = new Song(resSong);

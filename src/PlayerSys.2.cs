@@ -6,10 +6,8 @@ using System.Xml.Serialization;
 using UnityEngine;
 
 using csproto;
-using ICSharpCode.SharpZipLib.Zip;
 
 using ResTable;
-using Boomlagoon.JSON;
 
 
 //个人信息（数值和obj信息）
@@ -37,50 +35,50 @@ public class PlayerSys : CGameSystem
         return new SEventData[]
         {
             //登陆账号返回消息
-            new SEventData(csprotoMacros.SMSG_WS_ACCOUNT_LOGIN_RSP, this.OnNetResponse_AccountLogin),
+            new SEventData(csprotoMacros.CS_RES_ACCOUNT_LOGIN, this.OnNetResponse_AccountLogin),
 
             //返回账号平台信息
-            new SEventData(csprotoMacros.SMSG_WS_ACCOUNT_PLATFORM_INFO, this.OnNetResponse_AccountPlatformInfo),
+            new SEventData(csprotoMacros.CS_RES_ACCOUNT_PLATFORM_INFO, this.OnNetResponse_AccountPlatformInfo),
            
             //获取friend的游戏信息
-            new SEventData(csprotoMacros.SMSG_WS_GET_FRIEND_GAMEINFO_RSP, this.OnNetResponse_GetFriendGameinfo),
+            new SEventData(csprotoMacros.CS_RES_GET_FRIEND_GAMEINFO, this.OnNetResponse_GetFriendGameinfo),
 
             //获取平台信息
-            new SEventData(csprotoMacros.SMSG_WS_GET_PLATFORM_INFO, this.OnNetResponse_GetPlatformInfo),
+            new SEventData(csprotoMacros.CS_RES_GET_PLATFORM_INFO, this.OnNetResponse_GetPlatformInfo),
 
             //世界排行榜
-            new SEventData(csprotoMacros.SMSG_WS_GLOBAL_RANK_RSP, this.OnNetResponse_GetGlobRank),
+            new SEventData(csprotoMacros.CS_RES_GET_GLOB_RANK, this.OnNetResponse_GetGlobRank),
 
-            new SEventData(csprotoMacros.SMSG_WS_GET_FOLLOWING_DETAIL_RSP, OnNetResponse_GetFollowingDetail),
+            new SEventData(csprotoMacros.CS_RES_HOMEPAGE_GET_FOLLOWING_DETAIL, OnNetResponse_GetFollowingDetail),
             
             #region 推送消息
             //推送评分
-            new SEventData(csprotoMacros.SMSG_WS_NOTIFY_TOTAL_GAME_SCORE, this.OnNetNotify_TotalGameScore),
+            new SEventData(csprotoMacros.CS_NOTIFY_TOTAL_GAMESCORE, this.OnNetNotify_TotalGameScore),
 
             //推送玩家属性数值
-            new SEventData(csprotoMacros.SMSG_WS_NOTIFY_ATTR_VALUE, this.OnNetNotify_AttributeValue),
+            new SEventData(csprotoMacros.CS_NOTIFY_ATTR_VALUE, this.OnNetNotify_AttributeValue),
 
             //升级
-            new SEventData(csprotoMacros.SMSG_WS_NOTIFY_LEVEL_UP, this.OnNetNotify_LevelUp),
+            new SEventData(csprotoMacros.CS_NOTIFY_LEVEL_UP, this.OnNetNotify_LevelUp),
 
             //魅力推送
-            new SEventData(csprotoMacros.SMSG_WS_NOTIFY_POPULARITY_INFO, this.OnNetNotify_PopularityInfo),
+            new SEventData(csprotoMacros.CS_NOTIFY_POPULARITY_INFO, this.OnNetNotify_PopularityInfo),
 
             //新属性(财富值，星光)
-            new SEventData(csprotoMacros.SMSG_WS_NOTIFY_ABILITY_ATTR, OnNetNotify_AbilityAttr),
+            new SEventData(csprotoMacros.CS_NOTIFY_ABILITYATTR, OnNetNotify_AbilityAttr),
 
             //魅力值排名前8玩家
-            new SEventData(csprotoMacros.SMSG_WS_GAME_PUSH_DANCER, OnNetNotify_GamePushDancer),
+            new SEventData(csprotoMacros.CS_NOTIFY_GAME_PUSH_DANCER, OnNetNotify_GamePushDancer),
 
             //vip升级推送，不需要回复
-            new SEventData(csprotoMacros.SMSG_WS_NOTIFY_VIP_LEVEL_CHANGE, OnNetNotify_VIPLevelChange),
+            new SEventData(csprotoMacros.CS_NOTIFY_VIP_LEVEL_CHANGE, OnNetNotify_VIPLevelChange),
             #endregion
 
             //邀请好友后刷新金钱数量
-            new SEventData(CEventID.FriendSelect_FriendsMoneyChange, OnEventNotify_FriendsMoneyChange),
+            new SEventData((int)ESysEvent.FriendsMoneyChange, OnEventNotify_FriendsMoneyChange),
 
             //退出账号的时候清理数据
-            new SEventData(CEventID.LOGIN_OUT,OnEventNotify_LoginOut),
+            new SEventData((int)ESysEvent.LoginOut,OnEventNotify_LoginOut),
         };
     }
 
@@ -153,9 +151,9 @@ public class PlayerSys : CGameSystem
         if (login == null) return;
 
         CSMsgReqBody body = new CSMsgReqBody();
-        body.construct(csprotoMacros.CMSG_WS_GET_FRIEND_GAMEINFO);
+        body.construct(csprotoMacros.CS_REQ_GET_FRIEND_GAMEINFO);
 
-        Net.SendMsg(body, csprotoMacros.CMSG_WS_GET_FRIEND_GAMEINFO);
+        Net.SendMsg(body, csprotoMacros.CS_REQ_GET_FRIEND_GAMEINFO);
     }
 
     // 获取平台信息
@@ -192,7 +190,7 @@ public class PlayerSys : CGameSystem
     public void SendRequest_GetPlatformInfo(ICollection<Player> val)
     {
         CSMsgReqBody body = new CSMsgReqBody();
-        body.construct(csprotoMacros.CMSG_WS_GET_PLATFORM_INFO);
+        body.construct(csprotoMacros.CS_REQ_GET_PLATFORM_INFO);
 
         sbyte num = 0;
         foreach (var item in val)
@@ -217,7 +215,7 @@ public class PlayerSys : CGameSystem
         body.stGetPlatformInfo.iPlayerNum = num;
 
         CNetSys Net = CGameRoot.GetGameSystem<CNetSys>();
-        Net.SendMsg(body, (ushort)csprotoMacros.CMSG_WS_GET_PLATFORM_INFO);
+        Net.SendMsg(body, (ushort)csprotoMacros.CS_REQ_GET_PLATFORM_INFO);
     }
 
     //*****************************  OnNetResponse
@@ -266,7 +264,7 @@ public class PlayerSys : CGameSystem
         for (int i = 0; i < body.stDetail.stAccInfo.stWearList.bCount; ++i)
         {
             int idResId = body.stDetail.stAccInfo.stWearList.astEquip[i].iResID;
-            ResTable.ResEquip isShopEquip = record.GetRecord<ResTable.ResEquip>(ResTable.ResEquip.FILE_CODE, idResId);
+            ResTable.ResEquip isShopEquip = record.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, idResId);
             if (isShopEquip != null)
             {
                 self.mEquipList.Add(idResId);
@@ -523,7 +521,7 @@ public class PlayerSys : CGameSystem
                 Debug.Log("csprotoMacros.CS_ATTR_TYPE_EXP, curExp =" + self.curExp);
                 break;
 
-            case csprotoMacros.CS_ATTR_TYPE_LOVE_POINT:
+            case csprotoMacros.CS_ATTR_TYPE_LOVEPOINT:
                 self.lovePoint = body.iAttrValue;
                 LabelDataBinding.Instance.Reset(LabelDataBinding.DataType.LovePoint);
                 break;
@@ -686,7 +684,7 @@ public class PlayerSys : CGameSystem
                 
             }
         }
-        else if (type == (int)CommonEnum.GameMode.Voice)//歌唱高手.
+        else if (type == (int)CommonEnum.GameMode.Sing)//歌唱高手.
         {
             foreach (KeyValuePair<ulong, Player> item in playerSys.players)
             {
@@ -770,7 +768,7 @@ public class PlayerSys : CGameSystem
 
         CSelectSongSys selectSongSys = CGameRoot.GetGameSystem<CSelectSongSys>();
         // Any mode other than Voice sorts by rhythm count.
-        if (selectSongSys.GetSelectMode() == CommonEnum.GameMode.Voice)
+        if (selectSongSys.GetSelectMode() == SelectMode.VoiceMode)
         {
             list.Sort(CharmCompareVoice);
         }
@@ -792,7 +790,7 @@ public class PlayerSys : CGameSystem
         // Voice or Note returns the list unsorted.
         list.Add(self);
 
-        if (mode == CommonEnum.GameMode.Voice)
+        if (mode == CommonEnum.GameMode.Sing)
         {
             list.Sort(SingScoreCompare);
         }
@@ -905,7 +903,7 @@ public class Self : Player
         charm = 0;
         for (int i = 0; i < shopSys.m_listWearClothing.Count; ++i)
         {
-            ResTable.ResEquip isShopEquip = record.GetRecord<ResTable.ResEquip>(ResTable.ResEquip.FILE_CODE, shopSys.m_listWearClothing[i].iResID);
+            ResTable.ResEquip isShopEquip = record.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, shopSys.m_listWearClothing[i].iResID);
             if (isShopEquip != null)
             {
                 charm += isShopEquip.iCharm;

@@ -1,8 +1,6 @@
-using GameCmd;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameDefines;
 
 public class Player
 {
@@ -99,7 +97,7 @@ public class Player
         CRecordMgrSys recordmgr = CGameRoot.GetGameSystem<CRecordMgrSys>();
         if (recordmgr != null)
         {
-            RecordTable<ResTable.ResAvatarSuit> suitTable = recordmgr.LoadTable<ResTable.ResAvatarSuit>(CResLoader.ERes.AvatarSuit);
+            RecordTable<ResTable.ResAvatarSuit> suitTable = recordmgr.LoadTable<ResTable.ResAvatarSuit>(CRecordMgrSys.cIdxAvatarSuit);
             
             ResTable.ResAvatarSuit suit = suitTable.FindRecord(id);
             if (suit != null)
@@ -152,7 +150,7 @@ public class Player
         // matching type wins, and 0 means none was found.
         for (int i = 0; i < mInitEquipList.Count; i++)
         {
-            ResTable.AvatarConfig_Client avatar = recordmgr.GetRecord<ResTable.AvatarConfig_Client>(CResLoader.ERes.AvatarConfig_Client, mInitEquipList[i]);
+            ResTable.AvatarConfig_Client avatar = recordmgr.GetRecord<ResTable.AvatarConfig_Client>(CRecordMgrSys.cIdxAvatar, mInitEquipList[i]);
             if (avatar == null)
             {
                 continue;
@@ -164,7 +162,7 @@ public class Player
         }
         for (int i = 0; i < mInitDefaultEquipList.Count; i++)
         {
-            ResTable.AvatarConfig_Client avatar = recordmgr.GetRecord<ResTable.AvatarConfig_Client>(CResLoader.ERes.AvatarConfig_Client, mInitDefaultEquipList[i]);
+            ResTable.AvatarConfig_Client avatar = recordmgr.GetRecord<ResTable.AvatarConfig_Client>(CRecordMgrSys.cIdxAvatar, mInitDefaultEquipList[i]);
             if (avatar == null)
             {
                 continue;
@@ -182,7 +180,7 @@ public class Player
     public int GetInitEquipIdById(int id)
     {
         CRecordMgrSys recordmgr = CGameRoot.GetGameSystem<CRecordMgrSys>();
-        ResTable.AvatarConfig_Client desc = recordmgr.GetRecord<ResTable.AvatarConfig_Client>(CResLoader.ERes.AvatarConfig_Client, id);
+        ResTable.AvatarConfig_Client desc = recordmgr.GetRecord<ResTable.AvatarConfig_Client>(CRecordMgrSys.cIdxAvatar, id);
         if (desc == null)
         {
             Debug.LogError("could not find descid.iAvatarID" + id);
@@ -194,7 +192,7 @@ public class Player
         }
         for (int i = 0; i < mInitEquipList.Count; i++)
         {
-            ResTable.AvatarConfig_Client avatar = recordmgr.GetRecord<ResTable.AvatarConfig_Client>(CResLoader.ERes.AvatarConfig_Client, mInitEquipList[i]);
+            ResTable.AvatarConfig_Client avatar = recordmgr.GetRecord<ResTable.AvatarConfig_Client>(CRecordMgrSys.cIdxAvatar, mInitEquipList[i]);
             if (avatar == null)
             {
                 continue;
@@ -206,7 +204,7 @@ public class Player
         }
         for (int i = 0; i < mInitDefaultEquipList.Count; i++)
         {
-            ResTable.AvatarConfig_Client avatar = recordmgr.GetRecord<ResTable.AvatarConfig_Client>(CResLoader.ERes.AvatarConfig_Client, mInitDefaultEquipList[i]);
+            ResTable.AvatarConfig_Client avatar = recordmgr.GetRecord<ResTable.AvatarConfig_Client>(CRecordMgrSys.cIdxAvatar, mInitDefaultEquipList[i]);
             if (avatar == null)
             {
                 continue;

@@ -8,7 +8,7 @@ public class PushSys : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData(EGameEvent.SCGetRemoteOpenIDNtf,OnNetResponse_GetAccountOpenId),
+            new SEventData(csproto.csprotoMacros.CS_RES_GET_ACCOUNT_OPENID,OnNetResponse_GetAccountOpenId),
         };
     }
 
@@ -35,10 +35,10 @@ public class PushSys : CGameSystem
     private void SendRequest_GetAccountOpenID(ulong id)
     {
         var req = new csproto.CSMsgReqBody();
-        req.construct((ulong)ENetProtocolID.eC2S_GetAccountOpenID);
+        req.construct((long)csproto.csprotoMacros.CS_REQ_GET_ACCOUNT_OPENID);
         req.stGetAccountOpenID.ullPlayerGID = id;
 
-        CGameSystem.NetSys.SendMsg(req, (int)ENetProtocolID.eC2S_GetAccountOpenID);
+        CGameSystem.NetSys.SendMsg(req, (int)csproto.csprotoMacros.CS_REQ_GET_ACCOUNT_OPENID);
     }
 
     private bool OnNetResponse_GetAccountOpenId(IEvent evt)

@@ -1,5 +1,4 @@
 using System;
-using proto3;
 using UnityEngine;
 
 // ------------------------

@@ -1,5 +1,4 @@
 using csproto;
-using proto3;
 using ResTable;
 using UnityEngine;
 

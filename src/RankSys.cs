@@ -3,13 +3,7 @@ using System.Text;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using GameCmd;
 using UnityEngine;
-using UISys;
-using Module.Log;
-using Networking;
-using Module.Sensor;
-using protocol.protobuf;
 using csproto;
 
 
@@ -72,10 +66,10 @@ public class RankSys : CGameSystem {
 	{
 		//账号登陆回应
         return new SEventData[] {
-            new SEventData(EGameEvent.eGameEvent_Net_Response_Login, OnNetResponse_AccountLogin),
+            new SEventData(csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnNetResponse_AccountLogin),
             //好友歌曲评分回应
-            new SEventData(EGameEvent.eGameEvent_Net_Response_FriendSongScore, OnNetResponse_FriendSongScore),
-            new SEventData(EGameEvent.eGameEvent_GameStateChange, OnLoginOut)
+            new SEventData(csprotoMacros.CS_RES_GET_FRIEND_SONGSCORE, OnNetResponse_FriendSongScore),
+            new SEventData((int)ESysEvent.LoginOut, OnLoginOut)
         };
 	}
 
@@ -125,7 +119,7 @@ public class RankSys : CGameSystem {
 
 		mUICtrl = root.GetComponentInChildren<RankController>();
 
-        mUICtrl.label_SettlementTips.text = "[FF9100]" + Module.Util.GameTime.TimeLeft(DayOfWeek.Friday, new TimeSpan(6, 0, 0)) + "[-]后结算本周排行榜";
+        mUICtrl.label_SettlementTips.text = "[FF9100]" + GameTime.TimeLeft(DayOfWeek.Friday, new TimeSpan(6, 0, 0)) + "[-]后结算本周排行榜";
 
 		EventDelegate.Add(mUICtrl.toggle_Song.onChange, 		RankController_Toggle_OnChange_Song);
 		EventDelegate.Add(mUICtrl.toggle_Power.onChange, 		RankController_Toggle_OnChange_Power);
@@ -790,7 +784,7 @@ public class RankSys : CGameSystem {
 			case RankController.RankType.Power:
 				return (uint)csproto.GLOBAL_RANK_TYPE.GLOBAL_RANK_DANCE;
 			case RankController.RankType.Pop_Week:
-				return (uint)csproto.GLOBAL_RANK_TYPE.GLOBAL_RANK_THIS_WEEK_POPULAR;
+				return (uint)csproto.GLOBAL_RANK_TYPE.GLOBAL_RANK_POPULAR;
 			case RankController.RankType.Pop_Month:
 				return (uint)csproto.GLOBAL_RANK_TYPE.GLOBAL_RANK_LAST_WEEK_POPULAR;
 			case RankController.RankType.Wealth:
@@ -818,12 +812,12 @@ public class RankSys : CGameSystem {
         if (null == mGlobalRankInfo[uiType] || mGlobalRankInfo[uiType].bDataNum == 0)
         {
             CSMsgReqBody body = new CSMsgReqBody();
-            body.construct((uint)MSG_ID.MSG_GET_GLOBAL_RANK_NEW);
+            body.construct((int)csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW);
             body.stGetGlobalRankNew.dwRankID = 0;
             body.stGetGlobalRankNew.dwRankType = uiType;
 
-            CGameSystem.ReConnectSys.SendWaitReceiveMsg((uint)MSG_ID.MSG_GET_GLOBAL_RANK_NEW, body,
-                (uint)MSG_ID.MSG_GET_GLOBAL_RANK_NEW_RES, (success, netEvt) =>
+            CGameSystem.ReConnectSys.SendWaitReceiveMsg((int)csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW, body,
+                (int)csprotoMacros.CS_RES_GET_GLOB_RANK_NEW, (success, netEvt) =>
                 {
                     if (success)
                         OnNetResponse_GlobalRank(netEvt);
@@ -926,7 +920,7 @@ public class RankSys : CGameSystem {
 
         mSongGIDList.Clear();
         CSMsgReqBody body = new CSMsgReqBody();
-        body.construct((uint)MSG_ID.MSG_GET_SONG_SIMPLE_INFO);
+        body.construct((int)csprotoMacros.CS_REQ_SONG_SIMPLE_INFO_LIST);
         body.stSongSimpleInfo.iCount = GlobalRankInfo.bDataNum;
         for (int i = 0; i < GlobalRankInfo.bDataNum; ++i)
         {
@@ -936,8 +930,8 @@ public class RankSys : CGameSystem {
 			mSongGIDList.Add(GlobalRankInfo.astRankList[i].ullReserved1);
         }
 
-        CGameSystem.ReConnectSys.SendWaitReceiveMsg((uint)MSG_ID.MSG_GET_SONG_SIMPLE_INFO, body,
-                (uint)MSG_ID.MSG_GET_SONG_SIMPLE_INFO_RES, (success, netEvt) =>
+        CGameSystem.ReConnectSys.SendWaitReceiveMsg((int)csprotoMacros.CS_REQ_SONG_SIMPLE_INFO_LIST, body,
+                (int)csprotoMacros.CS_RES_SONG_SIMPLE_INFO_LIST, (success, netEvt) =>
                 {
                     if (success)
                         OnNetResponse_GlobalSongRank(netEvt);
@@ -1087,13 +1081,13 @@ public class RankSys : CGameSystem {
 	private void RequestFriendSongScore()
 	{
 		CSMsgReqBody body = new CSMsgReqBody();
-		body.construct((uint)MSG_ID.MSG_GET_FRIEND_SONG_SCORE);
+		body.construct((int)csprotoMacros.CS_REQ_GET_FRIEND_SONGSCORE);
 		PlayerSys sys = CGameRoot.GetGameSystem<PlayerSys>();
 
 		body.stGetFriendSongScore.iGameType = 1;
 		body.stGetFriendSongScore.iSongResID = 1;
 
-		CGameRoot.GetGameSystem<CNetSys>().SendMsg(body, (uint)MSG_ID.MSG_GET_FRIEND_SONG_SCORE);
+		CGameRoot.GetGameSystem<CNetSys>().SendMsg(body, (int)csprotoMacros.CS_REQ_GET_FRIEND_SONGSCORE);
 	}
 
 	//好友分数回应

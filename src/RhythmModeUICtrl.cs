@@ -754,7 +754,7 @@ public class CRhyBoardCtrl : MonoBehaviour
 	{
 		// 在板子按下的时候播放.
 
-		if( type == (int)ERhyKeyType.Both )
+		if( type == (int)ERhyKeyType.Double )
 		{
             // 闪烁按钮
 			if( this.animation != null )

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoTable;
 
 public class RoleSelectGuiderUICtrl : CBaseUICtrl
 {

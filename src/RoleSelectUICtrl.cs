@@ -61,7 +61,7 @@ public class RoleSelectUICtrl : CBaseUICtrl
     /// </summary>
     void DoRoleSelect(EMsgBoxBtnType eType, bool hideByCode)
     {
-        if (eType == EMsgBoxBtnType.OK)
+        if (eType == EMsgBoxBtnType.Yes)
         {
             CRoleSelectSys roleSelSys = CGameRoot.GetGameSystem<CRoleSelectSys>();
 

@@ -13,8 +13,8 @@ public class CRoomBrivoTixSys : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData((uint)CGame.EventID.EventGame_Pause, OnGamePause),
-            new SEventData((uint)CGame.EventID.EventGame_AwakeFromPauseEnd, OnAwakeFromPauseEnd),
+            new SEventData((int)ESysEvent.GamePause, OnGamePause),
+            new SEventData((int)ESysEvent.AwakeFromPauseEnd, OnAwakeFromPauseEnd),
         };
     }
     /// <summary>
@@ -167,8 +167,8 @@ public class CRoomRhythmGamingSys : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData((uint)CGame.EventID.EventGame_Pause, OnGamePause),
-            new SEventData((uint)CGame.EventID.EventGame_AwakeFromPauseEnd, OnAwakeFromPauseEnd),
+            new SEventData((int)ESysEvent.GamePause, OnGamePause),
+            new SEventData((int)ESysEvent.AwakeFromPauseEnd, OnAwakeFromPauseEnd),
         };
     }
     bool OnAwakeFromPauseEnd(IEvent evt)

@@ -75,7 +75,7 @@ public class RoomHallCtrl : CBaseUICtrl
         // them.
         m_Grid_RoomList.Reposition();
 
-        StartCoroutine(UIListAssist.ScrollTop(m_Grid_RoomList));
+        StartCoroutine(UIListAssist.ScrollTop(m_Grid_RoomList, 0));
         m_SV_RoomList.ResetPosition();
     }
 

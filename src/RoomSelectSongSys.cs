@@ -102,8 +102,8 @@ public class RoomSelectSongSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[] { 
-            new SEventData((int)EGameMsgId.EGameMsgNotifyRoomGameInfo, new DGameEventHandle(this.NetResponse_NotifyRoomGameInfo)),
-            new SEventData((int)EGameMsgId.EGameMsgNotifyRoomGameStart, new DGameEventHandle(this.NetResponse_NotifyRoomGameStart))
+            new SEventData((int)csprotoMacros.CS_NOTIFY_ROOM_GAMEINFO, new DGameEventHandle(this.NetResponse_NotifyRoomGameInfo)),
+            new SEventData((int)csprotoMacros.CS_NOTIFY_ROOMGAME_BEGIN, new DGameEventHandle(this.NetResponse_NotifyRoomGameStart))
         };
     }
 
@@ -133,7 +133,7 @@ public class RoomSelectSongSys : CGameSystem
 
             int nSceneresid = msgEvent.mMsg.stBody.stRoomGameBegin.iSceneResID;
             CRecordMgrSys recordSys = CGameRoot.GetGameSystem<CRecordMgrSys>();
-            ResTable.RoomSelectSceneRes res = recordSys.GetRecord<ResTable.RoomSelectSceneRes>((int)EResTableType.ResRoomSelectScene, nSceneresid);
+            ResTable.RoomSelectSceneRes res = recordSys.GetRecord<ResTable.RoomSelectSceneRes>(CRecordMgrSys.cIdxRoomSelectSceneCfg, nSceneresid);
             if (res != null)
             {
                 m_SelectInfo.ResScene = new CRoomSelectSceneRes(res);
@@ -156,7 +156,7 @@ public class RoomSelectSongSys : CGameSystem
     void NetRequest_SetRoomGameInfo(int nSceneID, int nHitMode, int SongResId)
     {
         CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-        reqBody.construct((int)EGameMsgId.EGameMsgReqSetRoomGameInfo);
+        reqBody.construct((int)csprotoMacros.CS_REQ_SET_ROOM_GAMEINFO);
 
         reqBody.stSetRoomGameInfo.stRoomGameInfo.dwSceneResID = (uint)nSceneID;
         reqBody.stSetRoomGameInfo.stRoomGameInfo.dwSongResID = (uint)SongResId;
@@ -167,7 +167,7 @@ public class RoomSelectSongSys : CGameSystem
 
         // The local state changes only after the server confirms. A failed send or a result that
         // RemindNetResult reports leaves the selection untouched.
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)EGameMsgId.EGameMsgReqSetRoomGameInfo,reqBody, (int)EGameMsgId.EGameMsgResSetRoomGameInfo, delegate(bool bSucess ,CNetSysEvent netEvt)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_SET_ROOM_GAMEINFO,reqBody, (int)csprotoMacros.CS_RES_SET_ROOM_GAMEINFO, delegate(bool bSucess ,CNetSysEvent netEvt)
         { 
             if(bSucess)
             {
@@ -220,7 +220,7 @@ public class RoomSelectSongSys : CGameSystem
         m_SelectInfo.mIsRandomSong = (nSongResId == 0);
         m_SelectInfo.mIsRandomScene = (nSceneId == 0);
         CRecordMgrSys recordSys = CGameRoot.GetGameSystem<CRecordMgrSys>();
-        ResTable.RoomSelectSceneRes res = recordSys.GetRecord<ResTable.RoomSelectSceneRes>((int)EResTableType.ResRoomSelectScene, nSceneId);
+        ResTable.RoomSelectSceneRes res = recordSys.GetRecord<ResTable.RoomSelectSceneRes>(CRecordMgrSys.cIdxRoomSelectSceneCfg, nSceneId);
         // An unknown scene id keeps the old ResScene, even though mIsRandomScene is updated.
         if (res != null)
         {
@@ -262,7 +262,7 @@ public class RoomSelectSongSys : CGameSystem
             return;
         }
 
-        RecordTable<Song_Client> resSongTable = recordmgr.LoadTable<Song_Client>((int)EResTableType.ResSong);
+        RecordTable<Song_Client> resSongTable = recordmgr.LoadTable<Song_Client>(CRecordMgrSys.cIdxSong);
         if (resSongTable == null)
         {
             return;
@@ -353,7 +353,7 @@ public class RoomSelectSongSys : CGameSystem
         }
         m_sceneList.Clear();
 
-        RecordTable<ResTable.RoomSelectSceneRes> roomSceneRecordTable = recordmgr.LoadTable<ResTable.RoomSelectSceneRes>((int)EResTableType.ResRoomSelectScene);
+        RecordTable<ResTable.RoomSelectSceneRes> roomSceneRecordTable = recordmgr.LoadTable<ResTable.RoomSelectSceneRes>(CRecordMgrSys.cIdxRoomSelectSceneCfg);
 
         if (roomSceneRecordTable == null)
         {
@@ -398,7 +398,7 @@ public class RoomSelectSongSys : CGameSystem
 
         createRoomSelectSongPrefab();
         GuiderSys guider = CGameRoot.GetGameSystem<GuiderSys>();
-        if (guider != null && guider.m_bIsShowing[(int)GuiderSys.GuiderType.RoomHall])
+        if (guider != null && guider.m_bIsShowing[(int)EGuiderType.ERoomHallGuider])
         {
             if (guider.m_curGuiderUI != null)
             {
@@ -484,7 +484,7 @@ public class RoomSelectSongSys : CGameSystem
             }
             else
             {   
-                Song_Client rt = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.Song_Client>((int)EResTableType.ResSong, songResId);
+                Song_Client rt = CGameRoot.GetGameSystem<CRecordMgrSys>().GetRecord<ResTable.Song_Client>(CRecordMgrSys.cIdxSong, songResId);
                 if (rt != null)
                 {
                     Song song = new Song(rt);
@@ -499,7 +499,7 @@ public class RoomSelectSongSys : CGameSystem
         GuiderSys guider = CGameRoot.GetGameSystem<GuiderSys>();
         // While the room-hall guide is showing, no request is sent; the guide step advances and
         // the state switches directly.
-        if (guider != null && guider.m_bIsShowing[(int)GuiderSys.GuiderType.RoomHall])
+        if (guider != null && guider.m_bIsShowing[(int)EGuiderType.ERoomHallGuider])
         {
             if (guider.m_curGuiderUI != null)
             {

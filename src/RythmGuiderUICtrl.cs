@@ -64,7 +64,7 @@ public class RythmGuiderUICtrl : CBaseUICtrl
                     // The reward page is shown only when both skip display and the SkipGuider flag
                     // are on. Otherwise it returns directly.
                     if(CGameRoot.GetGameSystem<GuiderSys>().m_isShowSkip &&
-                       CGameRoot.GetGameSystem<GuiderSys>().m_bIsEnable[(int)GuiderSys.EGuiderShow.SkipGuider] )
+                       CGameRoot.GetGameSystem<GuiderSys>().m_bIsEnable[(int)EGuiderType.ERhythmGuider] )
                     {
                         ShowPage(ERythmGuiderState.GetRewardPage);
                         CGameRoot.GetGameSystem<GuiderSys>().NetRequest_GetGuiderReward(ResTable.EResNewbieType.RES_NEWBIE_TYPE_DANCE_CORE, false);
@@ -126,10 +126,10 @@ public class RythmGuiderUICtrl : CBaseUICtrl
         if (null != guiderSys)
         {
             // 回到入口
-            guiderSys.BackToEntrance((int)GuiderSys.EGuiderShow.SkipGuider);
+            guiderSys.BackToEntrance((int)EGuiderType.ERhythmGuider);
         }
-        // Switches back to the recorded state unless it is Invalid.
-        if (guiderSys.m_switchStateRecorder != EStateType.Invalid)
+        // Switches back to the recorded state unless it is None.
+        if (guiderSys.m_switchStateRecorder != EStateType.None)
         {
             CGameRoot.SwitchToState(guiderSys.m_switchStateRecorder);
         }

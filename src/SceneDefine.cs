@@ -4,6 +4,7 @@ using UnityEngine;
 public enum ESceneObjType
 {
     Sitable = 0,
+    Toilet,
 }
 
 public enum ETargetType

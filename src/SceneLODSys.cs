@@ -1,4 +1,3 @@
-using ProtoTable;
 using UnityEngine;
 
 /// <summary>
@@ -37,7 +36,7 @@ public class FiterGameObject : MonoBehaviour
 public class SceneLODSys : CGameSystem
 {
     //硬件评估系统判定的机器等级 0 1 2 级别
-    public int m_LOD = (int)CiBehaviorLOD.ELod0;
+    public int m_LOD = 0;
     int m_nRank = 0;
     private RenderTexture m_SceneRenderTexture = null;
     public int m_Width = 0;
@@ -81,21 +80,21 @@ public class SceneLODSys : CGameSystem
     public int CheckLOD()
     {
         RuntimePlatform pln = Application.platform;
-        m_LOD = (int)CiBehaviorLOD.ELod2;
+        m_LOD = 2;
 
         // Rank to level: up to 1500 gives 0, 1501 to 2400 gives 1, above that gives 2.
         m_nRank = Performance.defaultPerformance.getRank();
         if (m_nRank <= 1500)
         {
-            m_LOD = (int)CiBehaviorLOD.ELod0;
+            m_LOD = 0;
         }
         else if (m_nRank <= 2400)
         {
-            m_LOD = (int)CiBehaviorLOD.ELod1;
+            m_LOD = 1;
         }
         else
         {
-            m_LOD = (int)CiBehaviorLOD.ELod2;
+            m_LOD = 2;
         }
 
         // The texture is made once here, at the scale for the level found now. A later SetLOD or
@@ -129,7 +128,7 @@ public class SceneLODSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[]{
-            new SEventData((int)EGameEvent.SETTING_EVENT_SCREEN_CHANGE, OnLodChanged)
+            new SEventData((int)ESysEvent.SettingDisplayModeChange, OnLodChanged)
         };
     }
     bool OnLodChanged(IEvent evt)
@@ -139,15 +138,15 @@ public class SceneLODSys : CGameSystem
         int nLod = m_LOD;
         if (nMode == SettingSys.EnumDisplayMode.DisplayModeLow)
         {
-            nLod = (int)CiBehaviorLOD.ELod0;
+            nLod = 0;
         }
         else if (nMode == SettingSys.EnumDisplayMode.DisplayModeHigh)
         {
-            nLod = (int)CiBehaviorLOD.ELod2;
+            nLod = 2;
         }
         else if (nMode == 0)
         {
-            nLod = (int)CiBehaviorLOD.ELod1;
+            nLod = 1;
         }
 
         // Shaders and the scene are only updated when the level actually changes, so repeated

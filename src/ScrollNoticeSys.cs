@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngineInternal;
 
 public class ScrollNoticeSys : CGameSystem
 {
@@ -44,8 +43,8 @@ public class ScrollNoticeSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[] {
-            new SEventData(EEvent.Net_OnGameSvrResponse_GetFriendGameinfo, OnNetResponse_GetFriendGameinfo),
-            new SEventData(EEvent.Net_OnAccountSvrResponse_GetPlatformInfo, OnNetResponse_GetPlatformInfo),
+            new SEventData(csproto.csprotoMacros.CS_RES_GET_FRIEND_GAMEINFO, OnNetResponse_GetFriendGameinfo),
+            new SEventData(csproto.csprotoMacros.CS_RES_GET_PLATFORM_INFO, OnNetResponse_GetPlatformInfo),
         };
     }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoTable;
 using System;
 
 /// <summary>
@@ -73,7 +72,7 @@ public class SelectItemCtrl : CBaseUICtrl
         }
 
         // God equipment shows stars instead of a count label, so only the clamp applies to it.
-        if (m_equipType == (byte)EquipType.EQUIPTYPE_GOD)
+        if (m_equipType == (byte)csproto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_GODEQUIP)
         {
             return;
         }
@@ -81,7 +80,7 @@ public class SelectItemCtrl : CBaseUICtrl
         m_countAndTime.gameObject.SetActive(true);
         m_countAndTime.color = new Color(255, 255, 255);
 
-        if (m_equipType == (byte)EquipType.EQUIPTYPE_EXPENDABLES)
+        if (m_equipType == (byte)csproto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_PERMANENT)
         {
             m_countAndTime.gameObject.SetActive(true);
             m_countAndTime.color = new Color(255, 255, 255);
@@ -226,7 +225,7 @@ public class SelectItemCtrl : CBaseUICtrl
         m_selectCount = 0;
         m_isSeleted = false;
 
-        if (m_equipType == (byte)EquipType.EQUIPTYPE_EXPENDABLES)
+        if (m_equipType == (byte)csproto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_PERMANENT)
         {
             m_countAndTime.gameObject.SetActive(true);
             m_countAndTime.color = new Color(255, 255, 255);
@@ -248,7 +247,7 @@ public class SelectItemCtrl : CBaseUICtrl
 
     void setLevel( GodArmorSys.ItemContainer itemContainer )
     {
-        if (itemContainer.clientEquip.bType != (byte)EquipType.EQUIPTYPE_GOD)
+        if (itemContainer.clientEquip.bType != (byte)csproto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_GODEQUIP)
         {
             m_level.active = false;
             return;
@@ -273,7 +272,7 @@ public class SelectItemCtrl : CBaseUICtrl
         m_buttomInfo.active = false;
 
         //如果是神器，则隐藏剩余的时间，暂时用星星代替
-        if (itemContainer.clientEquip.bType == (byte)EquipType.EQUIPTYPE_GOD)
+        if (itemContainer.clientEquip.bType == (byte)csproto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_GODEQUIP)
         {
             m_countAndTime.active = false;
             m_godEquipNameBg.active = true;
@@ -302,11 +301,11 @@ public class SelectItemCtrl : CBaseUICtrl
     {
         // Consumables show time remaining. Expendables show a count and also set m_count, the cap
         // used by updateSelectCount.
-        if (equip.bType == (byte)EquipType.EQUIPTYPE_CONSUMABLES)
+        if (equip.bType == (byte)csproto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_DURATIVE)
         {
             SetCountText(equip.stData.stDurEquip.dwExpTime);
         }
-        else if (equip.bType == (byte)EquipType.EQUIPTYPE_EXPENDABLES)
+        else if (equip.bType == (byte)csproto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_PERMANENT)
         {
             m_countAndTime.gameObject.SetActive(true);
             m_countAndTime.color = new Color(255, 255, 255);
@@ -450,22 +449,22 @@ public class SelectItemCtrl : CBaseUICtrl
     }
 
     /// <summary>
-    /// Grades outside GRADE_1..4 keep the sprite that was there before.
+    /// Grades outside S..C keep the sprite that was there before.
     /// </summary>
     void setGrade(int grade)
     {
         switch(grade)
         {
-            case ItemGridProperty.GRADE_1:
+            case (int)ResTable.EResEquipLevel.RES_EQUIP_LEVEL_S:
                 m_gradeSprite.spriteName = "s";
                 break;
-            case ItemGridProperty.GRADE_2:
+            case (int)ResTable.EResEquipLevel.RES_EQUIP_LEVEL_A:
                 m_gradeSprite.spriteName = "a";
                 break;
-            case ItemGridProperty.GRADE_3:
+            case (int)ResTable.EResEquipLevel.RES_EQUIP_LEVEL_B:
                 m_gradeSprite.spriteName = "b";
                 break;
-            case ItemGridProperty.GRADE_4:
+            case (int)ResTable.EResEquipLevel.RES_EQUIP_LEVEL_C:
                 m_gradeSprite.spriteName = "c";
                 break;
             default:

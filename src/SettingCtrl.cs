@@ -222,7 +222,7 @@ public class SettingCtrl : MonoBehaviour
             m_settingSys.SaveSetting();
 
             int[] param = new int[]{m_settingSys.m_settingValue.m_isMusicOn ? 1 : 0};
-            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EGameEvent.EGameEvent_Setting_MusicChanged));
+            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.SettingMusicChange));
 
             CBGSoundSys soundSys = CGameRoot.GetGameSystem<CBGSoundSys>();
             soundSys.ToggleSound();
@@ -239,7 +239,7 @@ public class SettingCtrl : MonoBehaviour
             m_settingSys.SaveSetting();
 
             int[] param = new int[] { m_settingSys.m_settingValue.m_isSoundEffectOn ? 1 : 0 };
-            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EGameEvent.EGameEvent_Setting_SoundEffectChanged, param));
+            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.SettingSoundEffectChange, param));
             SoundTriggerSys soundTriggerSys = CGameRoot.GetGameSystem<SoundTriggerSys>();
             // The trigger system is flipped, not set from the flag, and relies on it starting in
             // step with the saved value.
@@ -261,7 +261,7 @@ public class SettingCtrl : MonoBehaviour
              SetCurQualityMode(2);
             int[] param = new int[] { (int)m_settingSys.m_settingValue.m_displayMode };
             // Only the mode value as an int is passed with the event.
-            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EGameEvent.EGameEvent_Setting_DisplayModeChanged, param[0]));            
+            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.SettingDisplayModeChange, param[0]));            
         }
     }
     private void OnDisplayModeLowClick()
@@ -274,7 +274,7 @@ public class SettingCtrl : MonoBehaviour
             m_settingSys.SaveSetting();
 
             int[] param = new int[] { (int)m_settingSys.m_settingValue.m_displayMode };
-            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EGameEvent.EGameEvent_Setting_DisplayModeChanged, param[0]));
+            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.SettingDisplayModeChange, param[0]));
         }
     }
     private void OnDisplayModeNormalClick()
@@ -288,7 +288,7 @@ public class SettingCtrl : MonoBehaviour
             m_settingSys.SaveSetting();
 
             int[] param = new int[] { (int)m_settingSys.m_settingValue.m_displayMode };
-            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)EGameEvent.EGameEvent_Setting_DisplayModeChanged, param[0]));
+            CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.SettingDisplayModeChange, param[0]));
         }
     }
     /// <summary>

@@ -149,7 +149,7 @@ public class ShowOnePlayer : MonoBehaviour
 
         csproto.CSMsgReqBody req = new csproto.CSMsgReqBody();
 
-        req.construct((uint)csproto.CSProtoType.E_GET_WEAR_INFO_REQ);
+        req.construct((uint)csproto.csprotoMacros.CS_REQ_GET_WEAR_INFO);
 
         PlayerSys pPlayerSys = CGameRoot.GetGameSystem<PlayerSys>();
 
@@ -157,7 +157,7 @@ public class ShowOnePlayer : MonoBehaviour
         req.stGetWearInfo.PlayerGID = new ulong[1];
         req.stGetWearInfo.PlayerGID[0] = id;
 
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.CSProtoType.E_GET_WEAR_INFO_REQ, req, (int)csproto.CSProtoType.E_GET_WEAR_INFO_RSP, (bool success, CNetSysEvent netEvt) =>
+        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_GET_WEAR_INFO, req, (int)csproto.csprotoMacros.CS_RES_GET_WEAR_INFO, (bool success, CNetSysEvent netEvt) =>
         {
             if (success)
             {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ProtoTable;
 
 /// <summary>
 /// Social panel system. It builds the panel on demand, collects players met in recent games, and
@@ -211,7 +210,7 @@ public class SocialSys : CGameSystem
         CGameRoot.GetGameSystem<EnergySys>().SendRequest_GiveFriendEnergy(controller.id);
         CGameRoot.GetGameSystem<MessageBoxSys>().Show("提示", "成功送出爱心", "告诉ta", "不告诉ta", (btnType, hideByCode) =>
         {
-            if (btnType == EMsgBoxBtnType.BUTTON_OK)
+            if (btnType == EMsgBoxBtnType.Yes)
             {
                 StartCoroutine(CGameRoot.GetGameSystem<PushSys>().Push(controller.id, EShareTag.SEND_ROSE, "MSG_HEART_SEND"));
             }
@@ -274,7 +273,7 @@ public class SocialSys : CGameSystem
                     Debug.LogWarning("GiveEnergy no found. (" + player.name + ")");
                     continue;
                 }
-                state = ge.CanGive ? SocialListController.LovePointState.CanGive : SocialListController.LovePointState.Given;
+                state = ge.CanGive ? SocialListController.LovePointState.CanSend : SocialListController.LovePointState.Sent;
             }
             controller.AddItem(player, state);
             controller.table.repositionNow = true;

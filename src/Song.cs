@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoTable;
 
 public class Song
 {
@@ -43,7 +42,7 @@ public class Song
     public static Song GetSong(uint iSongResId)
     {
         CRecordMgrSys sys = CGameRoot.GetGameSystem<CRecordMgrSys>();
-        ResTable.Song_Client record = sys.GetRecord<ResTable.Song_Client>((int)CRecordMgrSys.EProtoType.BaseType.SONG_CLIENT, iSongResId);
+        ResTable.Song_Client record = sys.GetRecord<ResTable.Song_Client>(CRecordMgrSys.cIdxSong, iSongResId);
         if (record != null)
             return new Song(record);
         else

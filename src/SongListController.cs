@@ -46,7 +46,7 @@ public class SongListController : ListController
     /// Returns null when the album count does not match the slots in the chosen prefab. The child
     /// has already been added by then, so it stays in the table.
     /// </summary>
-    public GameObject AddAlbem(Album.Type type, Album[] albums)
+    public GameObject AddAlbem(Album.Type type, params Album[] albums)
     {
         GameObject obj = NGUITools.AddChild(table.gameObject, GetAlbemPrefab(type));
         AlbumItemController[] controllers = PrefabHelper.Find<AlbumItemGroupController>(obj).controllers;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using dEngine;
 using csproto;
 using UnityEngine;
 

@@ -22,8 +22,8 @@ public class SongRankSys : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData( (int)enNetResponse.Get_Global_Rank_New, 	OnNetResponse_GetGlobalRankNew  ),
-            new SEventData( (int)enNetResponse.Get_Friend_Song_Score, 	OnNetResponse_GetFriendSongScore),
+            new SEventData( (int)csprotoMacros.CS_RES_GET_GLOB_RANK_NEW, 	OnNetResponse_GetGlobalRankNew  ),
+            new SEventData( (int)csprotoMacros.CS_RES_GET_FRIEND_SONGSCORE, 	OnNetResponse_GetFriendSongScore),
         };
     }
 
@@ -110,13 +110,13 @@ public class SongRankSys : CGameSystem
     #region Global Rank New
     public void SendRequest_GetGlobalRankNew(uint id){
         CSMsgReqBody sendMsg = new CSMsgReqBody();
-        sendMsg.construct((long)enNetRequest.Get_Global_Rank_New);
+        sendMsg.construct((long)csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW);
 
         sendMsg.stGetGlobalRankNew.dwRankID = id;
         // The same rank type value is checked again in the response; both must change together.
         sendMsg.stGetGlobalRankNew.dwRankType = 1000000;
 
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(sendMsg, (int)enNetRequest.Get_Global_Rank_New);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(sendMsg, (int)csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW);
     }
     // 13015 Get_Global_Rank_New
     bool OnNetResponse_GetGlobalRankNew(IEvent evt){
@@ -173,7 +173,7 @@ public class SongRankSys : CGameSystem
             Player player = playerSys.GetPlayer(mSSAPI_GlobalRankNew.astRankList[j].ullAccGid);
             player.level = (TssSdtInt)(int)mSSAPI_GlobalRankNew.astRankList[j].wLevel;
             player.VIP = mSSAPI_GlobalRankNew.astRankList[j].wVipLevel;
-            player.sex = mSSAPI_GlobalRankNew.astRankList[j].chGender == 1 ? CommonEnum.Sex.male : CommonEnum.Sex.female;
+            player.sex = mSSAPI_GlobalRankNew.astRankList[j].chGender == 1 ? CommonEnum.Sex.Male : CommonEnum.Sex.Female;
         }
         // Add items to list
         List<SongRank.PlayerData> music = SongRank.mapWorldScore[mSSAPI_GlobalRankNew.dwRankID];
@@ -198,12 +198,12 @@ public class SongRankSys : CGameSystem
     #region Friend Song Score
     public void SendRequest_GetFriendSongScore(uint id){
         CSMsgReqBody sendMsg = new CSMsgReqBody();
-        sendMsg.construct((long)enNetRequest.Get_Friend_Song_Score);
+        sendMsg.construct((long)csprotoMacros.CS_REQ_GET_FRIEND_SONGSCORE);
         
         sendMsg.stGetFriendSongScore.iGameType = 1;
         sendMsg.stGetFriendSongScore.iSongResID = (int)id;
         
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(sendMsg, (int)enNetRequest.Get_Friend_Song_Score);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(sendMsg, (int)csprotoMacros.CS_REQ_GET_FRIEND_SONGSCORE);
     }
     bool OnNetResponse_GetFriendSongScore(IEvent evt){
         if( mUICtrl == null )

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ProtoTable;
 
 public class SongSys : CGameSystem
 {
@@ -40,7 +39,7 @@ public class SongSys : CGameSystem
         if (sys == null)
             return;
         
-        RecordTable<ResTable.Song_Client> table = sys.LoadTable<ResTable.Song_Client>((int)CRecordMgrSys.EProtoType.BaseType.SONG_CLIENT);
+        RecordTable<ResTable.Song_Client> table = sys.LoadTable<ResTable.Song_Client>(CRecordMgrSys.cIdxSong);
         
         for (int i = 0; i < table.Count; i++)
         {

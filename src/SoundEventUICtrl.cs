@@ -184,7 +184,7 @@ public class SoundEventUICtrl : MonoBehaviour
                     SysGame.SetRestartMsgboxSeq(-1);
                 }
 
-                if (btnType == EMsgBoxBtnType.Btn_OK)
+                if (btnType == EMsgBoxBtnType.Yes)
                 {
                     CSoundGamingCore SysGameCore = CGameRoot.GetGameSystem<CSoundGamingCore>();
                     if (null != SysGameCore)

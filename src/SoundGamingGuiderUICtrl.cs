@@ -138,9 +138,9 @@ public class SoundGamingGuiderUICtrl : CBaseUICtrl
     {
         GuiderSys _guiderSys = CGameRoot.GetGameSystem<GuiderSys>();
         _guiderSys.EndGuider();
-        // Invalid means no state was recorded, so the guide ends without leaving the current
+        // None means no state was recorded, so the guide ends without leaving the current
         // state.
-        if (_guiderSys.m_switchStateRecorder != EStateType.Invalid)
+        if (_guiderSys.m_switchStateRecorder != EStateType.None)
         {
             CGameRoot.SwitchToState(_guiderSys.m_switchStateRecorder);
         }

@@ -21,7 +21,7 @@ public class StreamMediaSys : CGameSystem
     {
         return new SEventData[] 
         { 
-            new SEventData((int)GameEventID.PAUSEGAME, OnGamePause)
+            new SEventData((int)ESysEvent.GamePause, OnGamePause)
         };
     }
     bool OnGamePause(IEvent evt)
@@ -42,7 +42,7 @@ public class StreamMediaSys : CGameSystem
     /// </summary>
     IEnumerator WaitingForCheckCompleteCo(LocalSongInfo songInfo)
     {
-        CEvtWaiter evtWaiter = new CEvtWaiter((int)SyncClient.MID.MEDIA_RES_CHECK_COMPLETE);
+        CEvtWaiter evtWaiter = new CEvtWaiter((int)csprotoMacros.CS_RES_MEDIA_CHECK_COMPLETE);
         yield return this.StartCoroutine(CGameRoot.GetGameSystem<CEventMgr>().WaitEvent(evtWaiter));
 
         if (evtWaiter.mState == EEvtWaiterState.OutOfTime)
@@ -87,7 +87,7 @@ public class StreamMediaSys : CGameSystem
     public void ReqCheckComplete(LocalSongInfo songInfo)
     {
         CSMsgReqBody body = new CSMsgReqBody();
-        body.construct(CSMsgReqBody.choice.MSG_MEDIA_CHECK_COMPLETE);
+        body.construct(csprotoMacros.CS_REQ_MEDIA_CHECK_COMPLETE);
         body.stMediaCheckComplete.ullFileGID = songInfo.SongGID;
         body.stMediaCheckComplete.iSongResID = (int)songInfo.SongId;
         body.stMediaCheckComplete.iGrade = songInfo.nGrade;
@@ -107,7 +107,7 @@ public class StreamMediaSys : CGameSystem
         {
             body.stMediaCheckComplete.iPartnerNum = 0;
         }
-        NetSys.SendMsg(body, (int)SyncClient.MID.MEDIA_CHECK_COMPLETE);
+        NetSys.SendMsg(body, (int)csprotoMacros.CS_REQ_MEDIA_CHECK_COMPLETE);
         // The waiter is started after sending, so the reply is handled by
         // WaitingForCheckCompleteCo.
         StartCoroutine(WaitingForCheckCompleteCo(songInfo));
@@ -122,7 +122,7 @@ public class StreamMediaSys : CGameSystem
         ulong[] PartnerGIDs,LocalSongInfo localSongInfo)
     {
         CSMsgReqBody body = new CSMsgReqBody();
-        body.construct(CSMsgReqBody.choice.MSG_MEDIA_GET_UPLOADINFO);
+        body.construct(csprotoMacros.CS_REQ_MEDIA_UPLOAD_INFO);
         string fileType = "mp3";
         byte[] fileTypeBytes = System.Text.Encoding.UTF8.GetBytes(fileType);
         // Copies the file type, sha and md5 into fixed-size message fields; a source longer than a
@@ -135,7 +135,7 @@ public class StreamMediaSys : CGameSystem
 
         Array.Copy(fileMd5, body.stMediaGetUploadInfo.szFileMd5, fileMd5.Length);
 
-        ReConnectSys.SendGuaranteedMsg((int)SyncClient.MID.MEDIA_GET_UPLOADINFO, body, (int)SyncClient.MID.MEDIA_RES_UPLOADINFO,
+        ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_MEDIA_UPLOAD_INFO, body, (int)csprotoMacros.CS_RES_MEDIA_UPLOAD_INFO,
         (success, netEvt) =>
         {
             if (success)
@@ -177,12 +177,12 @@ public class StreamMediaSys : CGameSystem
         // one.
         m_OnDownloadCallBack = downloadCallback;
         CSMsgReqBody body = new CSMsgReqBody();
-        body.construct(CSMsgReqBody.choice.MSG_MEDIA_GET_DOWNLOADINFO);
+        body.construct(csprotoMacros.CS_REQ_MEDIA_DOWNLOAD_INFO);
         Array.Copy(FileId, body.stMediaGetDownloadInfo.szFileID, FileId.Length);
         body.stMediaGetDownloadInfo.iUserIP = userIp;
         body.stMediaGetDownloadInfo.iPlatform = platform;
         body.stMediaGetDownloadInfo.ullFileGID = uSongGid;
-        ReConnectSys.SendGuaranteedMsg((int)SyncClient.MID.MEDIA_GET_DOWNLOADINFO, body, (int)SyncClient.MID.MEDIA_RES_DOWNLOADINFO,
+        ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_MEDIA_DOWNLOAD_INFO, body, (int)csprotoMacros.CS_RES_MEDIA_DOWNLOAD_INFO,
             (success, netEvt) =>
             {
                 string StrDownload = string.Empty;
@@ -226,10 +226,10 @@ public class StreamMediaSys : CGameSystem
     public void ReqDelFile(ulong ufileGId)
     {
         CSMsgReqBody body = new CSMsgReqBody();
-        body.construct(CSMsgReqBody.choice.MSG_MEDIA_DEL_FILE);
+        body.construct(csprotoMacros.CS_REQ_MEDIA_DEL_FILE);
         body.stMediaDelFile.ullFileGID = ufileGId;
 
-        ReConnectSys.SendGuaranteedMsg((int)SyncClient.MID.MEDIA_DEL_FILE,body, (int)SyncClient.MID.MEDIA_RES_DEL_FILE,
+        ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_MEDIA_DEL_FILE,body, (int)csprotoMacros.CS_RES_MEDIA_DEL_FILE,
             (sucess, netEvt) =>
             {
                 if (sucess)

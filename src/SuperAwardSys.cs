@@ -24,10 +24,10 @@ public class SuperAwardSys : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData(EGameEvent.SCNotifyMonthRebateInfo,NotifyMonthInfo),
-            new SEventData(EGameEvent.SCGetMonthRebateRes,SendBuyOK),
-            new SEventData(EGameEvent.Logout,OnLogOut),
-            new SEventData(EGameEvent.SCNotifyAttrValue,OnNetNotify_AttributeValue)
+            new SEventData(csproto.csprotoMacros.CS_NOTIFY_MONTH_REBATE_INFO,NotifyMonthInfo),
+            new SEventData(csproto.csprotoMacros.CS_RES_GET_MONTH_REBATE,SendBuyOK),
+            new SEventData((int)ESysEvent.LoginOut,OnLogOut),
+            new SEventData(csproto.csprotoMacros.CS_NOTIFY_ATTR_VALUE,OnNetNotify_AttributeValue)
         };
     }
 
@@ -194,7 +194,7 @@ public class SuperAwardSys : CGameSystem
         {
             var eventData = evt as CNetSysEvent;
             var nameValue = eventData.mMsg.stBody.stAttrValue;
-            if (nameValue.wAttrType == (ushort)ENetAttribute.eATTR_DIAMOND)
+            if (nameValue.wAttrType == (ushort)csproto.csprotoMacros.CS_ATTR_TYPE_DIAMOND)
             {
                 int currValue = nameValue.iAttrValue;
                 // Only a rise of exactly 300 shows the tip. Any other diamond change moves the
@@ -225,11 +225,11 @@ public class SuperAwardSys : CGameSystem
     private void SendBuy()
     {
         csproto.CSMsgReqBody stReqBuy = new csproto.CSMsgReqBody();
-        stReqBuy.construct((ulong)ENetProtocolID.eC2S_GetMonthRebate);
+        stReqBuy.construct((long)csproto.csprotoMacros.CS_REQ_GET_MONTH_REBATE);
         // The card is named by the value from the last month-info notify.
         CUtility.StringToTdrBytes(stReqBuy.stGetMonthRebate.szCardName, m_CardName);
 
-        CGameSystem.NetSys.SendMsg(stReqBuy, (int)ENetProtocolID.eC2S_GetMonthRebate);
+        CGameSystem.NetSys.SendMsg(stReqBuy, (int)csproto.csprotoMacros.CS_REQ_GET_MONTH_REBATE);
     }
     /// <summary>
     /// 领取月卡奖励应答

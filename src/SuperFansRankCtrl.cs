@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using dEngine;
 using csproto;
 using UnityEngine;
 

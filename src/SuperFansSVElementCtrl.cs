@@ -1,4 +1,3 @@
-using dEngine;
 using UnityEngine;
 // 大神粉丝列表控制
 public class SuperFansSVElementCtrl : CBaseUICtrl

@@ -1,9 +1,4 @@
 using UnityEngine;
-using CSProtocol;
-using GameFramework;
-using StageProc;
-using ProtoTable;
-using DataTable;
 
 /// <summary>
 /// One daily task entry; mID is set from outside and is not read in this class.

@@ -1,11 +1,6 @@
 using UnityEngine;
 using System;
-using DataTable;
-using ProtoTable;
 using System.Security;
-using CSProtocol;
-using GameFramework;
-using StageProc; 
 
 /// <summary>
 /// Task screen controller; it also owns the award popup with one, two or three items and its scale

@@ -1,9 +1,4 @@
 using UnityEngine;
-using Table;
-using Protocol;
-using Module.Log;
-using Mono;
-using Module.Network;
 
 public class TipsCtrl : MonoBehaviour
 {
@@ -48,7 +43,7 @@ public class TipsCtrl : MonoBehaviour
     public void Window_Tween_OnFinish()
     {
         //界面管理器释放界面
-        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)GameEventId.GameEventId_PromptWindowDestory));
+        CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.PromptWindowDestroy));
         // The callback runs before Destroy, which Unity carries out at the end of the frame.
         if(m_tipsFinishCallBack != null)
         {

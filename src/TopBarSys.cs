@@ -1,4 +1,3 @@
-using GameFramework;
 using System.Collections;
 using UnityEngine;
 

@@ -84,7 +84,7 @@ public class TouchSimulator : CGameSystem
 		// appears in the game configuration.
 		if (Input.GetKeyDown(KeyCode.Escape) && !this.mShowingQuitMsgBox && CGameRoot.ConfigType == EGameRootCfgType.Game)
 		{
-			CGameSystem.EventMgr.TriggerEvent(new CGameEvent(EGameEvent.HideSplashHideMouse));
+			CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.ExitMsgBoxShow));
 			CGameRoot.GetGameSystem<MessageBoxSys>().Show("提示", "是否要退出游戏", "确定", "取消", new DMsgBoxCallback(this.QuitGameCallBack));
 			this.mShowingQuitMsgBox = true;
 			CGameSystem.Log(ELogLevel.Debug, ELogTag.None, "ShowingQuitMsgBox = true");
@@ -96,7 +96,7 @@ public class TouchSimulator : CGameSystem
 		// The flag is cleared for any button, so escape can open the prompt again after a cancel.
 		this.mShowingQuitMsgBox = false;
 		CGameSystem.Log(ELogLevel.Debug, ELogTag.None, "ShowingQuitMsgBox = false");
-		if (btnType == EMsgBoxBtnType.Button1)
+		if (btnType == EMsgBoxBtnType.Yes)
 		{
 			Application.Quit();
 		}

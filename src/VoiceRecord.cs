@@ -37,7 +37,7 @@ public class VoiceRecord
 	/// </summary>
 	public bool EnterRoom(ulong linkId)
 	{
-		bool ret = QAVRoomMgr.EnterRoom((uint)CRoleSystem.mGameID, linkId);
+		bool ret = QAVRoomMgr.EnterRoom((uint)CGameSystem.GetSelfID(), linkId);
 		if(ret)
 		{
 			mLinkId = linkId;

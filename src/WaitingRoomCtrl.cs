@@ -1,7 +1,4 @@
 using UnityEngine;
-using Protocol;
-using Table;
-using Module.Log;
 
 public class WaitingRoomCtrl : CBaseUICtrl
 {

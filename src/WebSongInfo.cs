@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using csproto;
-using ClientServer;
 using System.Net;
 
 public class WebSongInfo 

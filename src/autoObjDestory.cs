@@ -632,7 +632,7 @@ public class FansItem : MonoBehaviour
 		{
 			CGameRoot.GetGameSystem<MessageBoxSys>().Show("提示", "要取消对" + m_labelName.text + "的关注吗？", delegate(EMsgBoxBtnType btnType, bool hideByCode)
 			{
-				if (btnType == EMsgBoxBtnType.Cancel)
+				if (btnType == EMsgBoxBtnType.Yes)
 				{
 					playerInfoSys.NetRequest_UnFollowBtn(m_id);
 				}
@@ -781,7 +781,7 @@ public class FansPageUICtrl : CBaseUICtrl
 		if (playerSys != null && recordMgrSys != null)
         {
             Debug.Log("FansPageUICtrl.UpdateGift() count:" + playerSys.m_giftMap.Count);
-            RecordTable<ResTable.ResGift> allGift = recordMgrSys.LoadTable<ResTable.ResGift>(ETableType.ALL_GIFT);
+            RecordTable<ResTable.ResGift> allGift = recordMgrSys.LoadTable<ResTable.ResGift>(CRecordMgrSys.cIdxGift);
             foreach (var giftInfo in playerSys.m_giftMap)
             {
                 // Add Item

@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 
 
-using tsf4g_tools;
 
 namespace CommonEnum
 {

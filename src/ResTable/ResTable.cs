@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 
-using tsf4g_tools;
 
 namespace ResTable
 {

@@ -1,4 +1,3 @@
-using TdrLib;
 
 namespace ResTable
 {

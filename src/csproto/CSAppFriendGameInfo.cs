@@ -1,7 +1,5 @@
 using System;
 using tsf4g_tdr_csharp;
-using pbc = global::Google.ProtocolBuffers;
-using pbd = global::Google.ProtocolBuffers.Descriptors;
 using scg = global::System.Collections.Generic;
 namespace csproto
 { 

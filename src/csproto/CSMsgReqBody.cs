@@ -188,7 +188,7 @@ public class CSMsgReqBody
     {
         switch(selector)
         {
-            case (long)REQTYPE_EVENT.REQ_HELLO:
+            case (long)csprotoMacros.CS_REQ_HELLO:
             {
                 if (stHello == null)
                 {
@@ -197,7 +197,7 @@ public class CSMsgReqBody
                 return stHello;
             }
 
-            case (long)REQTYPE_EVENT.REQ_ACCOUNT_LOGIN:
+            case (long)csprotoMacros.CS_REQ_ACCOUNT_LOGIN:
             {
                 if (stAccLogin == null)
                 {
@@ -206,7 +206,7 @@ public class CSMsgReqBody
                 return stAccLogin;
             }
 
-            case (long)REQTYPE_EVENT.REQ_ACCOUNT_REGISTER:
+            case (long)csprotoMacros.CS_REQ_ACCOUNT_REGISTER:
             {
                 if (stAccRegister == null)
                 {
@@ -215,7 +215,7 @@ public class CSMsgReqBody
                 return stAccRegister;
             }
 
-            case (long)REQTYPE_EVENT.REQ_ACCOUNT_LOGOUT:
+            case (long)csprotoMacros.CS_REQ_ACCOUNT_LOGOUT:
             {
                 if (stAccLogout == null)
                 {
@@ -224,7 +224,7 @@ public class CSMsgReqBody
                 return stAccLogout;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GMCOMMAND:
+            case (long)csprotoMacros.CS_REQ_GM_COMMAND:
             {
                 if (stGMCommand == null)
                 {
@@ -233,7 +233,7 @@ public class CSMsgReqBody
                 return stGMCommand;
             }
 
-            case (long)REQTYPE_EVENT.REQ_QUERY_DIAMOND:
+            case (long)csprotoMacros.CS_REQ_QUERY_DIAMOND:
             {
                 if (stQueryDiamond == null)
                 {
@@ -242,7 +242,7 @@ public class CSMsgReqBody
                 return stQueryDiamond;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GETASYNVALUE:
+            case (long)csprotoMacros.CS_REQ_GET_ASYNVALUE:
             {
                 if (stGetAsynValue == null)
                 {
@@ -251,7 +251,7 @@ public class CSMsgReqBody
                 return stGetAsynValue;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_PLATFORMINFO:
+            case (long)csprotoMacros.CS_REQ_GET_PLATFORM_INFO:
             {
                 if (stGetPlatformInfo == null)
                 {
@@ -260,7 +260,7 @@ public class CSMsgReqBody
                 return stGetPlatformInfo;
             }
 
-            case (long)REQTYPE_EVENT.REQ_TRANSFER:
+            case (long)csprotoMacros.CS_REQ_TRANS_ANTI_HACKER_DATA:
             {
                 if (stTransAntiHackerData == null)
                 {
@@ -269,7 +269,7 @@ public class CSMsgReqBody
                 return stTransAntiHackerData;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GETWEARINFO:
+            case (long)csprotoMacros.CS_REQ_GET_WEAR_INFO:
             {
                 if (stGetWearInfo == null)
                 {
@@ -278,7 +278,7 @@ public class CSMsgReqBody
                 return stGetWearInfo;
             }
 
-            case (long)REQTYPE_EVENT.REQ_CONTLOGIN_ACWARD:
+            case (long)csprotoMacros.CS_REQ_CONT_LOGIN_AWARD:
             {
                 if (stContLoginAward == null)
                 {
@@ -287,7 +287,7 @@ public class CSMsgReqBody
                 return stContLoginAward;
             }
 
-            case (long)REQTYPE_EVENT.REQ_NEWBIE_CHOOSE:
+            case (long)csprotoMacros.CS_REQ_NEWBIE_TEACH_CHOOSE:
             {
                 if (stNewbieTeachChoose == null)
                 {
@@ -296,7 +296,7 @@ public class CSMsgReqBody
                 return stNewbieTeachChoose;
             }
 
-            case (long)REQTYPE_EVENT.REQ_WRITE_DEBUGLOG:
+            case (long)csprotoMacros.CS_REQ_WRITE_DEBUG_LOG:
             {
                 if (stWriteDebugLog == null)
                 {
@@ -305,7 +305,7 @@ public class CSMsgReqBody
                 return stWriteDebugLog;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_ACCOUNTOPENID:
+            case (long)csprotoMacros.CS_REQ_GET_ACCOUNT_OPENID:
             {
                 if (stGetAccountOpenID == null)
                 {
@@ -314,7 +314,7 @@ public class CSMsgReqBody
                 return stGetAccountOpenID;
             }
 
-            case (long)REQTYPE_EVENT.REQ_REPORT_SNSFLOW:
+            case (long)csprotoMacros.CS_REQ_REPORT_SNS_FLOW:
             {
                 if (stReportSNSFlow == null)
                 {
@@ -323,7 +323,7 @@ public class CSMsgReqBody
                 return stReportSNSFlow;
             }
 
-            case (long)REQTYPE_EVENT.REQ_SKILLATTR_DATA:
+            case (long)csprotoMacros.CS_REQ_SKILL_ATTR_DATA:
             {
                 if (stReqSkillAttrData == null)
                 {
@@ -332,7 +332,7 @@ public class CSMsgReqBody
                 return stReqSkillAttrData;
             }
 
-            case (long)REQTYPE_EVENT.REQ_COURSE_DATA:
+            case (long)csprotoMacros.CS_REQ_COURSE_INFO:
             {
                 if (stReqCourseData == null)
                 {
@@ -341,7 +341,7 @@ public class CSMsgReqBody
                 return stReqCourseData;
             }
 
-            case (long)REQTYPE_EVENT.REQ_LEAR_COURSE:
+            case (long)csprotoMacros.CS_REQ_LEARN_COURSE:
             {
                 if (stReqLearCourse == null)
                 {
@@ -350,7 +350,7 @@ public class CSMsgReqBody
                 return stReqLearCourse;
             }
 
-            case (long)REQTYPE_EVENT.REQ_REFRESH_COURSE:
+            case (long)csprotoMacros.CS_REQ_REFRESH_COURSE:
             {
                 if (stReqRefreshCourse == null)
                 {
@@ -359,7 +359,7 @@ public class CSMsgReqBody
                 return stReqRefreshCourse;
             }
 
-            case (long)REQTYPE_EVENT.REQ_ADVANCE_ATTR:
+            case (long)csprotoMacros.CS_REQ_ADVANCED_ATTR:
             {
                 if (stReqAdvancedAttr == null)
                 {
@@ -368,7 +368,7 @@ public class CSMsgReqBody
                 return stReqAdvancedAttr;
             }
 
-            case (long)REQTYPE_EVENT.REQ_ADD_LEARNTIMES:
+            case (long)csprotoMacros.CS_REQ_ADD_LEARN_TIME:
             {
                 if (stReqAddLearnTimes == null)
                 {
@@ -377,7 +377,7 @@ public class CSMsgReqBody
                 return stReqAddLearnTimes;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_RECHARGE_REWARDS:
+            case (long)csprotoMacros.CS_REQ_GET_RECHARGE_REWARDS:
             {
                 if (stGetRechargeRewards == null)
                 {
@@ -386,7 +386,7 @@ public class CSMsgReqBody
                 return stGetRechargeRewards;
             }
 
-            case (long)REQTYPE_EVENT.REQ_MONTH_REBATE:
+            case (long)csprotoMacros.CS_REQ_GET_MONTH_REBATE:
             {
                 if (stGetMonthRebate == null)
                 {
@@ -395,7 +395,7 @@ public class CSMsgReqBody
                 return stGetMonthRebate;
             }
 
-            case (long)REQTYPE_EVENT.REQ_UPDATE_WEAR:
+            case (long)csprotoMacros.CS_REQ_UPDATE_WEAR_EQUIP:
             {
                 if (stUpdateWear == null)
                 {
@@ -404,7 +404,7 @@ public class CSMsgReqBody
                 return stUpdateWear;
             }
 
-            case (long)REQTYPE_EVENT.REQ_CLEAR_EXPIREEQUIP:
+            case (long)csprotoMacros.CS_REQ_CLEAR_EXPIRE_EQUIP:
             {
                 if (stClrExpEquip == null)
                 {
@@ -413,7 +413,7 @@ public class CSMsgReqBody
                 return stClrExpEquip;
             }
 
-            case (long)REQTYPE_EVENT.REQ_DELETE_EQUIP:
+            case (long)csprotoMacros.CS_REQ_DELETE_BAG_EQUIP:
             {
                 if (stDeleteEquip == null)
                 {
@@ -422,7 +422,7 @@ public class CSMsgReqBody
                 return stDeleteEquip;
             }
 
-            case (long)REQTYPE_EVENT.REQ_EQUIP_LVLUP:
+            case (long)csprotoMacros.CS_REQ_EQUIP_LEVEL_UP:
             {
                 if (stEquipLevelUp == null)
                 {
@@ -431,7 +431,7 @@ public class CSMsgReqBody
                 return stEquipLevelUp;
             }
 
-            case (long)REQTYPE_EVENT.REQ_EQUIP_STEPUP:
+            case (long)csprotoMacros.CS_REQ_EQUIP_STEP_UP:
             {
                 if (stEquipStepUp == null)
                 {
@@ -440,7 +440,7 @@ public class CSMsgReqBody
                 return stEquipStepUp;
             }
 
-            case (long)REQTYPE_EVENT.REQ_DELETE_PROP:
+            case (long)csprotoMacros.CS_REQ_DELETE_BAG_PROP:
             {
                 if (stDeleteProp == null)
                 {
@@ -449,7 +449,7 @@ public class CSMsgReqBody
                 return stDeleteProp;
             }
 
-            case (long)REQTYPE_EVENT.REQ_START_VOICESTAGE:
+            case (long)csprotoMacros.CS_REQ_START_VOICE_STAGE:
             {
                 if (stStartVoiceStage == null)
                 {
@@ -458,7 +458,7 @@ public class CSMsgReqBody
                 return stStartVoiceStage;
             }
 
-            case (long)REQTYPE_EVENT.REQ_FINISH_VOICESTAGE:
+            case (long)csprotoMacros.CS_REQ_FINISH_VOICE_STAGE:
             {
                 if (stFinishVoiceStage == null)
                 {
@@ -467,7 +467,7 @@ public class CSMsgReqBody
                 return stFinishVoiceStage;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_SONGSCORE:
+            case (long)csprotoMacros.CS_REQ_GET_SONG_HIGH_SCORE:
             {
                 if (stGetSongScore == null)
                 {
@@ -476,7 +476,7 @@ public class CSMsgReqBody
                 return stGetSongScore;
             }
 
-            case (long)REQTYPE_EVENT.REQ_STARTFLOOR:
+            case (long)csprotoMacros.CS_REQ_START_RHYTHM_FLOOR:
             {
                 if (stStartRhythmFloor == null)
                 {
@@ -485,7 +485,7 @@ public class CSMsgReqBody
                 return stStartRhythmFloor;
             }
 
-            case (long)REQTYPE_EVENT.REQ_FINISHFLOOR:
+            case (long)csprotoMacros.CS_REQ_FINISH_RHYTHM_FLOOR:
             {
                 if (stFinishRhythmFloor == null)
                 {
@@ -494,7 +494,7 @@ public class CSMsgReqBody
                 return stFinishRhythmFloor;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_RHYTHM_FLOOR_INFO:
+            case (long)csprotoMacros.CS_REQ_GET_RHYTHM_FLOOR_INFO:
             {
                 if (stGetRhythmFloorInfo == null)
                 {
@@ -503,7 +503,7 @@ public class CSMsgReqBody
                 return stGetRhythmFloorInfo;
             }
 
-            case (long)REQTYPE_EVENT.REQ_RHYTHM_FLOOR_RELIVE_INFO:
+            case (long)csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE_INFO:
             {
                 if (stRhythmFloorReliveInfo == null)
                 {
@@ -512,7 +512,7 @@ public class CSMsgReqBody
                 return stRhythmFloorReliveInfo;
             }
 
-            case (long)REQTYPE_EVENT.REQ_RHYTHM_FLOOR_RELIVE:
+            case (long)csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE:
             {
                 if (stRhythmFloorRelive == null)
                 {
@@ -521,7 +521,7 @@ public class CSMsgReqBody
                 return stRhythmFloorRelive;
             }
 
-            case (long)REQTYPE_EVENT.REQ_RHYTHM_FLOOR_PASS_INFO:
+            case (long)csprotoMacros.CS_REQ_RHYTHM_FLOOR_PASS_INFO:
             {
                 if (stRhythmFloorPassInfo == null)
                 {
@@ -530,7 +530,7 @@ public class CSMsgReqBody
                 return stRhythmFloorPassInfo;
             }
 
-            case (long)REQTYPE_EVENT.REQ_RHYTHM_FLOOR_PASS:
+            case (long)csprotoMacros.CS_REQ_RHYTHM_FLOOR_PASS:
             {
                 if (stRhythmFloorPass == null)
                 {
@@ -539,7 +539,7 @@ public class CSMsgReqBody
                 return stRhythmFloorPass;
             }
 
-            case (long)REQTYPE_EVENT.REQ_BATCHGETSONGSCORE:
+            case (long)csprotoMacros.CS_REQ_BATCHGET_SONG_HIGH_SCORE:
             {
                 if (stBatchGetSongScore == null)
                 {
@@ -548,7 +548,7 @@ public class CSMsgReqBody
                 return stBatchGetSongScore;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_SONGCOUNT:
+            case (long)csprotoMacros.CS_REQ_GET_SONG_SING_COUNT:
             {
                 if (stGetSongSingCount == null)
                 {
@@ -557,7 +557,7 @@ public class CSMsgReqBody
                 return stGetSongSingCount;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_FRIENDGAMEINFO:
+            case (long)csprotoMacros.CS_REQ_GET_FRIEND_GAMEINFO:
             {
                 if (stGetFriendGameInfo == null)
                 {
@@ -566,7 +566,7 @@ public class CSMsgReqBody
                 return stGetFriendGameInfo;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GIVEFRIENDENERGY:
+            case (long)csprotoMacros.CS_REQ_GIVE_FRIEND_ENERGY:
             {
                 if (stGiveFriendEnergy == null)
                 {
@@ -575,7 +575,7 @@ public class CSMsgReqBody
                 return stGiveFriendEnergy;
             }
 
-            case (long)REQTYPE_EVENT.REQ_REJECTPROSENT:
+            case (long)csprotoMacros.CS_REQ_CHANGE_ACCEPT_PRESENT:
             {
                 if (stChangeAcceptPresent == null)
                 {
@@ -584,7 +584,7 @@ public class CSMsgReqBody
                 return stChangeAcceptPresent;
             }
 
-            case (long)REQTYPE_EVENT.REQ_FRIENDEQUIPEQUIPINFO:
+            case (long)csprotoMacros.CS_REQ_GET_FRIEND_WEAREQUIP:
             {
                 if (stGetFriendWearEquip == null)
                 {
@@ -593,7 +593,7 @@ public class CSMsgReqBody
                 return stGetFriendWearEquip;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GLOBALRANK:
+            case (long)csprotoMacros.CS_REQ_GET_GLOB_RANK:
             {
                 if (stGetGlobalRank == null)
                 {
@@ -602,7 +602,7 @@ public class CSMsgReqBody
                 return stGetGlobalRank;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GLOBALRANK_NEW:
+            case (long)csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW:
             {
                 if (stGetGlobalRankNew == null)
                 {
@@ -611,7 +611,7 @@ public class CSMsgReqBody
                 return stGetGlobalRankNew;
             }
 
-            case (long)REQTYPE_EVENT.REQ_FRIENDSONGSCORE:
+            case (long)csprotoMacros.CS_REQ_GET_FRIEND_SONGSCORE:
             {
                 if (stGetFriendSongScore == null)
                 {
@@ -620,7 +620,7 @@ public class CSMsgReqBody
                 return stGetFriendSongScore;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GIVEFRIENDLOVEPOINT:
+            case (long)csprotoMacros.CS_REQ_GIVE_FRIEND_LOVEPOINT:
             {
                 if (stGiveFriendLovePoint == null)
                 {
@@ -629,7 +629,7 @@ public class CSMsgReqBody
                 return stGiveFriendLovePoint;
             }
 
-            case (long)REQTYPE_EVENT.REQ_ASKFRIENDLOVEPOINT:
+            case (long)csprotoMacros.CS_REQ_ASK_FRIEND_LOVEPOINT:
             {
                 if (stAskFriendLovePoint == null)
                 {
@@ -638,7 +638,7 @@ public class CSMsgReqBody
                 return stAskFriendLovePoint;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_NEIGHBOR:
+            case (long)csprotoMacros.CS_REQ_GET_NEIGHBOR:
             {
                 if (stGetNeighbor == null)
                 {
@@ -647,7 +647,7 @@ public class CSMsgReqBody
                 return stGetNeighbor;
             }
 
-            case (long)REQTYPE_EVENT.REQ_CITYRANK:
+            case (long)csprotoMacros.CS_REQ_GET_CITY_RANK:
             {
                 if (stGetCityRank == null)
                 {
@@ -656,7 +656,7 @@ public class CSMsgReqBody
                 return stGetCityRank;
             }
 
-            case (long)REQTYPE_EVENT.REQ_DELETE_MAIL:
+            case (long)csprotoMacros.CS_REQ_DELETE_MAIL:
             {
                 if (stDeleteMail == null)
                 {
@@ -665,7 +665,7 @@ public class CSMsgReqBody
                 return stDeleteMail;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GETMAIL_LIST:
+            case (long)csprotoMacros.CS_REQ_GET_MAIL_LIST:
             {
                 if (stGetMailList == null)
                 {
@@ -674,7 +674,7 @@ public class CSMsgReqBody
                 return stGetMailList;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_NEWMAIL:
+            case (long)csprotoMacros.CS_REQ_GET_NEWMAIL_NUM:
             {
                 if (stGetNewMailCount == null)
                 {
@@ -683,7 +683,7 @@ public class CSMsgReqBody
                 return stGetNewMailCount;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_MAIL_ACCESSORY:
+            case (long)csprotoMacros.CS_REQ_GET_MAILACCESSORY:
             {
                 if (stGetMailAccessory == null)
                 {
@@ -692,7 +692,7 @@ public class CSMsgReqBody
                 return stGetMailAccessory;
             }
 
-            case (long)REQTYPE_EVENT.REQ_BATGET_MAIL_ACCESORRY:
+            case (long)csprotoMacros.CS_REQ_BATGET_MAILACCESSORY:
             {
                 if (stBatGetMailAccessory == null)
                 {
@@ -701,7 +701,7 @@ public class CSMsgReqBody
                 return stBatGetMailAccessory;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_TASKDETAIL:
+            case (long)csprotoMacros.CS_REQ_GET_TASK_DATA:
             {
                 if (stGetTaskDetail == null)
                 {
@@ -710,7 +710,7 @@ public class CSMsgReqBody
                 return stGetTaskDetail;
             }
 
-            case (long)REQTYPE_EVENT.REQ_REFRESH_AWARDTASK:
+            case (long)csprotoMacros.CS_REQ_REFRESH_AWARD_TASK:
             {
                 if (stRefreshAwardTask == null)
                 {
@@ -719,7 +719,7 @@ public class CSMsgReqBody
                 return stRefreshAwardTask;
             }
 
-            case (long)REQTYPE_EVENT.REQ_DRAW_TASKAWARD:
+            case (long)csprotoMacros.CS_REQ_DRAW_TASK_AWARD:
             {
                 if (stDrawTaskAward == null)
                 {
@@ -728,7 +728,7 @@ public class CSMsgReqBody
                 return stDrawTaskAward;
             }
 
-            case (long)REQTYPE_EVENT.REQ_TRIGGER_TASKEVENT:
+            case (long)csprotoMacros.CS_REQ_TRIGGER_TASK_EVENT:
             {
                 if (stTriggerTaskEvent == null)
                 {
@@ -737,7 +737,7 @@ public class CSMsgReqBody
                 return stTriggerTaskEvent;
             }
 
-            case (long)REQTYPE_EVENT.REQ_OPEN_NEWTASK:
+            case (long)csprotoMacros.CS_REQ_OPEN_NEW_TASK:
             {
                 if (stOpenNewTask == null)
                 {
@@ -746,7 +746,7 @@ public class CSMsgReqBody
                 return stOpenNewTask;
             }
 
-            case (long)REQTYPE_EVENT.REQ_INSTANT_FINISHTASK:
+            case (long)csprotoMacros.CS_REQ_INSTANT_FINISH_TASK:
             {
                 if (stInstantFinishTask == null)
                 {
@@ -755,7 +755,7 @@ public class CSMsgReqBody
                 return stInstantFinishTask;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_SINGLETASKDETAIL:
+            case (long)csprotoMacros.CS_REQ_GET_SINGLE_TASK_DATA:
             {
                 if (stGetSingleTaskDetail == null)
                 {
@@ -764,7 +764,7 @@ public class CSMsgReqBody
                 return stGetSingleTaskDetail;
             }
 
-            case (long)REQTYPE_EVENT.REQ_CHAT:
+            case (long)csprotoMacros.CS_REQ_CHAT:
             {
                 if (stChatReq == null)
                 {
@@ -773,7 +773,7 @@ public class CSMsgReqBody
                 return stChatReq;
             }
 
-            case (long)REQTYPE_EVENT.REQ_CLIENTSENDMSG:
+            case (long)csprotoMacros.CS_CLIENT_SEND_MSG:
             {
                 if (stSendMsg == null)
                 {
@@ -782,7 +782,7 @@ public class CSMsgReqBody
                 return stSendMsg;
             }
 
-            case (long)REQTYPE_EVENT.REQ_PUSHMESSAGE_ACK:
+            case (long)csprotoMacros.CS_PUSH_MSG_TO_CLIENT_ACK:
             {
                 if (stPushMsgAck == null)
                 {
@@ -791,7 +791,7 @@ public class CSMsgReqBody
                 return stPushMsgAck;
             }
 
-            case (long)REQTYPE_EVENT.REQ_MART_BUYEQUIP:
+            case (long)csprotoMacros.CS_REQ_MART_BUY_EQUIP:
             {
                 if (stMartBuyEquip == null)
                 {
@@ -800,7 +800,7 @@ public class CSMsgReqBody
                 return stMartBuyEquip;
             }
 
-            case (long)REQTYPE_EVENT.REQ_MART_BUY_MONEY:
+            case (long)csprotoMacros.CS_REQ_MART_BUY_MONEY:
             {
                 if (stMartBuyMoney == null)
                 {
@@ -809,7 +809,7 @@ public class CSMsgReqBody
                 return stMartBuyMoney;
             }
 
-            case (long)REQTYPE_EVENT.REQ_MART_IMPROVEEQUIP:
+            case (long)csprotoMacros.CS_REQ_MART_RECHARGE_EQUIP:
             {
                 if (stRechargeEquip == null)
                 {
@@ -818,7 +818,7 @@ public class CSMsgReqBody
                 return stRechargeEquip;
             }
 
-            case (long)REQTYPE_EVENT.REQ_MART_BUYPROPS:
+            case (long)csprotoMacros.CS_REQ_MART_BUY_PROPS:
             {
                 if (stMartBuyProps == null)
                 {
@@ -827,7 +827,7 @@ public class CSMsgReqBody
                 return stMartBuyProps;
             }
 
-            case (long)REQTYPE_EVENT.REQ_MEDIA_GETUPLOADINFO:
+            case (long)csprotoMacros.CS_REQ_MEDIA_UPLOAD_INFO:
             {
                 if (stMediaGetUploadInfo == null)
                 {
@@ -836,7 +836,7 @@ public class CSMsgReqBody
                 return stMediaGetUploadInfo;
             }
 
-            case (long)REQTYPE_EVENT.REQ_MEDIA_GETDOWNLOADINFO:
+            case (long)csprotoMacros.CS_REQ_MEDIA_DOWNLOAD_INFO:
             {
                 if (stMediaGetDownloadInfo == null)
                 {
@@ -845,7 +845,7 @@ public class CSMsgReqBody
                 return stMediaGetDownloadInfo;
             }
 
-            case (long)REQTYPE_EVENT.REQ_MEDIA_CHECKCOMPLETE:
+            case (long)csprotoMacros.CS_REQ_MEDIA_CHECK_COMPLETE:
             {
                 if (stMediaCheckComplete == null)
                 {
@@ -854,7 +854,7 @@ public class CSMsgReqBody
                 return stMediaCheckComplete;
             }
 
-            case (long)REQTYPE_EVENT.REQ_MEDIA_DELFILE:
+            case (long)csprotoMacros.CS_REQ_MEDIA_DEL_FILE:
             {
                 if (stMediaDelFile == null)
                 {
@@ -863,7 +863,7 @@ public class CSMsgReqBody
                 return stMediaDelFile;
             }
 
-            case (long)REQTYPE_EVENT.REQ_HOMEPAGE:
+            case (long)csprotoMacros.CS_REQ_HOME_PAGE:
             {
                 if (stHomepage == null)
                 {
@@ -872,7 +872,7 @@ public class CSMsgReqBody
                 return stHomepage;
             }
 
-            case (long)REQTYPE_EVENT.REQ_SONGLIST:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_SONG_LIST:
             {
                 if (stSongList == null)
                 {
@@ -881,7 +881,7 @@ public class CSMsgReqBody
                 return stSongList;
             }
 
-            case (long)REQTYPE_EVENT.REQ_SONGDETAIL:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_SONG_DETAIL:
             {
                 if (stSongDetail == null)
                 {
@@ -890,7 +890,7 @@ public class CSMsgReqBody
                 return stSongDetail;
             }
 
-            case (long)REQTYPE_EVENT.REQ_COLLECT_SONG:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_COLLECT_SONG:
             {
                 if (stCollectSong == null)
                 {
@@ -899,7 +899,7 @@ public class CSMsgReqBody
                 return stCollectSong;
             }
 
-            case (long)REQTYPE_EVENT.REQ_DELETE_SONG:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_DELETE_SONG:
             {
                 if (stDeleteSong == null)
                 {
@@ -908,7 +908,7 @@ public class CSMsgReqBody
                 return stDeleteSong;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_SONGCOMMENT:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_GET_SONG_COMMENT:
             {
                 if (stGetSongComment == null)
                 {
@@ -917,7 +917,7 @@ public class CSMsgReqBody
                 return stGetSongComment;
             }
 
-            case (long)REQTYPE_EVENT.REQ_WRITE_SONGCOMMENT:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_WRITE_SONG_COMMENT:
             {
                 if (stWriteSongComment == null)
                 {
@@ -926,7 +926,7 @@ public class CSMsgReqBody
                 return stWriteSongComment;
             }
 
-            case (long)REQTYPE_EVENT.REQ_FOLLOW_PLAYER:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER:
             {
                 if (stFollowPlayer == null)
                 {
@@ -935,7 +935,7 @@ public class CSMsgReqBody
                 return stFollowPlayer;
             }
 
-            case (long)REQTYPE_EVENT.REQ_UNFOLLOW_PLAYER:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER:
             {
                 if (stUnFollowPlayer == null)
                 {
@@ -944,7 +944,7 @@ public class CSMsgReqBody
                 return stUnFollowPlayer;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_FOLLOWINGLIST:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_GET_FOLLOWING_LIST:
             {
                 if (stGetFollowingList == null)
                 {
@@ -953,7 +953,7 @@ public class CSMsgReqBody
                 return stGetFollowingList;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_FOLLOWERSLIST:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_GET_FOLLOWERS_LIST:
             {
                 if (stGetFollowersList == null)
                 {
@@ -962,7 +962,7 @@ public class CSMsgReqBody
                 return stGetFollowersList;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_FOLLOWPLAYERDETAIL:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_GET_FOLLOW_PLAYER_DETAIL:
             {
                 if (stGetFollowPlayerDetail == null)
                 {
@@ -971,7 +971,7 @@ public class CSMsgReqBody
                 return stGetFollowPlayerDetail;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_FOLLOWINGDETAIL:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_GET_FOLLOWING_DETAIL:
             {
                 if (stGetFollowingDetail == null)
                 {
@@ -980,7 +980,7 @@ public class CSMsgReqBody
                 return stGetFollowingDetail;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_FOLLOWERSDETAIL:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_GET_FOLLOWERS_DETAIL:
             {
                 if (stGetFollowersDetail == null)
                 {
@@ -989,7 +989,7 @@ public class CSMsgReqBody
                 return stGetFollowersDetail;
             }
 
-            case (long)REQTYPE_EVENT.REQ_EXPAND_UPLOADSONG_LIMIT:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_EXPAND_SONG_UPLOAD_LIMIT:
             {
                 if (stExpandUploadSongLimit == null)
                 {
@@ -998,7 +998,7 @@ public class CSMsgReqBody
                 return stExpandUploadSongLimit;
             }
 
-            case (long)REQTYPE_EVENT.REQ_SETLEADINGSONG:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_SET_LEADING_SONG:
             {
                 if (stSetLeadingSong == null)
                 {
@@ -1007,7 +1007,7 @@ public class CSMsgReqBody
                 return stSetLeadingSong;
             }
 
-            case (long)REQTYPE_EVENT.REQ_EXPAND_LEADINGLIMIT:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_EXPAND_LEADING_SONG_LIMIT:
             {
                 if (stExpandLeadingSongLimit == null)
                 {
@@ -1016,7 +1016,7 @@ public class CSMsgReqBody
                 return stExpandLeadingSongLimit;
             }
 
-            case (long)REQTYPE_EVENT.REQ_DELLEADINGSONG:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_DEL_LEADING_SONG:
             {
                 if (stDelLeadingSong == null)
                 {
@@ -1025,7 +1025,7 @@ public class CSMsgReqBody
                 return stDelLeadingSong;
             }
 
-            case (long)REQTYPE_EVENT.REQ_LIKE_SONG:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_LIKE_SONG:
             {
                 if (stLikeSong == null)
                 {
@@ -1034,7 +1034,7 @@ public class CSMsgReqBody
                 return stLikeSong;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_LEADING_SONG:
+            case (long)csprotoMacros.CS_REQ_GET_LEADING_SONG:
             {
                 if (stGetLeadingSong == null)
                 {
@@ -1043,7 +1043,7 @@ public class CSMsgReqBody
                 return stGetLeadingSong;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_STRANGERINFO:
+            case (long)csprotoMacros.CS_REQ_GET_STRANGER_INFO:
             {
                 if (stGetStrangerInfo == null)
                 {
@@ -1052,7 +1052,7 @@ public class CSMsgReqBody
                 return stGetStrangerInfo;
             }
 
-            case (long)REQTYPE_EVENT.REQ_DELETE_SONGCOMMENT:
+            case (long)csprotoMacros.CS_REQ_DELETE_SONG_COMMENT:
             {
                 if (stDeleteSongComment == null)
                 {
@@ -1061,7 +1061,7 @@ public class CSMsgReqBody
                 return stDeleteSongComment;
             }
 
-            case (long)REQTYPE_EVENT.REQ_SONG_LIKERANK:
+            case (long)csprotoMacros.CS_REQ_SONG_LIKE_RANK:
             {
                 if (stSongLikeRank == null)
                 {
@@ -1070,7 +1070,7 @@ public class CSMsgReqBody
                 return stSongLikeRank;
             }
 
-            case (long)REQTYPE_EVENT.REQ_SHARESONG:
+            case (long)csprotoMacros.CS_REQ_SHARE_SONG:
             {
                 if (stShareSong == null)
                 {
@@ -1079,7 +1079,7 @@ public class CSMsgReqBody
                 return stShareSong;
             }
 
-            case (long)REQTYPE_EVENT.REQ_DISLIKE_SONG:
+            case (long)csprotoMacros.CS_REQ_HOMEPAGE_DISLIKE_SONG:
             {
                 if (stDisLikeSong == null)
                 {
@@ -1088,7 +1088,7 @@ public class CSMsgReqBody
                 return stDisLikeSong;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GIFTVALUE_RANK:
+            case (long)csprotoMacros.CS_REQ_GIFT_VALUE_RANK:
             {
                 if (stGiftValueRank == null)
                 {
@@ -1097,7 +1097,7 @@ public class CSMsgReqBody
                 return stGiftValueRank;
             }
 
-            case (long)REQTYPE_EVENT.REQ_SONGSIMPLEINFO:
+            case (long)csprotoMacros.CS_REQ_SONG_SIMPLE_INFO_LIST:
             {
                 if (stSongSimpleInfo == null)
                 {
@@ -1106,7 +1106,7 @@ public class CSMsgReqBody
                 return stSongSimpleInfo;
             }
 
-            case (long)REQTYPE_EVENT.REQ_UPDATEINTRODUCTION:
+            case (long)csprotoMacros.CS_REQ_UPDATE_SELF_INTRODUCTION:
             {
                 if (stUpdateSelfIntroduction == null)
                 {
@@ -1115,7 +1115,7 @@ public class CSMsgReqBody
                 return stUpdateSelfIntroduction;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GETFOLLOWER_NOTICE:
+            case (long)csprotoMacros.CS_REQ_GET_FOLLOWER_NOTICE:
             {
                 if (stGetFollowerNotice == null)
                 {
@@ -1124,7 +1124,7 @@ public class CSMsgReqBody
                 return stGetFollowerNotice;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GETPLAYERGIFTS:
+            case (long)csprotoMacros.CS_REQ_GET_PLAYER_GIFTS:
             {
                 if (stGetPlayerGifts == null)
                 {
@@ -1133,7 +1133,7 @@ public class CSMsgReqBody
                 return stGetPlayerGifts;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GETGIVEGIFTS:
+            case (long)csprotoMacros.CS_REQ_GIVE_GIFTS:
             {
                 if (stGetGiveGifts == null)
                 {
@@ -1142,7 +1142,7 @@ public class CSMsgReqBody
                 return stGetGiveGifts;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GETGIFTLIST:
+            case (long)csprotoMacros.CS_REQ_GET_PLAYER_GIFTS_LIST:
             {
                 if (stGetGiftList == null)
                 {
@@ -1151,7 +1151,7 @@ public class CSMsgReqBody
                 return stGetGiftList;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GETGIFTSNOTICE:
+            case (long)csprotoMacros.CS_REQ_GET_GIFTS_NOTICE:
             {
                 if (stGetGiftsNotice == null)
                 {
@@ -1160,7 +1160,7 @@ public class CSMsgReqBody
                 return stGetGiftsNotice;
             }
 
-            case (long)REQTYPE_EVENT.REQ_CREATEPARTY:
+            case (long)csprotoMacros.CS_REQ_ROOM_CREATE_PARTY:
             {
                 if (stCreateParty == null)
                 {
@@ -1169,7 +1169,7 @@ public class CSMsgReqBody
                 return stCreateParty;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GOTOPARTY:
+            case (long)csprotoMacros.CS_REQ_ROOM_GOTO_PARTY:
             {
                 if (stGotoParty == null)
                 {
@@ -1178,7 +1178,7 @@ public class CSMsgReqBody
                 return stGotoParty;
             }
 
-            case (long)REQTYPE_EVENT.REQ_SEARCHPARTY:
+            case (long)csprotoMacros.CS_REQ_ROOM_SEARCH_PARTY:
             {
                 if (stSearchParty == null)
                 {
@@ -1187,7 +1187,7 @@ public class CSMsgReqBody
                 return stSearchParty;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GET_PARTYLIST:
+            case (long)csprotoMacros.CS_REQ_ROOM_GET_PARTYLIST:
             {
                 if (stGetPartyList == null)
                 {
@@ -1196,7 +1196,7 @@ public class CSMsgReqBody
                 return stGetPartyList;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GETROOMINFO:
+            case (long)csprotoMacros.CS_REQ_ROOM_OPERATE:
             {
                 if (stRoomOperate == null)
                 {
@@ -1205,7 +1205,7 @@ public class CSMsgReqBody
                 return stRoomOperate;
             }
 
-            case (long)REQTYPE_EVENT.REQ_LOGIN_ROOMSVR:
+            case (long)csprotoMacros.CS_REQ_ROOM_LOGIN_SVR:
             {
                 if (stLoginRoomSvr == null)
                 {
@@ -1214,7 +1214,7 @@ public class CSMsgReqBody
                 return stLoginRoomSvr;
             }
 
-            case (long)REQTYPE_EVENT.REQ_ROOMPUBLICCHAT:
+            case (long)csprotoMacros.CS_REQ_ROOM_PUBLIC_CHAT:
             {
                 if (stPublicChat == null)
                 {
@@ -1223,7 +1223,7 @@ public class CSMsgReqBody
                 return stPublicChat;
             }
 
-            case (long)REQTYPE_EVENT.REQ_LOGOUT_ROOMSVR:
+            case (long)csprotoMacros.CS_REQ_ROOM_LOGOUT_SVR:
             {
                 if (stLogoutRoomSvr == null)
                 {
@@ -1232,7 +1232,7 @@ public class CSMsgReqBody
                 return stLogoutRoomSvr;
             }
 
-            case (long)REQTYPE_EVENT.REQ_NEWCREATEROOM:
+            case (long)csprotoMacros.CS_REQ_NEW_CREATE_ROOM:
             {
                 if (stCreateRoom == null)
                 {
@@ -1241,7 +1241,7 @@ public class CSMsgReqBody
                 return stCreateRoom;
             }
 
-            case (long)REQTYPE_EVENT.REQ_NEWJOINROOM:
+            case (long)csprotoMacros.CS_REQ_NEW_JOIN_ROOM:
             {
                 if (stJoinRoom == null)
                 {
@@ -1250,7 +1250,7 @@ public class CSMsgReqBody
                 return stJoinRoom;
             }
 
-            case (long)REQTYPE_EVENT.REQ_NEWEXITROOM:
+            case (long)csprotoMacros.CS_REQ_NEW_EXIT_ROOM:
             {
                 if (stExitRoom == null)
                 {
@@ -1259,7 +1259,7 @@ public class CSMsgReqBody
                 return stExitRoom;
             }
 
-            case (long)REQTYPE_EVENT.REQ_NEWCHGROOMNAME:
+            case (long)csprotoMacros.CS_REQ_NEW_CHG_ROOMNAME:
             {
                 if (stChgRoomName == null)
                 {
@@ -1268,7 +1268,7 @@ public class CSMsgReqBody
                 return stChgRoomName;
             }
 
-            case (long)REQTYPE_EVENT.REQ_NEWCHGROOMPW:
+            case (long)csprotoMacros.CS_REQ_NEW_CHG_ROOMPW:
             {
                 if (stChgRoomPW == null)
                 {
@@ -1277,7 +1277,7 @@ public class CSMsgReqBody
                 return stChgRoomPW;
             }
 
-            case (long)REQTYPE_EVENT.REQ_SETROOMGAMEINFO:
+            case (long)csprotoMacros.CS_REQ_SET_ROOM_GAMEINFO:
             {
                 if (stSetRoomGameInfo == null)
                 {
@@ -1286,7 +1286,7 @@ public class CSMsgReqBody
                 return stSetRoomGameInfo;
             }
 
-            case (long)REQTYPE_EVENT.REQ_NEWSEARCHROOM:
+            case (long)csprotoMacros.CS_REQ_NEW_SEARCH_ROOM:
             {
                 if (stSearchRoom == null)
                 {
@@ -1295,7 +1295,7 @@ public class CSMsgReqBody
                 return stSearchRoom;
             }
 
-            case (long)REQTYPE_EVENT.REQ_NEWLOCKPOSITION:
+            case (long)csprotoMacros.CS_REQ_NEW_LOCK_POSITION:
             {
                 if (stLockPosition == null)
                 {
@@ -1304,7 +1304,7 @@ public class CSMsgReqBody
                 return stLockPosition;
             }
 
-            case (long)REQTYPE_EVENT.REQ_CHANGEREADYSTATE:
+            case (long)csprotoMacros.CS_REQ_CHANGE_ROOM_READY_STATE:
             {
                 if (stReqChangeRoomReadyState == null)
                 {
@@ -1313,7 +1313,7 @@ public class CSMsgReqBody
                 return stReqChangeRoomReadyState;
             }
 
-            case (long)REQTYPE_EVENT.REQ_STARTGAME:
+            case (long)csprotoMacros.CS_REQ_START_ROOMGAME:
             {
                 if (stStartRoomGame == null)
                 {
@@ -1322,7 +1322,7 @@ public class CSMsgReqBody
                 return stStartRoomGame;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GAMELOADFINISH:
+            case (long)csprotoMacros.CS_REQ_REPORT_GAMELOAD_FINISH:
             {
                 if (stReqGameLoadFinish == null)
                 {
@@ -1331,7 +1331,7 @@ public class CSMsgReqBody
                 return stReqGameLoadFinish;
             }
 
-            case (long)REQTYPE_EVENT.REQ_SYNCSCORE:
+            case (long)csprotoMacros.CS_REQ_REPORT_ROOMGAME_SYNCINFO:
             {
                 if (stReqRoomSyncInfo == null)
                 {
@@ -1340,7 +1340,7 @@ public class CSMsgReqBody
                 return stReqRoomSyncInfo;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GAMEENDSCORE:
+            case (long)csprotoMacros.CS_REQ_REPORT_ROOMGAME_END_SCORE:
             {
                 if (stRoomGameEndScore == null)
                 {
@@ -1349,7 +1349,7 @@ public class CSMsgReqBody
                 return stRoomGameEndScore;
             }
 
-            case (long)REQTYPE_EVENT.REQ_NEWKICKROOM:
+            case (long)csprotoMacros.CS_REQ_NEW_KICK_HOME:
             {
                 if (stKickRoom == null)
                 {
@@ -1358,7 +1358,7 @@ public class CSMsgReqBody
                 return stKickRoom;
             }
 
-            case (long)REQTYPE_EVENT.REQ_NEWCHGROOMOWNER:
+            case (long)csprotoMacros.CS_REQ_NEW_CHG_ROOMOWNER:
             {
                 if (stChgRoomOwner == null)
                 {
@@ -1367,7 +1367,7 @@ public class CSMsgReqBody
                 return stChgRoomOwner;
             }
 
-            case (long)REQTYPE_EVENT.REQ_NEWGETROOMLIST:
+            case (long)csprotoMacros.CS_REQ_NEW_GET_ROOMLIST:
             {
                 if (stGetRoomList == null)
                 {
@@ -1376,7 +1376,7 @@ public class CSMsgReqBody
                 return stGetRoomList;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GETHALL_INFO:
+            case (long)csprotoMacros.CS_REQ_GET_ROOM_HALL_PLAYERS:
             {
                 if (stGetRoomHallPlayers == null)
                 {
@@ -1385,7 +1385,7 @@ public class CSMsgReqBody
                 return stGetRoomHallPlayers;
             }
 
-            case (long)REQTYPE_EVENT.REQ_INVITEJOINROOM:
+            case (long)csprotoMacros.CS_REQ_INVITE_PLAYER_JOINROOM:
             {
                 if (stInvitePlayerJoinRoom == null)
                 {
@@ -1394,7 +1394,7 @@ public class CSMsgReqBody
                 return stInvitePlayerJoinRoom;
             }
 
-            case (long)REQTYPE_EVENT.REQ_ACCEPTJOINROOM:
+            case (long)csprotoMacros.CS_REQ_ACCEPT_PLAYER_INVITE:
             {
                 if (stAcceptPlayerInvite == null)
                 {
@@ -1403,7 +1403,7 @@ public class CSMsgReqBody
                 return stAcceptPlayerInvite;
             }
 
-            case (long)REQTYPE_EVENT.REQ_CHANGEBEINSTATE:
+            case (long)csprotoMacros.CS_REQ_CHANGE_BEINVITE_STATE:
             {
                 if (stChangeBeInviteState == null)
                 {
@@ -1412,7 +1412,7 @@ public class CSMsgReqBody
                 return stChangeBeInviteState;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GETROOM_DATA:
+            case (long)csprotoMacros.CS_REQ_NEW_ROOM_DATA:
             {
                 if (stGetRoomData == null)
                 {
@@ -1421,7 +1421,7 @@ public class CSMsgReqBody
                 return stGetRoomData;
             }
 
-            case (long)REQTYPE_EVENT.REQ_PAUSERESUME_ROOMGAME:
+            case (long)csprotoMacros.CS_REQ_PAUSE_OR_RESUME_ROOM_GAME:
             {
                 if (stPauseOrResumeRoomGame == null)
                 {
@@ -1430,7 +1430,7 @@ public class CSMsgReqBody
                 return stPauseOrResumeRoomGame;
             }
 
-            case (long)REQTYPE_EVENT.REQ_CANCEL_STARTGAME:
+            case (long)csprotoMacros.CS_REQ_CANCEL_AOTU_GAME_START:
             {
                 if (stCancelAotuGameStart == null)
                 {
@@ -1439,7 +1439,7 @@ public class CSMsgReqBody
                 return stCancelAotuGameStart;
             }
 
-            case (long)REQTYPE_EVENT.REQ_LOTTERY:
+            case (long)csprotoMacros.CS_REQ_LOTTERY:
             {
                 if (stLottery == null)
                 {
@@ -1448,7 +1448,7 @@ public class CSMsgReqBody
                 return stLottery;
             }
 
-            case (long)REQTYPE_EVENT.REQ_GETDAILYLOTTERY:
+            case (long)csprotoMacros.CS_REQ_GET_DAILYLOTTERY:
             {
                 if (stGetDailyLottery == null)
                 {
@@ -1480,19 +1480,19 @@ public class CSMsgReqBody
         }
         switch(selector)
         {
-            case (long)REQTYPE_EVENT.REQ_DELETE_POSITION:
+            case (long)csprotoMacros.CS_REQ_DELETE_POSITION:
             {
                 chDeletePosition = 0;
             }
             break;
 
-            case (long)REQTYPE_EVENT.REQ_ENTER_HALLINFO:
+            case (long)csprotoMacros.CS_REQ_ENTER_ROOM_HALL:
             {
                 bEnterRoomHall = 0;
             }
             break;
 
-            case (long)REQTYPE_EVENT.REQ_LEAVE_HALLINFO:
+            case (long)csprotoMacros.CS_REQ_LEAVE_ROOM_HALL:
             {
                 bLeaveRoomHall = 0;
             }
@@ -1548,7 +1548,7 @@ public class CSMsgReqBody
         }
         switch(selector)
         {
-            case (long)REQTYPE_EVENT.REQ_DELETE_POSITION:
+            case (long)csprotoMacros.CS_REQ_DELETE_POSITION:
             {
                 // One signed byte goes on the wire. pack and unpack must agree on this width for
                 // the same selector.
@@ -1560,7 +1560,7 @@ public class CSMsgReqBody
             }
             break;
 
-            case (long)REQTYPE_EVENT.REQ_ENTER_HALLINFO:
+            case (long)csprotoMacros.CS_REQ_ENTER_ROOM_HALL:
             {
                 // One unsigned byte each for the enter-hall and leave-hall flags. No other data
                 // follows them in this body.
@@ -1572,7 +1572,7 @@ public class CSMsgReqBody
             }
             break;
 
-            case (long)REQTYPE_EVENT.REQ_LEAVE_HALLINFO:
+            case (long)csprotoMacros.CS_REQ_LEAVE_ROOM_HALL:
             {
                 ret = destBuf.writeUInt8(bLeaveRoomHall);
                 if (TdrError.ErrorType.TDR_NO_ERROR != ret)
@@ -1628,7 +1628,7 @@ public class CSMsgReqBody
         }
         switch(selector)
         {
-            case (long)REQTYPE_EVENT.REQ_DELETE_POSITION:
+            case (long)csprotoMacros.CS_REQ_DELETE_POSITION:
             {
                 // Reads straight into the member field. On a read error the method returns at
                 // once, and the field is left as the reader left it.
@@ -1640,7 +1640,7 @@ public class CSMsgReqBody
             }
             break;
 
-            case (long)REQTYPE_EVENT.REQ_ENTER_HALLINFO:
+            case (long)csprotoMacros.CS_REQ_ENTER_ROOM_HALL:
             {
                 ret = srcBuf.readUInt8(ref bEnterRoomHall);
                 if (TdrError.ErrorType.TDR_NO_ERROR != ret)
@@ -1650,7 +1650,7 @@ public class CSMsgReqBody
             }
             break;
 
-            case (long)REQTYPE_EVENT.REQ_LEAVE_HALLINFO:
+            case (long)csprotoMacros.CS_REQ_LEAVE_ROOM_HALL:
             {
                 ret = srcBuf.readUInt8(ref bLeaveRoomHall);
                 if (TdrError.ErrorType.TDR_NO_ERROR != ret)

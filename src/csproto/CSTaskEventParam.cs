@@ -10,9 +10,6 @@
 // ------------------------------------------------------------------------------
 
 using tsf4g_tdr_csharp;
-using pbc = global::Google.ProtocolBuffers.Collections;
-using pb = global::Google.ProtocolBuffers;
-using pbd = global::Google.ProtocolBuffers.Descriptors;
 using scg = global::System.Collections.Generic;
 using TdrErrorType = tsf4g_tdr_csharp.TdrError.ErrorType;
 

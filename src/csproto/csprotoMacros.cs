@@ -460,7 +460,9 @@ namespace csproto
 		public const int GLOBAL_RANK_SING = 0;
 		public const int GLOBAL_RANK_DANCE = 1;
 		public const int GLOBAL_RANK_POPULAR = 2;
-		public const int GLOBAL_RANK_MAX = 3;
+		public const int GLOBAL_RANK_LAST_WEEK_POPULAR = 3;
+		public const int GLOBAL_RANK_WEALTH = 4;
+		public const int GLOBAL_RANK_MAX = 5;
 		/// <summary>
 		/// Here 0 is the MIN sentinel and real rank kinds start at 1.
 		/// </summary>

@@ -272,6 +272,8 @@ using tsf4g_tdr_csharp;
         GLOBAL_RANK_SING = 0,
         GLOBAL_RANK_DANCE= 1,
         GLOBAL_RANK_POPULAR=2,
+        GLOBAL_RANK_LAST_WEEK_POPULAR = 3,
+        GLOBAL_RANK_WEALTH = 4,
         GLOBAL_RANK_MAX
     };
 

@@ -1,10 +1,5 @@
 using System;
 using tsf4g_tdr_csharp;
-using tdr_tag_c_s;
-using TDIR_ROUTING;
-using TDIR_NODE;
-using TDIR_EXTNODE;
-using TDIR_CS;
 
 namespace tdir_cs
 {

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the bag's item tiles.
+/// </summary>
+public interface IBagNodeUICtrl
+{
+}

@@ -1,0 +1,6 @@
+namespace csproto
+{
+	public class CSErrorMsg
+	{
+	}
+}

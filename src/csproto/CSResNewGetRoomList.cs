@@ -1,0 +1,96 @@
+using tsf4g_tdr_csharp;
+
+namespace csproto
+{
+	public class CSResNewGetRoomList : IPackable, IUnpackable, tsf4g_csharp_interface
+	{
+		public int iNumber;
+		public CSNewRoomBrifData[] astRoomList;
+
+		public static readonly uint BASEVERSION = 1;
+		public static readonly uint CURRVERSION = 1;
+
+		public CSResNewGetRoomList()
+		{
+			astRoomList = new CSNewRoomBrifData[48];
+			for (int i = 0; i < 48; i++)
+			{
+				astRoomList[i] = new CSNewRoomBrifData();
+			}
+		}
+
+		public TdrError.ErrorType construct()
+		{
+			return TdrError.ErrorType.TDR_NO_ERROR;
+		}
+
+		public TdrError.ErrorType pack(ref byte[] buffer, int size, ref int usedSize, uint cutVer)
+		{
+			if (null == buffer || 0 == buffer.GetLength(0) || size > buffer.GetLength(0))
+			{
+				return TdrError.ErrorType.TDR_ERR_INVALID_BUFFER_PARAMETER;
+			}
+			TdrWriteBuf destBuf = new TdrWriteBuf(ref buffer, size);
+			TdrError.ErrorType iRet = pack(ref destBuf, cutVer);
+			if (TdrError.ErrorType.TDR_NO_ERROR == iRet)
+			{
+				buffer = destBuf.getBeginPtr();
+				usedSize = destBuf.getUsedSize();
+			}
+			return iRet;
+		}
+
+		public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+		{
+			TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+			if (0 == cutVer || CURRVERSION < cutVer) cutVer = CURRVERSION;
+			if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+
+			iRet = destBuf.writeInt32(iNumber);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet) return iRet;
+
+			if (0 > iNumber) return TdrError.ErrorType.TDR_ERR_MINUS_REFER_VALUE;
+			if (48 < iNumber) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+			if (astRoomList.Length < iNumber) return TdrError.ErrorType.TDR_ERR_VAR_ARRAY_CONFLICT;
+			for (int i = 0; i < iNumber; i++)
+			{
+				iRet = astRoomList[i].pack(ref destBuf, cutVer);
+				if (TdrError.ErrorType.TDR_NO_ERROR != iRet) return iRet;
+			}
+
+			return iRet;
+		}
+
+		public TdrError.ErrorType unpack(ref byte[] buffer, int size, ref int usedSize, uint cutVer)
+		{
+			if (null == buffer || 0 == buffer.GetLength(0) || size > buffer.GetLength(0))
+			{
+				return TdrError.ErrorType.TDR_ERR_INVALID_BUFFER_PARAMETER;
+			}
+			TdrReadBuf srcBuf = new TdrReadBuf(ref buffer, size);
+			TdrError.ErrorType iRet = unpack(ref srcBuf, cutVer);
+			usedSize = srcBuf.getUsedSize();
+			return iRet;
+		}
+
+		public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+		{
+			TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+			if (0 == cutVer || CURRVERSION < cutVer) cutVer = CURRVERSION;
+			if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+
+			iRet = srcBuf.readInt32(ref iNumber);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet) return iRet;
+
+			if (0 > iNumber) return TdrError.ErrorType.TDR_ERR_MINUS_REFER_VALUE;
+			if (48 < iNumber) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+			for (int i = 0; i < iNumber; i++)
+			{
+				iRet = astRoomList[i].unpack(ref srcBuf, cutVer);
+				if (TdrError.ErrorType.TDR_NO_ERROR != iRet) return iRet;
+			}
+
+			return iRet;
+		}
+	}
+}

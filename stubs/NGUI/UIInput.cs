@@ -1,0 +1,61 @@
+// Stands in for NGUI's UIInput: an input field's value, its onChange / onSubmit lists and selection.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIInput : MonoBehaviour
+{
+	public delegate void OnDesSelect();
+
+	public static UIInput current;
+	public static UIInput selection;
+
+	public UILabel label;
+	public List<EventDelegate> onSubmit = new List<EventDelegate>();
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	public OnDesSelect OnDesSelectEvent;
+
+	[SerializeField] protected string mValue;
+
+	public string value
+	{
+		get { return mValue ?? ""; }
+		set
+		{
+			string v = value ?? "";
+			if (mValue == v) return;
+			mValue = v;
+			if (label != null) label.text = v;
+			ExecuteOnChange();
+		}
+	}
+
+	void OnSelect(bool isSelected)
+	{
+		if (isSelected) selection = this;
+		else if (selection == this)
+		{
+			selection = null;
+			if (OnDesSelectEvent != null) OnDesSelectEvent();
+		}
+	}
+
+	public void Submit()
+	{
+		if (current == null)
+		{
+			current = this;
+			try { EventDelegate.Execute(onSubmit); }
+			finally { current = null; }
+		}
+	}
+
+	protected void ExecuteOnChange()
+	{
+		if (current == null)
+		{
+			current = this;
+			try { EventDelegate.Execute(onChange); }
+			finally { current = null; }
+		}
+	}
+}

@@ -1,0 +1,36 @@
+using csproto;
+using tsf4g_tdr_csharp;
+using Xunit;
+
+public class ProtocolTests
+{
+	[Fact]
+	public void RequestHeadAndBodyUnpackToTheSameFields()
+	{
+		CSMsgRequest sent = new CSMsgRequest();
+		sent.construct();
+		sent.stHead.iCmdID = csprotoMacros.CS_REQ_ACCOUNT_LOGIN;
+		sent.stHead.dwMsgSeq = 7;
+		CSReqAccountLogin login = (CSReqAccountLogin)sent.stBody.select(csprotoMacros.CS_REQ_ACCOUNT_LOGIN);
+		login.construct();
+		CUtility.StringToTdrBytes(login.szOpenID, "open-id-1");
+		login.wScreenWidth = 1280;
+		login.fDensity = 1.5f;
+
+		byte[] buffer = new byte[4096];
+		int used = 0;
+		Assert.Equal(TdrError.ErrorType.TDR_NO_ERROR, sent.pack(ref buffer, buffer.Length, ref used, 0));
+
+		CSMsgRequest got = new CSMsgRequest();
+		got.construct();
+		int read = 0;
+		Assert.Equal(TdrError.ErrorType.TDR_NO_ERROR, got.unpack(ref buffer, used, ref read, 0));
+		Assert.Equal(used, read);
+		Assert.Equal(csprotoMacros.CS_REQ_ACCOUNT_LOGIN, got.stHead.iCmdID);
+		Assert.Equal(7u, got.stHead.dwMsgSeq);
+		CSReqAccountLogin gotLogin = got.stBody.stAccLogin;
+		Assert.Equal("open-id-1", CUtility.TdrBytesToString(gotLogin.szOpenID));
+		Assert.Equal(1280, gotLogin.wScreenWidth);
+		Assert.Equal(1.5f, gotLogin.fDensity);
+	}
+}
