@@ -38,6 +38,9 @@ namespace UnityEngine
 
 		public static void RunFrames(int count) { for (int i = 0; i < count; i++) RunFrame(); }
 
+		// Every object of the scene, active or not, parents before children, roots in creation order.
+		public static GameObject[] AllGameObjects() => Scene.AllGameObjects(true).ToArray();
+
 		// Sends OnApplicationPause(paused) to every awake script, as the player does when the app goes to/from background.
 		public static void ApplicationPause(bool paused) => Scene.SendToAll("OnApplicationPause", paused);
 

@@ -32,7 +32,11 @@ namespace UnityEngine
 			string p = url.Substring(5);
 			while (p.StartsWith("//")) p = p.Substring(1);
 			if (p.StartsWith("/") && p.Length > 2 && p[2] == ':') p = p.Substring(1);
-			return Uri.UnescapeDataString(p);
+			int query = p.IndexOf('?');
+			if (query >= 0) p = p.Substring(0, query);
+			p = Uri.UnescapeDataString(p);
+			// A relative path is taken from the folder that holds Assets/, as the player's data folder.
+			return Path.IsPathRooted(p) ? p : Path.Combine(Path.GetDirectoryName(Application.AssetsPath), p);
 		}
 
 		void ReadFile(string url)

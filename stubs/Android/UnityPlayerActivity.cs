@@ -1,0 +1,44 @@
+// Stands in for the Java side of the Android bridge (com.unity3d.player.UnityPlayer and its activity):
+// sign-in answers the login call with the login result the native side would send, for the test account
+// that the host's setting names; billing answers every payment as not paid (no purchase goes through);
+// video ends at once; every other call answers as a device without that service (the bridge's defaults).
+using UnityEngine;
+
+public class UnityPlayerActivity
+{
+	readonly string mGameObject;
+	readonly string mOpenId;
+	readonly string mToken;
+
+	public UnityPlayerActivity(string gameObject, string openId, string token)
+	{
+		mGameObject = gameObject;
+		mOpenId = openId;
+		mToken = token;
+	}
+
+	public static void Register(string gameObject, string openId, string token)
+	{
+		AndroidJavaRegistry.Register("com.unity3d.player.UnityPlayer", new UnityPlayer { currentActivity = new UnityPlayerActivity(gameObject, openId, token) });
+	}
+
+	public void MsdkLogin(int platform)
+	{
+		AndroidJavaRegistry.UnitySendMessage(mGameObject, "OnLoginNotify", "Flag=0;OpenId=" + mOpenId + ";Token=" + mToken + ";Platform=" + platform);
+	}
+
+	public void PayMoney(int moneyType, int level)
+	{
+		Debug.Log("billing: not paid");
+	}
+
+	public void PlayVideo(string path)
+	{
+		AndroidJavaRegistry.UnitySendMessage(mGameObject, "OnFinishVideo", "");
+	}
+}
+
+public class UnityPlayer
+{
+	public UnityPlayerActivity currentActivity;
+}

@@ -1,0 +1,137 @@
+// Stands in for the host's part of a run, what the Unity player does for this game and no more: it starts
+// the game server stand-in on loopback, registers the Java-side stand-ins of the Android bridge, creates the
+// root object with CGameRoot and runs frames. Typed lines on standard input drive it:
+//   tap NAME        a click on the active object of that name (or path a/b/c)
+//   type NAME TEXT  the text of an input field
+//   wait N          N frames
+//   show            the active UI: each object with its label texts and sprite names
+//   quit
+// Settings: GAME_SERVER_PORT (47001, the port the shipped config names), GAME_REPLIES (the server's reply
+// folder), GAME_TEST_OPENID / GAME_TEST_TOKEN (the test account that the sign-in stand-in answers with).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+public static class Player
+{
+	public const string RootName = "GameRoot";
+	public const int FrameMilliseconds = 5;
+
+	public static GameServer Server;
+
+	static string Setting(string name, string fallback)
+	{
+		string value = Environment.GetEnvironmentVariable(name);
+		return string.IsNullOrEmpty(value) ? fallback : value;
+	}
+
+	public static void Start(string replyFolder)
+	{
+		Server = new GameServer(int.Parse(Setting("GAME_SERVER_PORT", "47001")), replyFolder);
+		Server.Start();
+		UnityPlayerActivity.Register(RootName, Setting("GAME_TEST_OPENID", "test-openid-1"), Setting("GAME_TEST_TOKEN", "test-token-1"));
+		new GameObject(RootName).AddComponent<CGameRoot>();
+	}
+
+	public static void Stop()
+	{
+		PlayerLoopHost.Reset();
+		Server.Stop();
+	}
+
+	public static void Frames(int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			PlayerLoopHost.RunFrame();
+			Thread.Sleep(FrameMilliseconds);
+		}
+	}
+
+	// Runs frames until the condition holds, at most the given number.
+	public static bool FramesUntil(Func<bool> condition, int maxFrames)
+	{
+		for (int i = 0; i < maxFrames; i++)
+		{
+			if (condition()) return true;
+			Frames(1);
+		}
+		return condition();
+	}
+
+	public static GameObject FindActive(string nameOrPath)
+	{
+		string[] parts = nameOrPath.Split('/');
+		foreach (GameObject go in PlayerLoopHost.AllGameObjects())
+		{
+			if (!go.activeInHierarchy || go.name != parts[parts.Length - 1]) continue;
+			Transform t = go.transform;
+			int i = parts.Length - 1;
+			while (i > 0 && t.parent != null && t.parent.name == parts[i - 1]) { t = t.parent; i--; }
+			if (i == 0) return go;
+		}
+		return null;
+	}
+
+	public static bool Tap(string nameOrPath)
+	{
+		GameObject go = FindActive(nameOrPath);
+		return go != null && UICamera.Tap(go);
+	}
+
+	public static bool Type(string nameOrPath, string text)
+	{
+		GameObject go = FindActive(nameOrPath);
+		UIInput input = go == null ? null : go.GetComponent<UIInput>();
+		if (input == null) return false;
+		input.value = text;
+		return true;
+	}
+
+	public static string Show()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (GameObject go in PlayerLoopHost.AllGameObjects())
+		{
+			if (!go.activeInHierarchy) continue;
+			StringBuilder line = new StringBuilder();
+			foreach (UILabel label in go.GetComponents<UILabel>()) line.Append(" label=\"").Append(label.text).Append('"');
+			foreach (UISprite sprite in go.GetComponents<UISprite>()) line.Append(" sprite=").Append(sprite.spriteName);
+			if (line.Length > 0 || go.GetComponent<UIButton>() != null || go.GetComponent<UIEventListener>() != null)
+			{
+				sb.Append(Path(go.transform)).Append(line).Append('\n');
+			}
+		}
+		return sb.ToString();
+	}
+
+	static string Path(Transform t)
+	{
+		return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+	}
+
+	public static void Main(string[] args)
+	{
+		Start(Setting("GAME_REPLIES", System.IO.Path.Combine(AppContext.BaseDirectory, "replies")));
+		Frames(1);
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0) continue;
+			switch (words[0])
+			{
+				case "tap": Console.WriteLine(words.Length > 1 && Tap(words[1]) ? "ok" : "no such object"); break;
+				case "type": Console.WriteLine(words.Length > 2 && Type(words[1], words[2]) ? "ok" : "no such input"); break;
+				case "wait": Frames(words.Length > 1 ? int.Parse(words[1]) : 1); break;
+				case "show": Console.Write(Show()); break;
+				case "quit": Stop(); return;
+				default: Console.WriteLine("tap NAME | type NAME TEXT | wait N | show | quit"); break;
+			}
+		}
+		Stop();
+	}
+}
