@@ -5,8 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// Event dispatch for all systems. Keys are plain ints shared by ESysEvent values and network
-/// command ids. Waiters get an event before the listeners; a listener that returns true ends the
-/// dispatch of that event.
+/// command ids. Waiters get an event before the listeners; every listener gets it, whatever an
+/// earlier one returned (login and logout handlers return true and others still need them).
 /// </summary>
 public class CEventMgr : CGameSystem
 {
@@ -83,18 +83,13 @@ public class CEventMgr : CGameSystem
                     list.Remove(listener);
                     continue;
                 }
-                bool handled = false;
                 try
                 {
-                    handled = listener.mHandle(evt);
+                    listener.mHandle(evt);
                 }
                 catch (Exception e)
                 {
                     Log(ELogLevel.Error, ELogTag.Event, "Event " + key + " handler error: ", e);
-                }
-                if (handled)
-                {
-                    break;
                 }
             }
         }

@@ -229,6 +229,7 @@ public class CNetSys : CGameSystem
 
         m_serverInfoAll = new ServerInfoAll();
         UseTDir = mRootCfg.mUseTDir;
+        UseTGCP = m_serverInfoAll.mUseTGCP = mRootCfg.mUseTGCP;
 
         m_serverInfoAll.mQQServer.host = mRootCfg.mQQServerIp;
         m_serverInfoAll.mQQServer.port = mRootCfg.mQQServerPort;

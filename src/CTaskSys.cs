@@ -891,6 +891,7 @@ public class CTaskSys : CGameSystem
 				break;
 			case (int)csproto.ECsTaskEventType.CS_TASK_EVENT_LOTTERY:
 				if (isNeedSend(count, (int)ResTable.EResTaskTargetType.RES_TASK_TARGET_INDICATE_LOTTERY_CNT_REACH, arrayTaskTarget)||
+					isNeedSend(count, (int)ResTable.EResTaskTargetType.RES_TASK_TARGET_INDICATE_LOTTERY_CNT_REACH, arrayTaskTarget)||
 					isNeedSend(count, (int)ResTable.EResTaskTargetType.RES_TASK_TARGET_OWN_INDICATE_GODEQUIP, arrayTaskTarget)) SendTriggerTaskEvent(eventype, param1);
 				break;
 			default:

@@ -20,6 +20,7 @@ public class UnityPlayerActivity
 	public static void Register(string gameObject, string openId, string token)
 	{
 		AndroidJavaRegistry.Register("com.unity3d.player.UnityPlayer", new UnityPlayer { currentActivity = new UnityPlayerActivity(gameObject, openId, token) });
+		AndroidJavaRegistry.Register("com.voc.HWInfo.MemoryInfo", typeof(MemoryInfo));
 	}
 
 	public void MsdkLogin(int platform)

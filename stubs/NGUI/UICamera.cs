@@ -65,8 +65,10 @@ public class UICamera : MonoBehaviour
 
 	// The host's tap on go: OnPress(true), selection, OnPress(false), OnClick. False when go can't be hit:
 	// missing, inactive, its collider off, or a disabled button (whose collider the game would have turned off).
+	// As in UICamera's Update, scripts made since the last frame have had their Start first.
 	public static bool Tap(GameObject go)
 	{
+		Scene.RunStarts();
 		if (!CanHit(go)) return false;
 		Begin(go);
 		try
@@ -83,6 +85,7 @@ public class UICamera : MonoBehaviour
 	// The host's submit (Enter) on an input: OnSubmit to go and its listeners, and the UIInput's onSubmit list.
 	public static bool Submit(GameObject go)
 	{
+		Scene.RunStarts();
 		if (!CanHit(go)) return false;
 		Begin(go);
 		try

@@ -132,9 +132,14 @@ namespace UnityEngine
 		// A prefab leaves some serialized GameObject/Component fields of the project's scripts unset (missing art):
 		// each gets a blank child object named after the field, carrying a component of the field's type.
 		// Unity's serializer also leaves no serialized string, array, list or serializable class null.
+		// A blank child's own script is filled the same way, unless its type is already on the chain of blanks above it.
 		static void FillBlanks(GameObject root)
 		{
-			foreach (GameObject g in Scene.Tree(root))
+			List<GameObject> todo = Scene.Tree(root);
+			Dictionary<GameObject, List<Type>> chain = new Dictionary<GameObject, List<Type>>();
+			for (int i = 0; i < todo.Count; i++)
+			{
+				GameObject g = todo[i];
 				foreach (Component c in g.m_Components.ToArray())
 				{
 					if (IsEngineType(c.GetType())) continue;
@@ -157,8 +162,14 @@ namespace UnityEngine
 							g.transform.m_Children.Add(child.transform);
 							object value = ft == typeof(GameObject) ? child : ft == typeof(Transform) ? child.transform : (object)Scene.AddComponent(child, ft);
 							f.SetValue(c, value);
+							List<Type> above = chain.TryGetValue(g, out List<Type> l) ? new List<Type>(l) : new List<Type>();
+							above.Add(c.GetType());
+							if (above.Contains(ft)) continue;
+							chain[child] = above;
+							todo.Add(child);
 						}
 				}
+			}
 		}
 	}
 }

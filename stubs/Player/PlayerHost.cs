@@ -15,7 +15,7 @@ using System.Text;
 using System.Threading;
 using UnityEngine;
 
-public static class Player
+public static class PlayerHost
 {
 	public const string RootName = "GameRoot";
 	public const int FrameMilliseconds = 5;
@@ -36,8 +36,14 @@ public static class Player
 		new GameObject(RootName).AddComponent<CGameRoot>();
 	}
 
+	// As the player does when the app quits: OnApplicationQuit, then every object is destroyed (OnDestroy).
 	public static void Stop()
 	{
+		PlayerLoopHost.Quit();
+		foreach (GameObject go in PlayerLoopHost.AllGameObjects())
+		{
+			if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
+		}
 		PlayerLoopHost.Reset();
 		Server.Stop();
 	}

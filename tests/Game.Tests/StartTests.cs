@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using csproto;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+	static string Label(string path)
+	{
+		GameObject go = PlayerHost.FindActive(path);
+		return go == null ? null : go.GetComponent<UILabel>().text;
+	}
+
+	static void ReachLoginScreen()
+	{
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("button_LoginQQ") != null, 900));
+	}
+
+	[Fact]
+	public void RootBuildsItsSystemsThenGoesFromInitialToTheStatesTheyAskFor()
+	{
+		using (new GameRun("existing"))
+		{
+			List<EStateType> states = new List<EStateType>();
+			CGameRoot.OnPostStateChange += (newState, oldState) => states.Add(newState);
+			Assert.True(CGameRoot.IsInitialed);
+			Assert.NotNull(CGameRoot.GetGameSystem<CLoginSys>());
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.Login, 900));
+			Assert.Equal(new[] { EStateType.Initial, EStateType.PreLoad, EStateType.Login }, states);
+		}
+	}
+
+	[Fact]
+	public void LoginWithAnAccountShowsTheMainPageWithItsNameAndMoney()
+	{
+		using (new GameRun("existing"))
+		{
+			ReachLoginScreen();
+			Assert.True(PlayerHost.Tap("button_LoginQQ"));
+			Assert.True(PlayerHost.FramesUntil(() => Label("token_Gold/label_Token") == "777", 600));
+			Assert.Equal(EStateType.MainPage, CGameRoot.CurState);
+			Assert.Equal("88", Label("token_Diamond/label_Token"));
+			Assert.Equal("Lv 7", Label("label_Level"));
+			Assert.True(PlayerHost.FramesUntil(() => (Label("label_Nickname") ?? "").Contains("Singer"), 100));
+		}
+	}
+
+	[Fact]
+	public void ANewAccountGoesThroughCharacterCreationToTheMainPage()
+	{
+		using (new GameRun("new"))
+		{
+			ReachLoginScreen();
+			PlayerHost.Tap("button_LoginQQ");
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("m_FemaleEvtListener") != null, 600));
+			Assert.Equal(EStateType.RoleSelect, CGameRoot.CurState);
+			Assert.True(PlayerHost.Tap("m_FemaleEvtListener"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("m_EnterGameEvtListener"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_OK"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => Label("token_Gold/label_Token") == "100", 600));
+			Assert.Equal(EStateType.MainPage, CGameRoot.CurState);
+			Assert.Contains(csprotoMacros.CS_REQ_ACCOUNT_REGISTER, PlayerHost.Server.Requests);
+		}
+	}
+}
