@@ -42,6 +42,8 @@ public class StartTests
 			Assert.Equal("88", Label("token_Diamond/label_Token"));
 			Assert.Equal("Lv 7", Label("label_Level"));
 			Assert.True(PlayerHost.FramesUntil(() => (Label("label_Nickname") ?? "").Contains("Singer"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Requests.Contains(csprotoMacros.CS_REQ_HELLO), 1200));
+			Assert.True(CGameSystem.NetSys.IsConnected());
 		}
 	}
 
@@ -60,6 +62,19 @@ public class StartTests
 			Assert.True(PlayerHost.FramesUntil(() => Label("token_Gold/label_Token") == "100", 600));
 			Assert.Equal(EStateType.MainPage, CGameRoot.CurState);
 			Assert.Contains(csprotoMacros.CS_REQ_ACCOUNT_REGISTER, PlayerHost.Server.Requests);
+		}
+	}
+
+	[Fact]
+	public void ARefusedLoginStaysOnTheLoginScreenAndSaysWhy()
+	{
+		using (new GameRun("refused"))
+		{
+			ReachLoginScreen();
+			PlayerHost.Tap("button_LoginQQ");
+			Assert.True(PlayerHost.FramesUntil(() => Label("label_Content") == "账号系统错误，请稍后再试", 600));
+			Assert.Equal(EStateType.Login, CGameRoot.CurState);
+			Assert.NotNull(PlayerHost.FindActive("button_LoginQQ"));
 		}
 	}
 }
