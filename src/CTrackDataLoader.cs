@@ -56,11 +56,6 @@ public class CTrackDataLoader : CGameSystem
     public string BGMPath { get { return CResPathMgr.GetBGMFilePath(mSong.songNamePinyin); } }
     public string BGMBeatPath { get { return CResPathMgr.GetBGMBeatFilePath(mSong.songNamePinyin); } }
 
-    public void SetSong(int songId)
-    {
-        SetSong((uint)songId);
-    }
-
     /// <summary>
     /// Selects the song from the song table; its data is loaded anew.
     /// </summary>
@@ -70,15 +65,6 @@ public class CTrackDataLoader : CGameSystem
         mLoadDone = false;
         mLoadReqList = null;
         mLoadPending = true;
-    }
-
-    public override bool SysEnter()
-    {
-        if (mLoadPending)
-        {
-            StartLoad();
-        }
-        return false;
     }
 
     public override void SysUpdate()

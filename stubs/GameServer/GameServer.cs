@@ -28,7 +28,7 @@ public class GameServer
 	readonly TcpListener mListener;
 	readonly string mReplyFolder;
 	readonly List<TcpClient> mClients = new List<TcpClient>();
-	public readonly List<int> Requests = new List<int>();
+	readonly List<int> mRequests = new List<int>();
 
 	static GameServer()
 	{
@@ -49,7 +49,11 @@ public class GameServer
 		mListener = new TcpListener(IPAddress.Loopback, port);
 	}
 
-	public int Port { get { return ((IPEndPoint)mListener.LocalEndpoint).Port; } }
+	// Whether a request with this command id has come in.
+	public bool Received(int cmdId)
+	{
+		lock (mRequests) return mRequests.Contains(cmdId);
+	}
 
 	public void Start()
 	{
@@ -99,7 +103,7 @@ public class GameServer
 				reqBody.construct(reqHead.iCmdID);
 				used = 0;
 				reqBody.unpack(reqHead.iCmdID, ref body, bodyLength, ref used, CutVersion);
-				lock (Requests) Requests.Add(reqHead.iCmdID);
+				lock (mRequests) mRequests.Add(reqHead.iCmdID);
 				foreach (byte[] frame in Answer(reqHead))
 				{
 					stream.Write(frame, 0, frame.Length);
@@ -219,7 +223,7 @@ public class GameServer
 	{
 		GameServer server = new GameServer(int.Parse(args[0]), args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "replies"));
 		server.Start();
-		Console.WriteLine("game server stand-in on 127.0.0.1:" + server.Port);
+		Console.WriteLine("game server stand-in on 127.0.0.1:" + args[0]);
 		Thread.Sleep(Timeout.Infinite);
 	}
 }

@@ -6,7 +6,7 @@
 //   wait N          N frames
 //   show            the active UI: each object with its label texts and sprite names
 //   quit
-// Settings: GAME_SERVER_PORT (47001, the port the shipped config names), GAME_REPLIES (the server's reply
+// The server listens on 47001, the port the shipped config names. Settings: GAME_REPLIES (the server's reply
 // folder), GAME_TEST_OPENID / GAME_TEST_TOKEN (the test account that the sign-in stand-in answers with).
 using System;
 using System.Collections.Generic;
@@ -19,6 +19,7 @@ public static class PlayerHost
 {
 	public const string RootName = "GameRoot";
 	public const int FrameMilliseconds = 5;
+	public const int ServerPort = 47001;
 
 	public static GameServer Server;
 
@@ -30,7 +31,7 @@ public static class PlayerHost
 
 	public static void Start(string replyFolder)
 	{
-		Server = new GameServer(int.Parse(Setting("GAME_SERVER_PORT", "47001")), replyFolder);
+		Server = new GameServer(ServerPort, replyFolder);
 		Server.Start();
 		UnityPlayerActivity.Register(RootName, Setting("GAME_TEST_OPENID", "test-openid-1"), Setting("GAME_TEST_TOKEN", "test-token-1"));
 		new GameObject(RootName).AddComponent<CGameRoot>();

@@ -1,73 +1,72 @@
-// Stand-in for the LZMA range decoder (SevenZip.Compression.RangeCoder Decoder and BitDecoder) that src/SevenZip builds on.
+// Stand-in for the LZMA range decoder (SevenZip.Compression.RangeCoder Decoder and BitDecoder) that
+// src/SevenZip's BitTreeDecoder builds on: binary arithmetic decoding with 11-bit adaptive probabilities.
 using System.IO;
 
 namespace SevenZip.Compression.RangeCoder
 {
     public class Decoder
     {
-        public const uint kTopValue = 1u << 24;
-        public uint Range;
-        public uint Code;
-        public Stream Stream;
+        internal uint mWidth;
+        internal uint mValue;
+        Stream mInput;
 
         public void Init(Stream stream)
         {
-            Stream = stream;
-            Code = 0;
-            Range = 0xFFFFFFFF;
+            mInput = stream;
+            mWidth = uint.MaxValue;
+            mValue = 0;
             for (int i = 0; i < 5; i++)
             {
-                Code = (Code << 8) | NextByte();
+                ShiftIn();
             }
         }
 
-        uint NextByte()
+        void ShiftIn()
         {
-            int b = Stream.ReadByte();
-            return b < 0 ? 0u : (uint)b;
+            int next = mInput.ReadByte();
+            mValue = (mValue << 8) | (uint)(next < 0 ? 0 : next);
         }
 
-        public void Normalize()
+        // Keeps at least 24 bits of precision in the interval.
+        internal void Refill()
         {
-            while (Range < kTopValue)
+            while (mWidth < (1u << 24))
             {
-                Code = (Code << 8) | NextByte();
-                Range <<= 8;
+                ShiftIn();
+                mWidth <<= 8;
             }
         }
     }
 
     public struct BitDecoder
     {
-        const int kNumBitModelTotalBits = 11;
-        const uint kBitModelTotal = 1u << kNumBitModelTotalBits;
-        const int kNumMoveBits = 5;
+        const int cProbBits = 11;
+        const int cAdaptShift = 5;
 
-        uint Prob;
+        // Probability of a 0 bit, in units of 1/2048; zero until Init.
+        uint mZeroOdds;
 
         public void Init()
         {
-            Prob = kBitModelTotal >> 1;
+            mZeroOdds = 1u << (cProbBits - 1);
         }
 
-        public uint Decode(Decoder rangeDecoder)
+        public uint Decode(Decoder decoder)
         {
-            uint bound = (rangeDecoder.Range >> kNumBitModelTotalBits) * Prob;
-            uint bit;
-            if (rangeDecoder.Code < bound)
+            uint split = (decoder.mWidth >> cProbBits) * mZeroOdds;
+            uint bit = decoder.mValue < split ? 0u : 1u;
+            if (bit == 0)
             {
-                rangeDecoder.Range = bound;
-                Prob += (kBitModelTotal - Prob) >> kNumMoveBits;
-                bit = 0;
+                decoder.mWidth = split;
+                mZeroOdds += ((1u << cProbBits) - mZeroOdds) >> cAdaptShift;
             }
             else
             {
-                rangeDecoder.Range -= bound;
-                rangeDecoder.Code -= bound;
-                Prob -= Prob >> kNumMoveBits;
-                bit = 1;
+                decoder.mWidth -= split;
+                decoder.mValue -= split;
+                mZeroOdds -= mZeroOdds >> cAdaptShift;
             }
-            rangeDecoder.Normalize();
+            decoder.Refill();
             return bit;
         }
     }

@@ -44,7 +44,7 @@ namespace UnityEngine
 			if (routine == null) return null;
 			if (!owner.gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("StartCoroutine on inactive object '" + owner.name + "'");
 				return null;
 			}
 			Coroutine c = new Coroutine { m_Owner = owner };

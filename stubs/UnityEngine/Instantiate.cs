@@ -12,7 +12,7 @@ namespace UnityEngine
 
 		internal static Object Clone(Object original)
 		{
-			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+			if (original == null) throw new ArgumentException("Instantiate of null");
 			GameObject src = original as GameObject ?? (original as Component)?.m_GameObject;
 			if (src == null)
 			{

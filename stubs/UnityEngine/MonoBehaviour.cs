@@ -14,7 +14,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			IEnumerator e = Messages.Call(this, methodName, value, value != null, false) as IEnumerator;
-			if (e == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			if (e == null) { Debug.LogError("StartCoroutine: no coroutine '" + methodName + "'"); return null; }
 			Coroutine c = Coroutines.Start(this, e);
 			if (c != null) c.m_MethodName = methodName;
 			return c;

@@ -230,14 +230,14 @@ namespace UnityEngine
 		internal static void Destroy(Object obj, float t)
 		{
 			if (obj == null) return;
-			if (IsAsset(obj)) { Debug.LogError("Destroying assets is not permitted to avoid data loss."); return; }
+			if (IsAsset(obj)) { Debug.LogError("Destroy of an asset refused"); return; }
 			s_DestroyQueue.Add(new KeyValuePair<Object, float>(obj, t > 0 ? Time.time + t : float.MinValue));
 		}
 
 		internal static void DestroyNow(Object obj, bool allowAssets)
 		{
 			if (obj == null) return;
-			if (IsAsset(obj) && !allowAssets) { Debug.LogError("Destroying assets is not permitted to avoid data loss."); return; }
+			if (IsAsset(obj) && !allowAssets) { Debug.LogError("Destroy of an asset refused"); return; }
 			if (obj is GameObject go) DestroyGameObject(go);
 			else if (obj is Component c) DestroyComponent(c);
 			else obj.m_Destroyed = true;
@@ -263,7 +263,7 @@ namespace UnityEngine
 		static void DestroyComponent(Component c)
 		{
 			if (c.m_Destroyed) return;
-			if (c is Transform) { Debug.LogError("Can't destroy Transform component of '" + c.name + "'."); return; }
+			if (c is Transform) { Debug.LogError("Destroy of the Transform of '" + c.name + "' refused"); return; }
 			if (c is MonoBehaviour mb)
 			{
 				if (mb.m_Awoken && mb.m_Enabled && mb.m_GameObject.activeInHierarchy) Disable(mb);
@@ -379,7 +379,7 @@ namespace UnityEngine
 		internal static object Call(MonoBehaviour mb, string name, object arg, bool hasArg, bool autoCoroutine)
 		{
 			MethodInfo m = Pick(Methods(mb.GetType(), name), arg, hasArg);
-			if (m == null) { Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + name + " couldn't be called."); return null; }
+			if (m == null) { Debug.LogError("Invoke: no method " + mb.GetType().Name + "." + name); return null; }
 			return Invoke(mb, m, arg, autoCoroutine);
 		}
 
@@ -400,7 +400,7 @@ namespace UnityEngine
 		static void NoReceiver(GameObject go, string name, bool any, SendMessageOptions options)
 		{
 			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + name + " has no receiver! (" + go.m_Name + ")");
+				Debug.LogError("SendMessage: no receiver of " + name + " on " + go.m_Name);
 		}
 
 		internal static void Send(GameObject go, string name, object arg, bool hasArg, SendMessageOptions options)

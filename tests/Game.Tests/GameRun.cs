@@ -9,15 +9,18 @@ using Xunit;
 // answering from the test's own reply folder (runs/<name>).
 public sealed class GameRun : IDisposable
 {
+	readonly string mDevice = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
 	public GameRun(string replies)
 	{
 		PlayerLoopHost.Reset();
-		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
+		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", mDevice);
 		PlayerHost.Start(Path.Combine(AppContext.BaseDirectory, "runs", replies));
 	}
 
 	public void Dispose()
 	{
 		PlayerHost.Stop();
+		if (Directory.Exists(mDevice)) Directory.Delete(mDevice, true);
 	}
 }

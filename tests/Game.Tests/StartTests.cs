@@ -42,7 +42,7 @@ public class StartTests
 			Assert.Equal("88", Label("token_Diamond/label_Token"));
 			Assert.Equal("Lv 7", Label("label_Level"));
 			Assert.True(PlayerHost.FramesUntil(() => (Label("label_Nickname") ?? "").Contains("Singer"), 100));
-			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Requests.Contains(csprotoMacros.CS_REQ_HELLO), 1200));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_HELLO), 1200));
 			Assert.True(CGameSystem.NetSys.IsConnected());
 		}
 	}
@@ -61,7 +61,7 @@ public class StartTests
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_OK"), 100));
 			Assert.True(PlayerHost.FramesUntil(() => Label("token_Gold/label_Token") == "100", 600));
 			Assert.Equal(EStateType.MainPage, CGameRoot.CurState);
-			Assert.Contains(csprotoMacros.CS_REQ_ACCOUNT_REGISTER, PlayerHost.Server.Requests);
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_ACCOUNT_REGISTER));
 		}
 	}
 
