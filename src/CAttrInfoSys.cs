@@ -302,7 +302,7 @@ public class CAttrInfoSys : CGameSystem
                     if (isRankChanged)
                     {
                         // The rank-up event is queued rather than triggered, so the popup runs
-                        // after this update, while AttrPropertyChg below fires immediately.
+                        // after this update, while AttrInfoUpdate below fires immediately.
                         CGameSystem.EventMgr.QueueEvent(new CGameEvent((int)ESysEvent.AttrRankUp, attrInfo.SvrData.bAttrResID, attrInfo.Rank));
                     }
                     break;

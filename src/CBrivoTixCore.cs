@@ -1423,7 +1423,7 @@ public class CBrivoTixCore : CGameSystem, IDataEditSupportor, ITimingable
             {
                 if (sectionType == ESectionType.Stage)
                 {
-                    // Round cues count down in beats before the section: round banner at 8, hidden
+                    // Stage cues count down in beats before the section: round banner at 8, hidden
                     // at 5, countdown at 3, 2 and 1, section start queued at 0, countdown cleared
                     // at -1.
                     if (preBeatNum == 8)

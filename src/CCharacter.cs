@@ -278,7 +278,7 @@ public class CCharacter : MonoBehaviour
 
 	/// <summary>
 	/// Switching levels: Full loads or fades in the full model, Simple fades the full model out
-	/// before showing the papercut, Disappear hides both.
+	/// before showing the papercut, None hides both.
 	/// </summary>
 	public void ChangeShowLevel(EAvatarShowLevel showLevel)
 	{

@@ -38,7 +38,7 @@ public class CMainPageSys : CGameSystem
     }
 
     /// <summary>
-    /// Level_Enter hides the main page and remembers whether it was visible. Level_Leave restores
+    /// EnterLevelUp hides the main page and remembers whether it was visible. LeaveLevelUp restores
     /// that exact state rather than forcing the page on.
     /// </summary>
     private bool OnEnterLevelUp(IEvent evt)

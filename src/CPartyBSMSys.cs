@@ -239,7 +239,7 @@ public class CPartyBSMSys : CGameSystem
     }
 
     /// <summary>
-    /// Opens the interaction menu with the guest. InterUIEnter fires first so that input is blocked
+    /// Opens the interaction menu with the guest. PartyInterUIEnter fires first so that input is blocked
     /// at once.
     /// </summary>
     void DoInterOther(CCharacter other)

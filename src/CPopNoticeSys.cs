@@ -63,7 +63,7 @@ public class CPopNoticeSys : CGameSystem
         }
         else
         {
-            // Signals LoginMsg_Over right away when there is nothing to show, so the login flow is
+            // Signals LoginNoticeOver right away when there is nothing to show, so the login flow is
             // not left waiting.
             FinishNotice();
         }
@@ -131,7 +131,7 @@ public class CPopNoticeSys : CGameSystem
 
     /// <summary>
     /// Advances through the list on each call; after the last notice the UI is destroyed and
-    /// LoginMsg_Over is raised.
+    /// LoginNoticeOver is raised.
     /// </summary>
     public void ShowNextNotice()
     {

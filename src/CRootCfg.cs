@@ -9,7 +9,7 @@ using System.Xml.Serialization;
 /// </summary>
 public class CRootCfg
 {
-    public bool mUseTGCP;
+    public bool mUseTGCP = true;
     public bool mUseTDir;
     public string mQQServerIp;
     public int mQQServerPort;

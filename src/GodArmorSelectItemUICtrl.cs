@@ -416,7 +416,7 @@ public class GodArmorSelectItemUICtrl : CBaseUICtrl
                     continue;
                 }
             }
-            // The god-equipment selection page lists only EET_GodEquip items.
+            // The god-equipment selection page lists only CS_EQUIP_TYPE_GODEQUIP items.
             if (godSys.m_currentPage == GodArmorSys.GOD_ARMOR_PAGE.GAP_SELECT_GOD_EQUIP)
             {
                 if (allList[i].clientEquip.bType != (byte)csproto.CS_EQUIP_ITEM_TYPE.CS_EQUIP_TYPE_GODEQUIP)

@@ -68,7 +68,7 @@ public class CSMsgReqBody
     /// </summary>
     public CReqLbs stGetNeighbor;
     /// <summary>
-    /// Plain value member for REQ_DELETE_POSITION. select() never returns it, so construct, pack
+    /// Plain value member for CS_REQ_DELETE_POSITION. select() never returns it, so construct, pack
     /// and unpack handle it in their own switch cases as a signed byte.
     /// </summary>
     public sbyte chDeletePosition;
@@ -154,7 +154,7 @@ public class CSMsgReqBody
     public CSReqNewChgRoomOwner stChgRoomOwner;
     public CSReqNewGetRoomList stGetRoomList;
     /// <summary>
-    /// Plain value members for REQ_ENTER_HALLINFO and REQ_LEAVE_HALLINFO. Like chDeletePosition,
+    /// Plain value members for CS_REQ_ENTER_ROOM_HALL and CS_REQ_LEAVE_ROOM_HALL. Like chDeletePosition,
     /// they go through the fallback switches as one unsigned byte each, not through select().
     /// </summary>
     public byte bEnterRoomHall;
@@ -1457,8 +1457,8 @@ public class CSMsgReqBody
                 return stGetDailyLottery;
             }
 
-            // Unknown request types, and REQ_DELETE_POSITION, REQ_ENTER_HALLINFO and
-            // REQ_LEAVE_HALLINFO, end up here.
+            // Unknown request types, and CS_REQ_DELETE_POSITION, CS_REQ_ENTER_ROOM_HALL and
+            // CS_REQ_LEAVE_ROOM_HALL, end up here.
             default:
                 break;
         }

@@ -16,7 +16,7 @@ public class InfiniteListPopulator : MonoBehaviour
 	public float itemHeight = 100f;
 	public int extraRows = 2;
 
-	// Rows are laid out by their top edge when set, else by their centre; row heights come from the rows themselves when m_bSelfCaculateItemHeight is set.
+	// Each row's position is its slot's top, moved down by half the row's height when m_bFirstItemBottom is set; row heights come from the rows themselves when m_bSelfCaculateItemHeight is set.
 	public bool m_bFirstItemBottom;
 	public bool m_bSelfCaculateItemHeight;
 	public ItemDeleteHandler _ProcessDeleteItem;

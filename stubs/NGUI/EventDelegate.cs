@@ -11,8 +11,6 @@ public class EventDelegate
 {
 	public delegate void Callback();
 
-	public static EventDelegate current;
-
 	[SerializeField] MonoBehaviour mTarget;
 	[SerializeField] string mMethodName;
 	public bool oneShot;
@@ -77,10 +75,7 @@ public class EventDelegate
 		{
 			EventDelegate del = list[i];
 			if (del == null) { list.RemoveAt(i); continue; }
-			EventDelegate prev = current;
-			current = del;
-			try { del.Execute(); }
-			finally { current = prev; }
+			del.Execute();
 			if (i >= list.Count) break;
 			if (list[i] != del) continue;
 			if (del.oneShot) { list.RemoveAt(i); continue; }

@@ -102,41 +102,12 @@ public class UIRoot : MonoBehaviour
 
 public class UIAnchor : MonoBehaviour
 {
-	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
-
-	public GameObject container;
-	public Side side = Side.Center;
-	public bool runOnlyOnce = true;
-	public Vector2 relativeOffset = Vector2.zero;
 	public Vector2 pixelOffset = Vector2.zero;
-
-	static readonly Vector2[] mSideRel =
-	{
-		new Vector2(0f, 0f), new Vector2(0f, 0.5f), new Vector2(0f, 1f), new Vector2(0.5f, 1f), new Vector2(1f, 1f),
-		new Vector2(1f, 0.5f), new Vector2(1f, 0f), new Vector2(0.5f, 0f), new Vector2(0.5f, 0.5f),
-	};
 
 	void Update()
 	{
-		Vector2 rel = mSideRel[(int)side];
-		Vector3 pos;
-		UIRect rect = container != null ? container.GetComponent<UIRect>() : null;
-		if (rect != null)
-		{
-			Vector3[] c = rect.worldCorners;
-			pos = new Vector3(Mathf.Lerp(c[0].x, c[2].x, rel.x), Mathf.Lerp(c[0].y, c[2].y, rel.y), 0f);
-			if (transform.parent != null) pos = transform.parent.InverseTransformPoint(pos);
-		}
-		else
-		{
-			float w = UIRoot.GetAjustWidth(), h = UIRoot.GetActiveHeight();
-			pos = new Vector3((rel.x - 0.5f) * w, (rel.y - 0.5f) * h, 0f);
-		}
-		pos.x += relativeOffset.x * UIRoot.GetAjustWidth() + pixelOffset.x;
-		pos.y += relativeOffset.y * UIRoot.GetActiveHeight() + pixelOffset.y;
-		pos.z = transform.localPosition.z;
-		transform.localPosition = pos;
-		if (runOnlyOnce) enabled = false;
+		transform.localPosition = new Vector3(pixelOffset.x, pixelOffset.y, transform.localPosition.z);
+		enabled = false;
 	}
 }
 

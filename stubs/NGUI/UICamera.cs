@@ -4,18 +4,11 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-	public class MouseOrTouch
-	{
-		public GameObject current;
-		public GameObject pressed;
-	}
-
 	public static List<UICamera> list = new List<UICamera>();
 
 	// Also receives every event that is sent, after the object it is meant for.
 	public static GameObject genericEventHandler;
 	public static GameObject hoveredObject;
-	public static MouseOrTouch currentTouch;
 
 	static GameObject mSelected;
 
@@ -48,19 +41,19 @@ public class UICamera : MonoBehaviour
 	// True while a touch that came through here is being handed to the UI.
 	public static bool IsClickUI()
 	{
-		return currentTouch != null;
+		return hoveredObject != null;
 	}
 
 	public static void Notify(GameObject go, string funcName, object obj)
 	{
 		if (go == null) return;
-		if (obj == null) go.SendMessage(funcName, SendMessageOptions.DontRequireReceiver);
-		else go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
-		if (genericEventHandler != null && genericEventHandler != go)
+		void Send(GameObject to)
 		{
-			if (obj == null) genericEventHandler.SendMessage(funcName, SendMessageOptions.DontRequireReceiver);
-			else genericEventHandler.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+			if (obj == null) to.SendMessage(funcName, SendMessageOptions.DontRequireReceiver);
+			else to.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 		}
+		Send(go);
+		if (genericEventHandler != null && genericEventHandler != go) Send(genericEventHandler);
 	}
 
 	// The host's tap on go: OnPress(true), selection, OnPress(false), OnClick. False when go can't be hit:
@@ -82,7 +75,7 @@ public class UICamera : MonoBehaviour
 		return true;
 	}
 
-	// The host's submit (Enter) on an input: OnSubmit to go and its listeners, and the UIInput's onSubmit list.
+	// The host's submit (Enter) on an input: OnSubmit to go, and the UIInput's onSubmit list.
 	public static bool Submit(GameObject go)
 	{
 		Scene.RunStarts();
@@ -112,15 +105,11 @@ public class UICamera : MonoBehaviour
 
 	static void Begin(GameObject go)
 	{
-		currentTouch = new MouseOrTouch();
-		currentTouch.current = go;
-		currentTouch.pressed = go;
 		hoveredObject = go;
 	}
 
 	static void End()
 	{
-		currentTouch = null;
 		hoveredObject = null;
 	}
 

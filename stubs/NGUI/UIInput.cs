@@ -1,4 +1,4 @@
-// Stands in for NGUI's UIInput: an input field's value, its onChange / onSubmit lists and selection.
+// Stands in for NGUI's UIInput: an input field's value, its onChange / onSubmit lists and its deselect event.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,7 +7,6 @@ public class UIInput : MonoBehaviour
 	public delegate void OnDesSelect();
 
 	public static UIInput current;
-	public static UIInput selection;
 
 	public UILabel label;
 	public List<EventDelegate> onSubmit = new List<EventDelegate>();
@@ -31,12 +30,7 @@ public class UIInput : MonoBehaviour
 
 	void OnSelect(bool isSelected)
 	{
-		if (isSelected) selection = this;
-		else if (selection == this)
-		{
-			selection = null;
-			if (OnDesSelectEvent != null) OnDesSelectEvent();
-		}
+		if (!isSelected && OnDesSelectEvent != null) OnDesSelectEvent();
 	}
 
 	public void Submit()

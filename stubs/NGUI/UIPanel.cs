@@ -86,16 +86,6 @@ public class UIPanel : UIRect
 		}
 	}
 
-	public override Vector3[] worldCorners
-	{
-		get
-		{
-			Vector3[] c = localCorners;
-			for (int i = 0; i < 4; ++i) c[i] = transform.TransformPoint(c[i]);
-			return c;
-		}
-	}
-
 	public bool IsVisible(Vector3 worldPos)
 	{
 		if (mAlpha < 0.001f) return false;

@@ -10,7 +10,6 @@ public class UIProgressBar : UIWidgetContainer
 
 	public OnDragFinished onDragFinished;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	public int numberOfSteps;
 
 	[SerializeField] protected UIWidget mBG;
 	[SerializeField] protected UIWidget mFG;
@@ -21,18 +20,13 @@ public class UIProgressBar : UIWidgetContainer
 
 	public float value
 	{
-		get
-		{
-			if (numberOfSteps > 1) return Mathf.Round(mValue * (numberOfSteps - 1)) / (numberOfSteps - 1);
-			return mValue;
-		}
+		get { return mValue; }
 		set
 		{
 			float val = Mathf.Clamp01(value);
 			if (mValue == val) return;
-			float before = this.value;
 			mValue = val;
-			if (before != this.value) ForceUpdate();
+			ForceUpdate();
 			if (current == null && NGUITools.GetActive(this) && onChange.Count > 0)
 			{
 				current = this;

@@ -32,7 +32,15 @@ public abstract class UIRect : MonoBehaviour
 
 	public abstract float alpha { get; set; }
 	public abstract Vector3[] localCorners { get; }
-	public abstract Vector3[] worldCorners { get; }
+	public Vector3[] worldCorners
+	{
+		get
+		{
+			Vector3[] c = localCorners;
+			for (int i = 0; i < 4; ++i) c[i] = transform.TransformPoint(c[i]);
+			return c;
+		}
+	}
 
 	public Transform cachedTransform { get { return transform; } }
 
@@ -52,12 +60,7 @@ public abstract class UIRect : MonoBehaviour
 
 	public void SetAnchor(GameObject go)
 	{
-		Transform t = go != null ? go.transform : null;
-		leftAnchor.Set(t, 0f, 0f);
-		rightAnchor.Set(t, 1f, 0f);
-		bottomAnchor.Set(t, 0f, 0f);
-		topAnchor.Set(t, 1f, 0f);
-		ResetAnchors();
+		SetAnchor(go, 0, 0, 0, 0);
 	}
 
 	public void SetAnchor(GameObject go, int left, int bottom, int right, int top)

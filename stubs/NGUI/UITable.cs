@@ -10,7 +10,6 @@ public class UITable : UIWidgetContainer
 
 	public int columns;
 	public Direction direction = Direction.Down;
-	public bool sorted;
 	public bool hideInactive = true;
 	public bool keepWithinPanel;
 	public Vector2 padding = Vector2.zero;
@@ -40,23 +39,26 @@ public class UITable : UIWidgetContainer
 		{
 			if (mChildren.Count == 0)
 			{
-				Transform myTrans = transform;
-				for (int i = 0; i < myTrans.childCount; ++i)
-				{
-					Transform child = myTrans.GetChild(i);
-					if (child != null && child.gameObject != null && (!hideInactive || NGUITools.GetActive(child.gameObject)))
-						mChildren.Add(child);
-				}
+				mChildren.AddRange(GetChildren(transform, hideInactive));
 				Sort(mChildren);
 			}
 			return mChildren;
 		}
 	}
 
-	protected virtual void Sort(List<Transform> list)
+	// The children of parent in order (only the active ones when hideInactive); shared with UIGrid.
+	internal static List<Transform> GetChildren(Transform parent, bool hideInactive)
 	{
-		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+		List<Transform> list = new List<Transform>();
+		for (int i = 0; i < parent.childCount; ++i)
+		{
+			Transform t = parent.GetChild(i);
+			if (!hideInactive || NGUITools.GetActive(t.gameObject)) list.Add(t);
+		}
+		return list;
 	}
+
+	protected virtual void Sort(List<Transform> list) { }
 
 	protected virtual void Start()
 	{
@@ -146,7 +148,6 @@ public class UIGrid : UIWidgetContainer
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool sorted;
 	public bool hideInactive = true;
 
 	bool mReposition;
@@ -177,7 +178,7 @@ public class UIGrid : UIWidgetContainer
 		enabled = false;
 	}
 
-	// Active children in order (by name when sorted), one cell apart; a new line after maxPerLine cells.
+	// Active children in order, one cell apart; a new line after maxPerLine cells.
 	public void Reposition()
 	{
 		if (Application.isPlaying && !mStarted && NGUITools.GetActive(this))
@@ -187,14 +188,7 @@ public class UIGrid : UIWidgetContainer
 		}
 		mReposition = false;
 
-		List<Transform> list = new List<Transform>();
-		Transform myTrans = transform;
-		for (int i = 0; i < myTrans.childCount; ++i)
-		{
-			Transform t = myTrans.GetChild(i);
-			if (!hideInactive || NGUITools.GetActive(t.gameObject)) list.Add(t);
-		}
-		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+		List<Transform> list = UITable.GetChildren(transform, hideInactive);
 
 		for (int i = 0; i < list.Count; ++i)
 		{

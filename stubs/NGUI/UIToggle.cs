@@ -8,7 +8,6 @@ public class UIToggle : UIWidgetContainer
 	public static UIToggle current;
 
 	public int group;
-	public UIWidget activeSprite;
 	public bool startsActive;
 	public bool optionCanBeNone;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -45,13 +44,6 @@ public class UIToggle : UIWidgetContainer
 
 	void Set(bool state)
 	{
-		if (!mStarted)
-		{
-			mIsActive = state;
-			startsActive = state;
-			if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
-			return;
-		}
 		if (mIsActive == state) return;
 
 		if (group != 0 && state)
@@ -61,7 +53,6 @@ public class UIToggle : UIWidgetContainer
 		}
 
 		mIsActive = state;
-		if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
 
 		if (current == null)
 		{

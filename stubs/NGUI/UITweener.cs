@@ -4,13 +4,8 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
-	public enum Style { Once, Loop, PingPong }
-
 	public static UITweener current;
 
-	public Method method = Method.Linear;
-	public Style style = Style.Once;
 	public bool ignoreTimeScale = true;
 	public float delay;
 	public float duration = 1f;
@@ -48,23 +43,10 @@ public abstract class UITweener : MonoBehaviour
 		if (duration <= 0f) mFactor = mSign > 0f ? 1f : 0f;
 		else mFactor += mSign * dt / duration;
 
-		switch (style)
+		if (duration <= 0f || mFactor >= 1f || mFactor <= 0f)
 		{
-			case Style.Once:
-				if (duration <= 0f || mFactor >= 1f || mFactor <= 0f)
-				{
-					mFactor = Mathf.Clamp01(mFactor);
-					done = true;
-				}
-				break;
-			case Style.Loop:
-				mFactor = mFactor - Mathf.Floor(mFactor);
-				break;
-			case Style.PingPong:
-				if (mFactor > 1f) { mFactor = 2f - mFactor; mSign = -mSign; }
-				else if (mFactor < 0f) { mFactor = -mFactor; mSign = -mSign; }
-				mFactor = Mathf.Clamp01(mFactor);
-				break;
+			mFactor = Mathf.Clamp01(mFactor);
+			done = true;
 		}
 
 		Sample(mFactor, done);
@@ -80,14 +62,7 @@ public abstract class UITweener : MonoBehaviour
 
 	public void Sample(float factor, bool isFinished)
 	{
-		float t = Mathf.Clamp01(factor);
-		switch (method)
-		{
-			case Method.EaseIn: t = t * t; break;
-			case Method.EaseOut: t = 1f - (1f - t) * (1f - t); break;
-			case Method.EaseInOut: t = t * t * (3f - 2f * t); break;
-		}
-		OnUpdate(t, isFinished);
+		OnUpdate(Mathf.Clamp01(factor), isFinished);
 	}
 
 	public void Play() { Play(true); }
@@ -240,6 +215,6 @@ public class UIPlayTween : MonoBehaviour
 
 	void OnFinished()
 	{
-		if (--mActive == 0 && UITweener.current != null) EventDelegate.Execute(onFinished);
+		if (--mActive == 0) EventDelegate.Execute(onFinished);
 	}
 }

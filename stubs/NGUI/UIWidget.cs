@@ -101,16 +101,6 @@ public class UIWidget : UIRect
 		}
 	}
 
-	public override Vector3[] worldCorners
-	{
-		get
-		{
-			Vector3[] c = localCorners;
-			for (int i = 0; i < 4; ++i) c[i] = transform.TransformPoint(c[i]);
-			return c;
-		}
-	}
-
 	public void SetDirty() { mChanged = true; }
 
 	public virtual void MakePixelPerfect()

@@ -3,7 +3,6 @@
 // Assets/ found walking up from the current directory. GAME_PERSISTENT_PATH = persistentDataPath; default: a
 // folder under the system temp folder.
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -15,7 +14,6 @@ namespace UnityEngine
 	{
 		static string s_Assets, s_Persistent;
 		internal static string s_LoadedLevelName = "";
-		static readonly List<string> s_Levels = new List<string>();
 
 		internal static void Reset() { s_Assets = null; s_Persistent = null; s_LoadedLevelName = ""; }
 
@@ -61,10 +59,8 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 
 		public static string loadedLevelName => s_LoadedLevelName;
-		internal static int loadedLevel => LevelIndex(s_LoadedLevelName);
-		static int LevelIndex(string name) { int i = s_Levels.IndexOf(name); if (i < 0) { s_Levels.Add(name); i = s_Levels.Count - 1; } return i; }
 		public static void LoadLevel(string name) => Scene.LoadLevel(name);
-		public static void LoadLevel(int index) => Scene.LoadLevel(index < s_Levels.Count ? s_Levels[index] : index.ToString());
+		public static void LoadLevel(int index) => Scene.LoadLevel(index.ToString());
 		public static AsyncOperation LoadLevelAsync(string levelName) => Scene.LoadLevel(levelName);
 
 		public static void Quit() => PlayerLoopHost.Quit();

@@ -30,16 +30,7 @@ namespace UnityEngine
 		public int layer { get; set; }
 
 		public bool activeSelf => m_ActiveSelf;
-		public bool activeInHierarchy
-		{
-			get
-			{
-				if (m_IsAsset || m_Destroyed) return false;
-				for (Transform t = transform; t != null; t = t.m_Parent)
-					if (!t.m_GameObject.m_ActiveSelf) return false;
-				return true;
-			}
-		}
+		public bool activeInHierarchy => !m_IsAsset && ActiveChain();
 		public bool active { get => activeInHierarchy; set => SetActive(value); }
 		public void SetActive(bool value)
 		{

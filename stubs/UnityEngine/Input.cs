@@ -59,12 +59,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => s_Up.Contains(key);
 		public static bool GetKeyDown(string name) => GetKeyDown(KeyOf(name));
-		static KeyCode KeyOf(string name)
-		{
-			string n = (name ?? "").Replace(" ", "");
-			if (n == "up" || n == "down" || n == "left" || n == "right") n += "arrow";
-			return System.Enum.TryParse(n, true, out KeyCode k) ? k : KeyCode.None;
-		}
+		static KeyCode KeyOf(string name) => System.Enum.TryParse(name, true, out KeyCode k) ? k : KeyCode.None;
 		public static bool GetMouseButtonDown(int button) => s_MouseDown[button];
 		public static bool GetMouseButtonUp(int button) => s_MouseUp[button];
 		public static Vector3 mousePosition => s_MousePosition;

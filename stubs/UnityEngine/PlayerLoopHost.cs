@@ -36,8 +36,6 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		public static void RunFrames(int count) { for (int i = 0; i < count; i++) RunFrame(); }
-
 		// Every object of the scene, active or not, parents before children, roots in creation order.
 		public static GameObject[] AllGameObjects() => Scene.AllGameObjects(true).ToArray();
 

@@ -243,13 +243,7 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 position) { Vector3 v = ToViewport(position); Rect r = pixelRect; return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z); }
 		public Vector3 ScreenToWorldPoint(Vector3 position) => FromViewport(ScreenToViewportPoint(position));
 		Vector3 ScreenToViewportPoint(Vector3 position) { Rect r = pixelRect; return new Vector3((position.x - r.x) / r.width, (position.y - r.y) / r.height, position.z); }
-		Ray ViewportPointToRay(Vector3 position)
-		{
-			Vector3 near = FromViewport(new Vector3(position.x, position.y, nearClipPlane));
-			Vector3 far = FromViewport(new Vector3(position.x, position.y, farClipPlane));
-			return new Ray(near, far - near);
-		}
-		public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));
+		public Ray ScreenPointToRay(Vector3 position) => new Ray();
 	}
 
 	public struct CharacterInfo

@@ -209,7 +209,6 @@ namespace UnityEngine
 					if (!r.m_GameObject.m_DontDestroy) DestroyNow(r.m_GameObject, false);
 				Application.s_LoadedLevelName = level;
 				if (op != null) op.m_Done = true;
-				SendToAll("OnLevelWasLoaded", Application.loadedLevel);
 			}
 			List<KeyValuePair<Object, float>> due = s_DestroyQueue.FindAll(e => Time.Reached(e.Value));
 			s_DestroyQueue.RemoveAll(e => Time.Reached(e.Value));
