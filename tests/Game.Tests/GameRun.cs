@@ -6,7 +6,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Starts the game the way stubs/Player does, on a new device folder, with the game server stand-in
-// answering from the test's own reply folder (runs/<name>).
+// answering from the test's own reply folder (runs/<name>); a reply the folder doesn't hold comes from
+// runs/existing (the login of an existing account).
 public sealed class GameRun : IDisposable
 {
 	readonly string mDevice = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
@@ -14,13 +15,37 @@ public sealed class GameRun : IDisposable
 	public GameRun(string replies)
 	{
 		PlayerLoopHost.Reset();
-		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", mDevice);
-		PlayerHost.Start(Path.Combine(AppContext.BaseDirectory, "runs", replies));
+		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(mDevice, "device"));
+		string folder = Path.Combine(mDevice, "replies");
+		Directory.CreateDirectory(folder);
+		foreach (string name in new[] { "existing", replies })
+			foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "runs", name)))
+				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)), true);
+		PlayerHost.Start(folder);
 	}
 
 	public void Dispose()
 	{
 		PlayerHost.Stop();
 		if (Directory.Exists(mDevice)) Directory.Delete(mDevice, true);
+	}
+
+	public static string Label(string path)
+	{
+		GameObject go = PlayerHost.FindActive(path);
+		return go == null ? null : go.GetComponent<UILabel>().text;
+	}
+
+	public static void ReachLoginScreen()
+	{
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("button_LoginQQ") != null, 900));
+	}
+
+	// From the start to the main page with the folder's login reply.
+	public static void ToMainPage()
+	{
+		ReachLoginScreen();
+		Assert.True(PlayerHost.Tap("button_LoginQQ"));
+		Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.MainPage && PlayerHost.FindActive("token_Gold/label_Token") != null, 900));
 	}
 }

@@ -5,17 +5,6 @@ using Xunit;
 
 public class StartTests
 {
-	static string Label(string path)
-	{
-		GameObject go = PlayerHost.FindActive(path);
-		return go == null ? null : go.GetComponent<UILabel>().text;
-	}
-
-	static void ReachLoginScreen()
-	{
-		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("button_LoginQQ") != null, 900));
-	}
-
 	[Fact]
 	public void RootBuildsItsSystemsThenGoesFromInitialToTheStatesTheyAskFor()
 	{
@@ -35,13 +24,13 @@ public class StartTests
 	{
 		using (new GameRun("existing"))
 		{
-			ReachLoginScreen();
+			GameRun.ReachLoginScreen();
 			Assert.True(PlayerHost.Tap("button_LoginQQ"));
-			Assert.True(PlayerHost.FramesUntil(() => Label("token_Gold/label_Token") == "777", 600));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("token_Gold/label_Token") == "777", 600));
 			Assert.Equal(EStateType.MainPage, CGameRoot.CurState);
-			Assert.Equal("88", Label("token_Diamond/label_Token"));
-			Assert.Equal("Lv 7", Label("label_Level"));
-			Assert.True(PlayerHost.FramesUntil(() => (Label("label_Nickname") ?? "").Contains("Singer"), 100));
+			Assert.Equal("88", GameRun.Label("token_Diamond/label_Token"));
+			Assert.Equal("Lv 7", GameRun.Label("label_Level"));
+			Assert.True(PlayerHost.FramesUntil(() => (GameRun.Label("label_Nickname") ?? "").Contains("Singer"), 100));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_HELLO), 1200));
 			Assert.True(CGameSystem.NetSys.IsConnected());
 		}
@@ -52,14 +41,14 @@ public class StartTests
 	{
 		using (new GameRun("new"))
 		{
-			ReachLoginScreen();
+			GameRun.ReachLoginScreen();
 			PlayerHost.Tap("button_LoginQQ");
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("m_FemaleEvtListener") != null, 600));
 			Assert.Equal(EStateType.RoleSelect, CGameRoot.CurState);
 			Assert.True(PlayerHost.Tap("m_FemaleEvtListener"));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("m_EnterGameEvtListener"), 100));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_OK"), 100));
-			Assert.True(PlayerHost.FramesUntil(() => Label("token_Gold/label_Token") == "100", 600));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("token_Gold/label_Token") == "100", 600));
 			Assert.Equal(EStateType.MainPage, CGameRoot.CurState);
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_ACCOUNT_REGISTER));
 		}
@@ -70,9 +59,9 @@ public class StartTests
 	{
 		using (new GameRun("refused"))
 		{
-			ReachLoginScreen();
+			GameRun.ReachLoginScreen();
 			PlayerHost.Tap("button_LoginQQ");
-			Assert.True(PlayerHost.FramesUntil(() => Label("label_Content") == "账号系统错误，请稍后再试", 600));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "账号系统错误，请稍后再试", 600));
 			Assert.Equal(EStateType.Login, CGameRoot.CurState);
 			Assert.NotNull(PlayerHost.FindActive("button_LoginQQ"));
 		}
