@@ -8,7 +8,7 @@
 //                      key (hex) in <folder>/uploads; the answer is 200 with the next offset, flag 1
 //                      once the whole file is in.
 //   GET /.../NAME      the stored upload NAME, else the file NAME of the folder, with
-//                      Content-Length; 404 when there is none.
+//                      Content-Length, then the connection closes; 404 when there is none.
 using System;
 using System.Buffers.Binary;
 using System.IO;
@@ -47,6 +47,7 @@ public class MediaServer : GameServer
 				if (!ReadFully(stream, body, length)) break;
 				byte[] answer = request[0] == "POST" && request[1] == "/ftn_handler" ? Upload(body) : request[0] == "GET" ? Download(request[1]) : Answer("400 Bad Request", new byte[0]);
 				stream.Write(answer, 0, answer.Length);
+				if (request[0] == "GET") break;
 			}
 		}
 		catch (IOException) { }

@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Security.Cryptography;
+using csproto;
+using UnityEngine;
+using Xunit;
+
+// Recordings: the player's songs page, upload and download through the media stand-in, a song's page,
+// play back and share.
+public class RecordingTests
+{
+	const string Rows = "SongListPagePrefab(Clone)/m_songListScrollView/m_songTable/";
+
+	// From the main page to the own page's works tab, once the rows of the folder's songs are there.
+	static void OpenMySongs(string firstRowLabel)
+	{
+		GameRun.ToMainPage();
+		Assert.True(PlayerHost.Tap("profile/button_Profile"));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("m_productionEL"), 300));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive(Rows + "0/" + firstRowLabel) != null, 300));
+	}
+
+	[Fact]
+	public void MySongsListsTheUploadedSongsAndDeletingOneSendsItsFileAndDropsTheCount()
+	{
+		using (new GameRun("mysongs"))
+		{
+			OpenMySongs("lblLikes");
+			Assert.Equal(EStateType.PlayerInfo, CGameRoot.CurState);
+			Assert.Equal("小星星", GameRun.Label(Rows + "0/lblSongName"));
+			Assert.Equal("测试歌手", GameRun.Label(Rows + "0/lblSinger"));
+			Assert.Equal("12", GameRun.Label(Rows + "0/lblLikes"));
+			Assert.Equal(CUtility.ServerTimeToLocalTime(1500000000).ToString("yyyy-MM-dd HH:mm"), GameRun.Label(Rows + "0/lblDateTime"));
+			Assert.Equal("晴天", GameRun.Label(Rows + "1/lblSongName"));
+			Assert.Equal("上传2/2", GameRun.Label("m_uploadAllLabel"));
+
+			Assert.True(PlayerHost.Tap(Rows + "0/SetTitleSongEventListener"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "error:7", 300));
+			Assert.True(PlayerHost.Tap("button_Sure"));
+
+			Assert.True(PlayerHost.Tap(Rows + "1/DeleteUploadSongEventListener"));
+			Assert.Equal("删除已上传作品将无法恢复，是否改为保存本地？", GameRun.Label("label_Content"));
+			Assert.True(PlayerHost.Tap("button_Cancel"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_uploadAllLabel") == "上传1/1", 300));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_MEDIA_DEL_FILE));
+			Assert.Null(PlayerHost.FindActive(Rows + "1"));
+		}
+	}
+
+	[Fact]
+	public void SavingAnUploadedSongLocallyDownloadsItFromTheRepliedUrlThenDeletesTheUpload()
+	{
+		using (new GameRun("download"))
+		{
+			OpenMySongs("lblLikes");
+			Assert.True(PlayerHost.Tap(Rows + "1/DeleteUploadSongEventListener"));
+			Assert.True(PlayerHost.Tap("button_OK"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_uploadAllLabel") == "上传1/2", 600));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_MEDIA_DOWNLOAD_INFO));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_MEDIA_DEL_FILE));
+			Assert.Equal("a take of song 2, uploaded by the server\n", File.ReadAllText(Application.persistentDataPath + "/LocalSong/9002.mp3"));
+			Transform localRow = PlayerHost.FindActive(Rows + "0/uploadEventListener").transform.parent;
+			Assert.Equal("晴天", localRow.Find("lblSongName").GetComponent<UILabel>().text);
+		}
+	}
+
+	[Fact]
+	public void UploadingALocalTakeSendsItToTheRepliedMediaServerAndTheRowBecomesAnUploadedOne()
+	{
+		using (new GameRun("upload"))
+		{
+			byte[] take = new byte[300000];
+			new System.Random(20).NextBytes(take);
+			Directory.CreateDirectory(Application.persistentDataPath + "/LocalSong/7001");
+			File.WriteAllBytes(Application.persistentDataPath + "/LocalSong/take.mp3", take);
+			LocalSongInfo saved = new LocalSongInfo { SongId = 2, SongFileName = "take.mp3", SongSingTime = DateTime.Now.Ticks, IsComplete = true, FriendGIDList = new ulong[0] };
+			XMLHelper.SerializerObject(Application.persistentDataPath + "/LocalSong/7001/SongInfo.xml", new List<LocalSongInfo> { saved });
+
+			OpenMySongs("uploadEventListener");
+			Assert.Equal("晴天", GameRun.Label(Rows + "0/lblSongName"));
+			Assert.Equal("上传0/1", GameRun.Label("m_uploadAllLabel"));
+			Assert.True(PlayerHost.Tap(Rows + "0/uploadEventListener"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive(Rows + "0/DeleteUploadSongEventListener") != null, 900));
+			Assert.Equal("上传1/1", GameRun.Label("m_uploadAllLabel"));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_MEDIA_UPLOAD_INFO));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_MEDIA_CHECK_COMPLETE));
+			string fileKey = Convert.ToHexString(SHA1.HashData(take)).ToLowerInvariant();
+			Assert.Equal(take, new HttpClient().GetByteArrayAsync("http://127.0.0.1:47002/" + fileKey).Result);
+		}
+	}
+}
