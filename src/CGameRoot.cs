@@ -150,13 +150,16 @@ public class CGameRoot : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// mInstance stays (a new root's Awake replaces it): the systems, components of this object
+    /// destroyed after it, still reach each other in their own OnDestroy.
+    /// </summary>
     void OnDestroy()
     {
         if (mInstance != this)
         {
             return;
         }
-        mInstance = null;
         mIsInitialed = false;
         mCurState = EStateType.None;
         OnPreStateChange = null;
@@ -346,6 +349,11 @@ public class CGameRoot : MonoBehaviour
             yield break;
         }
         EStateType oldState = mCurState;
+        if (newState == oldState)
+        {
+            CGameSystem.Log(ELogLevel.Warning, ELogTag.GameRoot, "SwitchToState: already in ", newState);
+            yield break;
+        }
         CGameSystem.Log(ELogLevel.Verbose, ELogTag.GameRoot, string.Format("SwitchToState {0} -> {1}", oldState, newState));
 
         FireStateChange(OnPreStateChange, newState, oldState);
@@ -359,16 +367,13 @@ public class CGameRoot : MonoBehaviour
                 newEnabledState[mSystemMap[type]] = state;
             }
         }
-        // Switching to the current state enters its own systems again.
-        CGameState reenterState = newState == oldState ? path[path.Count - 1] : null;
-
         List<CGameSystem> leftList = new List<CGameSystem>();
         for (int i = mEnabledList.Count - 1; i >= 0; --i)
         {
             CGameSystem sys = mEnabledList[i];
             CGameState oldEnabledState = mEnabledState[sys];
             CGameState state;
-            if (newEnabledState.TryGetValue(sys, out state) && state == oldEnabledState && state != reenterState)
+            if (newEnabledState.TryGetValue(sys, out state) && state == oldEnabledState)
             {
                 continue;
             }

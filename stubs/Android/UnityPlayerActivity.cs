@@ -1,7 +1,10 @@
 // Stands in for the Java side of the Android bridge (com.unity3d.player.UnityPlayer and its activity):
 // sign-in answers the login call with the login result the native side would send, for the test account
-// that the host's setting names; billing answers every payment as not paid (no purchase goes through);
-// video ends at once; every other call answers as a device without that service (the bridge's defaults).
+// that the host's setting names; billing prints what it is asked and answers every payment as not paid (no
+// purchase goes through); the installed version is the one the shipped root config names; video ends at
+// once; every other call answers as a device without that service (the bridge's defaults).
+using System.IO;
+using System.Xml;
 using UnityEngine;
 
 public class UnityPlayerActivity
@@ -9,6 +12,7 @@ public class UnityPlayerActivity
 	readonly string mGameObject;
 	readonly string mOpenId;
 	readonly string mToken;
+	string mPayZoneId;
 
 	public UnityPlayerActivity(string gameObject, string openId, string token)
 	{
@@ -28,9 +32,21 @@ public class UnityPlayerActivity
 		AndroidJavaRegistry.UnitySendMessage(mGameObject, "OnLoginNotify", "Flag=0;OpenId=" + mOpenId + ";Token=" + mToken + ";Platform=" + platform);
 	}
 
+	public void PayInit(string sandbox, bool debug, string zoneId, string yuekaCode, string yuekaName)
+	{
+		mPayZoneId = zoneId;
+	}
+
 	public void PayMoney(int moneyType, int level)
 	{
-		Debug.Log("billing: not paid");
+		Debug.Log("billing: asked to pay kind " + moneyType + " at level " + level + " in zone " + mPayZoneId + ": not paid");
+	}
+
+	public string _GetVersion()
+	{
+		XmlDocument rootCfg = new XmlDocument();
+		rootCfg.Load(Path.Combine(Application.AssetsPath, "Web", "RootCfg.xml"));
+		return rootCfg.DocumentElement["mVersion"].InnerText;
 	}
 
 	public void PlayVideo(string path)

@@ -4,7 +4,10 @@
 // result 0 and empty fields. A reply file <folder>/<CS_REQ_NAME>.xml replaces that answer: its
 // root <reply> holds elements named after commands (CS_RES_*, CS_NOTIFY_*), each sent in order,
 // with child elements in the csproto field names filled in by reflection (repeated elements fill
-// an array; a string field takes text).
+// an array; a byte array given as one element takes its text as a C string, given as repeated
+// elements takes one number each, e.g. <szPositionList>1</szPositionList><szPositionList>2</szPositionList>).
+// An element <close/> closes the connection after the frames before it. An element that names no
+// command, or a field that its message lacks, is reported on standard error and left out.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -106,6 +109,7 @@ public class GameServer
 				lock (mRequests) mRequests.Add(reqHead.iCmdID);
 				foreach (byte[] frame in Answer(reqHead))
 				{
+					if (frame == null) throw new IOException("closed by the reply");
 					stream.Write(frame, 0, frame.Length);
 				}
 			}
@@ -139,7 +143,15 @@ public class GameServer
 			doc.Load(file);
 			foreach (XmlNode node in doc.DocumentElement.ChildNodes)
 			{
-				if (node is XmlElement) frames.Add(Frame(sCommandIds[node.Name], (XmlElement)node, reqHead.dwMsgSeq));
+				if (!(node is XmlElement)) continue;
+				int cmdId;
+				if (node.Name == "close") frames.Add(null);
+				else if (!sCommandIds.TryGetValue(node.Name, out cmdId)) Console.Error.WriteLine("game server stand-in: " + file + ": no command " + node.Name);
+				else
+				{
+					try { frames.Add(Frame(cmdId, (XmlElement)node, reqHead.dwMsgSeq)); }
+					catch (InvalidDataException e) { Console.Error.WriteLine("game server stand-in: " + file + ": " + e.Message); }
+				}
 			}
 		}
 		else if (reqName != null && reqName.StartsWith("CS_REQ_") && sCommandIds.ContainsKey("CS_RES_" + reqName.Substring(7)))
@@ -179,7 +191,7 @@ public class GameServer
 			FieldInfo field = target.GetType().GetField(child.Name);
 			if (field == null) throw new InvalidDataException(target.GetType().Name + " has no field " + child.Name);
 			Type type = field.FieldType;
-			if (type == typeof(byte[]))
+			if (type == typeof(byte[]) && element.SelectNodes(child.Name).Count == 1)
 			{
 				field.SetValue(target, TdrString((byte[])field.GetValue(target), child.InnerText));
 			}

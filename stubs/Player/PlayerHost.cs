@@ -1,11 +1,14 @@
 // Stands in for the host's part of a run, what the Unity player does for this game and no more: it starts
 // the game server stand-in on loopback, registers the Java-side stand-ins of the Android bridge, creates the
 // root object with CGameRoot and runs frames. Typed lines on standard input drive it:
-//   tap NAME        a click on the active object of that name (or path a/b/c)
+//   tap NAME        a click on the active object of that name (or path a/b/c), with mouse button 0 down for the
+//                   next frame; on a 3D object (a Collider outside the UI) a finger's touch on it instead
+//   touch X Y N     a finger on the screen point X Y: Began, Stationary for N frames, Ended
+//   key NAME        a key (a KeyCode name) down for the next frame
 //   type NAME TEXT  the text of an input field
 //   wait N          N frames
 //   show            the active UI: each object with its label texts and sprite names
-//   quit
+//   quit            (a quit that the game asks ends the run too)
 // The server listens on 47001, the port the shipped config names. Settings: GAME_REPLIES (the server's reply
 // folder), GAME_TEST_OPENID / GAME_TEST_TOKEN (the test account that the sign-in stand-in answers with).
 using System;
@@ -23,6 +26,12 @@ public static class PlayerHost
 
 	public static GameServer Server;
 
+	// What the host feeds the frames to come: touches one a frame (with the collider each is on), and the mouse
+	// button and keys pressed for one frame, released after it.
+	static readonly Queue<KeyValuePair<Touch, Collider>> sTouches = new Queue<KeyValuePair<Touch, Collider>>();
+	static bool sMousePressed;
+	static readonly List<KeyCode> sKeysPressed = new List<KeyCode>();
+
 	static string Setting(string name, string fallback)
 	{
 		string value = Environment.GetEnvironmentVariable(name);
@@ -33,14 +42,19 @@ public static class PlayerHost
 	{
 		Server = new GameServer(ServerPort, replyFolder);
 		Server.Start();
+		sTouches.Clear();
+		sKeysPressed.Clear();
+		sMousePressed = false;
+		PlayerLoopHost.UnfilledTypes = new[] { typeof(CGameSystem), typeof(CCharacter) };
 		UnityPlayerActivity.Register(RootName, Setting("GAME_TEST_OPENID", "test-openid-1"), Setting("GAME_TEST_TOKEN", "test-token-1"));
 		new GameObject(RootName).AddComponent<CGameRoot>();
 	}
 
-	// As the player does when the app quits: OnApplicationQuit, then every object is destroyed (OnDestroy).
+	// As the player does when the app quits: OnApplicationQuit (unless the game's own quit sent it), then every
+	// object is destroyed (OnDestroy).
 	public static void Stop()
 	{
-		PlayerLoopHost.Quit();
+		if (!PlayerLoopHost.QuitRequested) PlayerLoopHost.Quit();
 		foreach (GameObject go in PlayerLoopHost.AllGameObjects())
 		{
 			if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
@@ -51,9 +65,22 @@ public static class PlayerHost
 
 	public static void Frames(int count)
 	{
-		for (int i = 0; i < count; i++)
+		for (int i = 0; i < count && !PlayerLoopHost.QuitRequested; i++)
 		{
+			Collider underFinger = null;
+			if (sTouches.Count > 0)
+			{
+				KeyValuePair<Touch, Collider> touch = sTouches.Dequeue();
+				Input.SetTouches(touch.Key);
+				Input.SetMousePosition(touch.Key.position);
+				underFinger = touch.Value;
+			}
+			Physics.SetUnderFinger(underFinger);
 			PlayerLoopHost.RunFrame();
+			if (sMousePressed) Input.SetMouseButton(0, false);
+			sMousePressed = false;
+			foreach (KeyCode key in sKeysPressed) Input.SetKey(key, false);
+			sKeysPressed.Clear();
 			Thread.Sleep(FrameMilliseconds);
 		}
 	}
@@ -86,7 +113,33 @@ public static class PlayerHost
 	public static bool Tap(string nameOrPath)
 	{
 		GameObject go = FindActive(nameOrPath);
-		return go != null && UICamera.Tap(go);
+		if (go == null) return false;
+		Input.SetMouseButton(0, true);
+		sMousePressed = true;
+		Collider collider = go.GetComponent<Collider>();
+		if (collider == null || NGUITools.FindInParents<UIRect>(go) != null) return UICamera.Tap(go);
+		Touch(Screen.width / 2f, Screen.height / 2f, 0, collider);
+		return true;
+	}
+
+	// A finger on a screen point: Began, Stationary for the given frames, Ended; on the collider, if one is given.
+	public static void Touch(float x, float y, int frames, Collider collider = null)
+	{
+		Touch touch = new Touch { position = new Vector2(x, y), tapCount = 1, deltaTime = PlayerLoopHost.FrameTime };
+		for (int i = 0; i < frames + 2; i++)
+		{
+			touch.phase = i == 0 ? TouchPhase.Began : i <= frames ? TouchPhase.Stationary : TouchPhase.Ended;
+			sTouches.Enqueue(new KeyValuePair<Touch, Collider>(touch, collider));
+		}
+	}
+
+	public static bool Key(string name)
+	{
+		KeyCode key;
+		if (!Enum.TryParse(name, true, out key)) return false;
+		Input.SetKey(key, true);
+		sKeysPressed.Add(key);
+		return true;
 	}
 
 	public static bool Type(string nameOrPath, string text)
@@ -132,12 +185,19 @@ public static class PlayerHost
 			switch (words[0])
 			{
 				case "tap": Console.WriteLine(words.Length > 1 && Tap(words[1]) ? "ok" : "no such object"); break;
+				case "touch":
+					string[] point = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+					if (point.Length == 4) Touch(float.Parse(point[1]), float.Parse(point[2]), int.Parse(point[3]));
+					else Console.WriteLine("touch X Y N");
+					break;
+				case "key": Console.WriteLine(words.Length > 1 && Key(words[1]) ? "ok" : "no such key"); break;
 				case "type": Console.WriteLine(words.Length > 2 && Type(words[1], words[2]) ? "ok" : "no such input"); break;
 				case "wait": Frames(words.Length > 1 ? int.Parse(words[1]) : 1); break;
 				case "show": Console.Write(Show()); break;
 				case "quit": Stop(); return;
-				default: Console.WriteLine("tap NAME | type NAME TEXT | wait N | show | quit"); break;
+				default: Console.WriteLine("tap NAME | touch X Y N | key NAME | type NAME TEXT | wait N | show | quit"); break;
 			}
+			if (PlayerLoopHost.QuitRequested) break;
 		}
 		Stop();
 	}

@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: Application (paths from settings, platform Android, levels that load empty).
+// Stands in for the Unity engine: Application (paths from settings, platform Android, levels that load their
+// placeholder Assets/Scenes/<level>.prefab where one exists, else empty).
 // Settings: GAME_ASSETS = the Assets folder (or the folder holding it); default: the first folder holding
 // Assets/ found walking up from the current directory. GAME_PERSISTENT_PATH = persistentDataPath; default: a
 // folder under the system temp folder.

@@ -130,7 +130,8 @@ namespace UnityEngine
 		}
 
 		// A prefab leaves some serialized GameObject/Component fields of the project's scripts unset (missing art):
-		// each gets a blank child object named after the field, carrying a component of the field's type.
+		// each gets a blank child object named after the field, carrying a component of the field's type, but for
+		// the types the host names in PlayerLoopHost.UnfilledTypes.
 		// Unity's serializer also leaves no serialized string, array, list or serializable class null.
 		// A blank child's own script is filled the same way, unless its type is already on the chain of blanks above it.
 		static void FillBlanks(GameObject root)
@@ -155,6 +156,7 @@ namespace UnityEngine
 							if (!Serialized(f) || f.IsDefined(typeof(HideInInspector), true)) continue;
 							if (ft != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract
 								&& ft != typeof(Component) && ft != typeof(Behaviour) && ft != typeof(MonoBehaviour))) continue;
+							if (Array.Exists(PlayerLoopHost.UnfilledTypes, u => u.IsAssignableFrom(ft))) continue;
 							if (f.GetValue(c) is Object cur && cur) continue;
 							GameObject child = new GameObject(f.Name);
 							child.layer = g.layer;

@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: colliders, rigidbodies, raycasts and navigation (no physics runs: casts hit nothing).
+// Stands in for the Unity engine: colliders, rigidbodies, raycasts and navigation. No physics runs: a raycast hits
+// only the collider that the host's finger is on (SetUnderFinger), when it is enabled, active and its layer in the mask.
 namespace UnityEngine
 {
 	public enum ObstacleAvoidanceType { HighQualityObstacleAvoidance = 4 }
@@ -56,9 +57,22 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+		public const int DefaultRaycastLayers = ~(1 << 2);
+		static Collider s_UnderFinger;
+
+		// The host's, not Unity's: the collider under the finger while a touch lasts (null: none).
+		public static void SetUnderFinger(Collider collider) { s_UnderFinger = collider; }
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) => Raycast(ray, out hitInfo, distance, DefaultRaycastLayers);
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
+		{
+			hitInfo = new RaycastHit();
+			Collider c = s_UnderFinger;
+			if (c == null || !c.enabled || !c.gameObject.activeInHierarchy || (layerMask & (1 << c.gameObject.layer)) == 0) return false;
+			hitInfo.collider = c; hitInfo.point = c.transform.position;
+			return true;
+		}
 		public static RaycastHit[] RaycastAll(Ray ray, float distance) => new RaycastHit[0];
 		public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
 	}
@@ -68,7 +82,10 @@ namespace UnityEngine
 		int m_Mask;
 		public int value { get => m_Mask; set => m_Mask = value; }
 		public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
-		static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		// The engine's built-in layers and the project's: "Avatar" the characters' colliders, "SceceObjectForCol"
+		// (19) the seat colliders of the waiting room.
+		static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Avatar",
+			"", "", "", "", "", "", "", "", "", "", "SceceObjectForCol" };
 		public static int NameToLayer(string layerName) => System.Array.IndexOf(s_Names, layerName);
 	}
 

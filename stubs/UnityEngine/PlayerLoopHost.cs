@@ -13,6 +13,10 @@ namespace UnityEngine
 		public static event Action<string, string, LogType> LogMessage;
 		internal static void OnLog(string condition, string stackTrace, LogType type) => LogMessage?.Invoke(condition, stackTrace, type);
 
+		// Field types that instantiating a prefab leaves null where the prefab doesn't set them (the host names the
+		// game's own kinds that no prefab holds); other unset object fields get blank children (Instantiate.cs).
+		public static Type[] UnfilledTypes = new Type[0];
+
 		// Queues an action to run at the start of the next frame (any thread may call it).
 		public static void Post(Action action) { lock (s_NextFrame) s_NextFrame.Enqueue(action); }
 

@@ -7,7 +7,7 @@
 //   .anim (AnimationClip), .shader (Shader), .asset/.fnt (TextAsset): placeholder files, their content unused
 //   but for PNG sizes.
 // Where nothing fits the asked type, it returns a blank placeholder of that type named after the path
-// (a GameObject if no type was asked). The same path and type give the same object until Reset.
+// (missing art); an untyped load of a path with no file gives null, as the engine does. The same path and type give the same object until Reset.
 //
 // Prefab file: one XML element tree.
 //   <GameObject name="Root" active="true" tag="Untagged" layer="5" position="0,0,0" rotation="0,0,0" scale="1,1,1">
@@ -59,8 +59,8 @@ namespace UnityEngine
 			lock (s_Cache)
 			{
 				if (s_Cache.TryGetValue(key, out Object o) && !o.m_Destroyed) return o;
-				o = LoadFile(path, type) ?? Placeholder(path, type);
-				s_Cache[key] = o;
+				o = LoadFile(path, type) ?? (type == typeof(Object) ? null : Placeholder(path, type));
+				if (o != null) s_Cache[key] = o;
 				return o;
 			}
 		}
@@ -212,7 +212,7 @@ namespace UnityEngine
 				{
 					Type type = Scene.FindType(ce.GetAttribute("type"));
 					if (type == null) { Debug.LogError("Prefab " + g.m_Name + ": no type " + ce.GetAttribute("type")); continue; }
-					Component c = type == typeof(Transform) ? g.transform : g.GetComponent(type) ?? Scene.AddComponent(g, type);
+					Component c = type == typeof(Transform) ? g.transform : Scene.AddComponent(g, type);
 					if (c is Behaviour b && ce.HasAttribute("enabled")) b.m_Enabled = bool.Parse(ce.GetAttribute("enabled"));
 					pending.Add(new KeyValuePair<Component, XmlElement>(c, ce));
 				}
@@ -291,7 +291,22 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		public static AssetBundle CreateFromFile(string path) => File.Exists(path) ? new AssetBundle { m_Name = Path.GetFileName(path) } : null;
-		public Object Load(string name) => Resources.Placeholder(name, typeof(Object));
+		// A bundle's object is a placeholder avatar part: a blank object with a child that holds a SkinnedMeshRenderer
+		// without bones.
+		public Object Load(string name)
+		{
+			GameObject part = (GameObject)Resources.Placeholder(name, typeof(Object));
+			Scene.s_BuildingAsset++;
+			try
+			{
+				GameObject skin = new GameObject(name);
+				skin.AddComponent<SkinnedMeshRenderer>();
+				skin.transform.m_Parent = part.transform;
+				part.transform.m_Children.Add(skin.transform);
+			}
+			finally { Scene.s_BuildingAsset--; }
+			return part;
+		}
 		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 }

@@ -208,6 +208,7 @@ namespace UnityEngine
 				foreach (Transform r in Roots.ToArray())
 					if (!r.m_GameObject.m_DontDestroy) DestroyNow(r.m_GameObject, false);
 				Application.s_LoadedLevelName = level;
+				BuildLevel(level);
 				if (op != null) op.m_Done = true;
 			}
 			List<KeyValuePair<Object, float>> due = s_DestroyQueue.FindAll(e => Time.Reached(e.Value));
@@ -221,6 +222,17 @@ namespace UnityEngine
 			s_PendingLevel = name ?? "";
 			s_PendingLevelOp = new AsyncOperation();
 			return s_PendingLevelOp;
+		}
+
+		// A level's placeholder, where one exists: Assets/Scenes/<level>.prefab in the prefab form, whose root's children
+		// (the objects the code finds in that level, no art) become the level's root objects.
+		static void BuildLevel(string level)
+		{
+			string file = System.IO.Path.Combine(Application.AssetsPath, "Scenes", level + ".prefab");
+			if (!System.IO.File.Exists(file)) return;
+			GameObject holder = (GameObject)Cloner.Clone(Prefab.Load(file));
+			foreach (Transform t in holder.transform.m_Children.ToArray()) t.SetParent(null, true);
+			DestroyNow(holder, false);
 		}
 
 		// ---- destruction ----
