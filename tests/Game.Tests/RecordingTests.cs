@@ -90,4 +90,57 @@ public class RecordingTests
 			Assert.Equal(take, new HttpClient().GetByteArrayAsync("http://127.0.0.1:47002/" + fileKey).Result);
 		}
 	}
+
+	// From the main page through the top fan's page and works tab to the song page of that player's first song.
+	static void OpenSongPage()
+	{
+		GameRun.ToMainPage();
+		Assert.True(PlayerHost.Tap("profile/button_Profile"));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("m_head_small_1") != null, 300));
+		Assert.True(PlayerHost.Tap("m_fansEL1"));
+		PlayerHost.Frames(1);
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("m_productionEL"), 300));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap(Rows + "0/DownloadEventListener"), 300));
+		Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_Lab_Comment") == "评论(2)", 300));
+		Assert.Equal(EStateType.CompositionInfo, CGameRoot.CurState);
+	}
+
+	[Fact]
+	public void ASongPageShowsTheSongsCountsAndLikeRankAndACommentRaisesTheCount()
+	{
+		using (new GameRun("songpage"))
+		{
+			OpenSongPage();
+			Assert.Equal("小星星", GameRun.Label("m_Lab_SongName"));
+			Assert.Equal("30", GameRun.Label("m_Lab_Hot"));
+			Assert.Equal("45", GameRun.Label("m_Lab_Listen"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_Lab_Num1") == "5", 100));
+			Assert.Equal("9", GameRun.Label("m_Lab_Num0"));
+
+			Assert.True(PlayerHost.Tap("m_EL_Btn_Comment"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("Item1/m_Lab_Visitor_Words") == "好听", 300));
+			Assert.Equal("谢谢", GameRun.Label("Item0/m_Lab_Owner_Words"));
+			Assert.True(PlayerHost.Type("m_Inp_Com_Input", "唱得真好"));
+			Assert.True(PlayerHost.Tap("m_EL_Com_Send"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_Lab_Comment") == "评论(3)", 300));
+			Assert.Equal("唱得真好", GameRun.Label("Item0/m_Lab_Visitor_Words"));
+			Assert.Equal("3楼", GameRun.Label("Item0/m_Lab_Visitor_Floor"));
+		}
+	}
+
+	[Fact]
+	public void AnEmptyCommentIsRefusedAndNotSent()
+	{
+		using (new GameRun("songpage"))
+		{
+			OpenSongPage();
+			Assert.True(PlayerHost.Tap("m_EL_Btn_Comment"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_HOMEPAGE_GET_SONG_COMMENT), 300));
+			Assert.True(PlayerHost.Tap("m_EL_Com_Send"));
+			Assert.Equal("发言内容不可为空", GameRun.Label("label_Content"));
+			PlayerHost.Frames(30);
+			Assert.False(PlayerHost.Server.Received(csprotoMacros.CS_REQ_HOMEPAGE_WRITE_SONG_COMMENT));
+			Assert.Equal("评论(2)", GameRun.Label("m_Lab_Comment"));
+		}
+	}
 }
