@@ -143,4 +143,26 @@ public class RecordingTests
 			Assert.Equal("评论(2)", GameRun.Label("m_Lab_Comment"));
 		}
 	}
+
+	[Fact]
+	public void SharingASongToAFriendGivesTheJavaSideItsTitleAndTheRepliedDataUrlAndCountsTheShare()
+	{
+		using (new GameRun("download"))
+		{
+			List<string> log = new List<string>();
+			Action<string, string, LogType> onLog = (text, stack, type) => log.Add(text);
+			PlayerLoopHost.LogMessage += onLog;
+			OpenMySongs("lblLikes");
+			Assert.True(PlayerHost.Tap(Rows + "0/ShareEventListener"));
+			Assert.Equal("小星星", GameRun.Label("label_Title"));
+			Assert.Equal("分享给好友", GameRun.Label("label_OK"));
+			Assert.True(PlayerHost.Tap("button_OK"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_SHARE_SONG), 300));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_MEDIA_DOWNLOAD_INFO));
+			string share = log.Find(line => line.StartsWith("ShareMusic "));
+			Assert.Contains(" title=小星星 ", share);
+			Assert.Contains(" dataUrl=http://127.0.0.1:47002/ftn/take9002.mp3?vkey=k1&sha=s1 ", share);
+			PlayerLoopHost.LogMessage -= onLog;
+		}
+	}
 }
