@@ -298,7 +298,7 @@ public class CGameRoot : MonoBehaviour
                     State(EStateType.RoomPaPaPlay, new Type[] { typeof(CTrackInfoSys), typeof(CPaPaNoteCamSys), typeof(CBrivoTixCore), typeof(CRoomBrivoTixSys) }),
                     State(EStateType.RoomPaPaSum, new Type[] { typeof(CActorSys), typeof(CSumActorSys), typeof(CRoomPaPaSum) }))),
             State(EStateType.Shop, new Type[] { typeof(CSceneLoadSys), typeof(CShopSys), typeof(CBagSys) }),
-            State(EStateType.PlayerInfo, new Type[] { typeof(CSceneLoadSys), typeof(CPlayerInfoSys), typeof(NewPersonalInfoSys) }),
+            State(EStateType.PlayerInfo, new Type[] { typeof(CSceneLoadSys), typeof(NewPersonalInfoSys), typeof(CPlayerInfoSys) }),
             State(EStateType.MainMail, new Type[] { typeof(LookMainMailSys) }),
             State(EStateType.EnterRealTimeParty, new Type[] { typeof(CPartyEnterSys) }),
             State(EStateType.RealTimeParty, new Type[] { typeof(CSceneLoadSys), typeof(CBehavSys), typeof(CPartyBSMSys), typeof(CPartyRoleSys), typeof(CPartyCamSys), typeof(CPartyInterSys), typeof(CPartyInterUISys) }),
