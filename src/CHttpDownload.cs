@@ -141,7 +141,7 @@ public class CHttpDownload
 
     protected int GetPort()
     {
-        return UseProxy ? mProxyPort : cDefaultPort;
+        return UseProxy ? mProxyPort : (mUri.IsDefaultPort ? cDefaultPort : mUri.Port);
     }
 
     bool CheckTerminate()

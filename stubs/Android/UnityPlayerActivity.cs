@@ -1,7 +1,8 @@
 // Stands in for the Java side of the Android bridge (com.unity3d.player.UnityPlayer and its activity):
 // sign-in answers the login call with the login result the native side would send, for the test account
 // that the host's setting names; billing answers every payment as not paid (no purchase goes through);
-// video ends at once; every other call answers as a device without that service (the bridge's defaults).
+// video ends at once; share prints what it was given and answers as shared (only the signed-in platform
+// counts as installed); every other call answers as a device without that service (the bridge's defaults).
 using UnityEngine;
 
 public class UnityPlayerActivity
@@ -9,6 +10,7 @@ public class UnityPlayerActivity
 	readonly string mGameObject;
 	readonly string mOpenId;
 	readonly string mToken;
+	int mPlatform;
 
 	public UnityPlayerActivity(string gameObject, string openId, string token)
 	{
@@ -25,6 +27,7 @@ public class UnityPlayerActivity
 
 	public void MsdkLogin(int platform)
 	{
+		mPlatform = platform;
 		AndroidJavaRegistry.UnitySendMessage(mGameObject, "OnLoginNotify", "Flag=0;OpenId=" + mOpenId + ";Token=" + mToken + ";Platform=" + platform);
 	}
 
@@ -36,6 +39,23 @@ public class UnityPlayerActivity
 	public void PlayVideo(string path)
 	{
 		AndroidJavaRegistry.UnitySendMessage(mGameObject, "OnFinishVideo", "");
+	}
+
+	public bool IsPlatformInstalled(int platform)
+	{
+		return platform == mPlatform;
+	}
+
+	public void SharePhoto(string file, int scene, string desc)
+	{
+		Debug.Log("SharePhoto file=" + file + " scene=" + scene + " desc=" + desc);
+		AndroidJavaRegistry.UnitySendMessage(mGameObject, "OnShareNotify", "0");
+	}
+
+	public void ShareMusic(int scene, string title, string url, string dataUrl, string desc, string imgUrl)
+	{
+		Debug.Log("ShareMusic scene=" + scene + " title=" + title + " url=" + url + " dataUrl=" + dataUrl + " desc=" + desc + " imgUrl=" + imgUrl);
+		AndroidJavaRegistry.UnitySendMessage(mGameObject, "OnShareNotify", "0");
 	}
 }
 

@@ -26,7 +26,7 @@ public class GameServer
 	static readonly Dictionary<int, string> sCommandNames = new Dictionary<int, string>();
 
 	readonly TcpListener mListener;
-	readonly string mReplyFolder;
+	protected readonly string mReplyFolder;
 	readonly List<TcpClient> mClients = new List<TcpClient>();
 	readonly List<int> mRequests = new List<int>();
 
@@ -85,7 +85,7 @@ public class GameServer
 		catch (ObjectDisposedException) { }
 	}
 
-	void Serve(TcpClient client)
+	protected virtual void Serve(TcpClient client)
 	{
 		try
 		{
@@ -115,7 +115,7 @@ public class GameServer
 		client.Close();
 	}
 
-	static bool ReadFully(NetworkStream stream, byte[] buffer, int count)
+	protected static bool ReadFully(NetworkStream stream, byte[] buffer, int count)
 	{
 		int got = 0;
 		while (got < count)

@@ -6,7 +6,8 @@
 //   wait N          N frames
 //   show            the active UI: each object with its label texts and sprite names
 //   quit
-// The server listens on 47001, the port the shipped config names. Settings: GAME_REPLIES (the server's reply
+// The server listens on 47001, the port the shipped config names; the media stand-in (uploads and downloads
+// that the server's replies point at) on 47002, serving the reply folder. Settings: GAME_REPLIES (the server's reply
 // folder), GAME_TEST_OPENID / GAME_TEST_TOKEN (the test account that the sign-in stand-in answers with).
 using System;
 using System.Collections.Generic;
@@ -20,8 +21,10 @@ public static class PlayerHost
 	public const string RootName = "GameRoot";
 	public const int FrameMilliseconds = 5;
 	public const int ServerPort = 47001;
+	public const int MediaPort = 47002;
 
 	public static GameServer Server;
+	public static MediaServer Media;
 
 	static string Setting(string name, string fallback)
 	{
@@ -33,6 +36,8 @@ public static class PlayerHost
 	{
 		Server = new GameServer(ServerPort, replyFolder);
 		Server.Start();
+		Media = new MediaServer(MediaPort, replyFolder);
+		Media.Start();
 		UnityPlayerActivity.Register(RootName, Setting("GAME_TEST_OPENID", "test-openid-1"), Setting("GAME_TEST_TOKEN", "test-token-1"));
 		new GameObject(RootName).AddComponent<CGameRoot>();
 	}
@@ -47,6 +52,7 @@ public static class PlayerHost
 		}
 		PlayerLoopHost.Reset();
 		Server.Stop();
+		Media.Stop();
 	}
 
 	public static void Frames(int count)
