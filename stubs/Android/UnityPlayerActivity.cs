@@ -2,7 +2,8 @@
 // sign-in answers the login call with the login result the native side would send, for the test account
 // that the host's setting names; billing answers every payment as not paid (no purchase goes through);
 // video ends at once; share prints what it was given and answers as shared (only the signed-in platform
-// counts as installed); every other call answers as a device without that service (the bridge's defaults).
+// counts as installed), a message to a game friend is printed; every other call answers as a device without
+// that service (the bridge's defaults).
 using UnityEngine;
 
 public class UnityPlayerActivity
@@ -56,6 +57,11 @@ public class UnityPlayerActivity
 	{
 		Debug.Log("ShareMusic scene=" + scene + " title=" + title + " url=" + url + " dataUrl=" + dataUrl + " desc=" + desc + " imgUrl=" + imgUrl);
 		AndroidJavaRegistry.UnitySendMessage(mGameObject, "OnShareNotify", "0");
+	}
+
+	public void SendToGameFriend(string openId, string desc, string gameTag, string img)
+	{
+		Debug.Log("SendToGameFriend openId=" + openId + " desc=" + desc + " gameTag=" + gameTag + " img=" + img);
 	}
 }
 
