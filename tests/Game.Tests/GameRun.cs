@@ -30,6 +30,13 @@ public sealed class GameRun : IDisposable
 		if (Directory.Exists(mDevice)) Directory.Delete(mDevice, true);
 	}
 
+	// From now on the server answers from runs/<name> too, e.g. a second answer to a request it answered before.
+	public void Replies(string name)
+	{
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "runs", name)))
+			File.Copy(file, Path.Combine(mDevice, "replies", Path.GetFileName(file)), true);
+	}
+
 	public static string Label(string path)
 	{
 		GameObject go = PlayerHost.FindActive(path);
