@@ -1,0 +1,146 @@
+using System.Collections.Generic;
+using csproto;
+using UnityEngine;
+using Xunit;
+
+// The social jobs from the main page: the social panel, the news feed, the leaderboards and the private
+// chat with its message box.
+public class SocialTests
+{
+	// Each active row under the list's table, as the texts of the given labels joined by spaces.
+	static List<string> Rows(string table, params string[] labels)
+	{
+		List<string> rows = new List<string>();
+		GameObject go = PlayerHost.FindActive(table);
+		if (go == null) return rows;
+		foreach (Transform row in go.transform)
+		{
+			if (!row.gameObject.activeSelf) continue;
+			List<string> texts = new List<string>();
+			foreach (string label in labels) texts.Add(row.Find(label).GetComponent<UILabel>().text);
+			rows.Add(string.Join(" ", texts));
+		}
+		return rows;
+	}
+
+	[Fact]
+	public void SocialPanelListsFriendsWithLevelsAndGivesALovePointToTheOneDue()
+	{
+		using (new GameRun("social"))
+		{
+			const string platform = "listContrller_PlatformFriend/scrollView/table";
+			List<string> logs = new List<string>();
+			PlayerLoopHost.LogMessage += (text, stack, type) => logs.Add(text);
+			GameRun.ToMainPage();
+			// The friend lists come with the login; their names are asked for once they are in.
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_GET_PLATFORM_INFO), 300));
+			Assert.True(PlayerHost.Tap("button_Social"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("toggle_PlatformFriend"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => Rows(platform, "label_Name", "label_Level").Contains("[FFFFFF]Bob[-] Lv 9"), 300));
+			Assert.Equal(new[] { "[FFFFFF]Amy[-] Lv 5", "[FFFFFF]Bob[-] Lv 9" }, Rows(platform, "label_Name", "label_Level"));
+			Assert.Equal("[FF9100]当前好友数量：[-]2个", GameRun.Label("label_Tips"));
+			Transform table = PlayerHost.FindActive(platform).transform;
+			Assert.False(table.GetChild(1).Find("button_LovePoint").GetComponent<UIButton>().isEnabled);
+
+			Assert.True(UICamera.Tap(table.GetChild(0).Find("button_LovePoint").gameObject));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "成功送出爱心", 100));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_GIVE_FRIEND_LOVEPOINT), 100));
+			Assert.False(table.GetChild(0).Find("button_LovePoint").GetComponent<UIButton>().isEnabled);
+			Assert.Equal("Icon_LovePoint_Disabled", table.GetChild(0).Find("button_LovePoint").GetComponent<UISprite>().spriteName);
+			Assert.True(PlayerHost.Tap("button_OK"));
+			Assert.True(PlayerHost.FramesUntil(() => logs.Exists(l => l.StartsWith("SendToGameFriend openId=amy-openid")), 300));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_GET_ACCOUNT_OPENID));
+
+			Assert.True(PlayerHost.Tap("toggle_GameFriend"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Tips") == "[FF9100]当前好友数量：[-]1个", 100));
+			Assert.True(PlayerHost.FramesUntil(() => Rows("listContrller_GameFriend/scrollView/table", "label_Name", "label_Level").Contains("[FFFFFF]Cat[-] Lv 3"), 300));
+		}
+	}
+
+	[Fact]
+	public void TheTickerOpensTheNewsFeedOfRecommendedPlayersWithASongNewestFirst()
+	{
+		using (new GameRun("news"))
+		{
+			const string recommended = "listContrller_Recommond/scrollView/table";
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "您的好友[D2AA03]Amy[-]发布了新歌[D2AA03]晴天[-]快去听一听！", 300));
+			Assert.True(PlayerHost.Tap("NoticeCLickEventListener"));
+			Assert.True(PlayerHost.FramesUntil(() => Rows(recommended, "label_Name").Contains("[FFFFFF]Dan[-]"), 300));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_GET_STRANGER_INFO));
+			Assert.Equal(new[] { "[FFFFFF]Eve[-] Lv 4 晴天", "[FFFFFF]Dan[-] Lv 11 小星星" }, Rows(recommended, "label_Name", "label_Level", "label_SongName"));
+		}
+	}
+
+	[Fact]
+	public void LeaderboardsShowRowsAndTheOwnRankPerTabAndGoBack()
+	{
+		using (GameRun run = new GameRun("rank"))
+		{
+			const string rows = "mRankListController/scrollView/table";
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.Tap("button_Rank"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("mRankListController/label_Rank") == "2", 300));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_SONG_SIMPLE_INFO_LIST));
+			Assert.True(PlayerHost.FramesUntil(() => Rows(rows, "label_Name").Contains("[FFFFFF]Eve[-]"), 300));
+			Assert.Equal(new[] { "[FFFFFF]Dan[-] 《小星星》", "[FFFFFF]Singer[-] 《晴天》", "[FFFFFF]Eve[-] 《小星星》" }, Rows(rows, "label_Name", "label_SongName"));
+			Assert.Equal("listBG_self", PlayerHost.FindActive(rows + "/Item1/imageButton_Background").GetComponent<UISprite>().spriteName);
+			Assert.Equal("300", GameRun.Label(rows + "/Item2/label_Score"));
+			Assert.Equal("600", GameRun.Label("mRankListController/label_Score"));
+
+			run.Replies("rank/wealth");
+			Assert.True(PlayerHost.Tap("toggle_Wealth"));
+			Assert.True(PlayerHost.FramesUntil(() => Rows(rows, "label_SongName").Count == 2, 300));
+			Assert.Equal(new[] { "[FFFFFF]Eve[-] 8000", "[FFFFFF]Dan[-] 3000" }, Rows(rows, "label_SongName", "label_Score"));
+			Assert.Equal("100名以外", GameRun.Label("mRankListController/label_Rank"));
+			Assert.Equal("100", GameRun.Label("mRankListController/label_Score"));
+			Assert.Equal("caifutitle", PlayerHost.FindActive("sprite_Title").GetComponent<UISprite>().spriteName);
+
+			Assert.True(PlayerHost.Tap("toggle_Pop"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_RankType") == "人气", 100));
+			Assert.NotNull(PlayerHost.FindActive("widget_PopSelect/toggle_PopMonth"));
+
+			Assert.True(PlayerHost.Tap("button_Back"));
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.MainPage, 300));
+		}
+	}
+
+	[Fact]
+	public void TheMessageBoxOpensTheChatWithAPushedLineAndALineSentShowsAsTheOwnRow()
+	{
+		using (new GameRun("chat"))
+		{
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.Tap("button_Notice"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("ChatMsgBox(Clone)/m_InfiniteList/Item0/m_PlayerName") == "[ffc600]Amy[-]", 300));
+			Assert.Equal("你好", GameRun.Label("ChatMsgBox(Clone)/m_InfiniteList/Item0/m_Words"));
+			Assert.True(PlayerHost.Tap("Item0"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_PlayerNameText") == "Amy", 100));
+			PlayerHost.Frames(1);
+			Assert.Equal("你好", GameRun.Label("Item0/m_OtherItemUI/m_MsgWords"));
+
+			Assert.True(PlayerHost.Type("m_SendMsgText", "hi there"));
+			Assert.True(PlayerHost.Tap("m_SendMsg"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_CLIENT_SEND_MSG), 100));
+			Assert.Equal("hi there", GameRun.Label("Item1/m_SelfItemUI/m_MsgWords"));
+			Assert.Equal("", GameRun.Label("m_SendMsgText"));
+		}
+	}
+
+	[Fact]
+	public void AnEmptyChatLineSendsNothing()
+	{
+		using (new GameRun("chat"))
+		{
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.Tap("button_Notice"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Item0"), 300));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("m_SendMsg") != null, 100));
+			Assert.True(PlayerHost.Tap("m_SendMsg"));
+			Assert.True(UICamera.Submit(PlayerHost.FindActive("m_SendMsgText")));
+			PlayerHost.Frames(30);
+			Assert.False(PlayerHost.Server.Received(csprotoMacros.CS_CLIENT_SEND_MSG));
+			Assert.Null(PlayerHost.FindActive("Item1"));
+		}
+	}
+}
