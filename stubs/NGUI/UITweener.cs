@@ -217,4 +217,10 @@ public class UIPlayTween : MonoBehaviour
 	{
 		if (--mActive == 0) EventDelegate.Execute(onFinished);
 	}
+
+	// NGUI's default trigger: a click on the object plays its tweens forward.
+	void OnClick()
+	{
+		if (enabled) Play(true);
+	}
 }
