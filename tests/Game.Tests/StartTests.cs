@@ -41,6 +41,8 @@ public class StartTests
 	{
 		using (new GameRun("new"))
 		{
+			int mainPageEntries = 0;
+			CGameRoot.OnPostStateChange += (newState, oldState) => { if (newState == EStateType.MainPage) mainPageEntries++; };
 			GameRun.ReachLoginScreen();
 			PlayerHost.Tap("button_LoginQQ");
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("m_FemaleEvtListener") != null, 600));
@@ -51,6 +53,26 @@ public class StartTests
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("token_Gold/label_Token") == "100", 600));
 			Assert.Equal(EStateType.MainPage, CGameRoot.CurState);
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_ACCOUNT_REGISTER));
+			PlayerHost.Frames(30);
+			Assert.Equal(1, mainPageEntries);
+		}
+	}
+
+	[Fact]
+	public void EscapeAsksBeforeQuittingAndYesEndsTheGameWithoutAnError()
+	{
+		using (new GameRun("existing"))
+		{
+			List<string> errors = new List<string>();
+			PlayerLoopHost.LogMessage += (condition, stackTrace, type) => { if (type == LogType.Error || type == LogType.Exception) errors.Add(condition); };
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.Key("Escape"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "是否要退出游戏", 30));
+			Assert.True(PlayerHost.Tap("button_OK"));
+			Assert.True(PlayerLoopHost.QuitRequested);
+			errors.Clear();
+			PlayerHost.Stop();
+			Assert.Empty(errors);
 		}
 	}
 
