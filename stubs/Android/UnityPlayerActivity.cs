@@ -3,7 +3,8 @@
 // that the host's setting names; billing prints what it is asked and answers every payment as not paid (no
 // purchase goes through); the installed version is the one the shipped root config names; video ends at
 // once; share prints what it was given and answers as shared (only the signed-in platform counts as
-// installed); every other call answers as a device without that service (the bridge's defaults).
+// installed), a message to a game friend is printed; every other call answers as a device without that
+// service (the bridge's defaults).
 using System.IO;
 using System.Xml;
 using UnityEngine;
@@ -167,6 +168,11 @@ public class UnityPlayerActivity
 	{
 		Debug.Log("ShareMusic scene=" + scene + " title=" + title + " url=" + url + " dataUrl=" + dataUrl + " desc=" + desc + " imgUrl=" + imgUrl);
 		AndroidJavaRegistry.UnitySendMessage(mGameObject, "OnShareNotify", "0");
+	}
+
+	public void SendToGameFriend(string openId, string desc, string gameTag, string img)
+	{
+		Debug.Log("SendToGameFriend openId=" + openId + " desc=" + desc + " gameTag=" + gameTag + " img=" + img);
 	}
 }
 
