@@ -47,6 +47,7 @@ public class UnityPlayerActivity
 
 	public int _OpenAudio(int channel, string path)
 	{
+		if (path.StartsWith("http://")) return OpenStream(path);
 		return System.IO.File.Exists(path) ? (int)System.Math.Round(AudioClip.LengthOf(System.IO.File.ReadAllBytes(path))) : 0;
 	}
 
@@ -121,8 +122,33 @@ public class UnityPlayerActivity
 		{
 			case 3002: return mPlayBegin >= 0f ? (int)((Time.realtimeSinceStartup - mPlayBegin) * 1000) : -1;
 			case 3005: return mSavePercent;
+			case 4001: return mStreamStatus;
+			case 4002: return mStreamLength;
 			default: return 0;
 		}
+	}
+
+	// An HTTP stream (a song on the media server) is fetched whole from its URL when opened; _Invoke answers
+	// its state (4001: 4 once fetched, -1 when the fetch failed) and its length in seconds (4002).
+	int mStreamStatus;
+	int mStreamLength;
+
+	int OpenStream(string url)
+	{
+		using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
+		{
+			try
+			{
+				mStreamLength = (int)System.Math.Round(AudioClip.LengthOf(client.GetByteArrayAsync(url).Result));
+				mStreamStatus = 4;
+			}
+			catch (System.AggregateException)
+			{
+				mStreamLength = 0;
+				mStreamStatus = -1;
+			}
+		}
+		return mStreamLength;
 	}
 
 	public void MsdkLogin(int platform)

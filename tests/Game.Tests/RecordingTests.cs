@@ -165,4 +165,27 @@ public class RecordingTests
 			PlayerLoopHost.LogMessage -= onLog;
 		}
 	}
+
+	[Fact]
+	public void PlayingASongStreamsItFromTheRepliedUrlAndTheEggAndFollowReachTheServer()
+	{
+		using (new GameRun("songpage"))
+		{
+			OpenSongPage();
+			Assert.True(PlayerHost.Tap("m_EL_Btn_Play"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("PlayBackUI(Clone)/lblSongName") == "小星星", 600));
+			Assert.Equal(EStateType.SoundPlayBack, CGameRoot.CurState);
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_MEDIA_DOWNLOAD_INFO));
+
+			Assert.True(PlayerHost.Tap("m_evtListenerEgg"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_CoolDownTimes") == "60min", 60));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_HOMEPAGE_DISLIKE_SONG));
+			Assert.True(PlayerHost.Tap("m_eventFollows"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_labelAttention") == "已是好友", 60));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER));
+
+			// The take on the media server is 3 s long: the playback ends with it and returns to the song page.
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.CompositionInfo, 200));
+		}
+	}
 }
