@@ -22,7 +22,6 @@ namespace UnityEngine
 		static readonly bool[] s_Mouse = new bool[3], s_MouseDown = new bool[3], s_MouseUp = new bool[3];
 		static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 		static Touch[] s_Touches = new Touch[0];
-		static bool s_TouchesFresh;
 		static Vector3 s_MousePosition;
 
 		internal static void Reset()
@@ -36,8 +35,7 @@ namespace UnityEngine
 		{
 			s_Down.Clear(); s_Up.Clear();
 			for (int i = 0; i < 3; i++) s_MouseDown[i] = s_MouseUp[i] = false;
-			if (!s_TouchesFresh) s_Touches = new Touch[0];
-			s_TouchesFresh = false;
+			s_Touches = new Touch[0];
 		}
 
 		public static void SetKey(KeyCode key, bool pressed)
@@ -52,7 +50,7 @@ namespace UnityEngine
 			s_Mouse[button] = pressed;
 		}
 		public static void SetMousePosition(Vector3 position) { s_MousePosition = position; }
-		public static void SetTouches(params Touch[] touches) { s_Touches = touches ?? new Touch[0]; s_TouchesFresh = true; }
+		public static void SetTouches(params Touch[] touches) { s_Touches = touches ?? new Touch[0]; }
 		public static void SetAxis(string axisName, float value) { s_Axes[axisName] = value; }
 
 		public static bool GetKey(KeyCode key) => s_Held.Contains(key);

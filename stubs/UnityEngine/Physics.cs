@@ -82,10 +82,10 @@ namespace UnityEngine
 		int m_Mask;
 		public int value { get => m_Mask; set => m_Mask = value; }
 		public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
-		// The engine's built-in layers and the project's: "Avatar" the characters' colliders, "SceceObjectForCol"
-		// (19) the seat colliders of the waiting room.
-		static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Avatar",
-			"", "", "", "", "", "", "", "", "", "", "SceceObjectForCol" };
+		// The engine's built-in layers and the project's that the code names: "Avatar" (11, CLayerDefine.cAvatarLayer)
+		// the characters, "SceceObjectForCol" (19) the seat colliders of the waiting room.
+		static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "", "", "",
+			"Avatar", "", "", "", "", "", "", "", "SceceObjectForCol" };
 		public static int NameToLayer(string layerName) => System.Array.IndexOf(s_Names, layerName);
 	}
 
