@@ -254,7 +254,7 @@ public class CRoomHallSys : CGameSystem
 	// 获取服务器列表后的回调
 	public void GetServerListHall(List<CTDirTreeSys.CDirNodeEntity> serverList)
 	{
-		for(int i = 0; i < serverList.Count; i++)
+		for(int i = 0; serverList != null && i < serverList.Count; i++)
 		{
 			// 创建一个节点
 			GameObject LineNodePrefab = (GameObject)Resources.Load(strLineNodePrefabPath, typeof(GameObject));
