@@ -575,11 +575,15 @@ public class CCamDataBinarySeachComparer : IComparer<CNoteCamData>
     }
 
     /// <summary>
-    /// x is always the null search key; the sign is reversed because mTime plays the role of the
-    /// item being searched for.
+    /// One side is the null search key; the sign is reversed because mTime plays the role of the
+    /// item being searched for. The runtime may hand the item as x, so the call is turned round.
     /// </summary>
     public int Compare(CNoteCamData x, CNoteCamData y)
     {
+        if (y == null)
+        {
+            return -Compare(y, x);
+        }
         if (y.Time > mTime)
         {
             return -1;
@@ -605,6 +609,10 @@ public class CNoteBinarySeachComparer : IComparer<CNoteBase>
 
     public int Compare(CNoteBase x, CNoteBase y)
     {
+        if (y == null)
+        {
+            return -Compare(y, x);
+        }
         if (y.VaildTimeEnd > mTime)
         {
             return -1;
@@ -633,6 +641,10 @@ public class CSectionBinarySeachComparer : IComparer<CSectionData>
     /// </summary>
     public int Compare(CSectionData x, CSectionData y)
     {
+        if (y == null)
+        {
+            return -Compare(y, x);
+        }
         if (y.EndTime > mTime)
         {
             return -1;
