@@ -222,4 +222,55 @@ public class RoomTests
 			Assert.Contains("[Singer]:", GameRun.Label("Item1/m_Words"));
 		}
 	}
+	static void StartMatch()
+	{
+		ToHall();
+		Assert.True(PlayerHost.Tap("m_EL_Btn_CreateRoom"));
+		Assert.True(PlayerHost.Tap("m_EL_CreateRoomConfirm"));
+		ToWaitingRoom();
+		Assert.True(PlayerHost.Tap("mButtonBegin"));
+	}
+
+	// The results rows after the end-score push, best first, then back to the waiting room.
+	static void ResultsThenBack(EStateType sum)
+	{
+		Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == sum && Active("MoveGameObject/1/label_Score"), 600));
+		Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_REPORT_ROOMGAME_END_SCORE));
+		Assert.Equal("900", GameRun.Label("MoveGameObject/0/label_Score"));
+		Assert.Equal("430", GameRun.Label("MoveGameObject/1/label_Score"));
+		Assert.Equal("Singer", GameRun.Label("MoveGameObject/1/label_Name"));
+		Assert.True(PlayerHost.Tap("MoveGameObject/1"));
+		Assert.Equal("2", GameRun.Label("DetailContainer/label_Miss"));
+		Assert.Equal("+12", GameRun.Label("DetailContainer/label_Exp"));
+		Assert.True(PlayerHost.Tap("button_Back"));
+		ToWaitingRoom();
+	}
+
+	[Fact]
+	public void APaPaMatchLoadsPlaysATouchedNoteAndShowsEachPlayersResult()
+	{
+		using (new GameRun("room-papa"))
+		{
+			StartMatch();
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.RoomPaPaPlay, 600));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_REPORT_GAMELOAD_FINISH));
+			CBrivoTixCore core = CGameRoot.GetGameSystem<CBrivoTixCore>();
+			Assert.True(PlayerHost.FramesUntil(() => core.CurNoteTime >= 1.96f, 300));
+			Vector3 note = CGameRoot.GetGameSystem<CPaPaNoteCamSys>().NoteCamera.WorldToScreenPoint(new Vector3(400, 320, 0));
+			PlayerHost.Touch(note.x, note.y, 0);
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("RoomGamingRankUIList/0/ScoreLabel") == "430", 30));
+			ResultsThenBack(EStateType.RoomPaPaSum);
+		}
+	}
+
+	[Fact]
+	public void ARhythmMatchEndsInTheRoomRhythmResults()
+	{
+		using (new GameRun("room-rhythm"))
+		{
+			StartMatch();
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.RoomRhythmPlay, 600));
+			ResultsThenBack(EStateType.RoomRhythmSummarize);
+		}
+	}
 }
