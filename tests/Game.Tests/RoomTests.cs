@@ -151,6 +151,9 @@ public class RoomTests
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_INVITE_PLAYER_JOINROOM), 100));
 			Assert.True(PlayerHost.Tap("button_Sure"));
 			Assert.True(PlayerHost.Tap("mSpriteCloseEventListener"));
+			Assert.True(PlayerHost.Tap("P3/Seat/Ring/Collider"));
+			Assert.True(PlayerHost.FramesUntil(() => Active("P3/mHideStopEffect") && !Active("P3/mShowEffect"), 100));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_NEW_LOCK_POSITION));
 
 			Assert.True(PlayerHost.Tap("mButtonBegin"));
 			Assert.False(PlayerHost.FindActive("mButtonBegin").GetComponent<UIButton>().isEnabled);
@@ -271,6 +274,43 @@ public class RoomTests
 			StartMatch();
 			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.RoomRhythmPlay, 600));
 			ResultsThenBack(EStateType.RoomRhythmSummarize);
+		}
+	}
+	[Fact(Skip = "Waits on the engine stand-in: LayerMask \"Avatar\" is 8 (CLayerDefine.cUILayer) where the avatars are on 11 (CLayerDefine.cAvatarLayer, CAvatar.SetLayout(11)), and a touch's Ended phase lingers one frame more, which hides the popup again")]
+	public void ARoommatesPopupFollowsShowsThePersonalPageKicksAndHandsOverTheRoom()
+	{
+		using (new GameRun("room-mate"))
+		{
+			ToHall();
+			Assert.True(PlayerHost.Tap("m_EL_Btn_CreateRoom"));
+			Assert.True(PlayerHost.Tap("m_EL_CreateRoomConfirm"));
+			ToWaitingRoom();
+			Assert.True(PlayerHost.Tap("P2/8003/8003/Collider"));
+			Assert.True(PlayerHost.FramesUntil(() => Active("PlayerUIInfo(Clone)/mListenSee"), 30));
+			Assert.Equal("加好友", GameRun.Label("mCareLabel"));
+			Assert.True(PlayerHost.Tap("mListenSee"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("MessageBox(Clone)/label_Content") == "成功将Bob加为好友！", 100));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER));
+			Assert.Equal("已是好友", GameRun.Label("mCareLabel"));
+			Assert.True(PlayerHost.Tap("button_Sure"));
+
+			Assert.True(PlayerHost.Tap("mListenFrined"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("PersonalInfo(Clone)/m_fansLabel") == "15", 100));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_HOME_PAGE));
+			Assert.Contains("Bob", GameRun.Label("PersonalInfo(Clone)/m_nameLabel"));
+			Assert.True(PlayerHost.Tap("m_Return"));
+			Assert.True(PlayerHost.FramesUntil(() => !Active("PersonalInfo(Clone)"), 30));
+
+			Assert.True(PlayerHost.Tap("P3/8004/8004/Collider"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("mListenBlack"), 30));
+			Assert.True(PlayerHost.FramesUntil(() => !Active("P3/8004"), 100));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_NEW_KICK_HOME));
+
+			Assert.True(PlayerHost.Tap("P2/8003/8003/Collider"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("mListenTick"), 30));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("MessageBox(Clone)/label_Content") == "移交房主成功！", 100));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_NEW_CHG_ROOMOWNER));
+			Assert.True(Active("mButtonReady") && !Active("mButtonBegin"));
 		}
 	}
 }
