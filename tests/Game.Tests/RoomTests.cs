@@ -18,6 +18,15 @@ public class RoomTests
 		Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.RoomWaitingSys && PlayerHost.FindActive("mLabelRoomName") != null, 600));
 	}
 
+	// From the start to a room of one's own, made in the hall with the name it offers.
+	static void ToOwnRoom()
+	{
+		ToHall();
+		Assert.True(PlayerHost.Tap("m_EL_Btn_CreateRoom"));
+		Assert.True(PlayerHost.Tap("m_EL_CreateRoomConfirm"));
+		ToWaitingRoom();
+	}
+
 	// The texts of the active labels of that name, in the order of the scene.
 	static List<string> Labels(string name)
 	{
@@ -172,10 +181,7 @@ public class RoomTests
 	{
 		using (new GameRun("room-song"))
 		{
-			ToHall();
-			Assert.True(PlayerHost.Tap("m_EL_Btn_CreateRoom"));
-			Assert.True(PlayerHost.Tap("m_EL_CreateRoomConfirm"));
-			ToWaitingRoom();
+			ToOwnRoom();
 			Assert.True(PlayerHost.Tap("mButtonChange"));
 			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.RoomSelectSong && Active("m_okUIEL"), 300));
 			Assert.Equal(new[] { "随机", "stage_01", "stage_08" }, Labels("m_sceneName").GetRange(0, 3));
@@ -227,10 +233,7 @@ public class RoomTests
 	}
 	static void StartMatch()
 	{
-		ToHall();
-		Assert.True(PlayerHost.Tap("m_EL_Btn_CreateRoom"));
-		Assert.True(PlayerHost.Tap("m_EL_CreateRoomConfirm"));
-		ToWaitingRoom();
+		ToOwnRoom();
 		Assert.True(PlayerHost.Tap("mButtonBegin"));
 	}
 
@@ -281,10 +284,7 @@ public class RoomTests
 	{
 		using (new GameRun("room-mate"))
 		{
-			ToHall();
-			Assert.True(PlayerHost.Tap("m_EL_Btn_CreateRoom"));
-			Assert.True(PlayerHost.Tap("m_EL_CreateRoomConfirm"));
-			ToWaitingRoom();
+			ToOwnRoom();
 			Assert.True(PlayerHost.Tap("P2/8003/8003/Collider"));
 			Assert.True(PlayerHost.FramesUntil(() => Active("PlayerUIInfo(Clone)/mListenSee"), 30));
 			Assert.Equal("加好友", GameRun.Label("mCareLabel"));
