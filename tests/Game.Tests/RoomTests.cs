@@ -279,7 +279,8 @@ public class RoomTests
 			ResultsThenBack(EStateType.RoomRhythmSummarize);
 		}
 	}
-	[Fact(Skip = "Waits on the engine stand-in: LayerMask \"Avatar\" is 8 (CLayerDefine.cUILayer) where the avatars are on 11 (CLayerDefine.cAvatarLayer, CAvatar.SetLayout(11)), and a touch's Ended phase lingers one frame more, which hides the popup again")]
+
+	[Fact]
 	public void ARoommatesPopupFollowsShowsThePersonalPageKicksAndHandsOverTheRoom()
 	{
 		using (new GameRun("room-mate"))
