@@ -190,10 +190,16 @@ public static class CUtility
     }
 
     /// <summary>
-    /// Shows the level-up screen and ends when the player has closed it.
+    /// After a level-up, shows the level-up screen and ends when the player has closed it.
     /// </summary>
     public static IEnumerator ShowLevelUpCo()
     {
+        PlayerSys playerSys = CGameRoot.GetGameSystem<PlayerSys>();
+        if (!playerSys.self.bLevelUp)
+        {
+            yield break;
+        }
+        playerSys.self.bLevelUp = false;
         CGameSystem.EventMgr.TriggerEvent(new CSystemEvent(ESysEvent.EnterLevelUp));
         GameObject prefab = Resources.Load(cLevelUpPrefabPath) as GameObject;
         GameObject levelUpObj = GameObject.Instantiate(prefab) as GameObject;
