@@ -466,8 +466,7 @@ public class CMainPageSys : CGameSystem
     public void NetRequest_LoginAward(int type)
     {
         // When a 14-day claim arrives after the flag has been cleared, it is treated as a repeated
-        // click and nothing is sent. The flag is cleared once the popup is queued and again on a
-        // successful claim.
+        // click and nothing is sent. The flag is cleared on a successful claim.
         if (type == (int)csprotoMacros.CS_LOGIN_AWARD_TYPE_FORTEEN && !m_bShowLoginBonus14Day)	// 14天登录是否已经显示
         {
             Debug.Log("NetRequest_LoginAward.CS_LOGIN_AWARD_TYPE_FORTEEN 重复点击");
@@ -864,7 +863,8 @@ public class CMainPageSys : CGameSystem
     /// Popups are queued in this order and shown one after another by PopupMenuListSys: the main
     /// page guide, notices, the room hall guide, the charm guide, the 14-day bonus, the game award,
     /// the 7-day bonus, and the popularity tip. Each one-shot flag is cleared as its popup is
-    /// queued, so re-entering the page does not queue it again.
+    /// queued, so re-entering the page does not queue it again; the 14-day flag stays until its
+    /// claim succeeds.
     /// </summary>
     void InitShowPopup()
     {
@@ -908,7 +908,6 @@ public class CMainPageSys : CGameSystem
                 PopupMenuListSys.PopupMenuListItem item = new PopupMenuListSys.PopupMenuListItem();
                 item.m_show = ShowLoginBonus14Day;
                 popup.m_popupMenuList.Add(item);
-                m_bShowLoginBonus14Day = false;
             }
             GameAwardSys g = CGameRoot.GetGameSystem<GameAwardSys>();
             // m_bGameReward limits the game award popup to one queue per login session. It is
