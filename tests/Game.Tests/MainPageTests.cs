@@ -48,6 +48,10 @@ public class MainPageTests
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_DRAW_TASK_AWARD));
 			Assert.Equal("金币", GameRun.Label("m_awardOneGO/Award1/m_awardName"));
 			Assert.True(PlayerHost.FramesUntil(() => Rows() == 1, 100));
+
+			Assert.True(PlayerHost.Tap("m_awardOneGO"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("Task2(Clone)") == null, 100));
+			Assert.Null(PlayerHost.FindActive("LevelUpUI(Clone)"));
 		}
 	}
 
@@ -87,6 +91,44 @@ public class MainPageTests
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("mButtonSum"), 100));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "error:150004", 100));
 			Assert.Null(PlayerHost.FindActive("m_awardShowPanel"));
+		}
+	}
+
+	[Fact]
+	public void GuidesListedAtLoginShowOneAtATimeAndTheReplyToATapClosesOne()
+	{
+		using (new GameRun("guides"))
+		{
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("MainPage_GuiderUICtrl(Clone)/m_panelFinish") != null, 100));
+			PlayerHost.Frames(5);
+			Assert.Null(PlayerHost.FindActive("Charm_GuiderUICtrl(Clone)"));
+
+			Assert.True(PlayerHost.Tap("m_panelFinish"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("MainPage_GuiderUICtrl(Clone)") == null, 100));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_NEWBIE_TEACH_CHOOSE));
+			Assert.False(CGameRoot.GetGameSystem<GuiderSys>().m_bIsEnable[(int)EGuiderType.EMainPageGuider]);
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("Charm_GuiderUICtrl(Clone)/m_dialogPanel1") != null, 100));
+		}
+	}
+
+	[Fact]
+	public void APushedActivityRewardOpensItsBoxListsTheRewardsAndCloses()
+	{
+		using (new GameRun("award"))
+		{
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("GameAwardUIPrefab(Clone)/m_title") == "开服庆典", 100));
+			Assert.Null(PlayerHost.FindActive("m_scrollView"));
+
+			Assert.True(PlayerHost.Tap("GameAwardUIPrefab(Clone)"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("m_scrollView") != null, 200));
+			GameObject table = PlayerHost.FindActive("m_scrollView/table");
+			Assert.Equal(new[] { "X300", "X20" }, System.Array.ConvertAll(table.GetComponentsInChildren<AwardItemCtrl>(), a => a.m_count.text));
+			Assert.Equal(new[] { "金币", "钻石" }, System.Array.ConvertAll(table.GetComponentsInChildren<AwardItemCtrl>(), a => a.m_awardName.text));
+
+			Assert.True(PlayerHost.Tap("GameAwardUIPrefab(Clone)"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("GameAwardUIPrefab(Clone)") == null, 100));
 		}
 	}
 
