@@ -142,7 +142,7 @@ public class MainPageTests
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_platformInfoLabelTxt") == "已登录手Q", 100));
 			Assert.Equal(EStateType.GameSetting, CGameRoot.CurState);
 			Assert.Equal("QQ", PlayerHost.FindActive("m_QQorWeixinIcon").GetComponent<UISprite>().spriteName);
-			Assert.StartsWith("版本号：", GameRun.Label("m_labelVersion"));
+			Assert.Equal("版本号：1.0.0", GameRun.Label("m_labelVersion"));
 			SettingSys settings = CGameRoot.GetGameSystem<SettingSys>();
 
 			Assert.True(PlayerHost.Tap("m_LowClick"));
