@@ -135,7 +135,7 @@ public class NobleSys : CGameSystem, IDargCallback
 
         switch (attrType)
         {
-            case (ushort)csproto.csprotoMacros.CS_ATTR_TYPE_DIAMOND:
+            case (ushort)csproto.csprotoMacros.CS_ATTR_TYPE_TOTAL_CHARGE_DIAMOND:
                 {
                     m_nRechargeDiamond = notifyAttrValue.iAttrValue;
 
