@@ -205,7 +205,7 @@ public class NobleSys : CGameSystem, IDargCallback
         m_MainUICtrl.m_Lab_Text1.text = (m_nRechargeDiamond > 0) ? "再充" : "充值";
         // The record for the current level holds the charge needed to reach the next level, so
         // level N reads row N and the bar shows progress toward N+1.
-        if (m_nVipLevel <= tabResVipPrivilege.Count)
+        if (m_nVipLevel < tabResVipPrivilege.Count)
         {
             ResData curRecord = tabResVipPrivilege.GetRecord(m_nVipLevel);
             // A zero or negative remainder means the recharge total already meets the next

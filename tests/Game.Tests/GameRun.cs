@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +16,8 @@ public sealed class GameRun : IDisposable
 	public GameRun(string replies)
 	{
 		PlayerLoopHost.Reset();
+		// A new process starts with the Android bridge not yet set up (PlatformAndroidFunction keeps that in a static).
+		typeof(PlatformAndroidFunction).GetField("bInit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(mDevice, "device"));
 		string folder = Path.Combine(mDevice, "replies");
 		Directory.CreateDirectory(folder);
