@@ -194,8 +194,9 @@ public class MoneyMailTests
 	[Fact]
 	public void MailOverTheLovePointCapAsksNothingAndARefusedClaimKeepsTheRow()
 	{
-		using (new GameRun("mail-refused"))
+		using (GameRun run = new GameRun("mail"))
 		{
+			run.Replies("mail-refused");
 			GameRun.ToMainPage();
 			Assert.True(PlayerHost.Tap("button_Mail"));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("5_4"), 60));
