@@ -80,6 +80,7 @@ public class GameServer
 			while (true)
 			{
 				TcpClient client = mListener.AcceptTcpClient();
+				client.NoDelay = true;
 				lock (mClients) mClients.Add(client);
 				new Thread(() => Serve(client)) { IsBackground = true }.Start();
 			}
