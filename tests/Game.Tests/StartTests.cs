@@ -88,4 +88,22 @@ public class StartTests
 			Assert.NotNull(PlayerHost.FindActive("button_LoginQQ"));
 		}
 	}
+
+	[Fact]
+	public void AClaimAfterTheConnectionDroppedAsksToReconnectThenLogsInAgainAndGoesThrough()
+	{
+		using (GameRun run = new GameRun("tasks"))
+		{
+			run.Replies("drop");
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_Task"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("mButtonSum"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "无法连接到服务器，是否尝试重新连接？", 600));
+			Assert.False(PlayerHost.Server.Received(csprotoMacros.CS_REQ_DRAW_TASK_AWARD));
+			Assert.True(PlayerHost.Tap("button_OK"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_awardOneGO/Award1/m_count") == "X200", 300));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_DRAW_TASK_AWARD));
+			Assert.True(CGameSystem.NetSys.IsConnected());
+		}
+	}
 }
