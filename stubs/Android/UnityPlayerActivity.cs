@@ -87,11 +87,20 @@ public class UnityPlayerActivity
 	public void _BeginRecord()
 	{
 		mRecordBegin = Time.realtimeSinceStartup;
+		WriteTake();
 	}
 
 	public void _StopRecord()
 	{
 		if (mRecordBegin < 0f || mRecordPath == null) return;
+		WriteTake();
+		mRecordBegin = -1f;
+	}
+
+	// The take so far: the recorder's file exists from the start of a recording and grows with it.
+	void WriteTake()
+	{
+		if (mRecordPath == null) return;
 		// MPEG-1 layer III frames, 32 kbit/s mono 44.1 kHz (104 bytes, 1152 samples each), all-zero data: silence.
 		int frames = System.Math.Max(1, (int)((Time.realtimeSinceStartup - mRecordBegin) * 44100 / 1152));
 		byte[] take = new byte[frames * 104];
@@ -101,7 +110,6 @@ public class UnityPlayerActivity
 		}
 		System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(mRecordPath));
 		System.IO.File.WriteAllBytes(mRecordPath, take);
-		mRecordBegin = -1f;
 	}
 
 	public int _GetPitch()
@@ -112,6 +120,7 @@ public class UnityPlayerActivity
 	public void _SaveRecord(string file)
 	{
 		mSavePercent = 0;
+		if (mRecordBegin >= 0f) WriteTake();
 		System.IO.File.Copy(mRecordPath, file, true);
 		mSavePercent = 100;
 	}
