@@ -1,0 +1,113 @@
+using System.Linq;
+using csproto;
+using UnityEngine;
+using Xunit;
+
+public class SongTests
+{
+	static void ToSongLibrary()
+	{
+		GameRun.ToMainPage();
+		Assert.True(PlayerHost.Tap("button_SingMode"));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("AlbumItem3(Clone)/album1") != null, 300));
+	}
+
+	// The detail of song 1 from its album, once the world rank reply (own place 2) has come.
+	static void ToSongDetail()
+	{
+		ToSongLibrary();
+		PlayerHost.Tap("AlbumItem1(Clone)/album0");
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Song Item - xiaoxingxing/item/button_Item"), 100));
+		Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_WorldRank") == "2", 300));
+	}
+
+	static string[] Rows(string list)
+	{
+		GameObject table = PlayerHost.FindActive(list + "/scrollView/table");
+		return table.GetComponentsInChildren<SongItemController>().Select(c => c.label_SongName.text).ToArray();
+	}
+
+	[Fact]
+	public void TheLibraryShowsAlbumsArtistsAndFindsSongsByNameOrArtist()
+	{
+		using (new GameRun("existing"))
+		{
+			ToSongLibrary();
+			Assert.Equal(EStateType.SelectSong, CGameRoot.CurState);
+			Assert.Equal("测试歌手", GameRun.Label("Artist Item - ceshigeshou/label_Name"));
+			Assert.Equal("示例乐队", GameRun.Label("Artist Item - shiliyuedui/label_Name"));
+			Assert.True(PlayerHost.Tap("AlbumItem1(Clone)/album0"));
+			Assert.True(PlayerHost.FramesUntil(() => Rows("searchSongListController").Length == 2, 100));
+			Assert.Equal("新歌推荐", GameRun.Label("label_Title"));
+			Assert.Equal(new[] { "小星星", "晴天" }, Rows("searchSongListController"));
+			Assert.True(PlayerHost.Type("input_Keyword", "晴"));
+			Assert.True(PlayerHost.FramesUntil(() => Rows("searchSongListController").SequenceEqual(new[] { "晴天" }), 100));
+			Assert.True(PlayerHost.Type("input_Keyword", "乐队"));
+			Assert.True(PlayerHost.FramesUntil(() => Rows("searchSongListController").SequenceEqual(new[] { "晴天", "拍拍练习" }), 100));
+		}
+	}
+
+	[Fact]
+	public void ASearchWithNoMatchShowsNoRows()
+	{
+		using (new GameRun("existing"))
+		{
+			ToSongLibrary();
+			Assert.True(PlayerHost.Type("input_Keyword", "小星"));
+			Assert.True(PlayerHost.FramesUntil(() => Rows("searchSongListController").Length == 1, 100));
+			Assert.True(PlayerHost.Type("input_Keyword", "无此歌"));
+			PlayerHost.Frames(10);
+			Assert.Empty(Rows("searchSongListController"));
+		}
+	}
+
+	[Fact]
+	public void ASongsDetailShowsItsLengthCountsBestScoreAndWorldRank()
+	{
+		using (new GameRun("songdetail"))
+		{
+			ToSongDetail();
+			Assert.Equal(EStateType.SongDetail, CGameRoot.CurState);
+			Assert.Equal("小星星", GameRun.Label("SongDetail(Clone)/label_SongName"));
+			Assert.Equal("测试歌手", GameRun.Label("SongDetail(Clone)/label_Artist"));
+			Assert.Equal("3'00", GameRun.Label("label_Duration"));
+			Assert.Equal("42次", GameRun.Label("label_Time"));
+			Assert.Equal("SS", PlayerHost.FindActive("sprite_Evaluation").GetComponent<UISprite>().spriteName);
+			Assert.NotNull(GameRun.Label("label_Score"));
+			PlayerItemController first = PlayerHost.FindActive("grid_Rank").GetComponentInChildren<PlayerItemController>();
+			Assert.Equal("9900", first.label_Score.text);
+			Assert.Equal("Gold", first.sprite_Rank.spriteName);
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_GET_SONG_HIGH_SCORE));
+		}
+	}
+
+	static SongRankItemController[] RankRows(string list)
+	{
+		GameObject table = PlayerHost.FindActive(list + "/scrollView/table");
+		return table == null ? new SongRankItemController[0] : table.GetComponentsInChildren<SongRankItemController>();
+	}
+
+	[Fact]
+	public void TheSongRankListsWorldRowsInOrderWithTheOwnRowMarkedAndFriendsByScore()
+	{
+		using (new GameRun("songrank"))
+		{
+			ToSongDetail();
+			Assert.True(PlayerHost.Tap("button_More"));
+			Assert.True(PlayerHost.FramesUntil(() => RankRows("listController_World").Length == 3, 300));
+			Assert.Equal(EStateType.SongRank, CGameRoot.CurState);
+			SongRankItemController[] world = RankRows("listController_World");
+			Assert.Equal(new[] { "9900", "8650", "5000" }, world.Select(r => r.label_Score.text));
+			Assert.Equal(new[] { "listBG_normal", "listBG_self", "listBG_normal" }, world.Select(r => r.button_Background.normalSprite));
+			Assert.Equal("2", GameRun.Label("SongRank(Clone)/label_Rank"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("RankAvatar").transform.childCount > 0, 300));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_GET_WEAR_INFO));
+			Assert.True(PlayerHost.Tap("toggle_Friend"));
+			Assert.True(PlayerHost.FramesUntil(() => RankRows("listController_Friend").Length == 3, 300));
+			SongRankItemController[] friends = RankRows("listController_Friend");
+			Assert.Equal(new ulong[] { 7001, 9004, 9003 }, friends.Select(r => r.id));
+			Assert.Equal(new[] { "8650", "500", "300" }, friends.Select(r => r.label_Score.text));
+			Assert.Equal("listBG_self", friends[0].button_Background.normalSprite);
+		}
+	}
+}
