@@ -12,13 +12,13 @@ public class SongTests
 		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("AlbumItem3(Clone)/album1") != null, 300));
 	}
 
-	// The detail of song 1 from its album, once the world rank reply (own place 2) has come.
+	// The detail of song 1 (3 minutes) from its album, once it is filled in and its buttons bound.
 	static void ToSongDetail()
 	{
 		ToSongLibrary();
 		PlayerHost.Tap("AlbumItem1(Clone)/album0");
 		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Song Item - xiaoxingxing/item/button_Item"), 100));
-		Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_WorldRank") == "2", 300));
+		Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Duration") == "3'00", 300));
 	}
 
 	static string[] Rows(string list)
@@ -67,10 +67,10 @@ public class SongTests
 		using (new GameRun("songdetail"))
 		{
 			ToSongDetail();
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_WorldRank") == "2", 300));
 			Assert.Equal(EStateType.SongDetail, CGameRoot.CurState);
 			Assert.Equal("小星星", GameRun.Label("SongDetail(Clone)/label_SongName"));
 			Assert.Equal("测试歌手", GameRun.Label("SongDetail(Clone)/label_Artist"));
-			Assert.Equal("3'00", GameRun.Label("label_Duration"));
 			Assert.Equal("42次", GameRun.Label("label_Time"));
 			Assert.Equal("SS", PlayerHost.FindActive("sprite_Evaluation").GetComponent<UISprite>().spriteName);
 			Assert.NotNull(GameRun.Label("label_Score"));
@@ -93,6 +93,7 @@ public class SongTests
 		using (new GameRun("songrank"))
 		{
 			ToSongDetail();
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_WorldRank") == "2", 300));
 			Assert.True(PlayerHost.Tap("button_More"));
 			Assert.True(PlayerHost.FramesUntil(() => RankRows("listController_World").Length == 3, 300));
 			Assert.Equal(EStateType.SongRank, CGameRoot.CurState);
@@ -108,6 +109,36 @@ public class SongTests
 			Assert.Equal(new ulong[] { 7001, 9004, 9003 }, friends.Select(r => r.id));
 			Assert.Equal(new[] { "8650", "500", "300" }, friends.Select(r => r.label_Score.text));
 			Assert.Equal("listBG_self", friends[0].button_Background.normalSprite);
+		}
+	}
+
+	[Fact]
+	public void PartnersComeByCharmWithTheirHireCostAndTooLittleGoldShowsTheShortfall()
+	{
+		using (new GameRun("partners"))
+		{
+			ToSongDetail();
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Time") == "42次", 300));
+			Assert.True(PlayerHost.Tap("button_Start"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("m_UIGird") != null && PlayerHost.FindActive("m_UIGird").transform.childCount == 3, 300));
+			Assert.Equal(EStateType.SelectFriends, CGameRoot.CurState);
+			SelectFriendsItemCtrl[] items = PlayerHost.FindActive("m_UIGird").GetComponentsInChildren<SelectFriendsItemCtrl>();
+			Assert.Equal(new ulong[] { 9102, 9103, 9101 }, items.Select(i => i.mUid));
+			Assert.Equal(new[] { "1363", "308", "103" }, items.Select(i => i.mLabelMoney.text));
+			Assert.True(PlayerHost.FramesUntil(() => items[1].mCharacter != null, 100));
+			Assert.True(PlayerHost.Tap(items[0].gameObject.name));
+			Assert.True(PlayerHost.Tap("button_BeginGame"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "你的金币不足，还差586个金币，是否购买", 100));
+			Assert.False(PlayerHost.Server.Received(csprotoMacros.CS_REQ_START_VOICE_STAGE));
+			Assert.True(PlayerHost.Tap("button_Cancel"));
+			Assert.True(PlayerHost.Tap("m_SpritebtnFriend1"));
+			Assert.Equal(new[] { false, false, false }, items.Select(i => i.mSpriteSelect.gameObject.activeSelf));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("button_Cancel") == null, 100));
+			UICamera.Tap(items[2].gameObject);
+			Assert.Equal(new ulong[] { 9101 }, CGameRoot.GetGameSystem<CSelectFriendsSys>().GetCurSelectFriends());
+			Assert.True(PlayerHost.Tap("button_BeginGame"));
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.SoundLoading, 300));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_START_VOICE_STAGE));
 		}
 	}
 }
