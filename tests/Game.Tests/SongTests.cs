@@ -141,4 +141,31 @@ public class SongTests
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_START_VOICE_STAGE));
 		}
 	}
+
+	[Fact]
+	public void SingingASongRunsItsLyricsWithTheSongTimeJudgesAndShowsTheSummary()
+	{
+		using (new GameRun("sing"))
+		{
+			ToSongDetail();
+			Assert.True(PlayerHost.Tap("button_Start"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_BeginGame"), 300));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "戴上耳机可以获得更好的演唱效果哦，但不同设备声音反馈可能有区别哦！", 600));
+			Assert.True(PlayerHost.Tap("button_OK"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_SongInfo") == "小星星", 600));
+			Assert.True(PlayerHost.Tap("Sprite_Lyric"));
+			Assert.Equal("● ● ● ● 一闪一闪亮晶晶", GameRun.Label("curLyricL/Label_curLyric"));
+			Assert.Equal("满天都是小星星", GameRun.Label("nextLyricL/Label_curLyric"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("curLyricL/Label_curLyric") == "", 300));
+			Assert.Equal(EStateType.SoundPlay, CGameRoot.CurState);
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("Summarize(Clone)/Label_Score") == ArtFontTrans.GetStringFormNum(EArtFontType.SumScore, 700), 900));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_FINISH_VOICE_STAGE));
+			Assert.Equal("2", GameRun.Label("Label_Miss"));
+			Assert.Equal("0", GameRun.Label("Label_Amazing"));
+			Assert.Equal("640", GameRun.Label("Label_SkillScore"));
+			Assert.True(PlayerHost.FindActive("Sprite_Eval_Detail_A").GetComponent<UISprite>().enabled);
+			Assert.Equal("+35", GameRun.Label("Label_AddGold"));
+			Assert.Equal("+12", GameRun.Label("Label_AddExp"));
+		}
+	}
 }
