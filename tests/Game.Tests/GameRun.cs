@@ -5,16 +5,19 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Starts the game the way stubs/Player does, on a new device folder, with the game server stand-in
+// Starts the game the way stubs/Player does, on an emptied device folder, with the game server stand-in
 // answering from the test's own reply folder (runs/<name>); a reply the folder doesn't hold comes from
-// runs/existing (the login of an existing account).
+// runs/existing (the login of an existing account). The folder is the same for every run of the process, as
+// the game keeps paths under it in statics (CResourceSys.cPreLoadDiffFile).
 public sealed class GameRun : IDisposable
 {
-	readonly string mDevice = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	static readonly string mDevice = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
 	public GameRun(string replies)
 	{
 		PlayerLoopHost.Reset();
+		// As in a new app process, the platform bridge has not run its once-a-process init (a static flag).
+		typeof(PlatformAndroidFunction).GetField("bInit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(mDevice, "device"));
 		string folder = Path.Combine(mDevice, "replies");
 		Directory.CreateDirectory(folder);
