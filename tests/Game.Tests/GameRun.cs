@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,8 +17,8 @@ public sealed class GameRun : IDisposable
 	public GameRun(string replies)
 	{
 		PlayerLoopHost.Reset();
-		// As in a new app process, the platform bridge has not run its once-a-process init (a static flag).
-		typeof(PlatformAndroidFunction).GetField("bInit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		// A new process starts with the Android bridge not yet bound; the earlier run's binding stays in a static.
+		typeof(PlatformAndroidFunction).GetField("bInit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(mDevice, "device"));
 		string folder = Path.Combine(mDevice, "replies");
 		Directory.CreateDirectory(folder);
@@ -31,6 +32,13 @@ public sealed class GameRun : IDisposable
 	{
 		PlayerHost.Stop();
 		if (Directory.Exists(mDevice)) Directory.Delete(mDevice, true);
+	}
+
+	// From now on the server answers from runs/<name> too, e.g. a second answer to a request it answered before.
+	public void Replies(string name)
+	{
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "runs", name)))
+			File.Copy(file, Path.Combine(mDevice, "replies", Path.GetFileName(file)), true);
 	}
 
 	public static string Label(string path)
