@@ -144,25 +144,38 @@ public class RecordingTests
 		}
 	}
 
+	// The line the Java side printed for the call, once the steps have led to it.
+	static string JavaCall(string call, Action steps)
+	{
+		string line = null;
+		Action<string, string, LogType> onLog = (text, stack, type) => { if (text.StartsWith(call + " ")) line = text; };
+		PlayerLoopHost.LogMessage += onLog;
+		try
+		{
+			steps();
+			Assert.True(PlayerHost.FramesUntil(() => line != null, 600));
+		}
+		finally { PlayerLoopHost.LogMessage -= onLog; }
+		return line;
+	}
+
 	[Fact]
 	public void SharingASongToAFriendGivesTheJavaSideItsTitleAndTheRepliedDataUrlAndCountsTheShare()
 	{
 		using (new GameRun("download"))
 		{
-			List<string> log = new List<string>();
-			Action<string, string, LogType> onLog = (text, stack, type) => log.Add(text);
-			PlayerLoopHost.LogMessage += onLog;
-			OpenMySongs("lblLikes");
-			Assert.True(PlayerHost.Tap(Rows + "0/ShareEventListener"));
-			Assert.Equal("小星星", GameRun.Label("label_Title"));
-			Assert.Equal("分享给好友", GameRun.Label("label_OK"));
-			Assert.True(PlayerHost.Tap("button_OK"));
-			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_SHARE_SONG), 300));
-			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_MEDIA_DOWNLOAD_INFO));
-			string share = log.Find(line => line.StartsWith("ShareMusic "));
+			string share = JavaCall("ShareMusic", () =>
+			{
+				OpenMySongs("lblLikes");
+				Assert.True(PlayerHost.Tap(Rows + "0/ShareEventListener"));
+				Assert.Equal("小星星", GameRun.Label("label_Title"));
+				Assert.Equal("分享给好友", GameRun.Label("label_OK"));
+				Assert.True(PlayerHost.Tap("button_OK"));
+			});
 			Assert.Contains(" title=小星星 ", share);
 			Assert.Contains(" dataUrl=http://127.0.0.1:47002/ftn/take9002.mp3?vkey=k1&sha=s1 ", share);
-			PlayerLoopHost.LogMessage -= onLog;
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_MEDIA_DOWNLOAD_INFO));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_SHARE_SONG), 30));
 		}
 	}
 
@@ -186,6 +199,60 @@ public class RecordingTests
 
 			// The take on the media server is 3 s long: the playback ends with it and returns to the song page.
 			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.CompositionInfo, 200));
+		}
+	}
+
+	// From the main page through the song library and the song's detail into singing song 1.
+	static void SingSong1()
+	{
+		GameRun.ToMainPage();
+		Assert.True(PlayerHost.Tap("button_SingMode"));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("AlbumItem3(Clone)/album1") != null, 300));
+		Assert.True(PlayerHost.Tap("AlbumItem1(Clone)/album0"));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Song Item - xiaoxingxing/item/button_Item"), 100));
+		Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Duration") == "3'00", 300));
+		Assert.True(PlayerHost.Tap("button_Start"));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_BeginGame"), 300));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_OK"), 600));
+		Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_SongInfo") == "小星星", 600));
+	}
+
+	[Fact]
+	public void SavingAtTheEarlyEndKeepsTheTakeOnTheDeviceAndShowsItAsALocalRow()
+	{
+		using (new GameRun("sing"))
+		{
+			SingSong1();
+			PlayerHost.Frames(60);
+			Assert.True(PlayerHost.Tap("Sprite_End"));
+			Assert.Equal("保存并退出", GameRun.Label("label_OK"));
+			PlayerHost.Frames(1);
+			Assert.True(PlayerHost.Tap("button_OK"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive(Rows + "0/uploadEventListener") != null, 600));
+			Assert.Equal(EStateType.PlayerInfo, CGameRoot.CurState);
+			Assert.Equal("小星星", GameRun.Label(Rows + "0/lblSongName"));
+			string[] takes = Directory.GetFiles(Application.persistentDataPath + "/LocalSong", "*.mp3");
+			Assert.Single(takes);
+			Assert.True(new FileInfo(takes[0]).Length > 0);
+		}
+	}
+
+	[Fact]
+	public void TheSummarysScoreScreenshotGoesToTheJavaSidesPhotoShare()
+	{
+		using (new GameRun("sing"))
+		{
+			string share = JavaCall("SharePhoto", () =>
+			{
+				SingSong1();
+				Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("Spritet_BtnXuanYao_Listener") != null, 900));
+				Assert.Equal(EStateType.SoundSummarize, CGameRoot.CurState);
+				Assert.True(PlayerHost.Tap("Spritet_BtnXuanYao_Listener"));
+				Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("m_ShareToFriendEventListener"), 30));
+			});
+			Assert.Contains("file=" + CGameRoot.GetGameSystem<CShareSys>().ShareFilePath + " ", share);
+			Assert.Contains(" desc=看看这首歌我唱的怎么样？你也来一首吧！", share);
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.GetGameSystem<CShareSys>().ShareDone, 30));
 		}
 	}
 }
