@@ -22,7 +22,6 @@ public class SelectFriendsItemCtrl : MonoBehaviour
 
     public UISprite mSpriteBg;
 
-    [HideInInspector]
     public GameObject mCharacter;
 
     public UIEventListener mEventListener_Item;

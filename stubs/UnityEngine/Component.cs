@@ -1,11 +1,14 @@
 // Stands in for the Unity engine: Component and Behaviour.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class Component : Object
 	{
 		internal GameObject m_GameObject;
+		// Object fields that the prefab leaves unset on purpose (none): instantiating keeps them null.
+		internal HashSet<string> m_None;
 
 		public GameObject gameObject => m_GameObject;
 		public Transform transform => m_GameObject?.transform;

@@ -52,6 +52,7 @@ namespace UnityEngine
 			{
 				if (c is Transform || c.m_Destroyed) continue;
 				Component n = (Component)Activator.CreateInstance(c.GetType(), true);
+				n.m_None = c.m_None;
 				Scene.Attach(g, n);
 				map[c] = n;
 			}
@@ -153,7 +154,7 @@ namespace UnityEngine
 						foreach (FieldInfo f in t.GetFields(Fields))
 						{
 							Type ft = f.FieldType;
-							if (!Serialized(f) || f.IsDefined(typeof(HideInInspector), true)) continue;
+							if (!Serialized(f) || f.IsDefined(typeof(HideInInspector), true) || (c.m_None != null && c.m_None.Contains(f.Name))) continue;
 							if (ft != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract
 								&& ft != typeof(Component) && ft != typeof(Behaviour) && ft != typeof(MonoBehaviour))) continue;
 							if (Array.Exists(PlayerLoopHost.UnfilledTypes, u => u.IsAssignableFrom(ft))) continue;

@@ -19,6 +19,7 @@
 //                                                              the root); for a Component field the component of
 //                                                              the field's type (or component="TypeName")
 //       <Field name="h" asset="Path/In/Resources"/>            Resources.Load(path, field type)
+//       <Field name="n"/>                                      an object field left unset (none): it stays null
 //       <Field name="list"><Item value="a"/><Item ref="X"/></Field>  an array or List<T>
 //       <Field name="obj" type="ClassName"><Field .../></Field>      a nested object (also as <Item type=..>)
 //     </Component>
@@ -224,6 +225,11 @@ namespace UnityEngine
 		static void SetMember(object target, XmlElement fe, GameObject root)
 		{
 			string name = fe.GetAttribute("name");
+			if (fe.Attributes.Count == 1 && !fe.HasChildNodes && target is Component c)
+			{
+				(c.m_None ??= new HashSet<string>()).Add(name);
+				return;
+			}
 			for (Type t = target.GetType(); t != null; t = t.BaseType)
 			{
 				FieldInfo f = t.GetField(name, Members | BindingFlags.DeclaredOnly);
