@@ -1,7 +1,8 @@
 /// <summary>
 /// Keys of the events that trigger executors (CTriExecutor) and camera triggers react to. They
 /// share the event key space with the system, game and network keys, so they start at 30000, a
-/// range none of those use. TriggerEvtStart means "no event".
+/// range none of those use. TriggerEvtStart means "no event". RhythmEnd and RhythmResFaield are the
+/// system keys that the rhythm stage and the room sync listen for.
 /// </summary>
 public enum ETriggerEvent
 {
@@ -14,6 +15,6 @@ public enum ETriggerEvent
     VoiceOneTeacherTurn,
     VoiceAllTeacherTurn,
     EffectGameEnd,
-    RhythmEnd,
-    RhythmResFaield,
+    RhythmEnd = (int)ESysEvent.RhythmTrackEnd,
+    RhythmResFaield = (int)ESysEvent.RhythmDead,
 }
