@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
@@ -9,9 +10,14 @@ using UnityEngine;
 /// PaPa songs; MIDI, lyrics, the beat track and the AAC BGM for singing (MIDI and lyrics only when
 /// PlaybackFlag is set, the recording being played instead). The load starts in SysEnter, or in
 /// the next SysUpdate after SetSong while enabled; listeners get OnNewData when data comes in.
+/// The learn states, which nothing gives a song, enter it again to load their lesson's song before
+/// the lesson's systems.
 /// </summary>
 public class CTrackDataLoader : CGameSystem
 {
+    public const uint cRhythmLearnSongId = 100002;
+    public const uint cSoundLearnSongId = 1;
+
     public List<IDataEditSupportor> mTrankInfoListener = new List<IDataEditSupportor>();
     public List<IDataEditSupportor> mRhythmStreamListener = new List<IDataEditSupportor>();
     public List<IDataEditSupportor> mPaPaStreamListener = new List<IDataEditSupportor>();
@@ -65,6 +71,26 @@ public class CTrackDataLoader : CGameSystem
         mLoadDone = false;
         mLoadReqList = null;
         mLoadPending = true;
+    }
+
+    public override bool SysEnter()
+    {
+        if (EnableInState != EStateType.RhythmLearn && EnableInState != EStateType.SoundGamingLearn)
+        {
+            return false;
+        }
+        PlaybackFlag = false;
+        SetSong(EnableInState == EStateType.RhythmLearn ? cRhythmLearnSongId : cSoundLearnSongId);
+        return true;
+    }
+
+    public override IEnumerator SysEnterCo()
+    {
+        StartLoad();
+        while (!mLoadDone && mLoadReqList != null && !mLoadReqList.mHaveError)
+        {
+            yield return null;
+        }
     }
 
     public override void SysUpdate()
