@@ -98,6 +98,10 @@ public class CEditorSupport : CGameSystem
                 tType.InvokeMember("Initial", BindingFlags.Public | BindingFlags.Static | BindingFlags.InvokeMethod, null, null, null);
             }
         }
+        if (mEditorRoot == null)
+        {
+            Log(ELogLevel.Warning, ELogTag.GameRoot, "CEditorSupport: no editor root, Assembly-CSharp-Editor is not loaded");
+        }
         return false;
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -228,12 +229,16 @@ public class CGameRoot : MonoBehaviour
     }
 
     /// <summary>
-    /// Root holds what every state uses; a system listed again in a deeper state is entered anew
-    /// with that state as EnableInState.
+    /// Root holds what every state uses, and after them the systems that the mode names; a system
+    /// listed again in a deeper state is entered anew with that state as EnableInState.
     /// </summary>
     static CGameState CreateStateTree(EGameRootCfgType cfgType)
     {
         Type[] none = new Type[0];
+        Type[] modeSystems = cfgType == EGameRootCfgType.EditorRhythm ? new Type[] { typeof(CEditorSupport), typeof(CTrackEditorSupport) }
+            : cfgType == EGameRootCfgType.EditorPaPa ? new Type[] { typeof(CEditorSupport), typeof(CPaPaEditorSupport) }
+            : cfgType == EGameRootCfgType.MemoryTest ? new Type[] { typeof(CMemoryTestSysA), typeof(CMemoryTestSysB) }
+            : cfgType == EGameRootCfgType.ResourceTest ? new Type[] { typeof(CResourceSysTest) } : none;
         return State(EStateType.Root, new Type[] {
                 typeof(CEventMgr), typeof(CLogSys), typeof(CTimeMgr), typeof(CPlatformSys),
                 typeof(MessageBoxSys), typeof(CMaskSys), typeof(CResourceSys), typeof(CRecordMgrSys),
@@ -250,7 +255,7 @@ public class CGameRoot : MonoBehaviour
                 typeof(GuiderSys), typeof(PopupMenuListSys), typeof(MessageBoxForInviteSys), typeof(RoomAutoStartMessageBox),
                 typeof(TopBarSys), typeof(NewsSys), typeof(SocialSys), typeof(CTrackDataLoader),
                 typeof(CPlayStartNet), typeof(CRhythmLog), typeof(CPaPaLog), typeof(CTargetMgr),
-                typeof(SoundTriggerSys) },
+                typeof(SoundTriggerSys) }.Concat(modeSystems).ToArray(),
             State(EStateType.Initial, new Type[] { typeof(CPlayLogoSys), typeof(CVersionUpdateSys) }),
             State(EStateType.PlayVideo, new Type[] { typeof(CPlayVideoSys) }),
             State(EStateType.PreLoad, new Type[] { typeof(CPreLoadSys) }),
