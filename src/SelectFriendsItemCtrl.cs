@@ -22,6 +22,7 @@ public class SelectFriendsItemCtrl : MonoBehaviour
 
     public UISprite mSpriteBg;
 
+    [HideInInspector]
     public GameObject mCharacter;
 
     public UIEventListener mEventListener_Item;
