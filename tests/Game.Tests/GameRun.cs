@@ -5,12 +5,13 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Starts the game the way stubs/Player does, on a new device folder, with the game server stand-in
+// Starts the game the way stubs/Player does, on an emptied device folder, with the game server stand-in
 // answering from the test's own reply folder (runs/<name>); a reply the folder doesn't hold comes from
-// runs/existing (the login of an existing account).
+// runs/existing (the login of an existing account). The folder is the same for every run of the process, as
+// the game keeps paths under it in statics (CResourceSys.cPreLoadDiffFile).
 public sealed class GameRun : IDisposable
 {
-	readonly string mDevice = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	static readonly string mDevice = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
 	public GameRun(string replies)
 	{

@@ -1,0 +1,145 @@
+using csproto;
+using UnityEngine;
+using Xunit;
+
+public class RhythmTests
+{
+	static void ToFloors()
+	{
+		GameRun.ToMainPage();
+		Assert.True(PlayerHost.Tap("button_Level"));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("Item0/Label_CurFloor") != null, 300));
+	}
+
+	static void SkipCurrentFloor()
+	{
+		ToFloors();
+		Assert.True(PlayerHost.Tap("Sprite_BtnPassFloor"));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Btn_PassOK"), 100));
+	}
+
+	// From the floors through the partner screen into play, the board up and the clock running.
+	static CRhythmGamingCore ToPlay()
+	{
+		ToFloors();
+		Assert.True(PlayerHost.Tap("Button_Challenge"));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_BeginGame"), 300));
+		CRhythmGamingCore core = CGameRoot.GetGameSystem<CRhythmGamingCore>();
+		Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.RhythmPlay && core.mPlaying, 600));
+		Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_START_RHYTHM_FLOOR));
+		return core;
+	}
+
+	[Fact]
+	public void FloorsShowSongAndConditionLockLaterOnesAndASkipOpensTheChest()
+	{
+		using (new GameRun("rhythm-floors"))
+		{
+			ToFloors();
+			Assert.Equal("节奏练习", GameRun.Label("Item0/TypeCurOrPassed/Label_SongName"));
+			Assert.Equal("不死亡通关", GameRun.Label("Item0/TypeCurOrPassed/Label_Condi"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("Item0/TypeCurOrPassed/Label_Score") == "5160[ffdf2c]分", 100));
+			Assert.NotNull(PlayerHost.FindActive("Item0/Sprite_A"));
+			Assert.Equal("血量高于50%", GameRun.Label("Item1/TypeCurOrPassed/Label_Condi"));
+			Assert.NotNull(PlayerHost.FindActive("Item1/TypeCurOrPassed/Button_Challenge"));
+			Assert.NotNull(PlayerHost.FindActive("Item2/TypeClose/Label_NotOpen"));
+			Assert.Null(PlayerHost.FindActive("Item2/TypeCurOrPassed"));
+
+			Assert.True(PlayerHost.Tap("Sprite_BtnPassFloor"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("Label_PassCnt") == "X30", 100));
+			Assert.Equal("确定跳过第2关？", GameRun.Label("Label_PassContent"));
+			Assert.True(PlayerHost.Tap("Btn_PassOK"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("Btn_Open") != null, 100));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_RHYTHM_FLOOR_PASS));
+			Assert.Equal(EStateType.RewordBox, CGameRoot.CurState);
+			Assert.Equal("第2关", GameRun.Label("Chest/Label_Floor"));
+		}
+	}
+
+	[Fact]
+	public void TooFewDiamondsForASkipShowTheShortfallAndSendNothing()
+	{
+		using (new GameRun("rhythm-poor"))
+		{
+			SkipCurrentFloor();
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "你的钻石不足，还差12个钻石，是否购买", 100));
+			PlayerHost.Frames(30);
+			Assert.False(PlayerHost.Server.Received(csprotoMacros.CS_REQ_RHYTHM_FLOOR_PASS));
+			Assert.Equal(EStateType.RhythmFloorStart, CGameRoot.CurState);
+		}
+	}
+
+	[Fact]
+	public void ASkippedFloorsChestOpensToItsCountAndReturnsToTheFloors()
+	{
+		using (new GameRun("rhythm-floors"))
+		{
+			SkipCurrentFloor();
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Btn_Open"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("Opened/Label_GoldNum") == "X500", 200));
+			Assert.Null(PlayerHost.FindActive("Btn_Open"));
+			Assert.True(PlayerHost.Tap("Btn_Conti"));
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.RhythmFloorStart && PlayerHost.FindActive("Item0/Label_CurFloor") != null, 300));
+		}
+	}
+
+	[Fact]
+	public void TouchesHitTheChartsNotesMissesCostHpAndTheTracksEndSendsTheScore()
+	{
+		using (new GameRun("rhythm-play"))
+		{
+			CRhythmGamingCore core = ToPlay();
+			foreach (CRhyNoteBase note in CGameRoot.GetGameSystem<CTrackDataLoader>().RhythmStream.mNotes)
+			{
+				if (note.mIdx == 3) continue;
+				// A touch counts on the frame after it is given, the clock one frame on.
+				Assert.True(PlayerHost.FramesUntil(() => core.CurNoteTime + 2 / 30f >= note.Time, 300));
+				int hold = note.NoteType == ERhyNoteType.Long ? 16 : 0;
+				PlayerHost.Touch(note.mKeyType == ERhyKeyType.Left ? 100 : 1100, 300, hold);
+				PlayerHost.Frames(hold + 2);
+			}
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_FINISH_RHYTHM_FLOOR), 300));
+			Assert.Equal(1, core.GetHitResultCnt(ERhyHitResult.Miss));
+			Assert.Equal(15, core.GetHitResultCnt(ERhyHitResult.Amazing));
+			Assert.Equal(15 * 430, core.Score);
+			// Hits add HP up to the full 10000; the miss after three hits costs 950, the twelve hits after it 38 each.
+			Assert.Equal(10000 - 950 + 12 * 38, core.HP);
+		}
+	}
+
+	[Fact]
+	public void AtHpZeroTheReviveOfferSendsTheReviveAndPlayGoesOnAtFullHp()
+	{
+		using (new GameRun("rhythm-revive"))
+		{
+			CRhythmGamingCore core = ToPlay();
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("ReliveNotify/Label_ReliveCnt") == "X20", 600));
+			Assert.Equal(0, core.HP);
+			Assert.Equal(11, core.GetHitResultCnt(ERhyHitResult.Miss));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE_INFO));
+			Assert.False(core.mPlaying);
+			Assert.True(PlayerHost.Tap("Btn_ReliveOK"));
+			Assert.True(PlayerHost.FramesUntil(() => core.HP == CRhythmGamingCore.cMaxHP, 100));
+			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE));
+			Assert.Null(PlayerHost.FindActive("ReliveNotify"));
+			Assert.True(PlayerHost.FramesUntil(() => core.mPlaying, 200));
+		}
+	}
+
+	[Fact]
+	public void HelpOpensTheRhythmGuideWhoseLessonPlaysItsNotesWithHints()
+	{
+		using (new GameRun("existing"))
+		{
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.Tap("button_Setting"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_Help"), 200));
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.GuiderScene && PlayerHost.Tap("m_panelFirstPage"), 300));
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.GetGameSystem<CRhythmLearnSys>().SysEnabled, 300));
+			CRhythmGamingCore core = CGameRoot.GetGameSystem<CRhythmGamingCore>();
+			Assert.Equal(6, CGameRoot.GetGameSystem<CTrackDataLoader>().RhythmStream.mNotes.Count);
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_labelText") == "当左音键到达判定区域时，请点击左侧操作按钮", 400));
+			Assert.True(PlayerHost.FramesUntil(() => core.Score == 430, 100));
+		}
+	}
+}
