@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using csproto;
 using UnityEngine;
 using Xunit;
@@ -140,6 +143,39 @@ public class RhythmTests
 			Assert.Equal(6, CGameRoot.GetGameSystem<CTrackDataLoader>().RhythmStream.mNotes.Count);
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_labelText") == "当左音键到达判定区域时，请点击左侧操作按钮", 400));
 			Assert.True(PlayerHost.FramesUntil(() => core.Score == 430, 100));
+		}
+	}
+
+	// The mode comes from the command line, so this runs the player as a program, as `Type=8` starts it.
+	[Fact]
+	public void AudioTestModeStartsTheRhythmClockBeforeTheCountdown()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-mode-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(dir, "replies"));
+		foreach (string name in new[] { "existing", "rhythm-play" })
+			foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "runs", name)))
+				File.Copy(file, Path.Combine(dir, "replies", Path.GetFileName(file)), true);
+		ProcessStartInfo start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "Player"), "Type=8") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+		start.Environment["GAME_REPLIES"] = Path.Combine(dir, "replies");
+		start.Environment["GAME_PERSISTENT_PATH"] = Path.Combine(dir, "device");
+		try
+		{
+			using (Process player = Process.Start(start))
+			{
+				System.Threading.Tasks.Task<string> output = player.StandardOutput.ReadToEndAsync();
+				System.Threading.Tasks.Task<string> log = player.StandardError.ReadToEndAsync();
+				player.StandardInput.Write("wait 300\ntap button_LoginQQ\nwait 300\ntap button_Level\nwait 100\ntap Button_Challenge\nwait 100\ntap button_BeginGame\nwait 300\nquit\n");
+				player.StandardInput.Close();
+				Assert.True(player.WaitForExit(60000));
+				string text = log.Result + output.Result;
+				Assert.Contains("config AudioTest", text);
+				int clock = text.IndexOf("mBGMSource.Play()");
+				Assert.True(clock >= 0 && clock < text.IndexOf("PlayAnim: Ready"));
+			}
+		}
+		finally
+		{
+			Directory.Delete(dir, true);
 		}
 	}
 }
