@@ -9,7 +9,8 @@
 //   wait N          N frames
 //   show            the active UI: each object with its label texts and sprite names
 //   quit            (a quit that the game asks ends the run too)
-// The server listens on 47001, the port the shipped config names. Settings: GAME_REPLIES (the server's reply
+// The server listens on 47001, the port the shipped config names; the media stand-in (uploads and downloads
+// that the server's replies point at) on 47002, serving the reply folder. Settings: GAME_REPLIES (the server's reply
 // folder), GAME_TEST_OPENID / GAME_TEST_TOKEN (the test account that the sign-in stand-in answers with).
 using System;
 using System.Collections.Generic;
@@ -23,8 +24,10 @@ public static class PlayerHost
 	public const string RootName = "GameRoot";
 	public const int FrameMilliseconds = 5;
 	public const int ServerPort = 47001;
+	public const int MediaPort = 47002;
 
 	public static GameServer Server;
+	public static MediaServer Media;
 
 	// What the host feeds the frames to come: touches one a frame (with the collider each is on), and the mouse
 	// button and keys pressed for one frame, released after it.
@@ -42,6 +45,8 @@ public static class PlayerHost
 	{
 		Server = new GameServer(ServerPort, replyFolder);
 		Server.Start();
+		Media = new MediaServer(MediaPort, replyFolder);
+		Media.Start();
 		sTouches.Clear();
 		sKeysPressed.Clear();
 		sMousePressed = false;
@@ -61,6 +66,7 @@ public static class PlayerHost
 		}
 		PlayerLoopHost.Reset();
 		Server.Stop();
+		Media.Stop();
 	}
 
 	public static void Frames(int count)
