@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Loads the data of the song to play (set by SetSong) through the resource system and keeps it
-/// for the game systems: track info and note/camera/animation streams with the BGM for rhythm and
+/// for the game systems: the track info; note/camera/animation streams with the BGM for rhythm and
 /// PaPa songs; MIDI, lyrics, the beat track and the AAC BGM for singing (MIDI and lyrics only when
 /// PlaybackFlag is set, the recording being played instead). The load starts in SysEnter, or in
 /// the next SysUpdate after SetSong while enabled; listeners get OnNewData when data comes in.
@@ -159,9 +159,9 @@ public class CTrackDataLoader : CGameSystem
         string name = song.songNamePinyin;
         ESongType songType = song.songType;
 
+        loadReqList.AddLoadRequest(CLoadReq.ForInternal(ELoadType.SongText, CResPathMgr.GetTrackInfoFilePath(name)));
         if (songType == ESongType.Rhythm || songType == ESongType.PaPa)
         {
-            loadReqList.AddLoadRequest(CLoadReq.ForInternal(ELoadType.SongText, CResPathMgr.GetTrackInfoFilePath(name)));
             loadReqList.AddLoadRequest(CLoadReq.ForInternal(ELoadType.SongText, CResPathMgr.GetCameraStreamFilePath(name)));
             if (songType == ESongType.Rhythm)
             {
@@ -205,9 +205,9 @@ public class CTrackDataLoader : CGameSystem
 
         List<CLoadReq> reqs = loadReqList.mList;
         ESongType songType = mSong.songType;
+        mTrackInfo = CTrackInfo.Deserialize(new MemoryStream((byte[])reqs[0].mObject));
         if (songType == ESongType.Rhythm || songType == ESongType.PaPa)
         {
-            mTrackInfo = CTrackInfo.Deserialize(new MemoryStream((byte[])reqs[0].mObject));
             mCameraStream = Deserialize<CCameraStream>((byte[])reqs[1].mObject);
             if (songType == ESongType.Rhythm)
             {
@@ -222,15 +222,15 @@ public class CTrackDataLoader : CGameSystem
         }
         else
         {
-            mMidiData = (byte[])reqs[0].mObject;
-            mLyricData = (byte[])reqs[1].mObject;
-            if (reqs.Count > 2)
+            mMidiData = (byte[])reqs[1].mObject;
+            mLyricData = (byte[])reqs[2].mObject;
+            if (reqs.Count > 3)
             {
                 // AAC from the cache is not turned into an object; its bytes are in the cache file.
-                mAACData = reqs[3].mObject as byte[];
+                mAACData = reqs[4].mObject as byte[];
                 if (mAACData == null)
                 {
-                    mAACData = File.ReadAllBytes(reqs[3].mCachePath);
+                    mAACData = File.ReadAllBytes(reqs[4].mCachePath);
                 }
             }
         }

@@ -256,7 +256,7 @@ namespace UnityEngine
 
 	public sealed class Font : Object
 	{
-		public Material material { get; set; } = new Material((Shader)null);
+		public Material material { get; set; } = new Material((Shader)null) { mainTexture = new Texture2D(256, 256) };
 		public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
 		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
 		{
