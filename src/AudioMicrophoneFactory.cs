@@ -6,7 +6,7 @@ public class AudioMicrophoneFactory
     {
         AudioMicrophone aus = null;
 #if UNITY_ANDROID
-        aus = null;
+        aus = new AudioMicrophonePhone(go);
 #else
         aus = new AudioMicrophonePhone(go);
 #endif

@@ -6,7 +6,7 @@ public class AudioSoundFactory
     {
         AudioSound aus = null;
 #if UNITY_ANDROID
-        aus = null;
+        aus = new AudioSoundPhone(go,etype, isStream);
 #else
         aus = new AudioSoundPhone(go,etype, isStream);
 #endif

@@ -30,6 +30,101 @@ public class UnityPlayerActivity
 		AndroidJavaRegistry.Register("com.voc.HWInfo.MemoryInfo", typeof(MemoryInfo));
 	}
 
+	// Audio and recording, as a device whose speaker plays silently and that has no microphone: an opened file's
+	// length comes from its headers, play time advances with frames from _PlayAudio, pitch is -1 (no voice),
+	// a recording is a silent MP3 take as long as the recording, written at the path _SetRealMp3Path gave, and
+	// _SaveRecord copies the take; _Invoke answers the play offset (3002), no headset (3004) and the save
+	// progress (3005).
+	string mRecordPath;
+	float mRecordBegin = -1f;
+	int mSavePercent;
+	float mPlayBegin = -1f;
+
+	public void _SetRealMp3Path(string path)
+	{
+		mRecordPath = path;
+	}
+
+	public int _OpenAudio(int channel, string path)
+	{
+		return System.IO.File.Exists(path) ? (int)System.Math.Round(AudioClip.LengthOf(System.IO.File.ReadAllBytes(path))) : 0;
+	}
+
+	public int _OpenAacStream(byte[] data, int length)
+	{
+		// ADTS frames of 1024 samples each; the sample rate from the first frame's header.
+		int[] rates = { 96000, 88200, 64000, 48000, 44100, 32000, 24000, 22050, 16000, 12000, 11025, 8000, 7350 };
+		int frames = 0, rate = 44100;
+		for (int i = 0; i + 7 <= length && data[i] == 0xFF && (data[i + 1] & 0xF0) == 0xF0; frames++)
+		{
+			rate = rates[(data[i + 2] >> 2) & 0x0F];
+			i += (data[i + 3] & 0x03) << 11 | data[i + 4] << 3 | data[i + 5] >> 5;
+		}
+		return (int)System.Math.Round(frames * 1024.0 / rate);
+	}
+
+	public void _PlayAudio(int channel)
+	{
+		mPlayBegin = Time.realtimeSinceStartup;
+	}
+
+	public void _PauseAudio(int channel)
+	{
+		mPlayBegin = -1f;
+	}
+
+	public void _StopAudio(int channel)
+	{
+		mPlayBegin = -1f;
+	}
+
+	public bool _IsBeginPlay()
+	{
+		return mPlayBegin >= 0f;
+	}
+
+	public void _BeginRecord()
+	{
+		mRecordBegin = Time.realtimeSinceStartup;
+	}
+
+	public void _StopRecord()
+	{
+		if (mRecordBegin < 0f || mRecordPath == null) return;
+		// MPEG-1 layer III frames, 32 kbit/s mono 44.1 kHz (104 bytes, 1152 samples each), all-zero data: silence.
+		int frames = System.Math.Max(1, (int)((Time.realtimeSinceStartup - mRecordBegin) * 44100 / 1152));
+		byte[] take = new byte[frames * 104];
+		for (int i = 0; i < take.Length; i += 104)
+		{
+			take[i] = 0xFF; take[i + 1] = 0xFB; take[i + 2] = 0x10; take[i + 3] = 0xC4;
+		}
+		System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(mRecordPath));
+		System.IO.File.WriteAllBytes(mRecordPath, take);
+		mRecordBegin = -1f;
+	}
+
+	public int _GetPitch()
+	{
+		return -1;
+	}
+
+	public void _SaveRecord(string file)
+	{
+		mSavePercent = 0;
+		System.IO.File.Copy(mRecordPath, file, true);
+		mSavePercent = 100;
+	}
+
+	public int _Invoke(int cmd, int param1, int param2, int[] output)
+	{
+		switch (cmd)
+		{
+			case 3002: return mPlayBegin >= 0f ? (int)((Time.realtimeSinceStartup - mPlayBegin) * 1000) : -1;
+			case 3005: return mSavePercent;
+			default: return 0;
+		}
+	}
+
 	public void MsdkLogin(int platform)
 	{
 		mPlatform = platform;
