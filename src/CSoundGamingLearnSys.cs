@@ -18,7 +18,7 @@ public class CSoundGamingLearnSys : CGameSystem
         { 
 			new SEventData((int)ESysEvent.GamePause, OnGamePause),
             new SEventData((int)ESysEvent.AwakeFromPauseEnd, OnGameReturn),
-			new SEventData((int)ESysEvent.StartSing, OnStartSing)
+			new SEventData((int)ESysEvent.GuiderPopupFinish, OnStartSing)
         };
     }
     /// <summary>
@@ -35,8 +35,8 @@ public class CSoundGamingLearnSys : CGameSystem
             m_soundCore.StudyTiming = false;
         }
         m_isShowHint = true;
-        // The lesson audio starts loading here, then the song is paused at once; only the
-        // StartSing event resumes it.
+        // The lesson audio starts loading here, then the song is paused at once; only the end of
+        // the guide dialog (GuiderPopupFinish) resumes it.
         StartCoroutine(SelectPlayerCo());
         if (m_soundCore != null)
         {
@@ -153,8 +153,8 @@ public class CSoundGamingLearnSys : CGameSystem
 
 	private bool OnStartSing(IEvent evt)
 	{
-		// Resume only while this system is active, so StartSing from other modes cannot unpause
-		// the lesson.
+		// Resume only while this system is active, so a guide dialog ending in other modes cannot
+		// unpause the lesson.
 		if (SysEnabled)
         {
             if (m_soundCore != null)

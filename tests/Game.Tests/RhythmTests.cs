@@ -21,6 +21,15 @@ public class RhythmTests
 		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Btn_PassOK"), 100));
 	}
 
+	// From the settings the guide's scene, and its first page tapped on to the lesson.
+	static void BeginGuide(string button)
+	{
+		GameRun.ToMainPage();
+		Assert.True(PlayerHost.Tap("button_Setting"));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap(button), 200));
+		Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.GuiderScene && PlayerHost.Tap("m_panelFirstPage"), 300));
+	}
+
 	// From the floors through the partner screen into play, the board up and the clock running.
 	static CRhythmGamingCore ToPlay()
 	{
@@ -134,15 +143,31 @@ public class RhythmTests
 	{
 		using (new GameRun("existing"))
 		{
-			GameRun.ToMainPage();
-			Assert.True(PlayerHost.Tap("button_Setting"));
-			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_Help"), 200));
-			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.GuiderScene && PlayerHost.Tap("m_panelFirstPage"), 300));
+			BeginGuide("button_Help");
 			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.GetGameSystem<CRhythmLearnSys>().SysEnabled, 300));
 			CRhythmGamingCore core = CGameRoot.GetGameSystem<CRhythmGamingCore>();
 			Assert.Equal(6, CGameRoot.GetGameSystem<CTrackDataLoader>().RhythmStream.mNotes.Count);
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_labelText") == "当左音键到达判定区域时，请点击左侧操作按钮", 400));
 			Assert.True(PlayerHost.FramesUntil(() => core.Score == 430, 100));
+		}
+	}
+
+	[Fact]
+	public void AboutOpensTheSingingGuideWhoseLessonPlaysAfterItsDialogAndReturnsToTheSettings()
+	{
+		using (new GameRun("existing"))
+		{
+			BeginGuide("button_About");
+			CSoundGamingCore core = CGameRoot.GetGameSystem<CSoundGamingCore>();
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Dialog0/Btn_Next"), 300));
+			Assert.Equal(EStateType.SoundGamingLearn, CGameRoot.CurState);
+			Assert.Equal("小星星", GameRun.Label("m_SongInfo"));
+			Assert.Equal(0f, core.AudioTime);
+			Assert.True(PlayerHost.Tap("Dialog1/Btn_Next"));
+			Assert.True(PlayerHost.Tap("Dialog2/Btn_Next"));
+			Assert.True(PlayerHost.FramesUntil(() => core.SoundPlayStatus == Voc_SoundPlayStatus.SOUNDPLAYSTATUS_PLAYING && core.AudioTime > 1, 100));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Btn_Finish"), 900));
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.GameSetting, 300));
 		}
 	}
 
