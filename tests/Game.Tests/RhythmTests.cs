@@ -96,7 +96,7 @@ public class RhythmTests
 	}
 
 	[Fact]
-	public void TouchesHitTheChartsNotesMissesCostHpAndTheTracksEndSendsTheScore()
+	public void TouchesHitTheNotesMissesCostHpAndTheTracksEndShowsTheSummaryWithItsStarBoxAndChest()
 	{
 		using (new GameRun("rhythm-play"))
 		{
@@ -116,6 +116,21 @@ public class RhythmTests
 			Assert.Equal(15 * 430, core.Score);
 			// Hits add HP up to the full 10000; the miss after three hits costs 950, the twelve hits after it 38 each.
 			Assert.Equal(10000 - 950 + 12 * 38, core.HP);
+
+			// The summary: the judges counted, the reply's score, gold and exp; the star-point box of the pushed
+			// starlight rise, then the passed floor's chest.
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("Label_AddGold") == "+120", 300));
+			Assert.Equal("+45", GameRun.Label("Label_AddExp"));
+			Assert.Equal("6020", GameRun.Label("Label_SkillScore"));
+			Assert.Equal("15", GameRun.Label("Label_Amazing"));
+			Assert.Equal("1", GameRun.Label("Label_Miss"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_StarPointText") == "[e6a53e]星光值+30", 400));
+			Assert.True(PlayerHost.Tap("StarpointBox(Clone)"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Btn_Open"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("Opened/Label_GoldNum") == "X300", 200));
+			Assert.True(PlayerHost.Tap("Btn_Conti"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Button_Back"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.RhythmFloorStart, 100));
 		}
 	}
 
