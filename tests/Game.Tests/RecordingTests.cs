@@ -37,7 +37,7 @@ public class RecordingTests
 			Assert.Equal("上传2/2", GameRun.Label("m_uploadAllLabel"));
 
 			Assert.True(PlayerHost.Tap(Rows + "0/SetTitleSongEventListener"));
-			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "error:7", 300));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "error:520330", 300));
 			Assert.True(PlayerHost.Tap("button_Sure"));
 
 			Assert.True(PlayerHost.Tap(Rows + "1/DeleteUploadSongEventListener"));
