@@ -47,6 +47,7 @@ public class UnityPlayerActivity
 
 	public int _OpenAudio(int channel, string path)
 	{
+		if (path.StartsWith("http://")) return OpenStream(path);
 		return System.IO.File.Exists(path) ? (int)System.Math.Round(AudioClip.LengthOf(System.IO.File.ReadAllBytes(path))) : 0;
 	}
 
@@ -86,11 +87,20 @@ public class UnityPlayerActivity
 	public void _BeginRecord()
 	{
 		mRecordBegin = Time.realtimeSinceStartup;
+		WriteTake();
 	}
 
 	public void _StopRecord()
 	{
 		if (mRecordBegin < 0f || mRecordPath == null) return;
+		WriteTake();
+		mRecordBegin = -1f;
+	}
+
+	// The take so far: the recorder's file exists from the start of a recording and grows with it.
+	void WriteTake()
+	{
+		if (mRecordPath == null) return;
 		// MPEG-1 layer III frames, 32 kbit/s mono 44.1 kHz (104 bytes, 1152 samples each), all-zero data: silence.
 		int frames = System.Math.Max(1, (int)((Time.realtimeSinceStartup - mRecordBegin) * 44100 / 1152));
 		byte[] take = new byte[frames * 104];
@@ -100,7 +110,6 @@ public class UnityPlayerActivity
 		}
 		System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(mRecordPath));
 		System.IO.File.WriteAllBytes(mRecordPath, take);
-		mRecordBegin = -1f;
 	}
 
 	public int _GetPitch()
@@ -111,6 +120,7 @@ public class UnityPlayerActivity
 	public void _SaveRecord(string file)
 	{
 		mSavePercent = 0;
+		if (mRecordBegin >= 0f) WriteTake();
 		System.IO.File.Copy(mRecordPath, file, true);
 		mSavePercent = 100;
 	}
@@ -121,8 +131,33 @@ public class UnityPlayerActivity
 		{
 			case 3002: return mPlayBegin >= 0f ? (int)((Time.realtimeSinceStartup - mPlayBegin) * 1000) : -1;
 			case 3005: return mSavePercent;
+			case 4001: return mStreamStatus;
+			case 4002: return mStreamLength;
 			default: return 0;
 		}
+	}
+
+	// An HTTP stream (a song on the media server) is fetched whole from its URL when opened; _Invoke answers
+	// its state (4001: 4 once fetched, -1 when the fetch failed) and its length in seconds (4002).
+	int mStreamStatus;
+	int mStreamLength;
+
+	int OpenStream(string url)
+	{
+		using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
+		{
+			try
+			{
+				mStreamLength = (int)System.Math.Round(AudioClip.LengthOf(client.GetByteArrayAsync(url).Result));
+				mStreamStatus = 4;
+			}
+			catch (System.AggregateException)
+			{
+				mStreamLength = 0;
+				mStreamStatus = -1;
+			}
+		}
+		return mStreamLength;
 	}
 
 	public void MsdkLogin(int platform)
