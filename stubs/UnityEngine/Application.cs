@@ -65,6 +65,8 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(string levelName) => Scene.LoadLevel(levelName);
 
 		public static void Quit() => PlayerLoopHost.Quit();
-		public static void CaptureScreenshot(string filename) { }
+		// Nothing is rendered: the capture is a blank image of the screen's size, written where the engine puts it
+		// on Android (under persistentDataPath).
+		public static void CaptureScreenshot(string filename) => File.WriteAllBytes(Path.Combine(persistentDataPath, filename), new Texture2D(Screen.width, Screen.height).EncodeToPNG());
 	}
 }

@@ -251,6 +251,7 @@ public class RecordingTests
 				Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("m_ShareToFriendEventListener"), 30));
 			});
 			Assert.Contains("file=" + CGameRoot.GetGameSystem<CShareSys>().ShareFilePath + " ", share);
+			Assert.True(File.Exists(CGameRoot.GetGameSystem<CShareSys>().ShareFilePath));
 			Assert.Contains(" desc=看看这首歌我唱的怎么样？你也来一首吧！", share);
 			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.GetGameSystem<CShareSys>().ShareDone, 30));
 		}
