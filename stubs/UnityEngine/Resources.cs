@@ -152,7 +152,7 @@ namespace UnityEngine
 		internal static Object Placeholder(string path, Type type)
 		{
 			string name = path == null ? "" : path.Substring(path.LastIndexOf('/') + 1);
-			if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				Scene.s_BuildingAsset++;
 				GameObject go;
@@ -301,17 +301,16 @@ namespace UnityEngine
 		// without bones.
 		public Object Load(string name)
 		{
-			GameObject part = (GameObject)Resources.Placeholder(name, typeof(Object));
 			Scene.s_BuildingAsset++;
 			try
 			{
-				GameObject skin = new GameObject(name);
+				GameObject part = new GameObject(name), skin = new GameObject(name);
 				skin.AddComponent<SkinnedMeshRenderer>();
 				skin.transform.m_Parent = part.transform;
 				part.transform.m_Children.Add(skin.transform);
+				return part;
 			}
 			finally { Scene.s_BuildingAsset--; }
-			return part;
 		}
 		public void Unload(bool unloadAllLoadedObjects) { }
 	}
