@@ -7,7 +7,7 @@
 // an array; a byte array given as one element takes its text as a C string, given as repeated
 // elements takes one number each, e.g. <szPositionList>1</szPositionList><szPositionList>2</szPositionList>).
 // An element <close/> closes the connection after the frames before it. An element that names no
-// command, or a field that its message lacks, is reported on standard error and left out.
+// command, or one holding a field that its message lacks, is reported on standard error and not sent.
 using System;
 using System.Collections.Generic;
 using System.IO;

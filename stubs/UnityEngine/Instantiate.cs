@@ -132,7 +132,7 @@ namespace UnityEngine
 
 		// A prefab leaves some serialized GameObject/Component fields of the project's scripts unset (missing art):
 		// each gets a blank child object named after the field, carrying a component of the field's type, but for
-		// the types the host names in PlayerLoopHost.UnfilledTypes.
+		// the fields the prefab sets to none and the types the host names in PlayerLoopHost.UnfilledTypes.
 		// Unity's serializer also leaves no serialized string, array, list or serializable class null.
 		// A blank child's own script is filled the same way, unless its type is already on the chain of blanks above it.
 		static void FillBlanks(GameObject root)
