@@ -57,7 +57,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2);
+		const int DefaultRaycastLayers = ~(1 << 2);
 		static Collider s_UnderFinger;
 
 		// The host's, not Unity's: the collider under the finger while a touch lasts (null: none).
