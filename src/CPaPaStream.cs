@@ -609,10 +609,6 @@ public class CNoteBinarySeachComparer : IComparer<CNoteBase>
 
     public int Compare(CNoteBase x, CNoteBase y)
     {
-        if (y == null)
-        {
-            return -Compare(y, x);
-        }
         if (y.VaildTimeEnd > mTime)
         {
             return -1;
@@ -641,10 +637,6 @@ public class CSectionBinarySeachComparer : IComparer<CSectionData>
     /// </summary>
     public int Compare(CSectionData x, CSectionData y)
     {
-        if (y == null)
-        {
-            return -Compare(y, x);
-        }
         if (y.EndTime > mTime)
         {
             return -1;
