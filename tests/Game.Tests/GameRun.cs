@@ -7,25 +7,32 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Starts the game the way stubs/Player does, on an emptied device folder, with the game server stand-in
-// answering from the test's own reply folder (runs/<name>); a reply the folder doesn't hold comes from
-// runs/existing (the login of an existing account). The folder is the same for every run of the process, as
-// the game keeps paths under it in statics (CResourceSys.cPreLoadDiffFile).
+// answering from the test's own reply folders (runs/<name>, a later one's replies over an earlier one's); a
+// reply the folders don't hold comes from runs/existing (the login of an existing account). The folder is the
+// same for every run of the process, as the game keeps paths under it in statics (CResourceSys.cPreLoadDiffFile).
 public sealed class GameRun : IDisposable
 {
 	static readonly string mDevice = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
-	public GameRun(string replies)
+	public GameRun(params string[] replies)
 	{
 		PlayerLoopHost.Reset();
 		// A new process starts with the Android bridge not yet bound; the earlier run's binding stays in a static.
 		typeof(PlatformAndroidFunction).GetField("bInit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(mDevice, "device"));
 		string folder = Path.Combine(mDevice, "replies");
+		CopyReplies(folder, "existing");
+		CopyReplies(folder, replies);
+		PlayerHost.Start(folder);
+	}
+
+	// Copies the replies of runs/<name> for each name into the folder, a later one's over an earlier one's.
+	public static void CopyReplies(string folder, params string[] names)
+	{
 		Directory.CreateDirectory(folder);
-		foreach (string name in new[] { "existing", replies })
+		foreach (string name in names)
 			foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "runs", name)))
 				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)), true);
-		PlayerHost.Start(folder);
 	}
 
 	public void Dispose()
@@ -37,8 +44,7 @@ public sealed class GameRun : IDisposable
 	// From now on the server answers from runs/<name> too, e.g. a second answer to a request it answered before.
 	public void Replies(string name)
 	{
-		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "runs", name)))
-			File.Copy(file, Path.Combine(mDevice, "replies", Path.GetFileName(file)), true);
+		CopyReplies(Path.Combine(mDevice, "replies"), name);
 	}
 
 	public static string Label(string path)

@@ -80,7 +80,7 @@ public class MainPageTests
 	[Fact]
 	public void ARefusedClaimSaysWhy()
 	{
-		using (new GameRun("refused-claim"))
+		using (new GameRun("tasks", "refused-claim"))
 		{
 			GameRun.ToMainPage();
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_Receive"), 100));

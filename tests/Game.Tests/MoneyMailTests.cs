@@ -194,9 +194,8 @@ public class MoneyMailTests
 	[Fact]
 	public void MailOverTheLovePointCapAsksNothingAndARefusedClaimKeepsTheRow()
 	{
-		using (GameRun run = new GameRun("mail"))
+		using (new GameRun("mail", "mail-refused"))
 		{
-			run.Replies("mail-refused");
 			GameRun.ToMainPage();
 			Assert.True(PlayerHost.Tap("button_Mail"));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("5_4"), 60));

@@ -52,7 +52,7 @@ public class RecordingTests
 	[Fact]
 	public void SavingAnUploadedSongLocallyDownloadsItFromTheRepliedUrlThenDeletesTheUpload()
 	{
-		using (new GameRun("download"))
+		using (new GameRun("mysongs", "download"))
 		{
 			OpenMySongs("lblLikes");
 			Assert.True(PlayerHost.Tap(Rows + "1/DeleteUploadSongEventListener"));
@@ -162,7 +162,7 @@ public class RecordingTests
 	[Fact]
 	public void SharingASongToAFriendGivesTheJavaSideItsTitleAndTheRepliedDataUrlAndCountsTheShare()
 	{
-		using (new GameRun("download"))
+		using (new GameRun("mysongs", "download"))
 		{
 			string share = JavaCall("ShareMusic", () =>
 			{

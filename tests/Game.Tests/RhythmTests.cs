@@ -71,7 +71,7 @@ public class RhythmTests
 	[Fact]
 	public void TooFewDiamondsForASkipShowTheShortfallAndSendNothing()
 	{
-		using (new GameRun("rhythm-poor"))
+		using (new GameRun("rhythm-floors", "rhythm-poor"))
 		{
 			SkipCurrentFloor();
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "你的钻石不足，还差12个钻石，是否购买", 100));
@@ -137,7 +137,7 @@ public class RhythmTests
 	[Fact]
 	public void AtHpZeroTheReviveOfferSendsTheReviveAndPlayGoesOnAtFullHp()
 	{
-		using (new GameRun("rhythm-revive"))
+		using (new GameRun("rhythm-play", "rhythm-revive"))
 		{
 			CRhythmGamingCore core = ToPlay();
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("ReliveNotify/Label_ReliveCnt") == "X20", 600));
@@ -191,10 +191,7 @@ public class RhythmTests
 	public void AudioTestModeStartsTheRhythmClockBeforeTheCountdown()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "game-mode-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Path.Combine(dir, "replies"));
-		foreach (string name in new[] { "existing", "rhythm-play" })
-			foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "runs", name)))
-				File.Copy(file, Path.Combine(dir, "replies", Path.GetFileName(file)), true);
+		GameRun.CopyReplies(Path.Combine(dir, "replies"), "existing", "rhythm-play");
 		ProcessStartInfo start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "Player"), "Type=8") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
 		start.Environment["GAME_REPLIES"] = Path.Combine(dir, "replies");
 		start.Environment["GAME_PERSISTENT_PATH"] = Path.Combine(dir, "device");

@@ -179,7 +179,7 @@ public class RoomTests
 	[Fact]
 	public void TheOwnerPicksSceneModeSongAndDifficultyAndTheRoomShowsThem()
 	{
-		using (new GameRun("room-song"))
+		using (new GameRun("room-waiting"))
 		{
 			ToOwnRoom();
 			Assert.True(PlayerHost.Tap("mButtonChange"));
@@ -272,7 +272,7 @@ public class RoomTests
 	[Fact]
 	public void ARhythmMatchEndsInTheRoomRhythmResults()
 	{
-		using (new GameRun("room-rhythm"))
+		using (new GameRun("room-papa", "room-rhythm"))
 		{
 			StartMatch();
 			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.RoomRhythmPlay, 600));

@@ -115,7 +115,7 @@ public class SongTests
 	[Fact]
 	public void PartnersComeByCharmWithTheirHireCostAndTooLittleGoldShowsTheShortfall()
 	{
-		using (new GameRun("partners"))
+		using (new GameRun("sing", "partners"))
 		{
 			ToSongDetail();
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Time") == "42次", 300));

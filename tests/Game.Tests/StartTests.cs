@@ -92,9 +92,8 @@ public class StartTests
 	[Fact]
 	public void AClaimAfterTheConnectionDroppedAsksToReconnectThenLogsInAgainAndGoesThrough()
 	{
-		using (GameRun run = new GameRun("tasks"))
+		using (new GameRun("tasks", "drop"))
 		{
-			run.Replies("drop");
 			GameRun.ToMainPage();
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_Task"), 100));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("mButtonSum"), 100));
