@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -53,6 +55,38 @@ public sealed class GameRun : IDisposable
 		return go == null ? null : go.GetComponent<UILabel>().text;
 	}
 
+	// Each shown row under the list at the path, as the texts of the given labels joined by spaces.
+	public static List<string> Rows(string list, params string[] labels)
+	{
+		List<string> rows = new List<string>();
+		GameObject go = PlayerHost.FindActive(list);
+		if (go == null) return rows;
+		foreach (Transform row in go.transform)
+		{
+			if (!row.gameObject.activeSelf) continue;
+			List<string> texts = new List<string>();
+			foreach (string label in labels) texts.Add(row.Find(label).GetComponent<UILabel>().text);
+			rows.Add(string.Join(" ", texts));
+		}
+		return rows;
+	}
+
+	// The lines starting with the text that were logged while the steps ran and until the first of them came
+	// (the Java side's calls and the billing stand-in's answers are logged so).
+	public static string Logged(string start, Action steps)
+	{
+		StringBuilder lines = new StringBuilder();
+		Action<string, string, LogType> onLog = (text, stack, type) => { if (text.StartsWith(start)) lines.AppendLine(text); };
+		PlayerLoopHost.LogMessage += onLog;
+		try
+		{
+			steps();
+			Assert.True(PlayerHost.FramesUntil(() => lines.Length > 0, 600));
+		}
+		finally { PlayerLoopHost.LogMessage -= onLog; }
+		return lines.ToString();
+	}
+
 	public static void ReachLoginScreen()
 	{
 		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("button_LoginQQ") != null, 900));
@@ -64,5 +98,33 @@ public sealed class GameRun : IDisposable
 		ReachLoginScreen();
 		Assert.True(PlayerHost.Tap("button_LoginQQ"));
 		Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.MainPage && PlayerHost.FindActive("token_Gold/label_Token") != null, 900));
+	}
+
+	// From the start to the song library, its albums shown.
+	public static void ToSongLibrary()
+	{
+		ToMainPage();
+		Assert.True(PlayerHost.Tap("button_SingMode"));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("AlbumItem3(Clone)/album1") != null, 300));
+	}
+
+	// The detail of song 1 (3 minutes) from its album, once it is filled in and its buttons bound.
+	public static void ToSongDetail()
+	{
+		ToSongLibrary();
+		Assert.True(PlayerHost.Tap("AlbumItem1(Clone)/album0"));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Song Item - xiaoxingxing/item/button_Item"), 100));
+		Assert.True(PlayerHost.FramesUntil(() => Label("label_Duration") == "3'00", 300));
+	}
+
+	// From the start through song 1's detail, the partner screen and the headphones notice into singing it.
+	public static void SingSong1()
+	{
+		ToSongDetail();
+		Assert.True(PlayerHost.Tap("button_Start"));
+		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_BeginGame"), 300));
+		Assert.True(PlayerHost.FramesUntil(() => Label("label_Content") == "戴上耳机可以获得更好的演唱效果哦，但不同设备声音反馈可能有区别哦！", 600));
+		Assert.True(PlayerHost.Tap("button_OK"));
+		Assert.True(PlayerHost.FramesUntil(() => Label("m_SongInfo") == "小星星", 600));
 	}
 }

@@ -1,22 +1,9 @@
-using System.Collections.Generic;
 using csproto;
 using UnityEngine;
 using Xunit;
 
 public class ItemsTests
 {
-	// The label texts of each shown row of a list, in order.
-	static List<string> Rows(string list, string label)
-	{
-		List<string> texts = new List<string>();
-		foreach (Transform row in PlayerHost.FindActive(list).transform)
-		{
-			Transform t = row.Find(label);
-			if (t != null && row.gameObject.activeSelf) texts.Add(t.GetComponent<UILabel>().text);
-		}
-		return texts;
-	}
-
 	// Taps the row of a list whose m_name label reads name.
 	static bool TapRow(string list, string name)
 	{
@@ -33,8 +20,8 @@ public class ItemsTests
 			GameRun.ToMainPage();
 			Assert.True(PlayerHost.Tap("button_Shop"));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("Item2/m_Lab_Name") == "礼包", 300));
-			Assert.Equal(new[] { "白衬衫", "大喇叭", "礼包" }, Rows("m_InfinitList/table", "m_Lab_Name"));
-			Assert.Equal(new[] { "100", "100", "10" }, Rows("m_InfinitList/table", "m_Lab_Num"));
+			Assert.Equal(new[] { "白衬衫", "大喇叭", "礼包" }, GameRun.Rows("m_InfinitList/table", "m_Lab_Name"));
+			Assert.Equal(new[] { "100", "100", "10" }, GameRun.Rows("m_InfinitList/table", "m_Lab_Num"));
 
 			Assert.True(PlayerHost.Tap("Item0"));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_Lab_ShopCartCount_Text") == "1", 300));
@@ -81,22 +68,22 @@ public class ItemsTests
 			GameRun.ToMainPage();
 			Assert.True(PlayerHost.Tap("button_Bag"));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("Item1/m_Lab_Name") == "白衬衫", 300));
-			Assert.Equal(new[] { "永久 x1", "2天3小时" }, Rows("m_InfinitList/table", "m_Lab_CountText"));
+			Assert.Equal(new[] { "永久 x1", "2天3小时" }, GameRun.Rows("m_InfinitList/table", "m_Lab_CountText"));
 			Assert.Equal("2 / 450", GameRun.Label("m_Lab_Capacity"));
 
 			Assert.True(PlayerHost.Tap("Item1"));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("Item1/m_Spt_Wearing") != null, 300));
 
 			Assert.True(PlayerHost.Tap("m_EL_PropFilter"));
-			Assert.Equal(new[] { "大喇叭", "礼包" }, Rows("m_InfinitList/table", "m_Lab_Name"));
-			Assert.Equal(new[] { "x3", "x2" }, Rows("m_InfinitList/table", "m_Lab_CountText"));
+			Assert.Equal(new[] { "大喇叭", "礼包" }, GameRun.Rows("m_InfinitList/table", "m_Lab_Name"));
+			Assert.Equal(new[] { "x3", "x2" }, GameRun.Rows("m_InfinitList/table", "m_Lab_CountText"));
 			Assert.Equal("2 / 80", GameRun.Label("m_Lab_Capacity"));
 			Assert.True(PlayerHost.Tap("Bag(Clone)/m_EL_Del"));
 			Assert.True(PlayerHost.Tap("Item0/m_Spt_Del/m_EL_Del"));
 			Assert.Equal("物品删除后不可撤销，是否确定删除？", GameRun.Label("label_Content"));
 			Assert.True(PlayerHost.Tap("button_OK"));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_Lab_Capacity") == "1 / 80", 300));
-			Assert.Equal(new[] { "礼包" }, Rows("m_InfinitList/table", "m_Lab_Name"));
+			Assert.Equal(new[] { "礼包" }, GameRun.Rows("m_InfinitList/table", "m_Lab_Name"));
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_DELETE_BAG_PROP));
 
 			Assert.True(PlayerHost.Tap("button_Back"));
@@ -115,8 +102,8 @@ public class ItemsTests
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_Gacha"), 100));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_limitValueLabel") == "7", 300));
 			Assert.Equal("秀场抽奖", GameRun.Label("TabItem(Clone)/m_typeLabel"));
-			Assert.Equal(new[] { "白衬衫", "金币" }, Rows("m_awardTable", "m_awardName"));
-			Assert.Equal(new[] { "7天", "X100" }, Rows("m_awardTable", "m_count"));
+			Assert.Equal(new[] { "白衬衫", "金币" }, GameRun.Rows("m_awardTable", "m_awardName"));
+			Assert.Equal(new[] { "7天", "X100" }, GameRun.Rows("m_awardTable", "m_count"));
 
 			Assert.True(PlayerHost.Tap("m_buttonOne"));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("m_awardShowPanel") != null, 300));
@@ -177,8 +164,8 @@ public class ItemsTests
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("mLabelRenQi") == "1200", 300));
 			Assert.Equal("300", GameRun.Label("mLabelCaiFu"));
 			Assert.Equal("45", GameRun.Label("mLabelMeiLi"));
-			Assert.Equal(new[] { "唱功", "舞艺" }, Rows("mItemGrid", "mName"));
-			Assert.Equal(new[] { "LV40", "LV12" }, Rows("mItemGrid", "mLevel"));
+			Assert.Equal(new[] { "唱功", "舞艺" }, GameRun.Rows("mItemGrid", "mName"));
+			Assert.Equal(new[] { "LV40", "LV12" }, GameRun.Rows("mItemGrid", "mLevel"));
 
 			Assert.True(PlayerHost.Tap("button_Training"));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("AttrTraining(Clone)/mLabelTodayCnt") == "今日学习次数： 0/3", 300));
@@ -190,7 +177,7 @@ public class ItemsTests
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("AttrLevelUp(Clone)/mType") != null, 900));
 			Assert.Equal("L1", PlayerHost.FindActive("AttrLevelUp(Clone)/mType").GetComponent<UISprite>().spriteName);
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("AttrTraining(Clone)/mLabelTodayCnt") == "今日学习次数： 1/3", 900));
-			Assert.Equal(new[] { "LV41", "LV12" }, Rows("mAttrItemGrid", "mLabelLv"));
+			Assert.Equal(new[] { "LV41", "LV12" }, GameRun.Rows("mAttrItemGrid", "mLabelLv"));
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_LEARN_COURSE));
 		}
 	}

@@ -7,9 +7,9 @@ using Xunit;
 // settings and logout.
 public class MainPageTests
 {
-	static int Rows()
+	static TaskItemUICtrl[] Rows()
 	{
-		return PlayerHost.FindActive("taskListController/scrollView/table").GetComponentsInChildren<TaskItemUICtrl>().Length;
+		return PlayerHost.FindActive("taskListController/scrollView/table").GetComponentsInChildren<TaskItemUICtrl>();
 	}
 
 	[Fact]
@@ -18,8 +18,8 @@ public class MainPageTests
 		using (new GameRun("tasks"))
 		{
 			GameRun.ToMainPage();
-			Assert.True(PlayerHost.FramesUntil(() => Rows() == 2, 100));
-			TaskItemUICtrl[] rows = PlayerHost.FindActive("taskListController/scrollView/table").GetComponentsInChildren<TaskItemUICtrl>();
+			Assert.True(PlayerHost.FramesUntil(() => Rows().Length == 2, 100));
+			TaskItemUICtrl[] rows = Rows();
 			Assert.Equal(new[] { 2, 1 }, System.Array.ConvertAll(rows, r => r.taskID));
 			Assert.Equal(new[] { "Icon_Task_Finish", "Icon_Task_New" }, System.Array.ConvertAll(rows, r => r.sprite_Mark.spriteName));
 			Assert.Equal("日常", rows[0].label_Type.text);
@@ -35,7 +35,7 @@ public class MainPageTests
 		using (new GameRun("tasks"))
 		{
 			GameRun.ToMainPage();
-			Assert.True(PlayerHost.FramesUntil(() => Rows() == 2, 100));
+			Assert.True(PlayerHost.FramesUntil(() => Rows().Length == 2, 100));
 			Assert.True(PlayerHost.Tap("button_Task"));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("mTaskNpcName") == "节奏达人", 100));
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_GET_SINGLE_TASK_DATA));
@@ -47,7 +47,7 @@ public class MainPageTests
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_awardOneGO/Award1/m_count") == "X200", 100));
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_DRAW_TASK_AWARD));
 			Assert.Equal("金币", GameRun.Label("m_awardOneGO/Award1/m_awardName"));
-			Assert.True(PlayerHost.FramesUntil(() => Rows() == 1, 100));
+			Assert.True(PlayerHost.FramesUntil(() => Rows().Length == 1, 100));
 
 			Assert.True(PlayerHost.Tap("m_awardOneGO"));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("Task2(Clone)") == null, 100));

@@ -1,31 +1,17 @@
-using System;
-using System.Text;
 using csproto;
-using UnityEngine;
 using Xunit;
 
 // Money and mail from the main page: buying diamonds (billing), gold and energy (diamonds), the first
 // recharge, the month card, the noble page, mail and notices.
 public class MoneyMailTests
 {
-	// What the billing stand-in was asked in the given steps (it logs each request it answers as not paid).
-	static string BillingLog(Action steps)
-	{
-		StringBuilder log = new StringBuilder();
-		Action<string, string, LogType> onLog = (message, stack, type) => { if (message.StartsWith("billing:")) log.AppendLine(message); };
-		PlayerLoopHost.LogMessage += onLog;
-		try { steps(); }
-		finally { PlayerLoopHost.LogMessage -= onLog; }
-		return log.ToString();
-	}
-
 	[Fact]
 	public void BuyDiamondsAsksBillingForKindOneAtThePlayersLevelAndGrantsNothing()
 	{
 		using (new GameRun("existing"))
 		{
 			GameRun.ToMainPage();
-			string log = BillingLog(() =>
+			string log = GameRun.Logged("billing:", () =>
 			{
 				Assert.True(PlayerHost.Tap("token_Diamond/button_AddToken"));
 				PlayerHost.Frames(30);
@@ -64,7 +50,7 @@ public class MoneyMailTests
 			Assert.True(PlayerHost.Tap("token_Gold/button_AddToken"));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("BuyTokenItem(Clone)/eventListener_Item"), 30));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "你的钻石不足,是否购买", 30));
-			string log = BillingLog(() =>
+			string log = GameRun.Logged("billing:", () =>
 			{
 				Assert.True(PlayerHost.Tap("button_OK"));
 				PlayerHost.Frames(30);
@@ -115,7 +101,7 @@ public class MoneyMailTests
 		using (new GameRun("unpaid"))
 		{
 			GameRun.ToMainPage();
-			string log = BillingLog(() =>
+			string log = GameRun.Logged("billing:", () =>
 			{
 				Assert.True(PlayerHost.Tap("button_FirstCharge"));
 				Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("FirstSaleTipsUI(Clone)/m_BtnCaption") == "前往充值", 30));

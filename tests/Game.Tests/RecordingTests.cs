@@ -144,27 +144,12 @@ public class RecordingTests
 		}
 	}
 
-	// The line the Java side printed for the call, once the steps have led to it.
-	static string JavaCall(string call, Action steps)
-	{
-		string line = null;
-		Action<string, string, LogType> onLog = (text, stack, type) => { if (text.StartsWith(call + " ")) line = text; };
-		PlayerLoopHost.LogMessage += onLog;
-		try
-		{
-			steps();
-			Assert.True(PlayerHost.FramesUntil(() => line != null, 600));
-		}
-		finally { PlayerLoopHost.LogMessage -= onLog; }
-		return line;
-	}
-
 	[Fact]
 	public void SharingASongToAFriendGivesTheJavaSideItsTitleAndTheRepliedDataUrlAndCountsTheShare()
 	{
 		using (new GameRun("mysongs", "download"))
 		{
-			string share = JavaCall("ShareMusic", () =>
+			string share = GameRun.Logged("ShareMusic ", () =>
 			{
 				OpenMySongs("lblLikes");
 				Assert.True(PlayerHost.Tap(Rows + "0/ShareEventListener"));
@@ -202,27 +187,12 @@ public class RecordingTests
 		}
 	}
 
-	// From the main page through the song library and the song's detail into singing song 1.
-	static void SingSong1()
-	{
-		GameRun.ToMainPage();
-		Assert.True(PlayerHost.Tap("button_SingMode"));
-		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("AlbumItem3(Clone)/album1") != null, 300));
-		Assert.True(PlayerHost.Tap("AlbumItem1(Clone)/album0"));
-		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Song Item - xiaoxingxing/item/button_Item"), 100));
-		Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Duration") == "3'00", 300));
-		Assert.True(PlayerHost.Tap("button_Start"));
-		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_BeginGame"), 300));
-		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_OK"), 600));
-		Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_SongInfo") == "小星星", 600));
-	}
-
 	[Fact]
 	public void SavingAtTheEarlyEndKeepsTheTakeOnTheDeviceAndShowsItAsALocalRow()
 	{
 		using (new GameRun("sing"))
 		{
-			SingSong1();
+			GameRun.SingSong1();
 			PlayerHost.Frames(60);
 			Assert.True(PlayerHost.Tap("Sprite_End"));
 			Assert.Equal("保存并退出", GameRun.Label("label_OK"));
@@ -242,9 +212,9 @@ public class RecordingTests
 	{
 		using (new GameRun("sing"))
 		{
-			string share = JavaCall("SharePhoto", () =>
+			string share = GameRun.Logged("SharePhoto ", () =>
 			{
-				SingSong1();
+				GameRun.SingSong1();
 				Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("Spritet_BtnXuanYao_Listener") != null, 900));
 				Assert.Equal(EStateType.SoundSummarize, CGameRoot.CurState);
 				Assert.True(PlayerHost.Tap("Spritet_BtnXuanYao_Listener"));

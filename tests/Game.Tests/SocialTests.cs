@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using csproto;
 using UnityEngine;
 using Xunit;
@@ -7,22 +6,6 @@ using Xunit;
 // personal page with follow and gifts, and the private chat with its message box.
 public class SocialTests
 {
-	// Each active row under the list's table, as the texts of the given labels joined by spaces.
-	static List<string> Rows(string table, params string[] labels)
-	{
-		List<string> rows = new List<string>();
-		GameObject go = PlayerHost.FindActive(table);
-		if (go == null) return rows;
-		foreach (Transform row in go.transform)
-		{
-			if (!row.gameObject.activeSelf) continue;
-			List<string> texts = new List<string>();
-			foreach (string label in labels) texts.Add(row.Find(label).GetComponent<UILabel>().text);
-			rows.Add(string.Join(" ", texts));
-		}
-		return rows;
-	}
-
 	// From the start through the social panel's platform friends to the first one's personal page.
 	static void ToFirstFriendsPage()
 	{
@@ -31,7 +14,7 @@ public class SocialTests
 		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_GET_PLATFORM_INFO), 300));
 		Assert.True(PlayerHost.Tap("button_Social"));
 		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("toggle_PlatformFriend"), 100));
-		Assert.True(PlayerHost.FramesUntil(() => Rows(Platform, "label_Name").Contains("[FFFFFF]Amy[-]"), 300));
+		Assert.True(PlayerHost.FramesUntil(() => GameRun.Rows(Platform, "label_Name").Contains("[FFFFFF]Amy[-]"), 300));
 		Assert.True(UICamera.Tap(PlayerHost.FindActive(Platform).transform.GetChild(0).Find("profile/button_Profile").gameObject));
 		Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_nameLabel") == "[FFFFFF]Amy[-]", 300));
 	}
@@ -43,14 +26,12 @@ public class SocialTests
 	{
 		using (new GameRun("friends"))
 		{
-			List<string> logs = new List<string>();
-			PlayerLoopHost.LogMessage += (text, stack, type) => logs.Add(text);
 			GameRun.ToMainPage();
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_GET_PLATFORM_INFO), 300));
 			Assert.True(PlayerHost.Tap("button_Social"));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("toggle_PlatformFriend"), 100));
-			Assert.True(PlayerHost.FramesUntil(() => Rows(Platform, "label_Name", "label_Level").Contains("[FFFFFF]Bob[-] Lv 9"), 300));
-			Assert.Equal(new[] { "[FFFFFF]Amy[-] Lv 5", "[FFFFFF]Bob[-] Lv 9" }, Rows(Platform, "label_Name", "label_Level"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Rows(Platform, "label_Name", "label_Level").Contains("[FFFFFF]Bob[-] Lv 9"), 300));
+			Assert.Equal(new[] { "[FFFFFF]Amy[-] Lv 5", "[FFFFFF]Bob[-] Lv 9" }, GameRun.Rows(Platform, "label_Name", "label_Level"));
 			Assert.Equal("[FF9100]当前好友数量：[-]2个", GameRun.Label("label_Tips"));
 			Transform table = PlayerHost.FindActive(Platform).transform;
 			Assert.False(table.GetChild(1).Find("button_LovePoint").GetComponent<UIButton>().isEnabled);
@@ -60,13 +41,12 @@ public class SocialTests
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_GIVE_FRIEND_LOVEPOINT), 100));
 			Assert.False(table.GetChild(0).Find("button_LovePoint").GetComponent<UIButton>().isEnabled);
 			Assert.Equal("Icon_LovePoint_Disabled", table.GetChild(0).Find("button_LovePoint").GetComponent<UISprite>().spriteName);
-			Assert.True(PlayerHost.Tap("button_OK"));
-			Assert.True(PlayerHost.FramesUntil(() => logs.Exists(l => l.StartsWith("SendToGameFriend openId=amy-openid")), 300));
+			Assert.StartsWith("SendToGameFriend openId=amy-openid ", GameRun.Logged("SendToGameFriend ", () => Assert.True(PlayerHost.Tap("button_OK"))));
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_GET_ACCOUNT_OPENID));
 
 			Assert.True(PlayerHost.Tap("toggle_GameFriend"));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Tips") == "[FF9100]当前好友数量：[-]1个", 100));
-			Assert.True(PlayerHost.FramesUntil(() => Rows("listContrller_GameFriend/scrollView/table", "label_Name", "label_Level").Contains("[FFFFFF]Cat[-] Lv 3"), 300));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Rows("listContrller_GameFriend/scrollView/table", "label_Name", "label_Level").Contains("[FFFFFF]Cat[-] Lv 3"), 300));
 		}
 	}
 
@@ -79,9 +59,9 @@ public class SocialTests
 			GameRun.ToMainPage();
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "您的好友[D2AA03]Amy[-]发布了新歌[D2AA03]晴天[-]快去听一听！", 300));
 			Assert.True(PlayerHost.Tap("NoticeCLickEventListener"));
-			Assert.True(PlayerHost.FramesUntil(() => Rows(recommended, "label_Name").Contains("[FFFFFF]Dan[-]"), 300));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Rows(recommended, "label_Name").Contains("[FFFFFF]Dan[-]"), 300));
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_GET_STRANGER_INFO));
-			Assert.Equal(new[] { "[FFFFFF]Eve[-] Lv 4 晴天", "[FFFFFF]Dan[-] Lv 11 小星星" }, Rows(recommended, "label_Name", "label_Level", "label_SongName"));
+			Assert.Equal(new[] { "[FFFFFF]Eve[-] Lv 4 晴天", "[FFFFFF]Dan[-] Lv 11 小星星" }, GameRun.Rows(recommended, "label_Name", "label_Level", "label_SongName"));
 		}
 	}
 
@@ -95,16 +75,16 @@ public class SocialTests
 			Assert.True(PlayerHost.Tap("button_Rank"));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("mRankListController/label_Rank") == "2", 300));
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_SONG_SIMPLE_INFO_LIST));
-			Assert.True(PlayerHost.FramesUntil(() => Rows(rows, "label_Name").Contains("[FFFFFF]Eve[-]"), 300));
-			Assert.Equal(new[] { "[FFFFFF]Dan[-] 《小星星》", "[FFFFFF]Singer[-] 《晴天》", "[FFFFFF]Eve[-] 《小星星》" }, Rows(rows, "label_Name", "label_SongName"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Rows(rows, "label_Name").Contains("[FFFFFF]Eve[-]"), 300));
+			Assert.Equal(new[] { "[FFFFFF]Dan[-] 《小星星》", "[FFFFFF]Singer[-] 《晴天》", "[FFFFFF]Eve[-] 《小星星》" }, GameRun.Rows(rows, "label_Name", "label_SongName"));
 			Assert.Equal("listBG_self", PlayerHost.FindActive(rows + "/Item1/imageButton_Background").GetComponent<UISprite>().spriteName);
 			Assert.Equal("300", GameRun.Label(rows + "/Item2/label_Score"));
 			Assert.Equal("600", GameRun.Label("mRankListController/label_Score"));
 
 			run.Replies("rank/wealth");
 			Assert.True(PlayerHost.Tap("toggle_Wealth"));
-			Assert.True(PlayerHost.FramesUntil(() => Rows(rows, "label_SongName").Count == 2, 300));
-			Assert.Equal(new[] { "[FFFFFF]Eve[-] 8000", "[FFFFFF]Dan[-] 3000" }, Rows(rows, "label_SongName", "label_Score"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Rows(rows, "label_SongName").Count == 2, 300));
+			Assert.Equal(new[] { "[FFFFFF]Eve[-] 8000", "[FFFFFF]Dan[-] 3000" }, GameRun.Rows(rows, "label_SongName", "label_Score"));
 			Assert.Equal("100名以外", GameRun.Label("mRankListController/label_Rank"));
 			Assert.Equal("100", GameRun.Label("mRankListController/label_Score"));
 			Assert.Equal("caifutitle", PlayerHost.FindActive("sprite_Title").GetComponent<UISprite>().spriteName);
@@ -172,8 +152,8 @@ public class SocialTests
 		{
 			ToFirstFriendsPage();
 			Assert.True(PlayerHost.Tap("m_giftEL"));
-			Assert.True(PlayerHost.FramesUntil(() => Rows("m_grid", "m_labelName", "m_labelPrice").Count == 2, 100));
-			Assert.Equal(new[] { "鲜花 10", "跑车 100" }, Rows("m_grid", "m_labelName", "m_labelPrice"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Rows("m_grid", "m_labelName", "m_labelPrice").Count == 2, 100));
+			Assert.Equal(new[] { "鲜花 10", "跑车 100" }, GameRun.Rows("m_grid", "m_labelName", "m_labelPrice"));
 			Transform grid = PlayerHost.FindActive("m_grid").transform;
 
 			Assert.True(UICamera.Tap(grid.GetChild(0).gameObject));

@@ -5,22 +5,6 @@ using Xunit;
 
 public class SongTests
 {
-	static void ToSongLibrary()
-	{
-		GameRun.ToMainPage();
-		Assert.True(PlayerHost.Tap("button_SingMode"));
-		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("AlbumItem3(Clone)/album1") != null, 300));
-	}
-
-	// The detail of song 1 (3 minutes) from its album, once it is filled in and its buttons bound.
-	static void ToSongDetail()
-	{
-		ToSongLibrary();
-		PlayerHost.Tap("AlbumItem1(Clone)/album0");
-		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Song Item - xiaoxingxing/item/button_Item"), 100));
-		Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Duration") == "3'00", 300));
-	}
-
 	static string[] Rows(string list)
 	{
 		GameObject table = PlayerHost.FindActive(list + "/scrollView/table");
@@ -32,7 +16,7 @@ public class SongTests
 	{
 		using (new GameRun("existing"))
 		{
-			ToSongLibrary();
+			GameRun.ToSongLibrary();
 			Assert.Equal(EStateType.SelectSong, CGameRoot.CurState);
 			Assert.Equal("测试歌手", GameRun.Label("Artist Item - ceshigeshou/label_Name"));
 			Assert.Equal("示例乐队", GameRun.Label("Artist Item - shiliyuedui/label_Name"));
@@ -52,7 +36,7 @@ public class SongTests
 	{
 		using (new GameRun("existing"))
 		{
-			ToSongLibrary();
+			GameRun.ToSongLibrary();
 			Assert.True(PlayerHost.Type("input_Keyword", "小星"));
 			Assert.True(PlayerHost.FramesUntil(() => Rows("searchSongListController").Length == 1, 100));
 			Assert.True(PlayerHost.Type("input_Keyword", "无此歌"));
@@ -66,7 +50,7 @@ public class SongTests
 	{
 		using (new GameRun("songdetail"))
 		{
-			ToSongDetail();
+			GameRun.ToSongDetail();
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_WorldRank") == "2", 300));
 			Assert.Equal(EStateType.SongDetail, CGameRoot.CurState);
 			Assert.Equal("小星星", GameRun.Label("SongDetail(Clone)/label_SongName"));
@@ -92,7 +76,7 @@ public class SongTests
 	{
 		using (new GameRun("songrank"))
 		{
-			ToSongDetail();
+			GameRun.ToSongDetail();
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_WorldRank") == "2", 300));
 			Assert.True(PlayerHost.Tap("button_More"));
 			Assert.True(PlayerHost.FramesUntil(() => RankRows("listController_World").Length == 3, 300));
@@ -117,7 +101,7 @@ public class SongTests
 	{
 		using (new GameRun("sing", "partners"))
 		{
-			ToSongDetail();
+			GameRun.ToSongDetail();
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Time") == "42次", 300));
 			Assert.True(PlayerHost.Tap("button_Start"));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("m_UIGird") != null && PlayerHost.FindActive("m_UIGird").transform.childCount == 3, 300));
@@ -147,12 +131,7 @@ public class SongTests
 	{
 		using (new GameRun("sing"))
 		{
-			ToSongDetail();
-			Assert.True(PlayerHost.Tap("button_Start"));
-			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_BeginGame"), 300));
-			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "戴上耳机可以获得更好的演唱效果哦，但不同设备声音反馈可能有区别哦！", 600));
-			Assert.True(PlayerHost.Tap("button_OK"));
-			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_SongInfo") == "小星星", 600));
+			GameRun.SingSong1();
 			Assert.True(PlayerHost.Tap("Sprite_Lyric"));
 			Assert.Equal("● ● ● ● 一闪一闪亮晶晶", GameRun.Label("curLyricL/Label_curLyric"));
 			Assert.Equal("满天都是小星星", GameRun.Label("nextLyricL/Label_curLyric"));
