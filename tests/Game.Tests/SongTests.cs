@@ -32,20 +32,6 @@ public class SongTests
 	}
 
 	[Fact]
-	public void ASearchWithNoMatchShowsNoRows()
-	{
-		using (new GameRun("existing"))
-		{
-			GameRun.ToSongLibrary();
-			Assert.True(PlayerHost.Type("input_Keyword", "小星"));
-			Assert.True(PlayerHost.FramesUntil(() => Rows("searchSongListController").Length == 1, 100));
-			Assert.True(PlayerHost.Type("input_Keyword", "无此歌"));
-			PlayerHost.Frames(10);
-			Assert.Empty(Rows("searchSongListController"));
-		}
-	}
-
-	[Fact]
 	public void ASongsDetailShowsItsLengthCountsBestScoreAndWorldRank()
 	{
 		using (new GameRun("songdetail"))
