@@ -12,7 +12,7 @@ public class SongTests
 	}
 
 	[Fact]
-	public void TheLibraryShowsAlbumsArtistsAndFindsSongsByNameOrArtist()
+	public void TheLibraryShowsAlbumsArtistsAndFindsSongsByNameOrArtistAndNoneForNoMatch()
 	{
 		using (new GameRun("existing"))
 		{
@@ -28,6 +28,8 @@ public class SongTests
 			Assert.True(PlayerHost.FramesUntil(() => Rows("searchSongListController").SequenceEqual(new[] { "晴天" }), 100));
 			Assert.True(PlayerHost.Type("input_Keyword", "乐队"));
 			Assert.True(PlayerHost.FramesUntil(() => Rows("searchSongListController").SequenceEqual(new[] { "晴天", "拍拍练习" }), 100));
+			Assert.True(PlayerHost.Type("input_Keyword", "无此歌"));
+			Assert.True(PlayerHost.FramesUntil(() => Rows("searchSongListController").Length == 0, 100));
 		}
 	}
 
