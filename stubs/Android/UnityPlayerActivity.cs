@@ -2,9 +2,9 @@
 // sign-in answers the login call with the login result the native side would send, for the test account
 // that the host's setting names; billing prints what it is asked and answers every payment as not paid (no
 // purchase goes through); the installed version is the one the shipped root config names; video ends at
-// once; share prints what it was given and answers as shared (only the signed-in platform counts as
-// installed), a message to a game friend is printed; every other call answers as a device without that
-// service (the bridge's defaults).
+// once; audio plays silently and a recording is a silent take (below); share prints what it was given and
+// answers as shared (only the signed-in platform counts as installed), a message to a game friend is
+// printed; every other call answers as a device without that service (the bridge's defaults).
 using System.IO;
 using System.Xml;
 using UnityEngine;
@@ -48,7 +48,7 @@ public class UnityPlayerActivity
 	public int _OpenAudio(int channel, string path)
 	{
 		if (path.StartsWith("http://")) return OpenStream(path);
-		return System.IO.File.Exists(path) ? (int)System.Math.Round(AudioClip.LengthOf(System.IO.File.ReadAllBytes(path))) : 0;
+		return File.Exists(path) ? (int)System.Math.Round(AudioClip.LengthOf(File.ReadAllBytes(path))) : 0;
 	}
 
 	public int _OpenAacStream(byte[] data, int length)
@@ -92,7 +92,7 @@ public class UnityPlayerActivity
 
 	public void _StopRecord()
 	{
-		if (mRecordBegin < 0f || mRecordPath == null) return;
+		if (mRecordBegin < 0f) return;
 		WriteTake();
 		mRecordBegin = -1f;
 	}
@@ -108,8 +108,8 @@ public class UnityPlayerActivity
 		{
 			take[i] = 0xFF; take[i + 1] = 0xFB; take[i + 2] = 0x10; take[i + 3] = 0xC4;
 		}
-		System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(mRecordPath));
-		System.IO.File.WriteAllBytes(mRecordPath, take);
+		Directory.CreateDirectory(Path.GetDirectoryName(mRecordPath));
+		File.WriteAllBytes(mRecordPath, take);
 	}
 
 	public int _GetPitch()
@@ -121,7 +121,7 @@ public class UnityPlayerActivity
 	{
 		mSavePercent = 0;
 		if (mRecordBegin >= 0f) WriteTake();
-		System.IO.File.Copy(mRecordPath, file, true);
+		File.Copy(mRecordPath, file, true);
 		mSavePercent = 100;
 	}
 
