@@ -71,7 +71,15 @@ public class NetConnectionCSharp : NetConnectionBase
         {
             while (!IsTerminateFlagSet())
             {
-                ReadFromStream();
+                try
+                {
+                    ReadFromStream();
+                }
+                catch (ObjectDisposedException)
+                {
+                    // CloseConnect closed the stream under this thread; the thread ends with it.
+                    break;
+                }
                 ScanPackets();
             }
         }
@@ -252,6 +260,11 @@ public class NetConnectionCSharp : NetConnectionBase
                         Debug.LogError("CNetSys:SenderThread, Main: " + exp.Message);
                         Debug.LogError("CNetSys:SenderThread, Main: " + exp.StackTrace);
                         Debug.LogError("CNetSys:SenderThread, Main: " + exp.InnerException.Message);
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                        // CloseConnect closed the stream under this thread; the thread ends with it.
+                        break;
                     }
                 }
                 if (isSleep)
@@ -447,7 +460,7 @@ public class NetConnectionCSharp : NetConnectionBase
             return;
 
         // The worker threads are flagged to stop but not joined. Their streams are closed
-        // immediately afterwards.
+        // immediately afterwards; a thread that meets the closed stream ends there.
         SetTerminateFlag();
         if (m_tcpClient.Connected)
         {
