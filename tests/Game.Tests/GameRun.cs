@@ -12,12 +12,16 @@ using Xunit;
 // answering from the test's own reply folders (runs/<name>, a later one's replies over an earlier one's); a
 // reply the folders don't hold comes from runs/existing (the login of an existing account). The folder is the
 // same for every run of the process, as the game keeps paths under it in statics (CResourceSys.cPreLoadDiffFile).
+// A run fails when an exception is logged on its way, to the end of the game.
 public sealed class GameRun : IDisposable
 {
 	static readonly string mDevice = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+	readonly StringBuilder mExceptions = new StringBuilder();
+
 	public GameRun(params string[] replies)
 	{
+		PlayerLoopHost.LogMessage += OnLog;
 		PlayerLoopHost.Reset();
 		// A new process starts with the Android bridge not yet bound; the earlier run's binding stays in a static.
 		typeof(PlatformAndroidFunction).GetField("bInit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
@@ -37,10 +41,17 @@ public sealed class GameRun : IDisposable
 				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)), true);
 	}
 
+	void OnLog(string text, string stack, LogType type)
+	{
+		if (type == LogType.Exception) lock (mExceptions) mExceptions.AppendLine(text).AppendLine(stack);
+	}
+
 	public void Dispose()
 	{
 		PlayerHost.Stop();
+		PlayerLoopHost.LogMessage -= OnLog;
 		if (Directory.Exists(mDevice)) Directory.Delete(mDevice, true);
+		Assert.True(mExceptions.Length == 0, "Exceptions logged:\n" + mExceptions);
 	}
 
 	// From now on the server answers from runs/<name> too, e.g. a second answer to a request it answered before.
