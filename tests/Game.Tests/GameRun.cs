@@ -12,7 +12,8 @@ using Xunit;
 // answering from the test's own reply folders (runs/<name>, a later one's replies over an earlier one's); a
 // reply the folders don't hold comes from runs/existing (the login of an existing account). The folder is the
 // same for every run of the process, as the game keeps paths under it in statics (CResourceSys.cPreLoadDiffFile).
-// A run fails when an exception is logged on its way, to the end of the game.
+// A run fails when an exception is logged on its way, to the end of the game: by the engine, or with its stack in
+// an error's text where the game's root or its event manager caught it.
 public sealed class GameRun : IDisposable
 {
 	static readonly string mDevice = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
@@ -43,7 +44,7 @@ public sealed class GameRun : IDisposable
 
 	void OnLog(string text, string stack, LogType type)
 	{
-		if (type == LogType.Exception) lock (mExceptions) mExceptions.AppendLine(text).AppendLine(stack);
+		if (type == LogType.Exception || text.Contains("\n   at ")) lock (mExceptions) mExceptions.AppendLine(text).AppendLine(stack);
 	}
 
 	public void Dispose()
