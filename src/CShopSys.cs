@@ -1630,10 +1630,11 @@ public class CShopSys : CGameSystem
 		CNetSysEvent NetEvent = evt as CNetSysEvent;
 		var stMsg = NetEvent.mMsg.stBody.stAccLogin;
 
-		// Reconnects and resumes from pause keep the current outfit; only a fresh login reloads
-		// it.
-		if (CGameRoot.GetGameSystem<CLoginSys>().CurLoginMsgType == ELoginMsgType.Reconnet ||
-			CGameRoot.GetGameSystem<CLoginSys>().CurLoginMsgType == ELoginMsgType.AwakeFromPause)
+		// Reconnects and resumes from pause keep the current outfit of an existing main character;
+		// otherwise (a fresh login, or a character registered after a reconnect) it is built.
+		if ((CGameRoot.GetGameSystem<CLoginSys>().CurLoginMsgType == ELoginMsgType.Reconnet ||
+			CGameRoot.GetGameSystem<CLoginSys>().CurLoginMsgType == ELoginMsgType.AwakeFromPause) &&
+			MainCharacter.Instance.GetMaincharacter() != null)
 		{
 			return false;
 		}

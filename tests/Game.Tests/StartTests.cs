@@ -59,6 +59,24 @@ public class StartTests
 	}
 
 	[Fact]
+	public void ARegisterAfterTheConnectionDroppedReconnectsAndTheMainPageHasTheNewCharacter()
+	{
+		using (GameRun run = new GameRun("new", "register-drop"))
+		{
+			GameRun.ReachLoginScreen();
+			PlayerHost.Tap("button_LoginQQ");
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("m_FemaleEvtListener"), 600));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("m_EnterGameEvtListener"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_OK"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "无法连接到服务器，是否尝试重新连接？", 600));
+			run.Replies("new");
+			Assert.True(PlayerHost.Tap("button_OK"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("token_Gold/label_Token") == "100", 600));
+			Assert.NotNull(MainCharacter.Instance.GetMaincharacter());
+		}
+	}
+
+	[Fact]
 	public void EscapeAsksBeforeQuittingAndYesEndsTheGameWithoutAnError()
 	{
 		using (new GameRun("existing"))
