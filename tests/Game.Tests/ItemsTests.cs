@@ -165,7 +165,7 @@ public class ItemsTests
 			Assert.Equal("300", GameRun.Label("mLabelCaiFu"));
 			Assert.Equal("45", GameRun.Label("mLabelMeiLi"));
 			Assert.Equal(new[] { "唱功", "舞艺" }, GameRun.Rows("mItemGrid", "mName"));
-			Assert.Equal(new[] { "LV40", "LV12" }, GameRun.Rows("mItemGrid", "mLevel"));
+			Assert.Equal(new[] { "LV40", "LV1" }, GameRun.Rows("mItemGrid", "mLevel"));
 
 			Assert.True(PlayerHost.Tap("button_Training"));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("AttrTraining(Clone)/mLabelTodayCnt") == "今日学习次数： 0/3", 300));
@@ -177,7 +177,7 @@ public class ItemsTests
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("AttrLevelUp(Clone)/mType") != null, 900));
 			Assert.Equal("L1", PlayerHost.FindActive("AttrLevelUp(Clone)/mType").GetComponent<UISprite>().spriteName);
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("AttrTraining(Clone)/mLabelTodayCnt") == "今日学习次数： 1/3", 900));
-			Assert.Equal(new[] { "LV41", "LV12" }, GameRun.Rows("mAttrItemGrid", "mLabelLv"));
+			Assert.Equal(new[] { "LV41", "LV1" }, GameRun.Rows("mAttrItemGrid", "mLabelLv"));
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_LEARN_COURSE));
 		}
 	}
