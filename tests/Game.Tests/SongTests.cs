@@ -70,8 +70,8 @@ public class SongTests
 			Assert.True(PlayerHost.FramesUntil(() => RankRows("listController_World").Length == 3, 300));
 			Assert.Equal(EStateType.SongRank, CGameRoot.CurState);
 			SongRankItemController[] world = RankRows("listController_World");
-			Assert.Equal(new[] { "9900", "8650", "5000" }, world.Select(r => r.label_Score.text));
-			Assert.Equal(new[] { "listBG_normal", "listBG_self", "listBG_normal" }, world.Select(r => r.button_Background.normalSprite));
+			Assert.Equal(new[] { "99123", "87654", "50210" }, world.Select(r => r.label_Score.text));
+			Assert.Equal(new[] { "listBG_normal", "listBG_self", "listBG_normal" }, world.Select(r => r.button_Background.GetComponent<UISprite>().spriteName));
 			Assert.Equal("2", GameRun.Label("SongRank(Clone)/label_Rank"));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("RankAvatar").transform.childCount > 0, 300));
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_GET_WEAR_INFO));
@@ -79,8 +79,8 @@ public class SongTests
 			Assert.True(PlayerHost.FramesUntil(() => RankRows("listController_Friend").Length == 3, 300));
 			SongRankItemController[] friends = RankRows("listController_Friend");
 			Assert.Equal(new ulong[] { 7001, 9004, 9003 }, friends.Select(r => r.id));
-			Assert.Equal(new[] { "8650", "500", "300" }, friends.Select(r => r.label_Score.text));
-			Assert.Equal("listBG_self", friends[0].button_Background.normalSprite);
+			Assert.Equal(new[] { "87654", "500", "300" }, friends.Select(r => r.label_Score.text));
+			Assert.Equal("listBG_self", friends[0].button_Background.GetComponent<UISprite>().spriteName);
 		}
 	}
 
