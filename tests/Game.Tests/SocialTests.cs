@@ -47,6 +47,7 @@ public class SocialTests
 			Assert.True(PlayerHost.Tap("toggle_GameFriend"));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Tips") == "[FF9100]当前好友数量：[-]1个", 100));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Rows("listContrller_GameFriend/scrollView/table", "label_Name", "label_Level").Contains("[FFFFFF]Cat[-] Lv 3"), 300));
+			Assert.Empty(GameRun.Rows(Platform, "label_Name"));
 		}
 	}
 

@@ -18,8 +18,11 @@ public class SongTests
 		{
 			GameRun.ToSongLibrary();
 			Assert.Equal(EStateType.SelectSong, CGameRoot.CurState);
-			Assert.Equal("测试歌手", GameRun.Label("Artist Item - ceshigeshou/label_Name"));
+			Assert.True(PlayerHost.Tap("toggle_Artist"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("Artist Item - ceshigeshou/label_Name") == "测试歌手", 100));
 			Assert.Equal("示例乐队", GameRun.Label("Artist Item - shiliyuedui/label_Name"));
+			Assert.Null(PlayerHost.FindActive("AlbumItem1(Clone)/album0"));
+			Assert.True(PlayerHost.Tap("toggle_Song"));
 			Assert.True(PlayerHost.Tap("AlbumItem1(Clone)/album0"));
 			Assert.True(PlayerHost.FramesUntil(() => Rows("searchSongListController").Length == 2, 100));
 			Assert.Equal("新歌推荐", GameRun.Label("label_Title"));
@@ -72,6 +75,7 @@ public class SongTests
 			SongRankItemController[] world = RankRows("listController_World");
 			Assert.Equal(new[] { "99123", "87654", "50210" }, world.Select(r => r.label_Score.text));
 			Assert.Equal(new[] { "listBG_normal", "listBG_self", "listBG_normal" }, world.Select(r => r.button_Background.GetComponent<UISprite>().spriteName));
+			Assert.Null(PlayerHost.FindActive("listController_Friend"));
 			Assert.Equal("2", GameRun.Label("SongRank(Clone)/label_Rank"));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("RankAvatar").transform.childCount > 0, 300));
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_GET_WEAR_INFO));
@@ -81,6 +85,7 @@ public class SongTests
 			Assert.Equal(new ulong[] { 7001, 9004, 9003 }, friends.Select(r => r.id));
 			Assert.Equal(new[] { "87654", "500", "300" }, friends.Select(r => r.label_Score.text));
 			Assert.Equal("listBG_self", friends[0].button_Background.GetComponent<UISprite>().spriteName);
+			Assert.Empty(RankRows("listController_World"));
 		}
 	}
 
