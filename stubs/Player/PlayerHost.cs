@@ -1,8 +1,9 @@
 // Stands in for the host's part of a run, what the Unity player does for this game and no more: it starts
 // the game server stand-in on loopback, registers the Java-side stand-ins of the Android bridge, creates the
 // root object with CGameRoot and runs frames. Typed lines on standard input drive it:
-//   tap NAME        a click on the active object of that name (or path a/b/c), with mouse button 0 down for the
-//                   next frame; on a 3D object (a Collider outside the UI) a finger's touch on it instead
+//   tap NAME [N]    a click on the active object of that name (or path a/b/c), with mouse button 0 down for the
+//                   next frame; on a 3D object (a Collider outside the UI) a finger's touch on it instead; with N,
+//                   the N-th such object in the order that show lists them (1 is the first)
 //   touch X Y N     a finger on the screen point X Y: Began, Stationary for N frames, Ended
 //   key NAME        a key (a KeyCode name) down for the next frame
 //   type NAME TEXT  the text of an input field
@@ -102,7 +103,8 @@ public static class PlayerHost
 		return condition();
 	}
 
-	public static GameObject FindActive(string nameOrPath)
+	// The n-th active object (1 is the first) of that name or path, in the order of the scene, as show lists them.
+	public static GameObject FindActive(string nameOrPath, int n = 1)
 	{
 		string[] parts = nameOrPath.Split('/');
 		foreach (GameObject go in PlayerLoopHost.AllGameObjects())
@@ -111,14 +113,14 @@ public static class PlayerHost
 			Transform t = go.transform;
 			int i = parts.Length - 1;
 			while (i > 0 && t.parent != null && t.parent.name == parts[i - 1]) { t = t.parent; i--; }
-			if (i == 0) return go;
+			if (i == 0 && --n == 0) return go;
 		}
 		return null;
 	}
 
-	public static bool Tap(string nameOrPath)
+	public static bool Tap(string nameOrPath, int n = 1)
 	{
-		GameObject go = FindActive(nameOrPath);
+		GameObject go = FindActive(nameOrPath, n);
 		if (go == null) return false;
 		Input.SetMouseButton(0, true);
 		sMousePressed = true;
@@ -190,7 +192,7 @@ public static class PlayerHost
 			if (words.Length == 0) continue;
 			switch (words[0])
 			{
-				case "tap": Console.WriteLine(words.Length > 1 && Tap(words[1]) ? "ok" : "no such object"); break;
+				case "tap": Console.WriteLine(words.Length > 1 && Tap(words[1], words.Length > 2 ? int.Parse(words[2]) : 1) ? "ok" : "no such object"); break;
 				case "touch":
 					string[] point = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 					if (point.Length == 4) Touch(float.Parse(point[1]), float.Parse(point[2]), int.Parse(point[3]));
@@ -201,7 +203,7 @@ public static class PlayerHost
 				case "wait": Frames(words.Length > 1 ? int.Parse(words[1]) : 1); break;
 				case "show": Console.Write(Show()); break;
 				case "quit": Stop(); return;
-				default: Console.WriteLine("tap NAME | touch X Y N | key NAME | type NAME TEXT | wait N | show | quit"); break;
+				default: Console.WriteLine("tap NAME [N] | touch X Y N | key NAME | type NAME TEXT | wait N | show | quit"); break;
 			}
 			if (PlayerLoopHost.QuitRequested) break;
 		}

@@ -191,13 +191,14 @@ public class RoomTests
 			Assert.True(PlayerHost.Tap("m_hitModeRightClickEL"));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("RoomSelectSong(Clone)/m_songModelName") == "领舞模式", 300));
 			Assert.True(PlayerHost.FramesUntil(() => Row("m_songName", "拍拍练习") != null, 100));
-			Assert.True(UICamera.Tap(Row("m_songName", "拍拍练习")));
+			Assert.True(PlayerHost.Tap("SongSelectItem(Clone)", 2));
 			Assert.Equal("拍拍练习", GameRun.Label("RoomSelectSong(Clone)/m_songName"));
 			Assert.True(PlayerHost.Tap("m_PapaSongList/m_hardToggle"));
 			Assert.True(PlayerHost.Tap("m_okUIEL"));
 
 			ToWaitingRoom();
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_SET_ROOM_GAMEINFO));
+			Assert.Equal(200001, CGameRoot.GetGameSystem<RoomSelectSongSys>().GameInfo.SongResId);
 			Assert.Equal("拍拍练习", GameRun.Label("mLabelSongName"));
 			Assert.Equal("领舞模式", GameRun.Label("mLabelMode"));
 			Assert.Equal("困难模式", GameRun.Label("mLabelDiff"));
