@@ -1565,6 +1565,7 @@ public class CRhythmGamingCore : CGameSystem, IDataEditSupportor, ITimingable
 
     public override void SysLeave()
     {
+        CGameRoot.GetGameSystem<CTrackDataLoader>().mRhythmStreamListener.Remove(this);
         DeleteNoteCamera();
         UnLoadNoteSound();
         UnLoadKeySound();

@@ -24,8 +24,6 @@ public class RhythmTests
 	// From the settings the guide's scene, and its first page tapped on to the lesson.
 	static void BeginGuide(string button)
 	{
-		GameRun.ToMainPage();
-		Assert.True(PlayerHost.Tap("button_Setting"));
 		Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap(button), 200));
 		Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.GuiderScene && PlayerHost.Tap("m_panelFirstPage"), 300));
 	}
@@ -153,25 +151,23 @@ public class RhythmTests
 		}
 	}
 
+	// Both lessons in one run: the singing lesson's track loads after the rhythm lesson's core has left.
 	[Fact]
-	public void HelpOpensTheRhythmGuideWhoseLessonPlaysItsNotesWithHints()
+	public void HelpsRhythmLessonPlaysItsNotesWithHintsThenAboutsSingingLessonPlaysAfterItsDialogAndBothReturnToTheSettings()
 	{
 		using (new GameRun("existing"))
 		{
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.Tap("button_Setting"));
 			BeginGuide("button_Help");
 			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.GetGameSystem<CRhythmLearnSys>().SysEnabled, 300));
-			CRhythmGamingCore core = CGameRoot.GetGameSystem<CRhythmGamingCore>();
+			CRhythmGamingCore rhythm = CGameRoot.GetGameSystem<CRhythmGamingCore>();
 			Assert.Equal(6, CGameRoot.GetGameSystem<CTrackDataLoader>().RhythmStream.mNotes.Count);
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_labelText") == "当左音键到达判定区域时，请点击左侧操作按钮", 400));
-			Assert.True(PlayerHost.FramesUntil(() => core.Score == 430, 100));
-		}
-	}
+			Assert.True(PlayerHost.FramesUntil(() => rhythm.Score == 430, 100));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Btn_Finish"), 1500));
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.GameSetting, 300));
 
-	[Fact]
-	public void AboutOpensTheSingingGuideWhoseLessonPlaysAfterItsDialogAndReturnsToTheSettings()
-	{
-		using (new GameRun("existing"))
-		{
 			BeginGuide("button_About");
 			CSoundGamingCore core = CGameRoot.GetGameSystem<CSoundGamingCore>();
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Dialog0/Btn_Next"), 300));
