@@ -93,6 +93,7 @@ public class CPaPaNoteCamSys : CGameSystem, IDataEditSupportor, ITimingable
     }
     public override void SysLeave()
     {
+        CGameRoot.GetGameSystem<CTrackDataLoader>().mPaPaStreamListener.Remove(this);
         mCamObjPrefab = null;
 
         DeleteNoteCamera();
