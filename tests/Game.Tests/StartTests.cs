@@ -48,6 +48,7 @@ public class StartTests
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("m_FemaleEvtListener") != null, 600));
 			Assert.Equal(EStateType.RoleSelect, CGameRoot.CurState);
 			Assert.True(PlayerHost.Tap("m_FemaleEvtListener"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("AvatarRoot/femaleSkeleton(Clone)") != null, 100));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("m_EnterGameEvtListener"), 100));
 			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_OK"), 100));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("token_Gold/label_Token") == "100", 600));
