@@ -22,6 +22,7 @@ public class ItemsTests
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("Item2/m_Lab_Name") == "礼包", 300));
 			Assert.Equal(new[] { "白衬衫", "大喇叭", "礼包" }, GameRun.Rows("m_InfinitList/table", "m_Lab_Name"));
 			Assert.Equal(new[] { "100", "100", "10" }, GameRun.Rows("m_InfinitList/table", "m_Lab_Num"));
+			Assert.Null(PlayerHost.FindActive("m_Lab_ShopCartCount_Text"));
 
 			Assert.True(PlayerHost.Tap("Item0"));
 			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_Lab_ShopCartCount_Text") == "1", 300));
