@@ -297,10 +297,12 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		public static AssetBundle CreateFromFile(string path) => File.Exists(path) ? new AssetBundle { m_Name = Path.GetFileName(path) } : null;
-		// A bundle's object is a placeholder avatar part: a blank object with a child that holds a SkinnedMeshRenderer
-		// without bones.
+		// A bundle's object is a placeholder: for an icon's bundle (an image's name) a blank texture, else an avatar
+		// part, a blank object with a child that holds a SkinnedMeshRenderer without bones.
 		public Object Load(string name)
 		{
+			if (name.EndsWith(".png", StringComparison.OrdinalIgnoreCase) || name.EndsWith(".jpg", StringComparison.OrdinalIgnoreCase))
+				return Resources.Placeholder(Path.GetFileNameWithoutExtension(name), typeof(Texture2D));
 			Scene.s_BuildingAsset++;
 			try
 			{
