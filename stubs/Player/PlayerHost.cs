@@ -1,7 +1,7 @@
 // Stands in for the host's part of a run, what the Unity player does for this game and no more: it starts
 // the game server stand-in on loopback, registers the Java-side stand-ins of the Android bridge, creates the
 // root object with CGameRoot and runs frames. Typed lines on standard input drive it:
-//   tap NAME [N]    a click on the active object of that name (or path a/b/c), with mouse button 0 down for the
+//   tap NAME [N]    a click on the active object of that name (or path a/b/c, spaces kept), with mouse button 0 down for the
 //                   next frame; on a 3D object (a Collider outside the UI) a finger's touch on it instead; with N,
 //                   the N-th such object in the order that show lists them (1 is the first)
 //   touch X Y N     a finger on the screen point X Y: Began, Stationary for N frames, Ended
@@ -192,7 +192,14 @@ public static class PlayerHost
 			if (words.Length == 0) continue;
 			switch (words[0])
 			{
-				case "tap": Console.WriteLine(words.Length > 1 && Tap(words[1], words.Length > 2 ? int.Parse(words[2]) : 1) ? "ok" : "no such object"); break;
+				case "tap":
+					// The name may hold spaces, as show lists it; a last word that is a number is N.
+					string target = line.Trim().Substring(3).Trim();
+					int last = target.LastIndexOf(' '), n;
+					if (last > 0 && int.TryParse(target.Substring(last + 1), out n)) target = target.Substring(0, last).Trim();
+					else n = 1;
+					Console.WriteLine(target.Length > 0 && Tap(target, n) ? "ok" : "no such object");
+					break;
 				case "touch":
 					string[] point = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 					if (point.Length == 4) Touch(float.Parse(point[1]), float.Parse(point[2]), int.Parse(point[3]));
