@@ -153,7 +153,7 @@ public class RhythmTests
 
 	// Both lessons in one run: the singing lesson's track loads after the rhythm lesson's core has left.
 	[Fact]
-	public void HelpsRhythmLessonPlaysItsNotesWithHintsThenAboutsSingingLessonPlaysAfterItsDialogAndBothReturnToTheSettings()
+	public void TheRhythmLessonFromHelpPlaysItsNotesWithHintsThenTheSingingLessonFromAboutPlaysAfterItsDialog()
 	{
 		using (new GameRun("existing"))
 		{
