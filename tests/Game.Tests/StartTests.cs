@@ -36,6 +36,20 @@ public class StartTests
 		}
 	}
 
+	// The Player's shipped replies (stubs/GameServer/replies), as a user runs them: the account, and a pushed task's detail.
+	[Fact]
+	public void TheShippedRepliesShowTheAccountAndATaskTappedOnTheMainPageOpensWithItsText()
+	{
+		using (new GameRun("shipped"))
+		{
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("token_Gold/label_Token") == "5200", 100));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_Task"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("mTaskNpcName") == "初次登台", 100));
+			Assert.Equal("唱一首歌吧", GameRun.Label("mTaskDesc"));
+		}
+	}
+
 	[Fact]
 	public void ANewAccountGoesThroughCharacterCreationToTheMainPage()
 	{
