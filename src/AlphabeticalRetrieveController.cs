@@ -98,8 +98,8 @@ public class AlphabeticalRetrieveController : MonoBehaviour
                 else
                 {
                     // Band center for the letter: 'C' gives (3 + 0.5) / 27 = 0.1296. The
-                    // subtraction is against 'A', so lowercase input gives values beyond 1.
-                    slider.value = ((val - 'A' + 1) + .5f) / 27;
+                    // letter is uppercased first, so lowercase input maps to the same band.
+                    slider.value = ((char.ToUpper(val) - 'A' + 1) + .5f) / 27;
                 }
                 UIProgressBar.current = null;
                 break;
