@@ -17,8 +17,8 @@ public class ArtistListController : ListController
     {
         base.Start();
 
-        // Both directions are wired here, so a selection made while scrolling can raise the
-        // slider's onChange and start a spring toward that letter.
+        // Both directions are wired here. A selection made while scrolling does not raise the
+        // slider's onChange: Select sets UIProgressBar.current around its write.
         scrollView.GetComponent<UIPanel>().onClipMove += AlphabeticalRetrieveController_ScrollView_Panel_OnChange;
         EventDelegate.Add(alphabetController.slider.onChange, AlphabeticalRetrieveController_Slider_OnChange);
     }
