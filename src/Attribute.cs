@@ -153,7 +153,7 @@ public class Attribute
 		}
 
 		
-		return 8000;
+		return 80000;
 
 	}
 
