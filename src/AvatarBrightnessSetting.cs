@@ -16,9 +16,9 @@ public class AvatarBrightnessSetting : MonoBehaviour
     void Update()
     {
 
-        // The curve is sampled at absolute Time.time, so its keys are seconds since the game
+        // The curve is sampled at time since Start, so its keys are seconds since the component
         // started.
-        float b = curve.Evaluate(Time.time);
+        float b = curve.Evaluate(Time.time - startTime);
 
         SkinnedMeshRenderer[] smr =
             m_Palyer.GetComponentsInChildren<SkinnedMeshRenderer>(true);
