@@ -58,7 +58,10 @@ public class CAnimation : MonoBehaviour, ITimingable
             yield return null;
         CTimeMgr timeMgr = CGameRoot.GetGameSystem<CTimeMgr>();
         while (timeMgr == null)
+        {
             yield return null;
+            timeMgr = CGameRoot.GetGameSystem<CTimeMgr>();
+        }
        
         timeMgr.RegisterTimingable(this);
         mHasMiss = false;
