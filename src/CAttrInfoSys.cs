@@ -76,12 +76,12 @@ public class CAttrInfo
                     }
                 }
 
-                // The next rank level is one past the threshold of the stage after the current
-                // rank, or -1 when no such stage exists. Example: with stages {10, 20, 30} and
-                // rank 0 it is 21.
-                if (this.mRank >= 0 && this.mRank + 1 < this.mResData.bStageNum)
+                // The next rank level is one past the threshold of the current rank's stage,
+                // or -1 when no such stage exists. Example: with stages {10, 20, 30} and
+                // rank 0 it is 11.
+                if (this.mRank >= 0 && this.mRank < this.mResData.bStageNum)
                 {
-                    this.mNextRankLvl = this.mResData.szStageList[this.mRank + 1] + 1;
+                    this.mNextRankLvl = this.mResData.szStageList[this.mRank] + 1;
                 }
                 else
                 {
