@@ -47,7 +47,7 @@ public class CAttrTrainUICtrl : CBaseUICtrl
     public float mTrainEffectDeltaPosY;
 
     /// <summary>
-    /// Gold and diamond labels are bound here and unbound in Destroy.
+    /// Gold and diamond labels are bound here and unbound in OnDestroy.
     /// </summary>
     void Start()
     {
@@ -55,10 +55,11 @@ public class CAttrTrainUICtrl : CBaseUICtrl
         LabelDataBinding.Instance.Attach(LabelDataBinding.DataType.Diamond, mLabelDiamond);
     }
 
-    void Destroy()
+    protected override void OnDestroy()
     {
         LabelDataBinding.Instance.Detach(LabelDataBinding.DataType.Gold, mLabelGold);
         LabelDataBinding.Instance.Detach(LabelDataBinding.DataType.Diamond, mLabelDiamond);
+        base.OnDestroy();
     }
 
     public void OnBackClick()
