@@ -611,7 +611,7 @@ public class CAvatar
         int plast = GetLastAvatarID(descavatar.bPartType);
 
         // A plast of 0 means the slot was empty or cleared.
-        if (plast != 0 && !deleteid.Contains(plast))
+        if (plast != 0 && !IsDefaultPart(plast) && !deleteid.Contains(plast))
         {
             deleteid.Add(plast);
         }
@@ -1373,6 +1373,14 @@ public class CAvatar
         {
             ResTable.AvatarConfig_Client descavatar = mRecord.GetRecord<ResTable.AvatarConfig_Client>(0, mAvatarList[i]);
             string path = GetPartpathCommon(descavatar);
+            if (descavatar != null && descavatar.bSkeleteonSelf == 1)//如果骨骼自己带头发 换文件名
+            {
+                string temppath = path;
+                int inde = temppath.IndexOf(".prefab");
+                temppath = temppath.Substring(0, inde);
+                temppath += "_physx.prefab";
+                path = temppath;
+            }
             mLoadReqList.AddLoadRequest(CLoadReq.ForInternal(ELoadType.Avatar, path));
         }
         resourceSys.AddLoadRequestList(mLoadReqList);
