@@ -24,6 +24,7 @@ public class CBGSoundSys : CGameSystem
 		// Gameplay, loading and video states stop music entirely.
 		if (newState == EStateType.Initial || newState == EStateType.PreLoad || newState == EStateType.RhythmBeginShow || newState == EStateType.RhythmPlay || newState == EStateType.SoundBeginShow || newState == EStateType.SoundPlay || newState == EStateType.RoomRhythmPlay || newState == EStateType.SoundPlayBack || newState == EStateType.SoundGamingLearn || newState == EStateType.RhythmLearn || newState == EStateType.SoundPlayBackBeginShow || newState == EStateType.RoomPaPaPlay || newState == EStateType.PlayVideo)
 		{
+			this.m_PlaySoundName = string.Empty;
 			this.mAudioSource.Stop();
 		}
 		else if (newState == EStateType.Shop)
