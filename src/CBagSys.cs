@@ -770,14 +770,13 @@ public class CBagSys : CGameSystem
                         return -1;
                     }
 
-                    // Ties on expiry time are broken by resource ID, and the comparer never
-                    // returns 0 for two distinct items. Two items with the same resource ID
-                    // compare as -1 in both directions, which gives List.Sort an inconsistent
-                    // ordering.
+                    // Ties on expiry time are broken by resource ID, then by wIndex.
+                    if (data1.iResID == data2.iResID) return data1.wIndex.CompareTo(data2.wIndex);
                     return data1.iResID > data2.iResID? 1 : -1;
                 }
                 else if(data1.bType == data2.bType)
                 {
+                    if (data1.iResID == data2.iResID) return data1.wIndex.CompareTo(data2.wIndex);
                     return data1.iResID > data2.iResID ? 1 : -1;
                 }
                 else
@@ -810,10 +809,12 @@ public class CBagSys : CGameSystem
 
                     // Ties on expiry here stay ascending by resource ID even though the rest of
                     // this order is reversed.
+                    if (data1.iResID == data2.iResID) return data1.wIndex.CompareTo(data2.wIndex);
                     return data1.iResID > data2.iResID ? 1 : -1;
                 }
                 else if (data1.bType == data2.bType)
                 {
+                    if (data1.iResID == data2.iResID) return data2.wIndex.CompareTo(data1.wIndex);
                     return data1.iResID > data2.iResID ? -1 : 1;
                 }
                 else
