@@ -39,6 +39,8 @@ public class CBehavContainer:MonoBehaviour
 		// Cleared first so Update never touches a finalized current behaviour.
 		if (mCurExcBehav != null && mCurExcBehav.BehavID == behavID)
 			mCurExcBehav = null;
+		if (mNextExcBehav != null && mNextExcBehav.BehavID == behavID)
+			mNextExcBehav = null;
 		
 		if (mBehavMap.ContainsKey (behavID)) {
 			mBehavMap [behavID].BehavFinalize ();
@@ -116,12 +118,12 @@ public class CBehavContainer:MonoBehaviour
 		
 		if (mNextExcBehav != null) {
 			//leave cur behav when next behav exists and cur behav leaveable
-			if (mCurExcBehav.BehavStatus == EBehavStatus.Last) {
+			if (mCurExcBehav != null && mCurExcBehav.BehavStatus == EBehavStatus.Last) {
 				mCurExcBehav.BehavLeave ();
 			}
 			
-			//toggle cur behav only when next behav exist and cur behav idle
-			if (mCurExcBehav.BehavStatus == EBehavStatus.Idle) {
+			//toggle cur behav only when next behav exist and cur behav idle or absent
+			if (mCurExcBehav == null || mCurExcBehav.BehavStatus == EBehavStatus.Idle) {
 				mCurExcBehav = mNextExcBehav;
 				mCurExcBehav.BehavStart ();
 				mNextExcBehav = null;
