@@ -111,7 +111,10 @@ public class CBpmChangeMgr : CGameSystem, IDataEditSupportor
     {
         // The old root and all its markers are dropped before markers are rebuilt for the new
         // data.
+        mTrackInfo = CGameRoot.GetGameSystem<CTrackDataLoader>().TrackInfo;
         CleanObjs();
+        for (int i = 0; i < TrackInfo.mBPMList.Count; i++)
+            TrackInfo.mBPMList[i].mCtrl = null;
         UpdateBPMChangeObjs();
     }
 
