@@ -580,7 +580,7 @@ public class CBrivoTixCore : CGameSystem, IDataEditSupportor, ITimingable
         // Scans the BPM list forward from the last change found, so the list must be sorted by
         // Time. With no changes, or before the first change, the track's base BPM and start delay
         // are used.
-        if (mCurBpmIdx + 1 >= 0 && mCurBpmIdx + 1 < tData.Count) //下一bpm的索引必须是有效的
+        if (mCurBpmIdx + 1 >= 0 && mCurBpmIdx < tData.Count) //下一bpm的索引必须是有效的
         {
             while (mCurBpmIdx + 1 < tData.Count && mCurTime >= tData[mCurBpmIdx + 1].Time)
             {
@@ -1189,13 +1189,13 @@ public class CBrivoTixCore : CGameSystem, IDataEditSupportor, ITimingable
     {
         for (int i = 0; i < mUnUseEvals.Count; i++)
         {
-            GameObject.Destroy(mUnUseEvals[i]);
+            GameObject.Destroy(mUnUseEvals[i].gameObject);
         }
         mUnUseEvals.Clear();
         mUnUseEvals = null;
         for (int i = 0; i < mUsingEvals.Count; i++)
         {
-            GameObject.Destroy(mUsingEvals[i]);
+            GameObject.Destroy(mUsingEvals[i].gameObject);
         }
         mUsingEvals.Clear();
         mUsingEvals = null;
