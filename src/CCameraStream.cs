@@ -206,13 +206,17 @@ public class CCameraStream : CTimeStream
     }
 
     /// <summary>
-    /// Only cam times are recomputed from grids; trigger times are left as they are.
+    /// Cam and trigger times are recomputed from grids.
     /// </summary>
     public void _OnBPMDataModify(CTrackInfo trackInfo)
     {
         for (int i = 0; i < mCamList.Count; ++i)
         {
             mCamList[i].Time = trackInfo.GetTimeFromGrid(mCamList[i].mGrid);
+        }
+        for (int i = 0; i < mTriggerList.Count; ++i)
+        {
+            mTriggerList[i].Time = trackInfo.GetTimeFromGrid(mTriggerList[i].mGrid);
         }
     }
 
