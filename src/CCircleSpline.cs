@@ -126,7 +126,7 @@ public class CCircleSpline {
 		Vector3 p2r = (Vector3)(p2 - mainPos);
 		
 		// Acos gives only the smaller angle between p0 and p2 (0 to pi).
-		float angle = Mathf.Acos(Vector3.Dot(p0r, p2r)/(p0r.magnitude*p2r.magnitude));
+		float angle = Mathf.Acos(Mathf.Clamp(Vector3.Dot(p0r, p2r)/(p0r.magnitude*p2r.magnitude), -1f, 1f));
 		
 		Vector3 cross1 = Vector3.Cross(p0r, p1r);
 		Vector3 cross2 = Vector3.Cross(p1r, p2r);
