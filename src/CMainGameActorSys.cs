@@ -47,9 +47,9 @@ public class CMainGameActorSys : CGameSystem
         {
             CCharacter otherChar = actorSys.GetOtherChar(i);
             ActorManagerSysX.AttachTimeAble(otherChar.AvatarModel, otherChar.Gender);
-            // The camera target is attached to the self model, using each other player's scene
+            // The camera target is attached to each other player's model, using that player's scene
             // info.
-            ActorManagerSysX.AttachPlayerCameraTarget(selfChar.AvatarModel, mSceneCfg.GetOtherPlayerInfo(i));
+            ActorManagerSysX.AttachPlayerCameraTarget(otherChar.AvatarModel, mSceneCfg.GetOtherPlayerInfo(i));
             otherChar.ShowHeadInfo(cam);
         }
 
