@@ -17,6 +17,8 @@ public class CNoteLongCtrl : CNoteCtrl
     public GameObject mTailBall; // 长按轨迹小球
     [NonSerialized]
     public List<CBaseCtrl> mTailPoints = new List<CBaseCtrl>(); // 尾巴的关键点对象
+    Mesh mTailMesh; // 尾巴Mesh（重复使用）
+    Mesh mTailBallMesh; // 尾巴小球Mesh（重复使用）
 
     public CNoteLong NoteData
     {
@@ -121,7 +123,9 @@ public class CNoteLongCtrl : CNoteCtrl
     public void BuildTailMesh()
     {
         MeshFilter meshFilte = mTail.GetComponent<MeshFilter>();
-        Mesh mesh = new Mesh();
+        if (mTailMesh == null)
+            mTailMesh = new Mesh();
+        Mesh mesh = mTailMesh;
         List<Vector2> points = NoteData.mTailPoints;
         // At least two points are needed to form a segment; otherwise the previous mesh stays in
         // place.
@@ -171,6 +175,7 @@ public class CNoteLongCtrl : CNoteCtrl
                 indexs[i * 6 + 5] = 2 * i + 3;
             }
         }
+        mesh.Clear();
         mesh.vertices = vertexs;
         mesh.triangles = indexs;
         mesh.uv = uvs;
@@ -188,7 +193,9 @@ public class CNoteLongCtrl : CNoteCtrl
             return;
         }
         MeshFilter meshFilte = mTailBall.GetComponent<MeshFilter>();
-        Mesh mesh = new Mesh();
+        if (mTailBallMesh == null)
+            mTailBallMesh = new Mesh();
+        Mesh mesh = mTailBallMesh;
 
         // Spaces balls one per visual grid of the hold along the tail. Example: length 300, span
         // 48, GridPerVisualGrid 24 gives interval 150 and 3 balls.
@@ -242,6 +249,7 @@ public class CNoteLongCtrl : CNoteCtrl
                 uvs[vertexIndex * 4 + 3] = new Vector2(1, 1);
             }
         }
+        mesh.Clear();
         mesh.vertices = vertexs;
         mesh.triangles = indexs;
         mesh.uv = uvs;
@@ -256,9 +264,8 @@ public class CNoteLongCtrl : CNoteCtrl
         set
         {
             base.CurTime = value;
-            // A zero-length hold would divide by zero in the progress rate below.
-            if (NoteData.EndTime == NoteData.Time)
-                throw new System.Exception();
+            // A zero-length hold counts as already finished in the progress rate below.
+            bool zeroLength = NoteData.EndTime == NoteData.Time;
             if (value < NoteData.Time)
             {
                 // 无跟随
@@ -275,7 +282,7 @@ public class CNoteLongCtrl : CNoteCtrl
                     // 尾
                     mEnd.transform.position = new Vector3(NoteData.EndPos.x, NoteData.EndPos.y, mEnd.transform.position.z);
 
-                    float dt = (value - NoteData.Time) / (NoteData.EndTime - NoteData.Time);
+                    float dt = zeroLength ? 1.0f : (value - NoteData.Time) / (NoteData.EndTime - NoteData.Time);
                     Vector2 headPos = NoteData.GetPosAtRate(dt); // 轨迹开始动
                     mHead.transform.position = new Vector3(headPos.x, headPos.y, mHead.transform.position.z);
                     mNote.transform.position = new Vector3(headPos.x, headPos.y, mNote.transform.position.z);
@@ -285,7 +292,7 @@ public class CNoteLongCtrl : CNoteCtrl
                 {
                     // Reversed rate so the end marker starts at the path end and reaches the head
                     // at EndTime.
-                    float dt = 1.0f - (value - NoteData.Time) / (NoteData.EndTime - NoteData.Time);
+                    float dt = zeroLength ? 0.0f : 1.0f - (value - NoteData.Time) / (NoteData.EndTime - NoteData.Time);
                     Vector2 endPos = NoteData.GetPosAtRate(dt); // 轨迹开始动
                     mEnd.transform.position = new Vector3(endPos.x, endPos.y, mEnd.transform.position.z);
                     mHead.transform.position = new Vector3(NoteData.mPos.x, NoteData.mPos.y, mHead.transform.position.z);
