@@ -100,7 +100,10 @@ public class CPaPaEditorSupport : CGameSystem {
 	
 	void DoCreate() {
 		CPaPaNoteCamSys aCamSys = CGameRoot.GetGameSystem<CPaPaNoteCamSys>();
-		Camera aNoteCamera = aCamSys.NoteCamera;
+		Camera aNoteCamera = aCamSys != null ? aCamSys.NoteCamera : null;
+		if (aNoteCamera == null) {
+			return;
+		}
 		// z is zeroed so the preview model and new notes sit on the chart plane and not at the
 		// camera depth.
 		Vector3 aMousePos = aNoteCamera.ScreenToWorldPoint(Input.mousePosition);
