@@ -28,6 +28,7 @@ public class CPaPaJugeEvalCtrl : MonoBehaviour {
 	public GameObject EffLongEnd;
 	
 	void Awake () {
+		BuildComboNumMesh();
 		mAmazing.gameObject.SetActive(false);
 		mPerfect.gameObject.SetActive(false);
 		mGreat.gameObject.SetActive(false);
