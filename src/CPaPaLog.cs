@@ -73,7 +73,7 @@ public class CPaPaLog : CGameSystem {
 		msg.stRoomGameEndScore.stRoundFlow.nSuccessHealthCount = mData.mSuccessHealthCount;
 		msg.stRoomGameEndScore.stRoundFlow.nSuccessHealthTotal = mData.mSuccessHealthTotal;
 		msg.stRoomGameEndScore.stRoundFlow.chMaxHealth = (sbyte)mData.mMaxHealth;
-		msg.stRoomGameEndScore.stRoundFlow.chMaxHealth = (sbyte)mData.mMinHealth;
+		msg.stRoomGameEndScore.stRoundFlow.chMinHealth = (sbyte)mData.mMinHealth;
 		// Timing histogram buckets 0 to 19, in the bucket order AddCountTime assigns.
 		msg.stRoomGameEndScore.stRoundFlow.nCountTime0 = mData.mCountTime[0];
 		msg.stRoomGameEndScore.stRoundFlow.nCountTime1 = mData.mCountTime[1];
