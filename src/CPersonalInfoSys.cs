@@ -323,6 +323,10 @@ public class CPersonalInfoSys : CGameSystem
 
     private void updatePersonalInfoFansHead(UInt64 fansID, int index)
     {
+        if (mUICtrl == null)
+        {
+            return;
+        }
         // Slots 0 to 2 get medal sprites; slot 3 uses a label instead. Other indexes are ignored.
         switch (index)
         {
