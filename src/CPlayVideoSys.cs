@@ -24,6 +24,8 @@ public class CPlayVideoSys : CGameSystem
         if (text == null)
         {
             Debug.LogError("text is null");
+            CGameRoot.SwitchToState(EStateType.RoleSelect);
+            return false;
         }
 
         if (!Directory.Exists(Application.persistentDataPath + "/Video"))
