@@ -138,6 +138,7 @@ public class CPlayerInfoSys : CGameSystem
         CSMsgReqBody msg = new CSMsgReqBody();
         msg.construct(csprotoMacros.CS_REQ_HOME_PAGE);
         msg.stHomepage.ullPlayerGID = uId;
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(msg, csprotoMacros.CS_REQ_HOME_PAGE);
     }
 	
 	private bool NetResponse_HomePage( IEvent evt )
@@ -306,8 +307,11 @@ public class CPlayerInfoSys : CGameSystem
         ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_HOMEPAGE_EXPAND_LEADING_SONG_LIMIT, msgReq,
             csprotoMacros.CS_RES_HOMEPAGE_EXPAND_LEADING_SONG_LIMIT, delegate(bool success, CNetSysEvent netEvt)
             {
-                // This callback reads the reply without checking success, unlike the upload
-                // version below.
+                // This callback reads the reply only on success, like the upload version below.
+                if (!success)
+                {
+                    return;
+                }
                 if (RemindNetResult((int)netEvt.mMsg.stBody.stExpandLeadingSongLimit.dwResult))
                 {
                     return;
