@@ -58,9 +58,9 @@ public class CPopularityTitleRes {
     }    
 
     /// <summary>
-    /// Scans from the last row down and takes the first row whose iNeedScore is strictly below
+    /// Scans from the last row down and takes the first row whose iNeedScore is at or below
     /// nScore, so rows must be in ascending iNeedScore. With thresholds 0, 100 and 500, a score of
-    /// 100 gives the 0 row and 101 gives the 100 row. Null when no row qualifies.
+    /// 99 gives the 0 row and 100 gives the 100 row. Null when no row qualifies.
     /// </summary>
     public static CPopularityTitleRes GetRecordByScore(int nScore)
     {
@@ -78,7 +78,7 @@ public class CPopularityTitleRes {
             {
                 ResPopularityTitle resTitle = table.GetRecord(i);
 
-                if (resTitle.iNeedScore < nScore)
+                if (resTitle.iNeedScore <= nScore)
                 {                    
                     return new CPopularityTitleRes(resTitle);
                 }
