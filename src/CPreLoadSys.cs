@@ -100,8 +100,8 @@ public class CPreLoadSys : CGameSystem
                         {
                             // The overall bar only counts whole groups finished earlier, because
                             // downLoadSize grows after the group ends. The bar moves in steps. If
-                            // mForceSize is 0, this unsigned division throws.
-                            mUICtrl.proLabel.text = string.Format("{0}%", downLoadSize * 100 / mForceSize);
+                            // mForceSize is 0, the divisor is taken as 1.
+                            mUICtrl.proLabel.text = string.Format("{0}%", downLoadSize * 100 / Math.Max(mForceSize, 1U));
                             mUICtrl.progress.fillAmount = (float)downLoadSize / mForceSize;
                             loadDoneCnt = loadReqList.mDoneCnt;
                         }
@@ -138,7 +138,7 @@ public class CPreLoadSys : CGameSystem
                     else
                     {
                         doneCnt += maxIdx - groupStartIdx;
-                        mUICtrl.proLabel.text = string.Format("{0}%", downLoadSize * 100 / mForceSize);
+                        mUICtrl.proLabel.text = string.Format("{0}%", downLoadSize * 100 / Math.Max(mForceSize, 1U));
                         mUICtrl.progress.fillAmount = (float)downLoadSize / mForceSize;
                     }
                     yield return null;
@@ -205,7 +205,7 @@ public class CPreLoadSys : CGameSystem
 
                         if (loadDoneCnt < loadReqList.mDoneCnt)
                         {
-                            mUICtrl.proLabel.text = string.Format("{0}%", downLoadSize * 100 / mUnForceSize);
+                            mUICtrl.proLabel.text = string.Format("{0}%", downLoadSize * 100 / Math.Max(mUnForceSize, 1U));
                             mUICtrl.progress.fillAmount = (float)downLoadSize / mUnForceSize;
                             loadDoneCnt = loadReqList.mDoneCnt;
                         }
@@ -227,8 +227,8 @@ public class CPreLoadSys : CGameSystem
                     loadReqList.Release();
                     doneCnt += maxIdx - groupStartIdx;
 
-                    // Dividing by mUnForceSize throws if every optional entry had size 0.
-                    mUICtrl.proLabel.text = string.Format("{0}%", downLoadSize * 100 / mUnForceSize);
+                    // If every optional entry had size 0, the divisor is taken as 1.
+                    mUICtrl.proLabel.text = string.Format("{0}%", downLoadSize * 100 / Math.Max(mUnForceSize, 1U));
                     mUICtrl.progress.fillAmount = (float)downLoadSize / mUnForceSize;
                     yield return null;
 
