@@ -77,6 +77,12 @@ public class CQuasiBSpline
         // DT is the parameter step; it must be positive or this loop never ends.
         for (float t = T[k - 1]; t <= T[num]; t += DT)
         {
+            // The clamped curve ends exactly on the last point.
+            if (t >= T[num])
+            {
+                result.Add(points[num - 1]);
+                continue;
+            }
             float x = 0;
             float y = 0;
             for (int i = 0; i < num; i++)
