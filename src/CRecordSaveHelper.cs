@@ -114,6 +114,11 @@ public class CRecordSaveHelper : CGameSystem
         if (nPer < 100)
         {
             CGameRoot.GetGameSystem<MessageBoxSys>().Show("提示", "保存歌曲失败！",null);
+            this.mIsSaving = false;
+            if (mSaveFinishCallback != null)
+            {
+                mSaveFinishCallback(false);
+            }
         }
         maskSys.HideMask();
     }
