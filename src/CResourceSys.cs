@@ -167,7 +167,7 @@ public class CResourceSys : CGameSystem {
     private IEnumerator LoadObjAudioInPack(CLoadReq loadReq, CLoadInfo loadInfo) {
         CacheLocalFile(loadReq, loadInfo.oriData);
         WWW www = new WWW("file://" + loadReq.mCachePath);
-        while (!www.isDone && !string.IsNullOrEmpty(www.error)) {
+        while (!www.isDone && string.IsNullOrEmpty(www.error)) {
             yield return null;
         }
 
