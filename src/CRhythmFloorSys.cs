@@ -275,7 +275,7 @@ public class CRhythmFloorSys : CGameSystem
                     (UnityEngine.Texture2D icon) =>
                     {
                         if (mUICtrl != null &&
-                            mUICtrl.ScrollView.GetObjIdxByRealIdx(realIdx) == itemObjIdx &&
+                            mUICtrl.ScrollView.GetRealIdxByObjIdx(itemObjIdx) == realIdx &&
                             itemCtrl != null &&
                             itemCtrl.gameObject != null &&
                             icon != null)
@@ -293,7 +293,7 @@ public class CRhythmFloorSys : CGameSystem
                         (int songId2, csproto.CSResGetSongHighScore highScore) =>
                         {
                             if (mUICtrl != null &&
-                                mUICtrl.ScrollView.GetObjIdxByRealIdx(realIdx) == itemObjIdx &&
+                                mUICtrl.ScrollView.GetRealIdxByObjIdx(itemObjIdx) == realIdx &&
                                 itemCtrl != null &&
                                 itemCtrl.gameObject != null &&
                                 highScore != null)
