@@ -758,6 +758,7 @@ public class CRhythmGamingCore : CGameSystem, IDataEditSupportor, ITimingable
                 // start hit, so the loop below adds ticks 2 and 3. BeginTime equal to EndTime
                 // divides by zero.
                 int hitCnt = (int)(1.0f + (CurNoteTime - note.BeginTime) * (longNote.mJudgeCnt - 1) / (note.EndTime - note.BeginTime));
+                hitCnt = Mathf.Min(hitCnt, longNote.mJudgeCnt);
 
                 // while cnt小于当前已击打的计数
                 int oldCnt = longNote.mHitedCnt;
@@ -767,8 +768,8 @@ public class CRhythmGamingCore : CGameSystem, IDataEditSupportor, ITimingable
                 {
                     HiteResultLong(longNote, ERhyHitResult.None, 0.0f);
                 }
-                // Uses ==, not >=. If hitCnt passes mJudgeCnt between frames, the note never
-                // reaches Hit here, and the extra ticks also write past mHitResult.
+                // hitCnt is capped at mJudgeCnt above, so the note reaches Hit even when a frame
+                // passes the last tick.
                 if (hitCnt == longNote.mJudgeCnt)
                 {
                     longNote.mJudeState = ERhyNoteJudeState.Hit;
@@ -1413,9 +1414,9 @@ public class CRhythmGamingCore : CGameSystem, IDataEditSupportor, ITimingable
         mCurBpmStartTime = mTrackInfo.mStartDelay;
 
         List<CBPMData> bpms = mTrackInfo.mBPMList;
-        // Skips the scan when no later BPM entry exists. The base BPM and start delay apply until
+        // Advances past every BPM entry already reached. The base BPM and start delay apply until
         // the first entry's time.
-        if (mCurBpmIdx + 1 >= 0 && mCurBpmIdx + 1 < bpms.Count)
+        if (mCurBpmIdx + 1 >= 0)
         {
             while (mCurBpmIdx + 1 < bpms.Count && mCurTime >= bpms[mCurBpmIdx + 1].Time)
             {
