@@ -169,8 +169,8 @@ public class CRoomGamingActorMgr : CGameSystem
 		};
     }
     /// <summary>
-    /// Handles a player leaving the room (type 2). If the leaver held the leader spot, the player
-    /// at index 1 takes over before the leaver is moved to the offline list.
+    /// Handles a player leaving the room (type 2). If the leaver held the leader spot, the first
+    /// other player in the list takes over before the leaver is moved to the offline list.
     /// </summary>
     bool NetResponse_NotifyPlayerChg(IEvent evt)
     {
@@ -188,9 +188,9 @@ public class CRoomGamingActorMgr : CGameSystem
 
                     if (NotifyPlayerChg.ullAccountGid == this.mCurFirstPlayerId)
                     {
-                        // The list is sorted by score, so index 1 is the next player when the
-                        // leaver is at index 0.
-                        PlayerInfo pFirstInfo = GetPlayerInfo(1);
+                        // The list is sorted by score, so the first entry other than the leaver
+                        // is the next player.
+                        PlayerInfo pFirstInfo = GetPlayerInfo(GetPlayerInfo(0) == pInfo ? 1 : 0);
                         if (pFirstInfo != null)
                         {
                             SetFirst(pFirstInfo.PlayerId);
@@ -265,7 +265,7 @@ public class CRoomGamingActorMgr : CGameSystem
             PlayerInfo info = mPlayerList[i];
             if (info == null) continue;
 
-            if (info.RoomGameSyncInfo.nMiss == 0)
+            if (info.RoomGameSyncInfo.nMiss == info.mPaPaCurSectionMiss)
             {
                 info.ShowAllCombo();
             }
