@@ -67,6 +67,7 @@ public class CRoomPreLoadSys : CGameSystem
 		}
 		mLoading = false;
 		mLoadReqList = null;
+		mBeginFlag = false;
 
 		return false;
 	}
@@ -132,6 +133,7 @@ public class CRoomPreLoadSys : CGameSystem
 				{
 					roomWaitingSys.SetBeginControl(true);
 				}
+				mLoading = false;
 				return false;
 			}
 
