@@ -50,9 +50,9 @@ public class CSceneLoadSys : CGameSystem
             case EStateType.RhythmGame:
                 // One rhythm stage is picked at random on each load.
                 float fRand = Random.Range(0, 1f);
-                if(fRand > 0.3f)
+                if(fRand > 0.6f)
                     LevelName = "stage_08";
-                else if (fRand > 0.6f)
+                else if (fRand > 0.3f)
                     LevelName = "stage_01";
                 else
                     LevelName = "stage_09";                   
