@@ -931,9 +931,9 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
             {
                 selectitem.mLabelMoney.active = true;
                 selectitem.mLabelMoney.active = true;
-                // Rhythm mode shows a price with 10000 in place of 25000, so charm 100 shows 14
-                // here. BeginGameProcess still checks gold with getDancePartnerCost in both modes.
-                int money = (10000 * ((int)player.charm / 10 + 10)) / (17 * ((int)player.charm / 10 + 800));
+                // Rhythm mode shows the same price that BeginGameProcess checks with
+                // getDancePartnerCost in both modes.
+                int money = getDancePartnerCost((int)player.charm);
                 selectitem.mLabelMoney.text = money.ToString();
 
             }
