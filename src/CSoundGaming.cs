@@ -107,6 +107,10 @@ public class CSoundGaming : CGameSystem
                                    
                                 }
                             }
+                            else
+                            {
+                                Exit();
+                            }
                         });
                         // Playback is stopped and the status cleared right away, without waiting
                         // for the save callback, so SysUpdate never takes the song-end path for
@@ -165,6 +169,7 @@ public class CSoundGaming : CGameSystem
         {
             // On a load error the warning is shown and the session returns to song choice in the
             // same update.
+            m_soundCore.SoundPlayStatus = Voc_SoundPlayStatus.SOUNDPLAYSTATUS_NULL;
             CGameRoot.GetGameSystem<MessageBoxSys>().ShowOK("演唱中断", "加载歌曲资源失败，请重新尝试", null);
             Exit();
         }
