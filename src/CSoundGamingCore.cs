@@ -377,9 +377,12 @@ public class CSoundGamingCore : CGameSystem
 
                 m_AudioSourceBeat.mute = false;
 
-                m_AudioSource.mute = true;
+                if (null != m_AudioSource)
+                {
+                    m_AudioSource.mute = true;
 
-                m_AudioSource.Pause();
+                    m_AudioSource.Pause();
+                }
 
                 m_MidiUICtrl.HideGuiderUI(true);
             }
@@ -392,8 +395,7 @@ public class CSoundGamingCore : CGameSystem
                 OriginalSeek(1);
 
                 // The guide stream is built once, from the guider song's download URL. If no
-                // player is found, no source is created, yet the mode still switches to the stream
-                // path.
+                // player is found, no source is created and play resumes on the beat alone.
                 if (null == m_AudioSource)
                 {
                     CTrackDataLoader trackDataLoader = CGameRoot.GetGameSystem<CTrackDataLoader>();
@@ -420,6 +422,14 @@ public class CSoundGamingCore : CGameSystem
                     }
 
                 }
+
+                if (null == m_AudioSource)
+                {
+                    Resume();
+                    return;
+                }
+
+                m_AudioSource.mute = false;
 
                 // The beat is muted rather than stopped so its position stays available for the
                 // resync.
