@@ -336,19 +336,33 @@ public class CTDirTreeSys : CGameSystem
 
                     byte[] buff = new byte[1048576]; // 1024 * 1024
                     Debug.Log("begin recv data");
-                    // A single Receive call is used, so the response is parsed from whatever
-                    // arrived in that one read into the 1 MiB buffer.
+                    // Reads continue until the bytes received so far unpack as a whole response,
+                    // within the 1 MiB buffer.
                     int nRecv = s.Receive(buff, SocketFlags.None);
                     Debug.Log(nRecv.ToString());
 
                     CldMsg rspCldMsg = new CldMsg();
                     rspCldMsg.stBody.construct(6002);
 
-                    TdrReadBuf readBuf = new TdrReadBuf(ref buff, buff.Length);
+                    TdrReadBuf readBuf = new TdrReadBuf(ref buff, nRecv);
                     headError = rspCldMsg.unpack(ref readBuf, 0);
+                    while (headError != 0 && nRecv > 0 && nRecv < buff.Length)
+                    {
+                        int nMore = s.Receive(buff, nRecv, buff.Length - nRecv, SocketFlags.None);
+                        if (nMore <= 0)
+                        {
+                            break;
+                        }
+                        nRecv += nMore;
+                        rspCldMsg = new CldMsg();
+                        rspCldMsg.stBody.construct(6002);
+                        readBuf = new TdrReadBuf(ref buff, nRecv);
+                        headError = rspCldMsg.unpack(ref readBuf, 0);
+                    }
                     if (headError != 0)
                     {
                         Debug.LogError("pack erro" + TdrError.getErrorString(headError));
+                        return;
                     }
 
                     Debug.Log(rspCldMsg.stBody.stGetDirTreeRsp.wNodeCount);
@@ -417,6 +431,10 @@ public class CTDirTreeSys : CGameSystem
                     // AutoSelecDir sees the best status group at the head of the list.
                     item.Value.mTreeNodeList.Sort(delegate(CDirNodeEntity info1, CDirNodeEntity info2)
                     {
+                        if (info1.mFlag == info2.mFlag)
+                        {
+                            return 0;
+                        }
                         if (info1.mFlag == tdir_cs.GameSvr_Status.UNAVAILABLE)
                         {
                             return 1;
