@@ -142,6 +142,7 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
     public void ShowComment(ulong dwSongGID)
     {
         m_stBaseData.CLear();
+        m_stSongInfo = null;
         m_stBaseData.m_dwSongID = dwSongGID;
         m_eEnterPage = CompositionPage.Comment;
 
@@ -430,7 +431,7 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
         msgBody.stWriteSongComment.ullSongGID = m_stBaseData.m_dwSongID;
         msgBody.stWriteSongComment.ullGIDA = CGameRoot.GetGameSystem<PlayerSys>().self.id;
         msgBody.stWriteSongComment.ullGIDB = m_stBaseData.m_dwSingerID;
-        msgBody.stWriteSongComment.dwSongResID = (uint)m_stSongInfo.iSongResID;
+        msgBody.stWriteSongComment.dwSongResID = m_stSongInfo != null ? (uint)m_stSongInfo.iSongResID : 0;
         CUtility.StringToTdrBytes(msgBody.stWriteSongComment.szContent, m_CompositionInfoCtrl.m_Inp_Com_Input.value);
         ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_HOMEPAGE_WRITE_SONG_COMMENT, msgBody, (int)csprotoMacros.CS_RES_HOMEPAGE_WRITE_SONG_COMMENT, (bool success, CNetSysEvent netEvt) =>
             {
@@ -457,8 +458,11 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
                 comment.dwIndex = result.dwIndex;
                 m_CompositionInfoCtrl.AddComment(ref comment);
                 m_CompositionInfoCtrl.m_Inp_Com_Input.value = string.Empty;
-                m_stSongInfo.dwCommentNum++;
-                m_CompositionInfoCtrl.m_Lab_Comment.text = "评论(" + m_stSongInfo.dwCommentNum.ToString() + ")";
+                if (m_stSongInfo != null)
+                {
+                    m_stSongInfo.dwCommentNum++;
+                    m_CompositionInfoCtrl.m_Lab_Comment.text = "评论(" + m_stSongInfo.dwCommentNum.ToString() + ")";
+                }
             }
         );
     }
