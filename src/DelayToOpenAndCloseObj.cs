@@ -9,7 +9,8 @@ public class DelayToOpenAndCloseObj : MonoBehaviour {
     private IEnumerator Start()
     {
         // lastTime needs at least as many entries as delayTime; pair i waits delayTime[i], shows
-        // the children, then hides them lastTime[i] seconds later.
+        // the children, then hides them lastTime[i] seconds later; the object itself is hidden
+        // only after the last pair, since hiding it ends this coroutine.
         for (int i = 0; i < delayTime.Length; ++i)
         {
             yield return new WaitForSeconds(delayTime[i]);
@@ -24,6 +25,7 @@ public class DelayToOpenAndCloseObj : MonoBehaviour {
             Transform[] trans01 = gameObject.GetComponentsInChildren<Transform>(true);
             foreach (Transform t in trans01)
             {
+                if (t == transform && i < delayTime.Length - 1) continue;
                 t.gameObject.SetActive(false);
             }
         }
