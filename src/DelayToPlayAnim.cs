@@ -9,10 +9,12 @@ public class DelayToPlayAnim : MonoBehaviour
     public bool mainColorToBlack;//设定动画主贴图到的颜色
 
     private float startTime;
+    private bool played;
     void OnEnable()
     {
         // The delay restarts every time the object is enabled.
         startTime = Time.time;
+        played = false;
         if (mainColorToBlack && renderer)
         {
             Color c = Color.black;
@@ -32,8 +34,9 @@ public class DelayToPlayAnim : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        if (startTime + delayTime <= Time.time)
+        if (!played && startTime + delayTime <= Time.time)
         {            
+           played = true;
            animation.Play();
         }
 	}
