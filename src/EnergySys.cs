@@ -99,10 +99,12 @@ public class EnergySys : CGameSystem
         {
             return;
         }
+        int lastNum = energy.num;
+        --energy.num;
         if (energyChangeDelegate != null)
         {
-            // The old value is read before the pre-decrement, so listeners receive (old, old - 1).
-            energyChangeDelegate(energy.num, --energy.num);
+            // The old value is read before the decrement, so listeners receive (old, old - 1).
+            energyChangeDelegate(lastNum, energy.num);
         }
     }
 }
