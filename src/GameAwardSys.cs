@@ -79,9 +79,10 @@ public class GameAwardSys : CGameSystem
         info.award = revent.mMsg.stBody.stActivityRewards;
         m_awardQueue.Enqueue(info);
 
-        // Reset on every reward, so whether closing returns to the lobby depends on how the most
-        // recent reward arrived, not on the one being shown.
-        m_selfTrigger = false;
+        // Reset only while nothing is showing, so whether closing returns to the lobby depends on
+        // how the display in progress was started, not on a reward arriving during it.
+        if (m_gameAwardStage == GAME_AWARD_STAGE.GAS_NONE)
+            m_selfTrigger = false;
         // Only the first queued reward starts the display, and only after login and while nothing
         // is showing; later ones wait for closeAwardUI to chain them. A reward arriving before
         // login stays queued until something else calls showAwardUI.
