@@ -105,6 +105,10 @@ public class GodArmorSelectItemUICtrl : CBaseUICtrl
     {
         if (m_godArmorSys == null)
         {
+            m_godArmorSys = CGameRoot.GetGameSystem<GodArmorSys>();
+        }
+        if (m_godArmorSys == null)
+        {
             return;
         }
         m_selectItemMap.Clear();
