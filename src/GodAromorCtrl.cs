@@ -156,6 +156,7 @@ public class GodAromorCtrl :CBaseUICtrl
     void OnEnable()
     {
         GodArmorSys godArmorSys = CGameRoot.GetGameSystem<GodArmorSys>();
+        m_godArmorSys = godArmorSys;
         if (godArmorSys)
         {
             m_armorUpLevelPage.SetActive(godArmorSys.m_currentPage == GodArmorSys.GOD_ARMOR_PAGE.GAP_UP_LEVEL);
