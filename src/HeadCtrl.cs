@@ -167,6 +167,7 @@ public class HeadCtrl : MonoBehaviour
             else
             {
                 CLogSys.Log(ELogLevel.Error, ELogTag.Vip, "ShowVipEff Head width=" + m_Txt_Icon.width.ToString());
+                return;
             }
             Vector3 vecScale = new Vector3(fScale, fScale, fScale);
             GameObject gameObject = Resources.Load("UI/Head/" + effNmae, typeof(GameObject)) as GameObject;
@@ -208,6 +209,7 @@ public class HeadCtrl : MonoBehaviour
             else
             {
                 CLogSys.Log(ELogLevel.Error, ELogTag.Vip, "ShowVipEff Head width=" + m_Txt_Icon.width.ToString());
+                return;
             }
 
             GameObject gameObject = Resources.Load("UI/Head/" + effNmae, typeof(GameObject)) as GameObject;
@@ -252,8 +254,17 @@ public class HeadCtrl : MonoBehaviour
     /// </summary>
     void ControlEff()
     {
+        m_Scv_Panel.panel.onClipMove -= OnScrollChange;
         m_Scv_Panel.panel.onClipMove += OnScrollChange;
         StartCoroutine(RefreashCo());
+    }
+
+    void OnDestroy()
+    {
+        if (m_Scv_Panel != null && m_Scv_Panel.panel != null)
+        {
+            m_Scv_Panel.panel.onClipMove -= OnScrollChange;
+        }
     }
 
     IEnumerator RefreashCo()
