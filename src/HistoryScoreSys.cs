@@ -55,6 +55,14 @@ public class CHistoryScoreSys : CGameSystem
 
         if(RemindNetResult(result.iResult)) 
 	    {
+	        if (result.chGameType == (SByte)csproto.csprotoMacros.CS_STAGE_GAME_RHYTHM)
+	        {
+	            mRhyCallBacks.Remove(result.iSongResID);
+	        }
+	        else if (result.chGameType == (SByte)csproto.csprotoMacros.CS_STAGE_GAME_VOICE)
+	        {
+	            mSouCallBacks.Remove(result.iSongResID);
+	        }
 	        return true;
 	    }
 
