@@ -61,6 +61,7 @@ public class HoriScrollViewUICtrl : MonoBehaviour {
         // Passing -1 runs only the left-edge pass, with no item callback.
         AdjustPosition(-1,false);
         UpdateItemActive();
+        UpdateItems();
     }
 
     public void SetItemToHead(int realIdx)
@@ -270,9 +271,9 @@ public class HoriScrollViewUICtrl : MonoBehaviour {
     //初始化
     public void Init(int realCnt)
     {
-        // mMultiNum and mObjStates keep their current values here; only positions and active flags
-        // are reset.
+        // mMultiNum, mObjStates, positions and active flags are all reset here.
         mRealCnt = realCnt;
+        mMultiNum = 0;
         int regionWidth = Screen.width;
         if(null != mViewWidget)
         {
@@ -286,8 +287,9 @@ public class HoriScrollViewUICtrl : MonoBehaviour {
             // -80, 140, and so on.
             objPos.x = (-regionWidth / 2) + mScorllObjs[i].width / 2 + (mScorllObjs[i].width + mSeparationDistance) * i;
             mScorllObjs[i].transform.localPosition = objPos;
+            mObjStates[i] = i == 0 ? EScorllObjState.None : EScorllObjState.Right;
             //激活
-            mScorllObjs[i].gameObject.SetActive(true);
+            mScorllObjs[i].gameObject.SetActive(i < mRealCnt);
         }
     }
 
