@@ -95,16 +95,19 @@ public class IDIPSys : CGameSystem
             else if (iErrorType == 2)
             {
                 strM = "您在" + strTime + "无法进入歌唱模式";
+                IsSoundGaming = false;
                 CGameRoot.GetGameSystem<MessageBoxSys>().ShowOK("提示", strM, null);
             }
             else if (iErrorType == 3)
             {
                 strM = "您在" + strTime + "无法进入闯关模式";
+                IsRhythemGaming = false;
                 CGameRoot.GetGameSystem<MessageBoxSys>().ShowOK("提示", strM, null);
             }
             else if (iErrorType == 4)
             {
                 strM = "您在" + strTime + "无法进入房间模式";
+                IsSoundGaming = false;
                 CGameRoot.GetGameSystem<MessageBoxSys>().ShowOK("提示", strM, null);
             }
             else if (iErrorType == 5)
