@@ -119,6 +119,7 @@ public class LocalSongInfo
 
 				CGameRoot.GetGameSystem<PlayerSys>().self.SelfSongList.Add(song);
 				fProgress = 100.0f;
+				UploadProgress = fProgress;
 				break;
 			case EUploadState.EStateUploadedNotCheck:
 				UploadProgress = 99.0f;
