@@ -162,7 +162,13 @@ public class LocalSongSys : CGameSystem
 		// 限制超过最大值
 		if (m_LocalSongList.Count >= MAX_LOCAL_SONG_COUNT)
 		{
-			RemoveLocalSongAt(0);
+			int oldest = 0;
+			for (int i = 1; i < m_LocalSongList.Count; i++)
+			{
+				if (m_LocalSongList[i].SongSingTime < m_LocalSongList[oldest].SongSingTime)
+					oldest = i;
+			}
+			RemoveLocalSongAt(oldest);
 		}
 
 		m_LocalSongList.Add(LocalCfg);
