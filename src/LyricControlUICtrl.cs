@@ -135,10 +135,10 @@ public class LyricControlUICtrl : MonoBehaviour
 
 
 		// Example: with a 20 px cell, two non-English pieces before give 40; halfway through a 2 s
-		// non-English piece adds 20 / 2 × 1 × 0.5 = 5, so x is 45.
+		// non-English piece adds 20 / 2 × 1 = 10, so x is 50.
 		_region.x = _fDelta +
 		            _fSpace / (m_LrcInfoList[_index].endTime - m_LrcInfoList[_index].startTime) *
-		            (curTime - m_LrcInfoList[_index].startTime) *0.5f;
+		            (curTime - m_LrcInfoList[_index].startTime);
 
         Panel_foreground.baseClipRegion = _region;
         return false;
