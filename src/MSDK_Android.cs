@@ -123,7 +123,7 @@ public class MSDK
 #elif UNITY_IPHONE
         m_MsdkBase = MSDK_IOS.Instance;
 #else
-        
+        m_MsdkBase = new MSDKBase();
         
 #endif
 	}
