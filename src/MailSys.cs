@@ -286,8 +286,8 @@ public class MailSys : CGameSystem
 	}
 
 	/// <summary>
-	/// Sorts in place by the named property. Values are compared as strings from ToString, not by
-	/// their own ordering. A rule other than "asc"/"desc" leaves the list untouched; an exception
+	/// Sorts in place by the named property. Values are compared by their own ordering through
+	/// IComparable. A rule other than "asc"/"desc" leaves the list untouched; an exception
 	/// thrown during the sort is only logged.
 	/// </summary>
 	private static void ListSort(List<CSMailDataEx> sortList, string field, string rule)
@@ -305,8 +305,8 @@ public class MailSys : CGameSystem
 					// resulting exception falls to the catch below.
 					PropertyInfo _property = _type.GetProperty(field);						   
 					return rule.ToLower().Equals("asc")
-						? _property.GetValue(info1, null).ToString().CompareTo(_property.GetValue(info2, null).ToString())
-						: _property.GetValue(info2, null).ToString().CompareTo(_property.GetValue(info1, null).ToString());
+						? ((IComparable)_property.GetValue(info1, null)).CompareTo(_property.GetValue(info2, null))
+						: ((IComparable)_property.GetValue(info2, null)).CompareTo(_property.GetValue(info1, null));
 				});
 			}
 			catch (Exception e)
@@ -643,8 +643,8 @@ public class MailSys : CGameSystem
 	}
 
 	/// <summary>
-	/// Infinite-scroll system tab, filled from key 0. It works on a copy, so deleting a row leaves
-	/// m_AllMailDic unchanged.
+	/// Infinite-scroll system tab, filled from key 0. The tab list is the cached list itself, so
+	/// deleting a row also removes the mail from m_AllMailDic.
 	/// </summary>
 	public void ProcessMailSystemInfinite(UITable table, GameObject kItem)
 	{
@@ -666,7 +666,7 @@ public class MailSys : CGameSystem
 		{
 			bNoMail = false;
 		}
-		m_SystemMailData = tempList;
+		m_SystemMailData = m_AllMailDic.ContainsKey((int)MAIL_DISPLAY_TYPE.Notice) ? m_AllMailDic[(int)MAIL_DISPLAY_TYPE.Notice] : tempList;
 		if (m_SystemMailData.Count > 0)
 		{
 			m_MailSysCtrl.m_InfiniteScrollView[(int)MAIL_DISPLAY_TYPE.System]._ProcessDeleteItem = deleteItem2;
