@@ -65,7 +65,7 @@ public class MainCharacter : CGameSystem
     public override bool SysEnter()
     {
         SetCharacterVisible(true);
-        if (mMainCharacter.mAvatar != null)
+        if (mMainCharacter != null && mMainCharacter.mAvatar != null)
         {
             mMainCharacter.mAvatar.SetLayout(ELayout.L2);            
         }
@@ -112,7 +112,9 @@ public class MainCharacter : CGameSystem
 				// The swipe must be mostly horizontal and move more than 2 pixels. Each pixel
 				// turns the model 1 degree about Y; a rightward drag (positive x) turns it by a
 				// negative angle.
-				if(Mathf.Abs(deltaPos.x)>2 && Mathf.Abs(deltaPos.y) < Mathf.Abs(deltaPos.x))
+				if(Mathf.Abs(deltaPos.x)>2 && Mathf.Abs(deltaPos.y) < Mathf.Abs(deltaPos.x)
+					&& mMainCharacter != null && mMainCharacter.mAvatar != null
+					&& mMainCharacter.mAvatar.mAvatarModel != null)
 				{
 					mMainCharacter.mAvatar.mAvatarModel.transform.localRotation =  Quaternion.Euler(0f,-1f*deltaPos.x,0f) * mMainCharacter.mAvatar.mAvatarModel.transform.localRotation;
 				}
