@@ -431,7 +431,7 @@ public class MeshMakerMgr : MonoBehaviour
 
     private void MergeOneNoramlSymbolIntoMeshInfo(bool bLegato, BetterList<WarbleInfo> warbleInfo_, MeshInfo meshInfo_)
     {
-        if (null != mMeshMakerNormal || warbleInfo_.size == 0)
+        if (null != mMeshMakerNormal)
         {
             mMeshMakerNormal.FillData(bLegato, warbleInfo_);
             CopyRenderDataFromOneMeshMaker(mMeshMakerNormal, meshInfo_);
