@@ -34,12 +34,13 @@ public class MessageBoxForInviteController : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike MessageBoxController, this does not remove a pending hide callback, so reopening
-    /// during a close can still disable the root when the reverse tween ends.
+    /// Removes any pending hide callback, so reopening during a close does not disable the root
+    /// when the tween ends.
     /// </summary>
     public void Show()
     {
         NGUITools.GetRoot(this.gameObject).SetActive(true);
+        EventDelegate.Remove(container_Window.GetComponent<TweenScale>().onFinished, Window_Tween_OnFinish);
 
         container_Window.GetComponent<TweenScale>().tweenFactor = 0;
         container_Window.GetComponent<TweenScale>().PlayForward();
