@@ -207,11 +207,11 @@ public class MessageBoxForInviteSys : CGameSystem
         {
             return;
         }
-        // In this prefab the OK type hides both OK and Cancel and shows no close button.
+        // In this prefab the OK type shows only OK, hiding Cancel and the close button.
         if (info.mType == EMsgBoxType.OK)
         {
             mUICtrl.button_Cancel.gameObject.SetActive(false);
-            mUICtrl.button_OK.gameObject.SetActive(false);
+            mUICtrl.button_OK.gameObject.SetActive(true);
             NGUITools.SetActive(mUICtrl.goClose, false);
         }
         else if (info.mType == EMsgBoxType.OKCancel)
@@ -301,30 +301,32 @@ public class MessageBoxForInviteSys : CGameSystem
     }
 
     /// <summary>
-    /// The callback runs before hiding. OK closes every queued box, while No and Close remove only
-    /// the top.
+    /// The callback runs after hiding, so a box it opens stays. OK closes every queued box, while No
+    /// and Close remove only the top.
     /// </summary>
     void OnClickYes()
     {
-        if (mCallBack != null)
-        {
-            mCallBack(EMsgBoxBtnType.Yes, false);
-            Log(ELogLevel.Verbose, ELogTag.MsgBox, "CallBack Yes");
-        }
+        DMsgBoxCallback cb = mCallBack;
         // Cleared so a second click cannot fire the same callback again.
         mCallBack = null;
         HideAllMsgBox();
+        if (cb != null)
+        {
+            cb(EMsgBoxBtnType.Yes, false);
+            Log(ELogLevel.Verbose, ELogTag.MsgBox, "CallBack Yes");
+        }
     }
 
     void OnClickNo()
     {
-        if (mCallBack != null)
-        {
-            mCallBack(EMsgBoxBtnType.No, false);
-            Log(ELogLevel.Verbose, ELogTag.MsgBox, "CallBack No");
-        }
+        DMsgBoxCallback cb = mCallBack;
         mCallBack = null;
         HideMsgBox();
+        if (cb != null)
+        {
+            cb(EMsgBoxBtnType.No, false);
+            Log(ELogLevel.Verbose, ELogTag.MsgBox, "CallBack No");
+        }
     }
 
     /// <summary>
@@ -332,13 +334,14 @@ public class MessageBoxForInviteSys : CGameSystem
     /// </summary>
     void OnClose(GameObject go)
     {
-        if (mCallBack != null)
-        {
-            mCallBack(EMsgBoxBtnType.No, true);
-            Log(ELogLevel.Verbose, ELogTag.MsgBox, "CallBack No");
-        }
+        DMsgBoxCallback cb = mCallBack;
         mCallBack = null;
         HideMsgBox();
+        if (cb != null)
+        {
+            cb(EMsgBoxBtnType.No, true);
+            Log(ELogLevel.Verbose, ELogTag.MsgBox, "CallBack No");
+        }
     }
 
     /// <summary>
