@@ -110,10 +110,12 @@ public class MicrophoneInput : MonoBehaviour
             Microphone.End(null);
         }
 
-        if (recAudio != null && recAudio.isPlaying)
+        if (recAudio != null)
         {
-            recAudio.Stop();
-            Destroy(recAudio.clip);
+            if (recAudio.isPlaying)
+                recAudio.Stop();
+            if (recAudio.clip != null)
+                Destroy(recAudio.clip);
             recAudio.clip = null;
         }
     }
