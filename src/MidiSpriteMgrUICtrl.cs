@@ -469,6 +469,7 @@ public class MidiSpriteMgrUICtrl : CBaseUICtrl
 			m_CurScore.text = "+"+CurScore.ToString();
 			m_CurScore.gameObject.transform.localPosition = m_CurScorePos ;
 			m_SongScore.text = ArtFontTrans.GetStringFormNum(EArtFontType.VoiceScore, TotalScore) ;
+			beginTime = Time.time ;
 		}
 		
 		void Update () {
