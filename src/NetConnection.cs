@@ -233,7 +233,7 @@ public class NetConnectionCSharp : NetConnectionBase
                     if (iRet != TdrError.ErrorType.TDR_NO_ERROR)
                     {
                         Debug.LogError("CNetSys:pack error : " + TdrError.getErrorString(iRet));
-                        break;
+                        continue;
                     }
                     // This two-pass pack writes the real size into the header. The first pass only
                     // measures the size. dwPkgLength is then set and the write position rewound,
@@ -247,7 +247,7 @@ public class NetConnectionCSharp : NetConnectionBase
                     if (iRet != TdrError.ErrorType.TDR_NO_ERROR)
                     {
                         Debug.LogError("CNetSys:pack error: \n" + TdrError.getErrorString(iRet));
-                        break;
+                        continue;
                     }
                     // send packet
                     try
@@ -518,7 +518,15 @@ public class NetConnectionCSharp : NetConnectionBase
             }
         }
 
-        tcpCli.EndConnect(asyncresult);
+        try
+        {
+            tcpCli.EndConnect(asyncresult);
+        }
+        catch (Exception e)
+        {
+            netObj.NetState = NETSTATE.ns_ConnectServerErro;
+            Debug.Log("CNetSys:CallBackMethod: exception " + e.Message);
+        }
 
 
     }
@@ -670,6 +678,11 @@ public class NetConnectionTGCP : NetConnectionBase
             NetState = NETSTATE.ns_Connecting;
             mConnetCallback = ConnetCallback;
             mStartConnectTime = Time.time;
+            if (!mInited)
+            {
+                NotifyConnection(false);
+                NetState = NETSTATE.ns_DisConnected;
+            }
 		Debug.Log(url);
         }
         else
