@@ -65,7 +65,7 @@ public class OtherSongUICtrl : CBaseUICtrl
         if (nChildCount > 0)
         {
             nPosY = goRoot.transform.GetChild(nChildCount - 1).transform.localPosition.y;
-            nStartPosX = goRoot.transform.GetChild(nChildCount - 1).transform.localPosition.x + 260;
+            nStartPosX = goRoot.transform.GetChild(nChildCount - 1).transform.localPosition.x + 260 - nChildCount * 260;
         }
 		var panel =goRoot.transform.parent.GetComponent<UIPanel>();
 		var fWidth = panel.GetViewSize().x;
@@ -79,8 +79,8 @@ public class OtherSongUICtrl : CBaseUICtrl
         {
             GameObject goItem = GameObject.Instantiate(goPrefab) as GameObject;
             goItem.transform.parent = goRoot.transform;
-            // Positions use the absolute index i, unlike the own-song page, which offsets from the
-            // last existing child.
+            // Positions use the absolute index i, with the base taken back from the last existing
+            // child.
             goItem.transform.localPosition = new Vector3(nStartPosX + i * 260, nPosY);
             goItem.transform.localScale = Vector3.one;
             OtherSongItem mySavedItem = goItem.GetComponent<OtherSongItem>();
