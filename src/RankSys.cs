@@ -204,7 +204,7 @@ public class RankSys : CGameSystem {
 
 			// Only mostly horizontal moves of more than 2 pixels rotate the avatar. The result is
 			// a yaw of minus one degree per pixel around the model's up axis.
-			if (Mathf.Abs(delt.x) > 2 && Mathf.Abs(delt.y) < Mathf.Abs(delt.x))
+			if (null != mRankShowPlayer && Mathf.Abs(delt.x) > 2 && Mathf.Abs(delt.y) < Mathf.Abs(delt.x))
 			{
 				mRankShowPlayer.AvatarModel.transform.localRotation = Quaternion.Euler(0, -1f * delt.x, 0) *  mRankShowPlayer.AvatarModel.transform.localRotation;
 			}
@@ -446,7 +446,10 @@ public class RankSys : CGameSystem {
     private void ScrollViewUpdate(int ItemNum)
     {
 		//获得本地方数据
-		getScoreFromSelfPlayer(RankController.RankType.Wealth);
+		if (CurrentRangeType == RankController.RangeType.Globla)
+		{
+			getScoreFromSelfPlayer(CurrentRankType);
+		}
 
 		//初始化滚动条
         mUICtrl.m_InfinitList.BindDataSource(ItemNum, CallBackRefreshData);
