@@ -108,8 +108,8 @@ public class CRhythmLog : CGameSystem
         msg.stRoomGameEndScore.stRoundFlow.nSuccessHealthTotal = mData.mSuccessHealthTotal;
         // The casts to sbyte keep only the low 8 bits of each short value.
         msg.stRoomGameEndScore.stRoundFlow.chMaxHealth = (sbyte)mData.mMaxHealth;
-        // Both lines write chMaxHealth, so only the cast of mMinHealth ends up in the report.
-        msg.stRoomGameEndScore.stRoundFlow.chMaxHealth = (sbyte)mData.mMinHealth;
+        // The first line writes chMaxHealth and the second writes chMinHealth.
+        msg.stRoomGameEndScore.stRoundFlow.chMinHealth = (sbyte)mData.mMinHealth;
         msg.stRoomGameEndScore.stRoundFlow.nCountTime0 = mData.mCountTime[0];
         msg.stRoomGameEndScore.stRoundFlow.nCountTime1 = mData.mCountTime[1];
         msg.stRoomGameEndScore.stRoundFlow.nCountTime2 = mData.mCountTime[2];
@@ -174,7 +174,7 @@ public class CRhythmLog : CGameSystem
         msg.stFinishRhythmFloor.stRoundFlow.nSuccessHealthCount = mData.mSuccessHealthCount;
         msg.stFinishRhythmFloor.stRoundFlow.nSuccessHealthTotal = mData.mSuccessHealthTotal;
         msg.stFinishRhythmFloor.stRoundFlow.chMaxHealth = (sbyte)mData.mMaxHealth;
-        msg.stFinishRhythmFloor.stRoundFlow.chMaxHealth = (sbyte)mData.mMinHealth;
+        msg.stFinishRhythmFloor.stRoundFlow.chMinHealth = (sbyte)mData.mMinHealth;
         msg.stFinishRhythmFloor.stRoundFlow.nCountTime0 = mData.mCountTime[0];
         msg.stFinishRhythmFloor.stRoundFlow.nCountTime1 = mData.mCountTime[1];
         msg.stFinishRhythmFloor.stRoundFlow.nCountTime2 = mData.mCountTime[2];
