@@ -245,7 +245,7 @@ public class CRhyBoardCtrl : MonoBehaviour
 
         cen *= mAjustScale;
 		// 设置中心位置
-		this.transform.position = new Vector3( 0, cen - Screen.height * mAjustScale / 2, this.transform.position.z );
+		this.transform.position = new Vector3( 0, cen - Screen.height / 2, this.transform.position.z );
 		
 		// 设置按钮位置
 		mLeftBtnScale.transform.localPosition = 
