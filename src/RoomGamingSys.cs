@@ -42,8 +42,7 @@ public class CRoomBrivoTixSys : CGameSystem
     }
 
     /// <summary>
-    /// Unlike the rhythm variant, this pause handler pauses only the log and leaves the time
-    /// manager running.
+    /// Like the rhythm variant, this pause handler pauses the time manager as well as the log.
     /// </summary>
     bool OnGamePause(IEvent evt)
     {
@@ -54,6 +53,8 @@ public class CRoomBrivoTixSys : CGameSystem
             {
                 log.Pause();
             }
+            CTimeMgr tm = CGameRoot.GetGameSystem<CTimeMgr>();
+            tm.Pause();
         }
         return false;
     }
@@ -190,7 +191,7 @@ public class CRoomRhythmGamingSys : CGameSystem
     }
 
     /// <summary>
-    /// Unlike the PaPa variant, this handler pauses the time manager as well as the log.
+    /// Like the PaPa variant, this handler pauses the time manager as well as the log.
     /// </summary>
     bool OnGamePause(IEvent evt)
     {
