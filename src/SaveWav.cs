@@ -45,7 +45,7 @@ public class SaveWav : MonoBehaviour
 
     public static AudioClip TrimSilence(AudioClip clip, float min)
     {
-        var samples = new float[clip.samples];
+        var samples = new float[clip.samples * clip.channels];
 
         clip.GetData(samples, 0);
 
@@ -67,7 +67,7 @@ public class SaveWav : MonoBehaviour
                 break;
             }
         }
-        samples.RemoveRange(0, i);
+        samples.RemoveRange(0, i - i % channels);
 
         i = samples.Count - 1;
         for (; i > 0; i--)
@@ -77,9 +77,14 @@ public class SaveWav : MonoBehaviour
                 break;
             }
         }
-        samples.RemoveRange(i, (samples.Count - i));
+        // Cuts fall on whole frames, so the channels stay in place.
+        int end = Math.Min(samples.Count, i + channels - i % channels);
+        samples.RemoveRange(end, samples.Count - end);
 
-        var clip = AudioClip.Create("TempClip", samples.Count, channels, hz, _3D, stream);
+        if (samples.Count == 0)
+            samples.AddRange(new float[channels]);
+
+        var clip = AudioClip.Create("TempClip", samples.Count / channels, channels, hz, _3D, stream);
         clip.SetData(samples.ToArray(), 0);
 
         return clip;
@@ -100,12 +105,12 @@ public class SaveWav : MonoBehaviour
 
     static void ConvertAndWrite(FileStream fileStream, AudioClip clip)
     {
-        int nTotal = clip.samples;
+        int nTotal = clip.samples * clip.channels;
 
         int nBuffCount = nTotal;
 
         if (nBuffCount > MaxBuffCount)
-            nBuffCount = MaxBuffCount;
+            nBuffCount = MaxBuffCount - MaxBuffCount % clip.channels;
 
         int rescaleFactor = 32767; //to convert float to Int16
 
@@ -121,7 +126,7 @@ public class SaveWav : MonoBehaviour
 
         while (nBuffCount > 0)
         {
-            clip.GetData(samples, nOffset);
+            clip.GetData(samples, nOffset / clip.channels);
 
             for( int i = 0; i < nBuffCount; i++ )
             {
