@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -89,9 +90,11 @@ public class SceneLODCfg : MonoBehaviour {
         }
     }
 
+    private readonly Dictionary<MirrorReflection, int> mReflectLayers = new Dictionary<MirrorReflection, int>();
+
     /// <summary>
-    /// The null check tests mDeactiveObj, not mDeactiveComponent. bActive is ignored: each listed
-    /// object's MirrorReflection has its reflect layers cleared to 0 either way.
+    /// The null check tests mDeactiveObj, not mDeactiveComponent. Each listed object's
+    /// MirrorReflection has its reflect layers cleared to 0 when bActive is false, and restored to the first value seen when true.
     /// </summary>
     private void ToggleComponents(LODInfo info, bool bActive)
     {
@@ -107,7 +110,9 @@ public class SceneLODCfg : MonoBehaviour {
                         MirrorReflection mirrorReflection = item.GetComponent<MirrorReflection>();
                         if (mirrorReflection)
                         {
-                            mirrorReflection.m_ReflectLayers.value = 0;
+                            if (!mReflectLayers.ContainsKey(mirrorReflection))
+                                mReflectLayers[mirrorReflection] = mirrorReflection.m_ReflectLayers.value;
+                            mirrorReflection.m_ReflectLayers.value = bActive ? mReflectLayers[mirrorReflection] : 0;
                         }
                         else
                         {
