@@ -249,7 +249,7 @@ public class ScrollNoticeSys : CGameSystem
         }
         // The index is one past the item just shown, so index - 1 is the friend entry currently on
         // screen.
-        if (mCurNomalNoticeIndex > 0)
+        if (mCurNomalNoticeIndex > 0 && mCurNomalNoticeIndex <= mNomalNoticeInfoList.Count)
         {
             NoticeInfo info = mNomalNoticeInfoList[mCurNomalNoticeIndex - 1];
             if (info != null)
