@@ -195,6 +195,7 @@ public class SelectSongSys : CGameSystem
         if (mUICtrl.scrollView_Search.gameObject.activeSelf)
         {
             StopAllCoroutines();
+            NGUITools.SetActive(mUICtrl.scrollView_Search.gameObject, false);
             NGUITools.SetActive(LastScrollView.gameObject, true);
             NGUITools.SetActive(mUICtrl.container_Search.gameObject, true);
             mUICtrl.label_Title.text = string.Empty;
@@ -435,6 +436,15 @@ public class SelectSongSys : CGameSystem
     {
         // Find returns null for an unknown id, and the next line would then throw.
         Song song = CGameRoot.GetGameSystem<SongSys>().listSong.Find(s => s.id == id);
+
+        // Stored history is read first when the History tab has not loaded it yet, so saving keeps
+        // the earlier entries.
+        if (historySong.Count == 0)
+        {
+            string path = Application.persistentDataPath + "/" + CGameRoot.GetGameSystem<PlayerSys>().self.id + "/SelectSongHistory";
+            if (System.IO.File.Exists(path))
+                this.historySong = XMLHelper.DeSerializerObject(path, typeof(List<string>)) as List<string>;
+        }
 
         // Moving an existing entry to the front keeps names unique, so re-selecting a song never
         // grows the list.
