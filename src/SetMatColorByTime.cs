@@ -73,8 +73,8 @@ public class SetMatColorByTime : MonoBehaviour
                 if (idx < durationTimes.Length)
                 {
                     newIdx = idx + 1;
-                    // The last segment fades back towards colors[0].
-                    if (newIdx >= durationTimes.Length) newIdx = 0;
+                    // The last segment fades towards the end color, or back towards colors[0] if there is none.
+                    if (newIdx >= colors.Length) newIdx = 0;
 
                     //透明度变化，动态计算
                     float alphaScale = (curTime - startTime0)/durationTimes[idx];
