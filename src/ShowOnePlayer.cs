@@ -36,9 +36,9 @@ public class ShowOnePlayer : MonoBehaviour
 
                 // Only mostly horizontal drags over 2 pixels rotate; a 10 px drag turns the model
                 // by -20 degrees.
-                if (Mathf.Abs(deltaPos.x) > 2 && Mathf.Abs(deltaPos.y) < Mathf.Abs(deltaPos.x))
+                if (mRankShowPlayer != null && Mathf.Abs(deltaPos.x) > 2 && Mathf.Abs(deltaPos.y) < Mathf.Abs(deltaPos.x))
                 {
-                    // This runs on any drag, even before a player has been loaded.
+                    // This runs only once a player has been loaded.
                     mRankShowPlayer.mAvatar.mAvatarModel.gameObject.transform.localRotation = Quaternion.Euler(0, -1 * deltaPos.x * 2, 0) * mRankShowPlayer.mAvatar.mAvatarModel.gameObject.transform.localRotation;
                 }
 
