@@ -1411,7 +1411,7 @@ public class SingleChatSys : CGameSystem
                 });
             }
             //ui update
-            if (m_SingleChatUICtrl != null && m_C2CChatDic.ContainsKey(sendPlayerId) == true)
+            if (m_SingleChatUICtrl != null && sendPlayerId == m_CurC2CPlayerID && m_C2CChatDic.ContainsKey(sendPlayerId) == true)
             {
                 int allCount = m_C2CChatDic[sendPlayerId].Count;
                 //set red count
