@@ -595,8 +595,8 @@ public class SongListPage : CBaseUICtrl
 
 
     /// <summary>
-    /// Starts downloading an uploaded song and remembers its SelfSongList index so
-    /// notifyDownloadFinish can remove it once the download completes. Nothing happens without
+    /// Starts downloading an uploaded song and queues it so notifyDownloadFinish can remove it
+    /// from SelfSongList once the download completes. Nothing happens without
     /// cached details.
     /// </summary>
     public void downloadAndDeleteSong(ulong songID, int indexInSelfSongList)
@@ -647,14 +647,13 @@ public class SongListPage : CBaseUICtrl
         {
             return;
         }
-        int indexInSelfSongList = m_deleteAfterDownloadSongMap[songID];
 
         CPlayerInfoSys playerInfoSys = CGameRoot.GetGameSystem<CPlayerInfoSys>();
-        if (playerInfoSys != null)
+        if (playerInfoSys != null && playerInfoSys.CurPlayer != null)
         {
-            // Removal goes by the index stored when the download began, so it assumes SelfSongList
-            // kept the same order in the meantime.
-            playerInfoSys.RemoveSelfSong(indexInSelfSongList);
+            // Removal goes by the song's place in SelfSongList now, found by its ID, since earlier
+            // removals may have shifted the index stored when the download began.
+            playerInfoSys.RemoveSelfSong(playerInfoSys.CurPlayer.SelfSongList.FindIndex(s => s.ullSongGID == songID));
         }
         m_deleteAfterDownloadSongMap.Remove(songID);
 
