@@ -232,10 +232,10 @@ public class SoundGuiderUICtrl : MonoBehaviour {
         {
             m_eStatus = Voc_SoundPlayStatus.SOUNDPLAYSTATUS_ERROR;
             GuiderTips();
+            return;
         }
 
-        // Reached even after an error, so OnPlay still toggles m_bPlay; Update then skips work
-        // because the status is ERROR.
+        // Reached only when the guide's song info was found, so OnPlay can start loading it.
         OnPlay();
     }
 
