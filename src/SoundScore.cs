@@ -183,6 +183,8 @@ public class SoundScore
         {
             int curNote = m_CurNote.Number % 12;
             int Piche = Pitch % 12;
+            if (Piche - curNote > 6) Piche -= 12;
+            else if (curNote - Piche > 6) Piche += 12;
             if (Mathf.Abs(curNote - Piche) <= 1)
             {
                 eScorePhase = ScorePhase.Five;
