@@ -8,8 +8,7 @@ public class StreamMediaDownload : MonoBehaviour
     protected string str_DownloadUrl;
     public void DownloadFile(string strUrl)
     {
-        // Only one download runs at a time; the flag is never cleared here, so later calls are
-        // refused.
+        // Only one download runs at a time; the flag is cleared once the request completes.
         if (!m_bDownloading)
         {
             m_bDownloading = true;
@@ -31,6 +30,7 @@ public class StreamMediaDownload : MonoBehaviour
             {
                 yield return null;
             }
+            m_bDownloading = false;
             if (m_www.error == null)
             {
                 // Writes the whole response to a fixed path, replacing any file already there.
