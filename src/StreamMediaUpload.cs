@@ -234,7 +234,7 @@ public class StreamMediaUpload
     {
         using (FileStream fs = new FileStream(mFilePath, FileMode.Open))
         {
-            // The SHA-1 is computed once per instance and reused, including after Reset.
+            // The SHA-1 is computed once per upload and reused until Reset.
             if (fileSha == null)
             {
                 SHA1 sha1 = new SHA1CryptoServiceProvider();
@@ -410,6 +410,7 @@ public class StreamMediaUpload
         mOffset = 0;
         mFilePath = string.Empty;
         mFileSize = 0;
+        fileSha = null;
         m_curState = EUploadState.EStateNone;
     }
     /// <summary>
