@@ -70,6 +70,7 @@ public class TeacherUICtrl : MonoBehaviour
             m_TeacherList[i].Clear();
 
             m_SliderList[i].value = 0;
+            m_SliderList[i].gameObject.SetActive(true);
         }
 
         curIndex = 0;
