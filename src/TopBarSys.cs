@@ -52,6 +52,8 @@ public class TopBarSys : CGameSystem
         EventDelegate.Remove(mUICtrl.button_AddGold.onClick, TopBarCtrl_Button_AddGold_OnClick);
         EventDelegate.Remove(mUICtrl.button_AddEnergy.onClick, TopBarCtrl_Button_AddEnergy_OnClick);
         CGameRoot.GetGameSystem<EnergySys>().energyChangeDelegate -= EnergySys_OnEnergyChange;
+        CGameRoot.OnPostStateChange -= CGameRoot_OnPostStateChange;
+        CGameRoot.OnPreStateChange -= CGameRoot_OnPreStateChange;
         GameObject.Destroy(mUICtrl.gameObject);
         mUICtrl = null;
     }
