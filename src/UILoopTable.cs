@@ -118,7 +118,7 @@ public class UILoopTable : UITable
 		// When the order was shifted Down the new first item sits in front of the old first, so x
 		// starts one item width plus padding to the left of children[1]; this needs at least two
 		// children.
-		if(dir == Direction.Down)
+		if(dir == Direction.Down && children.Count > 1 && rowCount > 1)
 		{
 			x = children[1].transform.localPosition.x - bounds[0,1].extents.x - padding.x;
 			x -= bounds[0,0].extents.x*2 + padding.x*2;
