@@ -658,13 +658,13 @@ public class CCameraMgr : CGameSystem,IDataEditSupportor, ITimingable
             return;
         }
 
-        // Reads mCurCamData without a null check, so fixed mode requires a shot already chosen.
+        // Fixed mode follows only a shot already chosen; with none it leaves the root in place.
         if (mFixCamera)     //固定相机
         {
             //单纯跟随
 
             CTargetMgr cTargetMgr = CGameRoot.GetGameSystem<CTargetMgr>();
-            GameObject target = cTargetMgr.GetTargetObj(mCurCamData.mTargetType, mCurCamData.mTargetId);
+            GameObject target = mCurCamData != null ? cTargetMgr.GetTargetObj(mCurCamData.mTargetType, mCurCamData.mTargetId) : null;
             if (target != null)
             {
                 Vector3 rootPos = CameraRoot.position;
@@ -918,9 +918,12 @@ public class CCameraMgr : CGameSystem,IDataEditSupportor, ITimingable
             sceneCamera.animation["cam_normal01"].time = sceneCamera.animation["cam_normal01"].length;
 
             CTargetMgr cTargetMgr = CGameRoot.GetGameSystem<CTargetMgr>();
-            // Requires mCurCamData and a found target; either being null throws here.
-            GameObject target = cTargetMgr.GetTargetObj(mCurCamData.mTargetType, mCurCamData.mTargetId);
-            CameraRoot.position = target.transform.position + mCurCamData.mTargetDeltaPos;
+            // With no shot chosen the root keeps the fixed view; with one, its target must be found.
+            if (mCurCamData != null)
+            {
+                GameObject target = cTargetMgr.GetTargetObj(mCurCamData.mTargetType, mCurCamData.mTargetId);
+                CameraRoot.position = target.transform.position + mCurCamData.mTargetDeltaPos;
+            }
         }
         else
         {
