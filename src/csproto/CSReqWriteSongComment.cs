@@ -157,7 +157,7 @@ public class CSReqWriteSongComment : IPackable, IUnpackable, tsf4g_csharp_interf
             return iRet;
         }
         // The declared string length must not run past the end of the input.
-        if (((int)szLen_szContent_szLen > srcBuf.getLeftSize()))
+        if (((long)szLen_szContent_szLen > srcBuf.getLeftSize()))
         {
             return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
         }
