@@ -106,13 +106,13 @@ public class emotionControl : MonoBehaviour
 		
 		for (int v = 0; v < mats.Length; v++)
 		{
-			// This is a substring match, so a name containing "eyebrow" also matches "eye". Each
+			// This is a substring match; a name containing "eyebrow" is not taken as "eye". Each
 			// index ends at the last matching material, or stays 0 if none matches.
 			if (mats[v].name.IndexOf ("eyebrow") >= 0)
 			{
 				matEyebrow = v;
 			}
-			if (mats[v].name.IndexOf ("eye") >= 0)
+			else if (mats[v].name.IndexOf ("eye") >= 0)
 			{
 				matEye = v;
 			}
