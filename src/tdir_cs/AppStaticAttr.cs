@@ -143,7 +143,7 @@ public tsf4g_tdr_csharp.TdrError.ErrorType pack(ref byte[] buffer,int size, ref 
 
 	   // The declared length is checked against the bytes left before reading, so a large prefix
 	   // fails with an error instead of overrunning.
-	   if ((int)actualSize > srcBuf.getLeftSize())
+	   if ((long)actualSize > srcBuf.getLeftSize())
 	   {
 	   			return       tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 	   }
