@@ -166,6 +166,7 @@ public class CPaPaNoteCamSys : CGameSystem, IDataEditSupportor, ITimingable
     public void OnNewData()
     {
         // The root is rebuilt before markers are made, so the new data gets fresh markers.
+        mPaPaStream = CGameRoot.GetGameSystem<CTrackDataLoader>().PaPaStream;
         CleanObjs();
         UpdateCamObjs();
 
