@@ -76,9 +76,6 @@ public class CNoteLongCircleCtrl : CNoteCtrl
         set
         {
             base.CurTime = value;
-            // A zero-length hold would divide by zero in the sweep angle, so it is rejected here.
-            if (NoteData.EndTime == NoteData.Time)              
-                throw new System.Exception();
             // In the editor the ring is always drawn; in play it only appears after the hold has
             // started being hit.
             if (mNoteData.mJudeState == EPaPaNoteJudeState.LongStartHit || CGameRoot.ConfigType == EGameRootCfgType.EditorPaPa)
