@@ -554,6 +554,10 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
                         }
                     });
             }
+            else
+            {
+                m_soundCore.Resume();
+            }
         });
 
         // mIsSaving is read right after Save returns; if no save is running, resume now instead of
