@@ -12,6 +12,7 @@ public class BuyPropDlgUICtrl : MonoBehaviour
     public void Show()
     {
         this.gameObject.SetActive(true);
+        EventDelegate.Remove(goDialog.GetComponent<TweenScale>().onFinished, Window_Tween_OnFinish);
         goDialog.GetComponent<TweenScale>().PlayForward();
         goDialog.GetComponent<TweenAlpha>().PlayForward();
         goMask.GetComponent<TweenAlpha>().PlayForward();
@@ -24,8 +25,8 @@ public class BuyPropDlgUICtrl : MonoBehaviour
         goDialog.GetComponent<TweenScale>().PlayReverse();
         goDialog.GetComponent<TweenAlpha>().PlayReverse();
         goMask.GetComponent<TweenAlpha>().PlayReverse();
-        // The one-shot finish handler is added only on hide, so the forward tween at Show does not
-        // deactivate the root; it fires once when the reverse scale tween ends.
+        // The one-shot finish handler is added only on hide and Show removes it, so the forward
+        // tween at Show does not deactivate the root; it fires once when the reverse scale tween ends.
         EventDelegate.Add(goDialog.GetComponent<TweenScale>().onFinished, Window_Tween_OnFinish, true);
         return;
     }
