@@ -2128,8 +2128,8 @@ public class CShopSys : CGameSystem
 				{
 					Vector2 v = touch.deltaPosition;
 					// Only moves over 2 pixels that are more horizontal than vertical rotate the
-					// avatar.
-					if( Mathf.Abs(v.x) > 2 && Mathf.Abs(v.y) < Mathf.Abs(v.x) )
+					// avatar, once its model is loaded.
+					if( Mathf.Abs(v.x) > 2 && Mathf.Abs(v.y) < Mathf.Abs(v.x) && mAvatarCur != null && mAvatarCur.mAvatarModel != null )
 					{
 						#region 人物实时旋转的代码
 						mAvatarCur.mAvatarModel.transform.localRotation = Quaternion.Euler(0, -1 * v.x, 0 ) * mAvatarCur.mAvatarModel.transform.localRotation;
