@@ -479,7 +479,7 @@ public class MidiPlay {
 					// Landing within one semitone of the target's pitch class adds hold frames
 					// (capped near cMaxTotalCount) during which the marker jumps straight to
 					// position without smoothing.
-					if(Mathf.Abs(nValueTonePitch - curNoteValue) <= 1 &&  m_nPitchCount < cMaxTotalCount){
+					if((Mathf.Abs(nValueTonePitch - curNoteValue) <= 1 || Mathf.Abs(nValueTonePitch - curNoteValue) >= 11) &&  m_nPitchCount < cMaxTotalCount){
 						m_nPitchCount += 2;
 					}
 				}
