@@ -569,7 +569,7 @@ namespace csproto
 				return _ret;
 			}
 			// The declared length is checked against the bytes left before any allocation or copy.
-			if ((int)_pack_len > srcBuf.getLeftSize())
+			if ((long)_pack_len > srcBuf.getLeftSize())
 			{
 				return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 			}
