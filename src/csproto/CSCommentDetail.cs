@@ -159,7 +159,7 @@ public class CSCommentDetail : IPackable, IUnpackable, tsf4g_csharp_interface
             return iRet;
         }
         // Reject a declared length longer than what remains before touching the array.
-        if (((int)szLen_szContent_szLen > srcBuf.getLeftSize()))
+        if (((long)szLen_szContent_szLen > srcBuf.getLeftSize()))
         {
             return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
         }
