@@ -186,7 +186,7 @@ public class CSCommentNotice : IPackable, IUnpackable, tsf4g_csharp_interface
             return iRet;
         }
         // The declared length must fit in the unread bytes, or the string read would overrun.
-        if (((int)szLen_szContent_szLen > srcBuf.getLeftSize()))
+        if (((long)szLen_szContent_szLen > srcBuf.getLeftSize()))
         {
             return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
         }
