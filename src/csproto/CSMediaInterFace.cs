@@ -214,7 +214,7 @@ namespace csproto
 
             // The length is checked against the unread bytes before any string is read. This keeps
             // a bad prefix from reading past the buffer.
-            if((int)info_len > srcBuf.getLeftSize() )
+            if((long)info_len > srcBuf.getLeftSize() )
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ; 
             }
