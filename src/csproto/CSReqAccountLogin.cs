@@ -639,7 +639,7 @@ public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBu
 
 	// The prefix is compared with the bytes still unread before any allocation, so a truncated
 	// buffer fails as a short read rather than with an allocation sized from the prefix.
-	if ((int)iActualSizeszOpenID > srcBuf.getLeftSize())
+	if ((long)iActualSizeszOpenID > srcBuf.getLeftSize())
 	{
 		iRet = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 		break;
@@ -702,7 +702,7 @@ public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBu
 		break;
 	}
 
-	if ((int)iActualSizeszAccessToken > srcBuf.getLeftSize())
+	if ((long)iActualSizeszAccessToken > srcBuf.getLeftSize())
 	{
 		iRet = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 		break;
@@ -772,7 +772,7 @@ public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBu
 		break;
 	}
 
-	if ((int)iActualSizeszClientVersion > srcBuf.getLeftSize())
+	if ((long)iActualSizeszClientVersion > srcBuf.getLeftSize())
 	{
 		iRet = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 		break;
@@ -848,7 +848,7 @@ public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBu
 		break;
 	}
 
-	if ((int)iActualSizeszSystemHardWare > srcBuf.getLeftSize())
+	if ((long)iActualSizeszSystemHardWare > srcBuf.getLeftSize())
 	{
 		iRet = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 		break;
@@ -900,7 +900,7 @@ public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBu
 		break;
 	}
 
-	if ((int)iActualSizeszCpuHardware > srcBuf.getLeftSize())
+	if ((long)iActualSizeszCpuHardware > srcBuf.getLeftSize())
 	{
 		iRet = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 		break;
@@ -958,7 +958,7 @@ public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBu
 		break;
 	}
 
-	if ((int)iActualSizeszGLRender > srcBuf.getLeftSize())
+	if ((long)iActualSizeszGLRender > srcBuf.getLeftSize())
 	{
 		iRet = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 		break;
@@ -1010,7 +1010,7 @@ public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBu
 		break;
 	}
 
-	if ((int)iActualSizeszGLVersion > srcBuf.getLeftSize())
+	if ((long)iActualSizeszGLVersion > srcBuf.getLeftSize())
 	{
 		iRet = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 		break;
@@ -1062,7 +1062,7 @@ public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBu
 		break;
 	}
 
-	if ((int)iActualSizeszSystemSoftware > srcBuf.getLeftSize())
+	if ((long)iActualSizeszSystemSoftware > srcBuf.getLeftSize())
 	{
 		iRet = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 		break;
@@ -1114,7 +1114,7 @@ public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBu
 		break;
 	}
 
-	if ((int)iActualSizeszPayToken > srcBuf.getLeftSize())
+	if ((long)iActualSizeszPayToken > srcBuf.getLeftSize())
 	{
 		iRet = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 		break;
@@ -1166,7 +1166,7 @@ public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBu
 		break;
 	}
 
-	if ((int)iActualSizeszPF > srcBuf.getLeftSize())
+	if ((long)iActualSizeszPF > srcBuf.getLeftSize())
 	{
 		iRet = tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 		break;
