@@ -609,7 +609,7 @@ namespace csproto
             // The length prefix counts the terminating zero, so a name of 5 bytes arrives as 6; a
             // prefix longer than what is left in the buffer is rejected before any array is
             // touched.
-            if((int)strLen > srcBuf.getLeftSize())
+            if((long)strLen > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
@@ -688,7 +688,7 @@ namespace csproto
             {
                 return ret;
             }
-            if((int)strLen > srcBuf.getLeftSize())
+            if((long)strLen > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
