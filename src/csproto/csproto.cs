@@ -319,7 +319,7 @@ namespace csproto {
             }
             // A declared length longer than the bytes left fails before anything is read, so a
             // short packet never leaves part of the name in szCardName.
-            if ((int)data_size_szCardName > srcBuf.getLeftSize())
+            if ((long)data_size_szCardName > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
@@ -731,7 +731,7 @@ int array_number =
             {
                 return terr_;
             }
-            if ((int)data_size_szCardName > srcBuf.getLeftSize())
+            if ((long)data_size_szCardName > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
@@ -945,7 +945,7 @@ int array_number =
             {
                 return terr_;
             }
-            if ((int)data_size_szCardName > srcBuf.getLeftSize())
+            if ((long)data_size_szCardName > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
