@@ -217,7 +217,7 @@ namespace tdir_cs
             }
             // Check the declared length against the bytes left before reading, so a corrupt prefix
             // fails cleanly instead of running past the end of the data.
-            if ((int)iBuffLenForszConnectUrl > srcBuf.getLeftSize())
+            if ((long)iBuffLenForszConnectUrl > srcBuf.getLeftSize())
             {
                 return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
             }
@@ -262,7 +262,7 @@ namespace tdir_cs
 				{
 				    return iRet;
 				}
-				if ((int)_iBuffLenForszPingUrl > srcBuf.getLeftSize())
+				if ((long)_iBuffLenForszPingUrl > srcBuf.getLeftSize())
 				{
 				    return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 				}
