@@ -335,7 +335,7 @@ public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBu
 	}
 	// The declared length is checked against the remaining input and against the array before
 	// anything is copied, so a corrupt prefix cannot overrun either one.
-	if ((int)sizeInfo_szName > srcBuf.getLeftSize() )
+	if ((long)sizeInfo_szName > srcBuf.getLeftSize() )
 	{
 		return tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 	}
@@ -382,7 +382,7 @@ public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBu
 		{
 			return iRet;
 		}
-		if ((int)sizeInfo_szVirConnUrl > srcBuf.getLeftSize() )
+		if ((long)sizeInfo_szVirConnUrl > srcBuf.getLeftSize() )
 		{
 			return tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 		}
@@ -416,7 +416,7 @@ public tsf4g_tdr_csharp.TdrError.ErrorType unpack(ref tsf4g_tdr_csharp.TdrReadBu
 	{
 		return iRet;
 	}
-	if ((int)sizeInfo_szCurVersion > srcBuf.getLeftSize() )
+	if ((long)sizeInfo_szCurVersion > srcBuf.getLeftSize() )
 	{
 		return tsf4g_tdr_csharp.TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
 	}
