@@ -55,6 +55,14 @@ public sealed class GameRun : IDisposable
 		Assert.True(mExceptions.Length == 0, "Exceptions logged:\n" + mExceptions);
 	}
 
+	// The game quits and starts again on the same device folder, as a player starts it a second time.
+	public void Restart()
+	{
+		PlayerHost.Stop();
+		typeof(PlatformAndroidFunction).GetField("bInit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		PlayerHost.Start(Path.Combine(mDevice, "replies"));
+	}
+
 	// From now on the server answers from runs/<name> too, e.g. a second answer to a request it answered before.
 	public void Replies(string name)
 	{

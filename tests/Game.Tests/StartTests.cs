@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using csproto;
 using UnityEngine;
 using Xunit;
@@ -16,6 +17,20 @@ public class StartTests
 			Assert.NotNull(CGameRoot.GetGameSystem<CLoginSys>());
 			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.Login, 900));
 			Assert.Equal(new[] { EStateType.Initial, EStateType.PreLoad, EStateType.Login }, states);
+		}
+	}
+
+	// On a later start, a pending required entry left in the diff file with size 0 downloads and the game goes on to Login.
+	[Fact]
+	public void ARequiredPreloadOfSizeZeroOnALaterStartDownloadsThenGoesToLogin()
+	{
+		using (GameRun run = new GameRun("existing"))
+		{
+			GameRun.ReachLoginScreen();
+			File.WriteAllText(CResourceSys.cPreLoadDiffFile, "Music/SongText/jiezoulianxi/jiezoulianxi_Animation.xml*2*0*6\n");
+			run.Restart();
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.Login, 900));
+			Assert.Equal("", File.ReadAllText(CResourceSys.cPreLoadDiffFile));
 		}
 	}
 
