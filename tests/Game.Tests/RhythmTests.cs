@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using csproto;
 using UnityEngine;
 using Xunit;
@@ -63,6 +64,23 @@ public class RhythmTests
 			Assert.True(PlayerHost.Server.Received(csprotoMacros.CS_REQ_RHYTHM_FLOOR_PASS));
 			Assert.Equal(EStateType.RewordBox, CGameRoot.CurState);
 			Assert.Equal("第2关", GameRun.Label("Chest/Label_Floor"));
+		}
+	}
+
+	[Fact]
+	public void PartnersForAFloorShowTheHireCostThatStartingChecks()
+	{
+		using (new GameRun("rhythm-floors", "partners", "rhythm-partners"))
+		{
+			ToFloors();
+			Assert.True(PlayerHost.Tap("Button_Challenge"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("m_UIGird") != null && PlayerHost.FindActive("m_UIGird").transform.childCount == 3, 300));
+			SelectFriendsItemCtrl[] items = PlayerHost.FindActive("m_UIGird").GetComponentsInChildren<SelectFriendsItemCtrl>();
+			Assert.Equal(new[] { "1363", "308", "103" }, items.Select(i => i.mLabelMoney.text));
+			Assert.True(PlayerHost.FramesUntil(() => items[1].mCharacter != null, 100));
+			Assert.True(PlayerHost.Tap(items[0].gameObject.name));
+			Assert.True(PlayerHost.Tap("button_BeginGame"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "你的金币不足，还差586个金币，是否购买", 100));
 		}
 	}
 
