@@ -271,6 +271,21 @@ public class RoomTests
 	}
 
 	[Fact]
+	public void AfterARefusedLoadReportTheMatchStartsAgainAndLoads()
+	{
+		using (GameRun run = new GameRun("room-papa", "room-load-refused"))
+		{
+			StartMatch();
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_REPORT_GAMELOAD_FINISH), 600));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_Sure"), 100));
+			run.Replies("room-papa");
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("mButtonBegin").GetComponent<UIButton>().isEnabled, 300));
+			Assert.True(PlayerHost.Tap("mButtonBegin"));
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.RoomPaPaPlay, 600));
+		}
+	}
+
+	[Fact]
 	public void ARhythmMatchEndsInTheRoomRhythmResults()
 	{
 		using (new GameRun("room-papa", "room-rhythm"))
