@@ -56,6 +56,23 @@ public class SongTests
 		}
 	}
 
+	[Fact]
+	public void ARefusedBestScoreIsAskedForAgainOnTheNextVisit()
+	{
+		using (GameRun run = new GameRun("songdetail", "highscore-refused"))
+		{
+			GameRun.ToSongDetail();
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("label_Content") == "error:100101", 300));
+			Assert.True(PlayerHost.Tap("button_Sure"));
+			Assert.NotEqual("SS", PlayerHost.FindActive("sprite_Evaluation")?.GetComponent<UISprite>().spriteName);
+			run.Replies("songdetail");
+			Assert.True(PlayerHost.Tap("button_Back"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("AlbumItem1(Clone)/album0"), 300));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Song Item - xiaoxingxing/item/button_Item"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("sprite_Evaluation")?.GetComponent<UISprite>().spriteName == "SS", 300));
+		}
+	}
+
 	static SongRankItemController[] RankRows(string list)
 	{
 		GameObject table = PlayerHost.FindActive(list + "/scrollView/table");
