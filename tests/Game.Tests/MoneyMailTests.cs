@@ -178,6 +178,18 @@ public class MoneyMailTests
 	}
 
 	[Fact]
+	public void MailListsTheNewestFirstAcrossAYearEnd()
+	{
+		using (new GameRun("mail", "mail-newyear"))
+		{
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.Tap("button_Mail"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("m_Content2/m_Table/0_6") != null, 60));
+			Assert.Equal(new[] { "送给您300个金币", "送给您200个金币", "送给您50个钻石" }, GameRun.Rows("m_Content2/m_Table", "m_DisPlayText"));
+		}
+	}
+
+	[Fact]
 	public void MailOverTheLovePointCapAsksNothingAndARefusedClaimKeepsTheRow()
 	{
 		using (new GameRun("mail", "mail-refused"))
