@@ -137,6 +137,22 @@ public class SongTests
 	}
 
 	[Fact]
+	public void ASingingRestrictionFromTheServerKeepsTheSongFromStarting()
+	{
+		using (new GameRun("idip-sing"))
+		{
+			GameRun.ToSongDetail();
+			Assert.EndsWith("无法进入歌唱模式", GameRun.Label("MessageBox(Clone)/label_Content"));
+			Assert.True(PlayerHost.Tap("MessageBox(Clone)/button_Sure"));
+			Assert.True(PlayerHost.Tap("button_Start"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("button_BeginGame"), 300));
+			PlayerHost.Frames(100);
+			Assert.Equal(EStateType.SelectFriends, CGameRoot.CurState);
+			Assert.False(PlayerHost.Server.Received(csprotoMacros.CS_REQ_START_VOICE_STAGE));
+		}
+	}
+
+	[Fact]
 	public void SingingASongRunsItsLyricsWithTheSongTimeJudgesAndShowsTheSummary()
 	{
 		using (new GameRun("sing"))
