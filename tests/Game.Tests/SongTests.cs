@@ -153,6 +153,27 @@ public class SongTests
 	}
 
 	[Fact]
+	public void TheLyricFillMovesOnWithoutJumpsFromPieceToPiece()
+	{
+		using (new GameRun("sing"))
+		{
+			GameRun.SingSong1();
+			Assert.True(PlayerHost.Tap("Sprite_Lyric"));
+			LyricControlUICtrl lyric = PlayerHost.FindActive("curLyricL").GetComponent<LyricControlUICtrl>();
+			float cell = lyric.Label_curLyric.fontSize + lyric.Label_curLyric.spacingX;
+			PlayerHost.Frames(1);
+			float x = lyric.Panel_foreground.baseClipRegion.x, maxStep = 0;
+			for (int i = 0; i < 300 && GameRun.Label("curLyricL/Label_curLyric") != ""; i++)
+			{
+				PlayerHost.Frames(1);
+				maxStep = Mathf.Max(maxStep, lyric.Panel_foreground.baseClipRegion.x - x);
+				x = lyric.Panel_foreground.baseClipRegion.x;
+			}
+			Assert.InRange(maxStep, 0.5f, cell / 3);
+		}
+	}
+
+	[Fact]
 	public void SingingASongRunsItsLyricsWithTheSongTimeJudgesAndShowsTheSummary()
 	{
 		using (new GameRun("sing"))
