@@ -100,6 +100,27 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void TheWealthFriendListLeavesTheSongRowsAsTheyWere()
+	{
+		using (GameRun run = new GameRun("rank"))
+		{
+			const string rows = "mRankListController/scrollView/table";
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.Tap("button_Rank"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Rows(rows, "label_Name").Contains("[FFFFFF]Eve[-]"), 300));
+			run.Replies("rank/wealth");
+			Assert.True(PlayerHost.Tap("toggle_Wealth"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Rows(rows, "label_SongName").Count == 2, 300));
+			Assert.True(PlayerHost.Tap("toggle_Friend"));
+			PlayerHost.Frames(10);
+			Assert.True(PlayerHost.Tap("toggle_Global"));
+			Assert.True(PlayerHost.Tap("toggle_Song"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Rows(rows, "label_SongName").Count == 3, 300));
+			Assert.Equal(new[] { "[FFFFFF]Dan[-] 900", "[FFFFFF]Singer[-] 600", "[FFFFFF]Eve[-] 300" }, GameRun.Rows(rows, "label_Name", "label_Score"));
+		}
+	}
+
+	[Fact]
 	public void PersonalPageShowsAFriendsCountsAndTopFansAndOnesOwnPageAsksForItsGifts()
 	{
 		using (new GameRun("friends"))
