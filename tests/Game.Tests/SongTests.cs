@@ -37,6 +37,21 @@ public class SongTests
 	}
 
 	[Fact]
+	public void BackFromAnAlbumsSongsShowsTheLibraryAndBackAgainTheMainPage()
+	{
+		using (new GameRun("existing"))
+		{
+			GameRun.ToSongLibrary();
+			Assert.True(PlayerHost.Tap("AlbumItem1(Clone)/album0"));
+			Assert.True(PlayerHost.FramesUntil(() => Rows("searchSongListController").Length == 2, 100));
+			Assert.True(PlayerHost.Tap("button_Back"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("searchSongListController/scrollView") == null, 100));
+			Assert.True(PlayerHost.Tap("button_Back"));
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.MainPage, 300));
+		}
+	}
+
+	[Fact]
 	public void ASongsDetailShowsItsLengthCountsBestScoreAndWorldRank()
 	{
 		using (new GameRun("songdetail"))
