@@ -52,6 +52,22 @@ public class SongTests
 	}
 
 	[Fact]
+	public void ChoosingASongKeepsTheStoredHistoryAndPutsItFirst()
+	{
+		using (new GameRun("existing"))
+		{
+			GameRun.ToSongLibrary();
+			string path = Application.persistentDataPath + "/" + CGameRoot.GetGameSystem<PlayerSys>().self.id + "/SelectSongHistory";
+			System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+			XMLHelper.SerializerObject(path, new System.Collections.Generic.List<string> { "qingtian" });
+			Assert.True(PlayerHost.Tap("AlbumItem1(Clone)/album0"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("Song Item - xiaoxingxing/item/button_Item"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.SongDetail, 300));
+			Assert.Equal(new[] { "xiaoxingxing", "qingtian" }, XMLHelper.DeSerializerObject(path, typeof(System.Collections.Generic.List<string>)) as System.Collections.Generic.List<string>);
+		}
+	}
+
+	[Fact]
 	public void ASongsDetailShowsItsLengthCountsBestScoreAndWorldRank()
 	{
 		using (new GameRun("songdetail"))
