@@ -286,6 +286,24 @@ public class RoomTests
 	}
 
 	[Fact]
+	public void APaPaMatchPausedInTheBackgroundGoesOnFromWhereItStopped()
+	{
+		using (new GameRun("room-papa"))
+		{
+			StartMatch();
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.RoomPaPaPlay, 600));
+			CBrivoTixCore core = CGameRoot.GetGameSystem<CBrivoTixCore>();
+			Assert.True(PlayerHost.FramesUntil(() => core.CurNoteTime >= 1f, 300));
+			PlayerLoopHost.ApplicationPause(true);
+			float paused = CGameRoot.GetGameSystem<CTimeMgr>().CurTime;
+			PlayerHost.Frames(60);
+			Assert.Equal(paused, CGameRoot.GetGameSystem<CTimeMgr>().CurTime);
+			PlayerLoopHost.ApplicationPause(false);
+			ResultsThenBack(EStateType.RoomPaPaSum);
+		}
+	}
+
+	[Fact]
 	public void ARhythmMatchEndsInTheRoomRhythmResults()
 	{
 		using (new GameRun("room-papa", "room-rhythm"))
