@@ -53,12 +53,12 @@ public class CPartyEnterSys : CGameSystem
     IEnumerator GotoRoomCo()
     {
         csproto.CSMsgReqBody gotoMsg = new csproto.CSMsgReqBody();
-        gotoMsg.construct(54003L);
+        gotoMsg.construct(csproto.csprotoMacros.CS_REQ_ROOM_GOTO_PARTY);
         gotoMsg.stGotoParty.iJoinType = mJoinType;
         // For join type 1 the party id is sent as 0.
         gotoMsg.stGotoParty.ullPartyID = mJoinType == 1 ? 0 : mPartyID;
-        CGameSystem.NetSys.SendMsg(ENetConnectType.ConnectTypeStart, gotoMsg, 54003);
-        CEvtWaiter waitGoto = new CEvtWaiter(54004);
+        CGameSystem.NetSys.SendMsg(ENetConnectType.ConnectTypeStart, gotoMsg, csproto.csprotoMacros.CS_REQ_ROOM_GOTO_PARTY);
+        CEvtWaiter waitGoto = new CEvtWaiter(csproto.csprotoMacros.CS_RES_ROOM_GOTO_PARTY);
         // Each request waits for its paired reply id. On a timeout the coroutine ends silently and
         // the state does not change.
         yield return base.StartCoroutine(CGameSystem.EventMgr.WaitEvent(waitGoto));
@@ -94,11 +94,11 @@ public class CPartyEnterSys : CGameSystem
         }
 
         csproto.CSMsgReqBody loginMsg = new csproto.CSMsgReqBody();
-        loginMsg.construct(54101L);
+        loginMsg.construct(csproto.csprotoMacros.CS_REQ_ROOM_LOGIN_SVR);
         // The verify number from the create/goto reply authenticates the room login.
         loginMsg.stLoginRoomSvr.iVerifyNum = verifyNum;
-        CGameSystem.NetSys.SendMsg(ENetConnectType.RoomConnection, loginMsg, 54101);
-        CEvtWaiter waitLogin = new CEvtWaiter(54102);
+        CGameSystem.NetSys.SendMsg(ENetConnectType.RoomConnection, loginMsg, csproto.csprotoMacros.CS_REQ_ROOM_LOGIN_SVR);
+        CEvtWaiter waitLogin = new CEvtWaiter(csproto.csprotoMacros.CS_RES_ROOM_LOGIN_SVR);
         yield return base.StartCoroutine(CGameSystem.EventMgr.WaitEvent(waitLogin));
         if(waitLogin.mState == EEvtWaiterState.OutOfTime)
         {
@@ -115,11 +115,11 @@ public class CPartyEnterSys : CGameSystem
     IEnumerator CreateRoomCo()
     {
         csproto.CSMsgReqBody createMsg = new csproto.CSMsgReqBody();
-        createMsg.construct(54001L);
+        createMsg.construct(csproto.csprotoMacros.CS_REQ_ROOM_CREATE_PARTY);
         createMsg.stCreateParty.bType = 0;
-        CGameSystem.NetSys.SendMsg(ENetConnectType.ConnectTypeStart, createMsg, 54001);
+        CGameSystem.NetSys.SendMsg(ENetConnectType.ConnectTypeStart, createMsg, csproto.csprotoMacros.CS_REQ_ROOM_CREATE_PARTY);
 
-        CEvtWaiter waitCreate = new CEvtWaiter(54002);
+        CEvtWaiter waitCreate = new CEvtWaiter(csproto.csprotoMacros.CS_RES_ROOM_CREATE_PARTY);
         yield return base.StartCoroutine(CGameSystem.EventMgr.WaitEvent(waitCreate));
         if(waitCreate.mState == EEvtWaiterState.OutOfTime)
         {
@@ -153,10 +153,10 @@ public class CPartyEnterSys : CGameSystem
         }
 
         csproto.CSMsgReqBody loginMsg = new csproto.CSMsgReqBody();
-        loginMsg.construct(54101L);
+        loginMsg.construct(csproto.csprotoMacros.CS_REQ_ROOM_LOGIN_SVR);
         loginMsg.stLoginRoomSvr.iVerifyNum = verifyNum;
-        CGameSystem.NetSys.SendMsg(ENetConnectType.RoomConnection, loginMsg, 54101);
-        CEvtWaiter waitLogin = new CEvtWaiter(54102);
+        CGameSystem.NetSys.SendMsg(ENetConnectType.RoomConnection, loginMsg, csproto.csprotoMacros.CS_REQ_ROOM_LOGIN_SVR);
+        CEvtWaiter waitLogin = new CEvtWaiter(csproto.csprotoMacros.CS_RES_ROOM_LOGIN_SVR);
         yield return base.StartCoroutine(CGameSystem.EventMgr.WaitEvent(waitLogin));
         if(waitLogin.mState == EEvtWaiterState.OutOfTime)
         {
@@ -183,10 +183,10 @@ public class CPartyEnterSys : CGameSystem
     IEnumerator LeaveRoomCo()
     {
         csproto.CSMsgReqBody loginMsg = new csproto.CSMsgReqBody();
-        loginMsg.construct(54111L);
+        loginMsg.construct(csproto.csprotoMacros.CS_REQ_ROOM_LOGOUT_SVR);
         loginMsg.stLogoutRoomSvr.ullPartyID = mPartyID;
-        CGameSystem.NetSys.SendMsg(ENetConnectType.RoomConnection, loginMsg, 54111);
-        CEvtWaiter waitLogout = new CEvtWaiter(54112);
+        CGameSystem.NetSys.SendMsg(ENetConnectType.RoomConnection, loginMsg, csproto.csprotoMacros.CS_REQ_ROOM_LOGOUT_SVR);
+        CEvtWaiter waitLogout = new CEvtWaiter(csproto.csprotoMacros.CS_RES_ROOM_LOGOUT_SVR);
         yield return base.StartCoroutine(CGameSystem.EventMgr.WaitEvent(waitLogout));
         if(waitLogout.mState == EEvtWaiterState.OutOfTime)
         {

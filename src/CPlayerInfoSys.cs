@@ -128,7 +128,7 @@ public class CPlayerInfoSys : CGameSystem
                 new SEventData(csprotoMacros.CS_RES_HOMEPAGE_GET_FOLLOWERS_LIST, new DGameEventHandle(NetResponse_FollowerList)),
 				new SEventData(csprotoMacros.CS_RES_HOMEPAGE_FOLLOW_PLAYER, new DGameEventHandle(NetResponse_FollowBtn)),
 				new SEventData(csprotoMacros.CS_RES_HOMEPAGE_UNFOLLOW_PLAYER, new DGameEventHandle(NetResponse_UnFollowBtn)),
-                new SEventData(10020, new DGameEventHandle(NetResponse_GetPopValue)),
+                new SEventData(csprotoMacros.CS_RES_GET_ASYNVALUE, new DGameEventHandle(NetResponse_GetPopValue)),
                 new SEventData(csprotoMacros.CS_NOTIFY_POPULARITY_INFO, new DGameEventHandle(NetResponse_NotfyPopularity)),                
            };
     }

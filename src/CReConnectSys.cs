@@ -20,7 +20,7 @@ public class CReConnectSys : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData(1, new DGameEventHandle(OnGamePause)),
+            new SEventData((int)ESysEvent.GamePause, new DGameEventHandle(OnGamePause)),
         };
     }
 
@@ -318,7 +318,7 @@ public class CReConnectSys : CGameSystem
                     }
                     loginSys.SendLoginMsg(ELoginMsgType.Reconnet);                // 登陆服务器
                     CGameSystem.Log(ELogLevel.Verbose, ELogTag.Reconnect, "RCN: SendLoginMsg");
-                    waitLoginNet = new CEvtWaiter(10004);
+                    waitLoginNet = new CEvtWaiter(csprotoMacros.CS_RES_ACCOUNT_LOGIN);
                     yield return StartCoroutine(eventMgr.WaitEvent(waitLoginNet));
                 }
 

@@ -43,13 +43,13 @@ public class CRhythmFloorSys : CGameSystem
     {
         //新打开铺机界面是获取用户铺机关系
         csproto.CSMsgReqBody msg = new csproto.CSMsgReqBody();
-        msg.construct(12013L);
+        msg.construct(csproto.csprotoMacros.CS_REQ_GET_RHYTHM_FLOOR_INFO);
         msg.stGetRhythmFloorInfo.bType = 0;
         CNetSysEvent netEvt = null;
         bool sendFinish = false;
 
         //如果目前没有收到回复则死等
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(12013, msg, 12014, delegate(bool success, CNetSysEvent netEvt1)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_GET_RHYTHM_FLOOR_INFO, msg, csproto.csprotoMacros.CS_RES_GET_RHYTHM_FLOOR_INFO, delegate(bool success, CNetSysEvent netEvt1)
         {
             sendFinish = true;
             netEvt = netEvt1;
@@ -352,11 +352,11 @@ public class CRhythmFloorSys : CGameSystem
 
         CNetSysEvent netEvt = null;
         csproto.CSMsgReqBody msg = new csproto.CSMsgReqBody();
-        msg.construct(12019L);
+        msg.construct(csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_PASS_INFO);
         msg.stRhythmFloorPassInfo.wFloorID = (ushort)(mCurFloorId);
         bool sendFinish = false;
         //如果目前没有收到回复则死等
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(12019, msg, 12020, delegate(bool success, CNetSysEvent netEvt1)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_PASS_INFO, msg, csproto.csprotoMacros.CS_RES_RHYTHM_FLOOR_PASS_INFO, delegate(bool success, CNetSysEvent netEvt1)
         {
             sendFinish = true;
             netEvt = netEvt1;
@@ -416,13 +416,13 @@ public class CRhythmFloorSys : CGameSystem
         }
 
         csproto.CSMsgReqBody passMsg = new csproto.CSMsgReqBody();
-        passMsg.construct(12021L);
+        passMsg.construct(csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_PASS);
         passMsg.stRhythmFloorPass.wFloorID = (ushort)mCurFloorId;
 
         CNetSysEvent passNetEvt = null;
         sendFinish = false;
         //如果目前没有收到回复则死等
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(12021, passMsg, 12022, delegate(bool success, CNetSysEvent netEvt1)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_PASS, passMsg, csproto.csprotoMacros.CS_RES_RHYTHM_FLOOR_PASS, delegate(bool success, CNetSysEvent netEvt1)
         {
             sendFinish = true;
             passNetEvt = netEvt1;

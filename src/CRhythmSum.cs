@@ -174,7 +174,7 @@ public class CRhythmSumNet : CGameSystem
         CRhythmFloorSys floorSys = CGameRoot.GetGameSystem<CRhythmFloorSys>();
         //发送Record
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct(12011);
+        reqBody.construct(csprotoMacros.CS_REQ_FINISH_RHYTHM_FLOOR);
 
 		// The grade is sent as a server code; GetServerGradeByEval throws for an evaluation
 		// outside A to SSS.
@@ -199,7 +199,7 @@ public class CRhythmSumNet : CGameSystem
 
         // The summary state is entered only from this reply, so the summary screen always has
         // NetFinishData once the request succeeds.
-        ReConnectSys.SendGuaranteedMsg(12011, reqBody, 12012, delegate(bool success, CNetSysEvent netEvt)
+        ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_FINISH_RHYTHM_FLOOR, reqBody, csprotoMacros.CS_RES_FINISH_RHYTHM_FLOOR, delegate(bool success, CNetSysEvent netEvt)
         {
             if(success)
             {

@@ -75,7 +75,7 @@ public class CRoleSelectSys : CGameSystem
     {
         return (new SEventData[]
 				{
-					new SEventData(10006, new DGameEventHandle(OnResAccountRegister))
+					new SEventData(csprotoMacros.CS_RES_ACCOUNT_REGISTER, new DGameEventHandle(OnResAccountRegister))
 				});
     }
 
@@ -112,10 +112,10 @@ public class CRoleSelectSys : CGameSystem
     public void ReqAccountRegister()
     {
         CSMsgReqBody msg = new CSMsgReqBody();
-        msg.construct(10005);
+        msg.construct(csprotoMacros.CS_REQ_ACCOUNT_REGISTER);
         msg.stAccRegister.chGender = this.m_Gender;
         msg.stAccRegister.iInitAvatar = this.SuitResID;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(10005, msg, 10006, delegate(bool success, CNetSysEvent netEvt)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_ACCOUNT_REGISTER, msg, csprotoMacros.CS_RES_ACCOUNT_REGISTER, delegate(bool success, CNetSysEvent netEvt)
         {
             if (success)
             {

@@ -161,9 +161,9 @@ public class CRoomGamingActorMgr : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[] {
-            new SEventData(54241, new DGameEventHandle(NetResponse_NotifyPlayerChg)),
-			new SEventData(24, new DGameEventHandle(OnPaPaSectionEnd)),
-			new SEventData(23, new DGameEventHandle(OnPaPaSectionBegin)),
+            new SEventData(csprotoMacros.CS_RES_NEW_NOTIFY_PLAYER_CHG, new DGameEventHandle(NetResponse_NotifyPlayerChg)),
+			new SEventData((int)ESysEvent.PaPaSectionEnd, new DGameEventHandle(OnPaPaSectionEnd)),
+			new SEventData((int)ESysEvent.PaPaSectionBegin, new DGameEventHandle(OnPaPaSectionBegin)),
 			new SEventData(40012, new DGameEventHandle(StartShowTime)),
 			new SEventData(40013, new DGameEventHandle(EndShowTime))
 		};

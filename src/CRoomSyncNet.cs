@@ -95,9 +95,9 @@ public class CRoomSyncNet : CGameSystem
     void NetRequest_PauseGame(bool bPause)
     {
         CSMsgReqBody msgreq = new CSMsgReqBody();
-        msgreq.construct(54260);
+        msgreq.construct(csprotoMacros.CS_REQ_PAUSE_OR_RESUME_ROOM_GAME);
         msgreq.stPauseOrResumeRoomGame.chState = bPause ? (sbyte)0 : (sbyte)1;
-        CGameSystem.NetSys.SendMsg(msgreq, 54260);
+        CGameSystem.NetSys.SendMsg(msgreq, csprotoMacros.CS_REQ_PAUSE_OR_RESUME_ROOM_GAME);
     }
 
 

@@ -57,18 +57,18 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
     {
         return new SEventData[]
         {
-            new SEventData(3, OnGameReture),
-            new SEventData(54241, NetResponse_NotifyPlayerChg),
-            new SEventData(54242, NetResponse_NotifyOwnerChg),
-            new SEventData(54243, NetResponse_NotifyPositionLock),
-            new SEventData(54221, NetResponse_NotifyReadyState),
-            new SEventData(54223, NetResStartRoomGame),
-            new SEventData(54224, NetResponse_NotifyRoomGameStart),
-            new SEventData(54213, NetResponse_NotifyRoomGameInfo),
-            new SEventData(54240, NetResponse_NotifyRoomName),
-            new SEventData(54257, NetResponse_NotifyRoomPassword),
+            new SEventData((int)ESysEvent.AwakeFromPauseEnd, OnGameReture),
+            new SEventData(csproto.csprotoMacros.CS_RES_NEW_NOTIFY_PLAYER_CHG, NetResponse_NotifyPlayerChg),
+            new SEventData(csproto.csprotoMacros.CS_RES_NEW_NOTIFY_OWNER_CHG, NetResponse_NotifyOwnerChg),
+            new SEventData(csproto.csprotoMacros.CS_RES_NEW_NOTIFY_POSITION_LOCK, NetResponse_NotifyPositionLock),
+            new SEventData(csproto.csprotoMacros.CS_NOTIFY_ROOM_READY_STATE, NetResponse_NotifyReadyState),
+            new SEventData(csproto.csprotoMacros.CS_RES_START_ROOMGAME, NetResStartRoomGame),
+            new SEventData(csproto.csprotoMacros.CS_NOTIFY_ROOMGAME_BEGIN, NetResponse_NotifyRoomGameStart),
+            new SEventData(csproto.csprotoMacros.CS_NOTIFY_ROOM_GAMEINFO, NetResponse_NotifyRoomGameInfo),
+            new SEventData(csproto.csprotoMacros.CS_RES_NEW_NOTIFY_CHG_ROOMNAME, NetResponse_NotifyRoomName),
+            new SEventData(csproto.csprotoMacros.CS_RES_NEW_NOTIFY_CHG_ROOMPW, NetResponse_NotifyRoomPassword),
             new SEventData((int)ESysEvent.NetDisconnected, OnNetDisConnected),
-            new SEventData(54268, OnNotifyCancleAutoGameStart),
+            new SEventData(csproto.csprotoMacros.CS_NOTIFY_CANCEL_AOTU_GAME_START, OnNotifyCancleAutoGameStart),
         };
     }
 
@@ -76,8 +76,8 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
     private void RequestCancleAutoGameStart()
     {
         csproto.CSMsgReqBody body = new csproto.CSMsgReqBody();
-        body.construct(54266);
-        CGameSystem.NetSys.SendMsg(body, 54266);
+        body.construct(csproto.csprotoMacros.CS_REQ_CANCEL_AOTU_GAME_START);
+        CGameSystem.NetSys.SendMsg(body, csproto.csprotoMacros.CS_REQ_CANCEL_AOTU_GAME_START);
     }
     //通知取消自动开始消息
     private bool OnNotifyCancleAutoGameStart(IEvent evt)
@@ -327,11 +327,11 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
             return;
         }
         csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-        reqBody.construct(54209);
+        reqBody.construct(csproto.csprotoMacros.CS_REQ_NEW_CHG_ROOMPW);
         CUtility.StringToTdrBytes(reqBody.stChgRoomPW.szPasswd, mUICtrl.mModifyRoomPassword.text);
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(54209,
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_NEW_CHG_ROOMPW,
                                                    reqBody,
-                                                   54210,
+                                                   csproto.csprotoMacros.CS_RES_NEW_CHG_ROOMPW,
                                                    delegate(bool success, CNetSysEvent netEvt)
                                                    {
                                                        //网络通信正常时，有返回结果
@@ -358,11 +358,11 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
             return;
         }
         csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-        reqBody.construct(54207);
+        reqBody.construct(csproto.csprotoMacros.CS_REQ_NEW_CHG_ROOMNAME);
         CUtility.StringToTdrBytes(reqBody.stChgRoomName.szRoomName, mUICtrl.mModifyRoomName.text);
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(54207,
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_NEW_CHG_ROOMNAME,
                                                    reqBody,
-                                                   54208,
+                                                   csproto.csprotoMacros.CS_RES_NEW_CHG_ROOMNAME,
                                                    delegate(bool success, CNetSysEvent netEvt)
                                                    {
                                                        //网络通信正常时，有返回结果
@@ -576,7 +576,7 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
 
         MessageBoxSys msgBox = CGameRoot.GetGameSystem<MessageBoxSys>();
         csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-        reqBody.construct(54250);
+        reqBody.construct(csproto.csprotoMacros.CS_REQ_INVITE_PLAYER_JOINROOM);
         // An empty selection sends nothing and shows no confirmation.
         if (mInviteList.Count > 0)
         {
@@ -587,7 +587,7 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
             {
                 reqBody.stInvitePlayerJoinRoom.AccountGid[i] = mInviteList[i];
             }
-            netSys.SendMsg(reqBody, 54250);
+            netSys.SendMsg(reqBody, csproto.csprotoMacros.CS_REQ_INVITE_PLAYER_JOINROOM);
 
             if (msgBox != null)
             {
@@ -1151,8 +1151,8 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
     public void NetRequest_EnterGame()
     {
         csproto.CSMsgReqBody body = new csproto.CSMsgReqBody();
-        body.construct(54222);
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(54222, body, 54223, delegate(bool success, CNetSysEvent netEvt)
+        body.construct(csproto.csprotoMacros.CS_REQ_START_ROOMGAME);
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_START_ROOMGAME, body, csproto.csprotoMacros.CS_RES_START_ROOMGAME, delegate(bool success, CNetSysEvent netEvt)
         {
             //网络通信正常时，有返回结果
             if (success == true)
@@ -1172,10 +1172,10 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
     public void LeaveWaitingRoom()
     {
         csproto.CSMsgReqBody body = new csproto.CSMsgReqBody();
-        body.construct(54205);
+        body.construct(csproto.csprotoMacros.CS_REQ_NEW_EXIT_ROOM);
         body.stExitRoom.dwRoomNum = mRoomData.RoomId;
 
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(54205, body, 54206, delegate(bool bsuccess, CNetSysEvent netEvt)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_NEW_EXIT_ROOM, body, csproto.csprotoMacros.CS_RES_NEW_EXIT_ROOM, delegate(bool bsuccess, CNetSysEvent netEvt)
         {
             //网络通信正常时，有返回结果
             if (bsuccess == true)
@@ -1238,7 +1238,7 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
     public void NetRequest_ReadyState()
     {
         csproto.CSMsgReqBody body = new csproto.CSMsgReqBody();
-        body.construct(54219);
+        body.construct(csproto.csprotoMacros.CS_REQ_CHANGE_ROOM_READY_STATE);
         ulong selfId = CGameRoot.GetGameSystem<PlayerSys>().self.id;
         CRoomPlayerData data = mRoomData.mPlayerDic[selfId];
         // The all-ready state is captured before the request so the reply can tell "everyone just
@@ -1249,7 +1249,7 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
         // toggle it; mbReadyState is not read here. Sending this twice before the first reply
         // arrives asks for the same flip twice.
         body.stReqChangeRoomReadyState.chReadyState = (sbyte)(data.mReady == true ? 0 : 1);
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(54219, body, 54220, delegate(bool Sucess, CNetSysEvent netEvt)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_CHANGE_ROOM_READY_STATE, body, csproto.csprotoMacros.CS_RES_CHANGE_ROOM_READY_STATE, delegate(bool Sucess, CNetSysEvent netEvt)
         {
             if (Sucess == true)
             {
@@ -1313,10 +1313,10 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
     public void ReqNewChgRoomOwner(ulong uid)
     {
         csproto.CSMsgReqBody body = new csproto.CSMsgReqBody();
-        body.construct(54236);
+        body.construct(csproto.csprotoMacros.CS_REQ_NEW_CHG_ROOMOWNER);
         body.stChgRoomOwner.ullPlayerGuid = uid;
 
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(54236, body, 54237, delegate(bool bsuccess, CNetSysEvent netEvt)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_NEW_CHG_ROOMOWNER, body, csproto.csprotoMacros.CS_RES_NEW_CHG_ROOMOWNER, delegate(bool bsuccess, CNetSysEvent netEvt)
         {
             //网络通信正常时，有返回结果
             if (bsuccess == true)
@@ -1339,10 +1339,10 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
     public void ReqNewChgKickPlayer(ulong uid)
     {
         csproto.CSMsgReqBody body = new csproto.CSMsgReqBody();
-        body.construct(54234);
+        body.construct(csproto.csprotoMacros.CS_REQ_NEW_KICK_HOME);
         body.stKickRoom.ullPlayerGuid = uid;
 
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(54234, body, 54235, delegate(bool bsuccess, CNetSysEvent netEvt)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_NEW_KICK_HOME, body, csproto.csprotoMacros.CS_RES_NEW_KICK_HOME, delegate(bool bsuccess, CNetSysEvent netEvt)
         {
             //网络通信正常时，有返回结果
             if (bsuccess == true)
@@ -1360,10 +1360,10 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
     public void NetRequest_LockPosition(int idx, int bclose)
     {
         csproto.CSMsgReqBody body = new csproto.CSMsgReqBody();
-        body.construct(54217);
+        body.construct(csproto.csprotoMacros.CS_REQ_NEW_LOCK_POSITION);
         body.stLockPosition.bPositionIdx = (byte)idx;
         body.stLockPosition.bClose = (byte)bclose;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(54217, body, 54218, delegate(bool Sucess, CNetSysEvent netEvt)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_NEW_LOCK_POSITION, body, csproto.csprotoMacros.CS_RES_NEW_LOCK_POSITION, delegate(bool Sucess, CNetSysEvent netEvt)
         {
             if (Sucess == true)
             {
@@ -1683,11 +1683,11 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
         mRoomHallPlayerItemList.Clear();
 
         csproto.CSMsgReqBody body = new csproto.CSMsgReqBody();
-        body.construct(54248);
+        body.construct(csproto.csprotoMacros.CS_REQ_GET_ROOM_HALL_PLAYERS);
         body.stGetRoomHallPlayers.chNotUse = 0;
 
         mRoomHallPlayerList.Clear();
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(54248, body, 54249, delegate(bool bsuccess, CNetSysEvent netEvt)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_GET_ROOM_HALL_PLAYERS, body, csproto.csprotoMacros.CS_RES_GET_ROOM_HALL_PLAYERS, delegate(bool bsuccess, CNetSysEvent netEvt)
         {
             if (bsuccess == true)
             {
@@ -2037,10 +2037,10 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
         if (!playerSys.fans.Contains(player))
         {
             csproto.CSMsgReqBody reqbody = new csproto.CSMsgReqBody();
-            reqbody.construct(52016);
+            reqbody.construct(csproto.csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER);
             reqbody.stFollowPlayer.ullPlayerGID = mlastuid;
 
-            CGameSystem.ReConnectSys.SendGuaranteedMsg(52016, reqbody, 52017, delegate(bool success, CNetSysEvent netEvt)
+            CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER, reqbody, csproto.csprotoMacros.CS_RES_HOMEPAGE_FOLLOW_PLAYER, delegate(bool success, CNetSysEvent netEvt)
             {
                 if (success == true && netEvt != null && playerSys != null)
                 {
@@ -2274,11 +2274,11 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
     public void FetchRoomData()
     {
         csproto.CSMsgReqBody body = new csproto.CSMsgReqBody();
-        body.construct(54258);
+        body.construct(csproto.csprotoMacros.CS_REQ_NEW_ROOM_DATA);
         body.stGetRoomData.iRoomNum = (int)mRoomData.RoomId;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(54258,
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_NEW_ROOM_DATA,
                                                    body,
-                                                   54259,
+                                                   csproto.csprotoMacros.CS_RES_NEW_ROOM_DATA,
                                                    delegate(bool success, CNetSysEvent netEvt)
                                                    {
                                                        //网络通信正常时，有返回结果

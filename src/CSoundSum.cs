@@ -22,7 +22,7 @@ public class CSoundSum : CGameSystem
 
         csproto.CSMsgReqBody req = new csproto.CSMsgReqBody();
         // This id must match the one passed to SendGuaranteedMsg below.
-        req.construct(12003);
+        req.construct(csproto.csprotoMacros.CS_REQ_FINISH_VOICE_STAGE);
         req.stFinishVoiceStage.wGrade = CRhythmSumNet.GetServerGradeByEval(tdc.GetEval());
         req.stFinishVoiceStage.iSkillScore = tdc.GetTotalScore();
         // Counts are cast to ushort, so anything above 65535 wraps.
@@ -36,7 +36,7 @@ public class CSoundSum : CGameSystem
         req.stFinishVoiceStage.stNoteData.wDataLen = (ushort)tdc.GetSubmitNoteData(req.stFinishVoiceStage.stNoteData.szNoteData);
 
 
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(12003, req, 12004, delegate(bool success, CNetSysEvent netEvt) {
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_FINISH_VOICE_STAGE, req, csproto.csprotoMacros.CS_RES_FINISH_VOICE_STAGE, delegate(bool success, CNetSysEvent netEvt) {
             if (success) {
                 csproto.CSResFinishVoiceStage resMsg = netEvt.mMsg.stBody.stFinishVoiceStage;
                 // When RemindNetResult returns true, no summary is shown and the flow goes back to

@@ -9,7 +9,7 @@ public class GameTime : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData(10004, OnNetResponse_AccountLogin),
+            new SEventData(csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnNetResponse_AccountLogin),
         };
     }
 

@@ -40,7 +40,7 @@ public class CMaskSys : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData(1, new DGameEventHandle(OnGamePause)),
+            new SEventData((int)ESysEvent.GamePause, new DGameEventHandle(OnGamePause)),
         };
     }
     

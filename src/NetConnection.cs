@@ -718,7 +718,7 @@ public class NetConnectionTGCP : NetConnectionBase
         Packet.stHead.iCmdID = iCmdId;
         Packet.stBody = msg;
         //not on thread, no need for lock
-        if (iCmdId != 10003 && iCmdId != 10005)
+        if (iCmdId != csprotoMacros.CS_REQ_ACCOUNT_LOGIN && iCmdId != csprotoMacros.CS_REQ_ACCOUNT_REGISTER)
         {
             m_CSMsgCToSend.Add(Packet);
         }
@@ -850,7 +850,7 @@ public class NetConnectionTGCP : NetConnectionBase
 
             // Before login, only commands 10003 and 10005 are sent. Every other request is dropped
             // from the queue and logged.
-            if (CGameRoot.GetGameSystem<CLoginSys>().IsLogined || sendMsg.stHead.iCmdID == 10003 || sendMsg.stHead.iCmdID == 10005)
+            if (CGameRoot.GetGameSystem<CLoginSys>().IsLogined || sendMsg.stHead.iCmdID == csprotoMacros.CS_REQ_ACCOUNT_LOGIN || sendMsg.stHead.iCmdID == csprotoMacros.CS_REQ_ACCOUNT_REGISTER)
             {
                 if (sendMsg != null)
                 {

@@ -19,10 +19,10 @@ public class NewsSys : CGameSystem
   public override SEventData[] GetEventMap()
   {
     return new SEventData[]{
-            new SEventData(52043,OnNetResponse_GetStrangerInfo),//好友推荐，现在关注服务器改了关注列表中下发了最近演唱，故不会再调用该接口
-            new SEventData(13002, OnNetResponse_GetFriendGameinfo),//获取关注玩家的演唱信息
-            new SEventData(52027, OnNetResponse_GetFollowingDetail),//获取关注详情
-            new SEventData(52058, OnNetNotify_StrangerInfo),//系统推给我的
+            new SEventData(csproto.csprotoMacros.CS_RES_GET_STRANGER_INFO,OnNetResponse_GetStrangerInfo),//好友推荐，现在关注服务器改了关注列表中下发了最近演唱，故不会再调用该接口
+            new SEventData(csproto.csprotoMacros.CS_RES_GET_FRIEND_GAMEINFO, OnNetResponse_GetFriendGameinfo),//获取关注玩家的演唱信息
+            new SEventData(csproto.csprotoMacros.CS_RES_HOMEPAGE_GET_FOLLOWING_DETAIL, OnNetResponse_GetFollowingDetail),//获取关注详情
+            new SEventData(csproto.csprotoMacros.CS_RES_NOTIFY_STRANGER_LIST, OnNetNotify_StrangerInfo),//系统推给我的
         };
   }
 
@@ -245,8 +245,8 @@ public class NewsSys : CGameSystem
   public void SendRequest_GetStrangerInfo()
   {
     var reqBody = new csproto.CSMsgReqBody();
-    reqBody.construct(52042);
-    CGameRoot.GetGameSystem<CNetSys>().SendMsg(reqBody, 52042);
+    reqBody.construct(csproto.csprotoMacros.CS_REQ_GET_STRANGER_INFO);
+    CGameRoot.GetGameSystem<CNetSys>().SendMsg(reqBody, csproto.csprotoMacros.CS_REQ_GET_STRANGER_INFO);
   }
 
   //服务器主动推送的系统推荐好友，cmd:52058

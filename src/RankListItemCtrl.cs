@@ -134,14 +134,14 @@ public class RankListItemCtrl : MonoBehaviour
         }
 
         CSMsgReqBody body = new CSMsgReqBody();
-        body.construct(10029);
+        body.construct(csprotoMacros.CS_REQ_GET_WEAR_INFO);
         PlayerSys playerSys = CGameRoot.GetGameSystem<PlayerSys>();
 
         body.stGetWearInfo.iPlayerNum = 1;
         body.stGetWearInfo.PlayerGID = new ulong[1];
         body.stGetWearInfo.PlayerGID[0] = id;
 
-        CGameSystem.ReConnectSys.SendGuaranteedMsg(10029, body, 10030, (bool success, CNetSysEvent netEvt) => {
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_GET_WEAR_INFO, body, csprotoMacros.CS_RES_GET_WEAR_INFO, (bool success, CNetSysEvent netEvt) => {
             if (success)
                 NetResponse_WareInfo(netEvt);
         });

@@ -34,10 +34,10 @@ public class SingleChatSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[]{
-							new SEventData(16006,new DGameEventHandle(OnNotifyRecvChatMsg)),
-                            new SEventData(16005, new DGameEventHandle(OnSendMsgOK)), 
-                            new SEventData(10004,new DGameEventHandle(OnNetResponse_AccountLogin)),
-                            new SEventData(17,new DGameEventHandle(OnLogOut))
+							new SEventData(csprotoMacros.CS_PUSH_MSG_TO_CLIENT,new DGameEventHandle(OnNotifyRecvChatMsg)),
+                            new SEventData(csprotoMacros.CS_CLIENT_SEND_MSG_ACK, new DGameEventHandle(OnSendMsgOK)), 
+                            new SEventData(csprotoMacros.CS_RES_ACCOUNT_LOGIN,new DGameEventHandle(OnNetResponse_AccountLogin)),
+                            new SEventData((int)ESysEvent.LoginOut,new DGameEventHandle(OnLogOut))
 		};
     }
 
@@ -145,7 +145,7 @@ public class SingleChatSys : CGameSystem
 
         //ack
         CSMsgReqBody netMsg = new CSMsgReqBody();
-        netMsg.construct(16007);
+        netMsg.construct(csprotoMacros.CS_PUSH_MSG_TO_CLIENT_ACK);
         netMsg.stPushMsgAck.iResult = 0;
         netMsg.stPushMsgAck.stCookie = rsp.stCookie;
         netMsg.stPushMsgAck.bMsgIDCnt = rsp.bMsgCnt;
@@ -154,7 +154,7 @@ public class SingleChatSys : CGameSystem
         {
             netMsg.stPushMsgAck.MsgIDList[i] = rsp.astMsgList[i].stDesc.ullMsgID;
         }
-        CGameSystem.NetSys.SendMsg(netMsg, 16007);
+        CGameSystem.NetSys.SendMsg(netMsg, csprotoMacros.CS_PUSH_MSG_TO_CLIENT_ACK);
 
         RefeshMutiChatMsgListUI();
         //red point
@@ -179,12 +179,12 @@ public class SingleChatSys : CGameSystem
     void SendGetOfflineMsg()
     {
         CSMsgReqBody netMsg = new CSMsgReqBody();
-        netMsg.construct(53007);
-        CGameSystem.NetSys.SendMsg(netMsg, 53007);
+        netMsg.construct(csprotoMacros.CS_REQ_GET_GIFTS_NOTICE);
+        CGameSystem.NetSys.SendMsg(netMsg, csprotoMacros.CS_REQ_GET_GIFTS_NOTICE);
 
         CSMsgReqBody netOffNotifyMsg = new CSMsgReqBody();
-        netOffNotifyMsg.construct(52059);
-        CGameSystem.NetSys.SendMsg(netOffNotifyMsg, 52059);
+        netOffNotifyMsg.construct(csprotoMacros.CS_REQ_GET_FOLLOWER_NOTICE);
+        CGameSystem.NetSys.SendMsg(netOffNotifyMsg, csprotoMacros.CS_REQ_GET_FOLLOWER_NOTICE);
     }
 
     public void CloseAllUI()
@@ -1281,7 +1281,7 @@ public class SingleChatSys : CGameSystem
     {
         ThisLog("send id " + m_CurC2CPlayerID);
         CSMsgReqBody netMsg = new CSMsgReqBody();
-        netMsg.construct(16004);
+        netMsg.construct(csprotoMacros.CS_CLIENT_SEND_MSG);
         netMsg.stSendMsg.ullToGID = m_CurC2CPlayerID;
         netMsg.stSendMsg.stDetail.bElementCnt = 1;
 
@@ -1291,7 +1291,7 @@ public class SingleChatSys : CGameSystem
         CUtility.StringToTdrBytes(e.stElement.stText.szContext, msgText);
         netMsg.stSendMsg.stDetail.astElementList[0] = e;
 
-        CGameSystem.NetSys.SendMsg(netMsg, 16004);
+        CGameSystem.NetSys.SendMsg(netMsg, csprotoMacros.CS_CLIENT_SEND_MSG);
 
         //Add data to self
         AddSingMsgSelf(msgText, m_CurC2CPlayerID);

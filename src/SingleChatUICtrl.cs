@@ -116,9 +116,9 @@ public class SingleChatUICtrl : MonoBehaviour
             return;
         }
         var req = new csproto.CSMsgReqBody();
-        req.construct(52018);//请求取消关注
+        req.construct(csproto.csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER);//请求取消关注
         req.stUnFollowPlayer.ullPlayerGID = id;
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(req, 52018);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(req, csproto.csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER);
     }
 
     public void NetRequest_FollowBtn(ulong id)
@@ -128,11 +128,11 @@ public class SingleChatUICtrl : MonoBehaviour
             return;
         }
         var req = new csproto.CSMsgReqBody();
-        req.construct(52016);
+        req.construct(csproto.csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER);
         req.stFollowPlayer.ullPlayerGID = id;
         // Follow goes through the reconnect system with reply 52017, unlike unfollow, which is
         // sent once through CNetSys.
-        CGameRoot.GetGameSystem<CReConnectSys>().SendGuaranteedMsg(52016, req, 52017, null);
+        CGameRoot.GetGameSystem<CReConnectSys>().SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER, req, csproto.csprotoMacros.CS_RES_HOMEPAGE_FOLLOW_PLAYER, null);
     }
 
     /// <summary>

@@ -32,9 +32,9 @@ public class SocialSys : CGameSystem
         // the recent list.
         return new SEventData[]
             {
-                 new SEventData(12002, OnNetResponse_StartVoiceStage),
-                 new SEventData(12010, OnNetResponse_StartRhythmFloor),
-                 new SEventData(54224, OnNetNotify_RoomGame_Begin),
+                 new SEventData(csproto.csprotoMacros.CS_RES_START_VOICE_STAGE, OnNetResponse_StartVoiceStage),
+                 new SEventData(csproto.csprotoMacros.CS_RES_START_RHYTHM_FLOOR, OnNetResponse_StartRhythmFloor),
+                 new SEventData(csproto.csprotoMacros.CS_NOTIFY_ROOMGAME_BEGIN, OnNetNotify_RoomGame_Begin),
             };
     }
 

@@ -19,8 +19,8 @@ public class SongDetailSys : CGameSystem
     {
         return new SEventData[] 
         {
-             new SEventData(12026, OnNetResponse_GetSongSingCount),//歌曲被演唱次数
-             new SEventData(13015, OnNetResponse_GetGlobalRankNew),//排行榜
+             new SEventData(csprotoMacros.CS_RES_GET_SONG_SING_COUNT, OnNetResponse_GetSongSingCount),//歌曲被演唱次数
+             new SEventData(csprotoMacros.CS_RES_GET_GLOB_RANK_NEW, OnNetResponse_GetGlobalRankNew),//排行榜
         };
     }
     public override bool SysEnter()
@@ -150,10 +150,10 @@ public class SongDetailSys : CGameSystem
     public void SendRequest_GetSongSingCount(uint id)
     {
         CSMsgReqBody body = new CSMsgReqBody();
-        body.construct(12025L);
+        body.construct(csprotoMacros.CS_REQ_GET_SONG_SING_COUNT);
 
         body.stGetSongSingCount.iSongResID = (int)id;
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(body, 12025);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(body, csprotoMacros.CS_REQ_GET_SONG_SING_COUNT);
     }
     bool OnNetResponse_GetSongSingCount(IEvent evt)
     {
@@ -172,21 +172,21 @@ public class SongDetailSys : CGameSystem
     public void SendRequest_GetGlobalRankNew_Single(uint id)
     {
         CSMsgReqBody body = new CSMsgReqBody();
-        body.construct(13014L);
+        body.construct(csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW);
         // Both rank requests share message 13014, and the reply tells them apart by dwRankType.
         body.stGetGlobalRankNew.dwRankID = id;
         body.stGetGlobalRankNew.dwRankType = 1000000;//1000000   全球个人榜
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(body, 13014);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(body, csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW);
     }
 
     //达人排行
     public void SendRequest_GetGlobalRankNew_Leading(uint id)
     {
         CSMsgReqBody body = new CSMsgReqBody();
-        body.construct(13014L);
+        body.construct(csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW);
         body.stGetGlobalRankNew.dwRankID = id;
         body.stGetGlobalRankNew.dwRankType = 2000000;//2000000   全球达人榜
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(body, 13014);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(body, csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW);
     }
     bool OnNetResponse_GetGlobalRankNew(IEvent evt)
     {

@@ -16,7 +16,7 @@ public class TopBarSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         // Event 10040 carries the VIP level change notice from the network.
-        return new SEventData[] { new SEventData(10040, OnNetNotify_VIPLevelChange) };
+        return new SEventData[] { new SEventData(csproto.csprotoMacros.CS_NOTIFY_VIP_LEVEL_CHANGE, OnNetNotify_VIPLevelChange) };
     }
 
     public override bool SysEnter()
