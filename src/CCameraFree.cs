@@ -51,11 +51,11 @@ public class CCameraFree : MonoBehaviour
 	{
 		// The floor object is looked up by name every frame; when found, mRight and mTop are set
 		// to twice its x and z, so a floor centred at x=5 gives mRight=10.
-		GameObject gameObject = GameObject.Find("Col_floor_" + this.mRoomId);
-		if (gameObject != null)
+		GameObject floor = GameObject.Find("Col_floor_" + this.mRoomId);
+		if (floor != null)
 		{
-			this.mRight = gameObject.gameObject.transform.position.x * 2f;
-			this.mTop = gameObject.gameObject.transform.position.z * 2f;
+			this.mRight = floor.gameObject.transform.position.x * 2f;
+			this.mTop = floor.gameObject.transform.position.z * 2f;
 		}
 		float axis = Input.GetAxis("Mouse ScrollWheel");
 		// Scroll moves 3 units per wheel axis unit along the current facing, with no range limit

@@ -58,13 +58,13 @@ public class CCharacter : MonoBehaviour
 	/// </summary>
 	public static CCharacter Create(ulong id, CommonEnum.Sex gender, bool isSelf)
 	{
-		GameObject gameObject = new GameObject(id.ToString());
-		UnityEngine.Object.DontDestroyOnLoad(gameObject);
-		CCharacter cCharacter = gameObject.AddComponent<CCharacter>();
+		GameObject rootObj = new GameObject(id.ToString());
+		UnityEngine.Object.DontDestroyOnLoad(rootObj);
+		CCharacter cCharacter = rootObj.AddComponent<CCharacter>();
 		cCharacter.mUin = id;
 		cCharacter.mGender = gender;
 		cCharacter.mAvatar = new CAvatar((int)gender);
-		cCharacter.mRootObj = gameObject;
+		cCharacter.mRootObj = rootObj;
 		cCharacter.mAvatar.mAvatarModel.name = id.ToString();
 		cCharacter.mAvatar.mAvatarModel.transform.parent = cCharacter.mRootObj.transform;
 		cCharacter.mAvatar.mAvatarModel.transform.localPosition = Vector3.zero;
@@ -421,15 +421,15 @@ public class CCharacter : MonoBehaviour
 	{
 		if (this.mGender == CommonEnum.Sex.Male)
 		{
-			GameObject gameObject = (GameObject)Resources.Load("Avatar/papercut/m_0000_papercut");
-			this.mSimpleAvatar = (GameObject)UnityEngine.Object.Instantiate(gameObject);
-			gameObject = null;
+			GameObject prefab = (GameObject)Resources.Load("Avatar/papercut/m_0000_papercut");
+			this.mSimpleAvatar = (GameObject)UnityEngine.Object.Instantiate(prefab);
+			prefab = null;
 		}
 		else
 		{
-			GameObject gameObject2 = (GameObject)Resources.Load("Avatar/papercut/f_0000_papercut");
-			this.mSimpleAvatar = (GameObject)UnityEngine.Object.Instantiate(gameObject2);
-			gameObject2 = null;
+			GameObject prefab = (GameObject)Resources.Load("Avatar/papercut/f_0000_papercut");
+			this.mSimpleAvatar = (GameObject)UnityEngine.Object.Instantiate(prefab);
+			prefab = null;
 		}
 		this.mSimpleAvatar.transform.parent = this.mRootObj.transform;
 		this.mSimpleAvatar.transform.localPosition = Vector3.zero;
@@ -670,9 +670,9 @@ public class CCharacter : MonoBehaviour
 			{
 				if (this.mHeadInfoCtrl == null)
 				{
-					GameObject gameObject = (GameObject)Resources.Load(this.cHeadInfoPrefabText);
-					GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(gameObject);
-					this.mHeadInfoCtrl = gameObject2.GetComponent<CharHeadInfoCtrl>();
+					GameObject prefab = (GameObject)Resources.Load(this.cHeadInfoPrefabText);
+					GameObject headInfoObj = (GameObject)UnityEngine.Object.Instantiate(prefab);
+					this.mHeadInfoCtrl = headInfoObj.GetComponent<CharHeadInfoCtrl>();
 				}
 				this.mHeadInfoCtrl.SetIsSelf(this.mIsSelf);
 				this.mHeadInfoCtrl.gameObject.SetActive(true);
@@ -717,9 +717,9 @@ public class CCharacter : MonoBehaviour
 	/// </summary>
 	public void CreateCollider()
 	{
-		GameObject gameObject = new GameObject("_Collider");
-		gameObject.transform.parent = this.RootObj.transform;
-		this.mCollider = gameObject.AddComponent<CapsuleCollider>();
+		GameObject colliderObj = new GameObject("_Collider");
+		colliderObj.transform.parent = this.RootObj.transform;
+		this.mCollider = colliderObj.AddComponent<CapsuleCollider>();
 		this.mCollider.height = 2f;
 		this.mCollider.radius = 0.21f;
 		this.UpdateCollider();

@@ -16,8 +16,8 @@ public class CMemoryTestSysB : CGameSystem
 	public override bool SysEnter()
 	{
 		this.prefab = (UnityEngine.GameObject)UnityEngine.Resources.Load(CMemoryTestSysB.cUIPerfabPath, typeof(UnityEngine.GameObject));
-		UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate((UnityEngine.Object)this.prefab) as UnityEngine.GameObject;
-		this.mUICtrl = gameObject.GetComponent<CSummarizeUICtrl>();
+		UnityEngine.GameObject uiObj = UnityEngine.Object.Instantiate((UnityEngine.Object)this.prefab) as UnityEngine.GameObject;
+		this.mUICtrl = uiObj.GetComponent<CSummarizeUICtrl>();
 		EventDelegate.Set(this.mUICtrl.Button_Back.onClick, delegate
 		{
 			CGameRoot.SwitchToState(EStateType.Login);

@@ -100,8 +100,8 @@ public class CNoteLongSlideCtrl : CNoteCtrl
 
     CBaseCtrl CreateTailPointObj(Vector2 pos)
     {
-        GameObject gameObject = Resources.Load("MainGame/PaPaMode/Note/NoteLongSlide/LongSlideTail") as GameObject;
-        GameObject tail = Object.Instantiate(gameObject) as GameObject;
+        GameObject prefab = Resources.Load("MainGame/PaPaMode/Note/NoteLongSlide/LongSlideTail") as GameObject;
+        GameObject tail = Object.Instantiate(prefab) as GameObject;
         tail.transform.parent = mTail.transform;
         tail.transform.position = new Vector3(pos.x, pos.y, tail.transform.position.z);
         CLongSlideTailCtrl tailCtrl = tail.GetComponent<CLongSlideTailCtrl>();

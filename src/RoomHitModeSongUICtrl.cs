@@ -212,14 +212,14 @@ public class RoomHitModeSongUICtrl : CBaseUICtrl
 			Song song = selectSongInfo[i];
 			
 			//初始化增加每一项
-			GameObject gameObject = addSongItem(song, songDiffType);
-			if(gameObject == null)
+			GameObject songItem = addSongItem(song, songDiffType);
+			if(songItem == null)
 			{
 				return;
 			}
 			
 			//取出预制体组件
-			SongSelectCtrl songSelectCtrl = gameObject.GetComponent<SongSelectCtrl>();
+			SongSelectCtrl songSelectCtrl = songItem.GetComponent<SongSelectCtrl>();
 			if (songSelectCtrl == null)
 			{
 				continue;

@@ -56,8 +56,8 @@ public class TestAvatar : MonoBehaviour
 
 	public void CreateAvatar(int sex)
 	{
-		GameObject gameObject = GameObject.Find("Directional light");
-		this.mTestAvatar = gameObject.GetComponent<TestAvatar>();
+		GameObject lightObj = GameObject.Find("Directional light");
+		this.mTestAvatar = lightObj.GetComponent<TestAvatar>();
 		if (this.mAvatar == null)
 		{
 			this.mAvatar = new CAvatar(sex);
