@@ -20,7 +20,7 @@ public class BuyTokenSys : CGameSystem
     {
         return new SEventData[] 
         {
-            new SEventData((int)csproto.csprotoMacros.CS_RES_MART_BUY_MONEY, OnNetResponse_MartBuyMoney)
+            new SEventData(csproto.csprotoMacros.CS_RES_MART_BUY_MONEY, OnNetResponse_MartBuyMoney)
         };
     }
 
@@ -227,10 +227,10 @@ public class BuyTokenSys : CGameSystem
     {
         UnityEngine.Debug.Log(new StackTrace().GetFrame(0).GetMethod().Name);
         csproto.CSMsgReqBody body = new csproto.CSMsgReqBody();
-        body.construct((long)csproto.csprotoMacros.CS_REQ_MART_BUY_MONEY);
+        body.construct(csproto.csprotoMacros.CS_REQ_MART_BUY_MONEY);
         body.stMartBuyMoney.iMartSaleID = id;
 
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(body, (int)csproto.csprotoMacros.CS_REQ_MART_BUY_MONEY);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(body, csproto.csprotoMacros.CS_REQ_MART_BUY_MONEY);
     }
 
     bool OnNetResponse_MartBuyMoney(IEvent evt)
@@ -239,7 +239,7 @@ public class BuyTokenSys : CGameSystem
         CNetSysEvent e = evt as CNetSysEvent;
 
         csproto.CSResMartBuyMoney rspData = e.mMsg.stBody.stMartBuyMoney;
-        if (rspData.iResult != (int)csproto.csprotoMacros.CS_MART_BUY_SUCCESS)
+        if (rspData.iResult != csproto.csprotoMacros.CS_MART_BUY_SUCCESS)
         {
             UnityEngine.Debug.LogWarning("Result error: " + rspData.iResult + " (" + new StackTrace().GetFrame(0).GetMethod().Name + ")");
             // Returning true on a server error ends handling here without any success prompt.

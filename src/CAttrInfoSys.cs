@@ -266,8 +266,8 @@ public class CAttrInfoSys : CGameSystem
     {
         return new SEventData[]
             {
-                new SEventData((int)csproto.csprotoMacros.CS_RES_SKILL_ATTR_DATA, OnResSkillAttrData),
-                new SEventData((int)csproto.csprotoMacros.CS_NOTIFY_ATTR_ADVANCED, OnNotifyAttrAdvanced),
+                new SEventData(csproto.csprotoMacros.CS_RES_SKILL_ATTR_DATA, OnResSkillAttrData),
+                new SEventData(csproto.csprotoMacros.CS_NOTIFY_ATTR_ADVANCED, OnNotifyAttrAdvanced),
             };
     }
 
@@ -373,13 +373,13 @@ public class CAttrInfoSys : CGameSystem
     public override IEnumerator SysEnterCo()
     {
         csproto.CSMsgReqBody msg = new csproto.CSMsgReqBody();
-        msg.construct((long)(csproto.csprotoMacros.CS_REQ_SKILL_ATTR_DATA));
+        msg.construct(csproto.csprotoMacros.CS_REQ_SKILL_ATTR_DATA);
         msg.stReqSkillAttrData.bSkillID = 0;
         CNetSysEvent netEvt = null;
         bool sendFinish = false;
         // The window is created only after the guaranteed request replies; on a null reply it
         // never opens.
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_SKILL_ATTR_DATA, msg, (int)csproto.csprotoMacros.CS_RES_SKILL_ATTR_DATA, delegate (bool success, CNetSysEvent netEvt1)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_SKILL_ATTR_DATA, msg, csproto.csprotoMacros.CS_RES_SKILL_ATTR_DATA, delegate (bool success, CNetSysEvent netEvt1)
             {
                 sendFinish = true;
                 netEvt = netEvt1;

@@ -39,7 +39,7 @@ public class CAttrTrainingSys : CGameSystem
                 new SEventData((int)ESysEvent.TaskUpdate, UpdateUIEvt),
                 new SEventData((int)ESysEvent.AttrInfoUpdate, UpdateUIEvt),
                 new SEventData((int)ESysEvent.AttrRankUp, OnAttrRankUp),
-                new SEventData((int)csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnLogin),
+                new SEventData(csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnLogin),
             };
     }
 
@@ -73,11 +73,11 @@ public class CAttrTrainingSys : CGameSystem
     public override IEnumerator SysEnterCo()
     {
         csproto.CSMsgReqBody msg = new csproto.CSMsgReqBody();
-        msg.construct((long)(csproto.csprotoMacros.CS_REQ_COURSE_INFO));
+        msg.construct(csproto.csprotoMacros.CS_REQ_COURSE_INFO);
         msg.stReqCourseData.bReserve = 0;
         CNetSysEvent netEvt = null;
         bool sendFinish = false;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_COURSE_INFO, msg, (int)csproto.csprotoMacros.CS_RES_COURSE_INFO, delegate (bool success, CNetSysEvent netEvt1)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_COURSE_INFO, msg, csproto.csprotoMacros.CS_RES_COURSE_INFO, delegate (bool success, CNetSysEvent netEvt1)
             {
                 sendFinish = true;
                 netEvt = netEvt1;
@@ -308,11 +308,11 @@ public class CAttrTrainingSys : CGameSystem
         }
 
         csproto.CSMsgReqBody msg = new csproto.CSMsgReqBody();
-        msg.construct((long)(csproto.csprotoMacros.CS_REQ_REFRESH_COURSE));
+        msg.construct(csproto.csprotoMacros.CS_REQ_REFRESH_COURSE);
         msg.stReqRefreshCourse.bReserve = 0;
         CNetSysEvent netEvt = null;
         bool sendFinish = false;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_REFRESH_COURSE, msg, (int)csproto.csprotoMacros.CS_RES_REFRESH_COURSE, delegate (bool success, CNetSysEvent netEvt1)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_REFRESH_COURSE, msg, csproto.csprotoMacros.CS_RES_REFRESH_COURSE, delegate (bool success, CNetSysEvent netEvt1)
             {
                 sendFinish = true;
                 netEvt = netEvt1;
@@ -378,11 +378,11 @@ public class CAttrTrainingSys : CGameSystem
             }
 
             csproto.CSMsgReqBody msg = new csproto.CSMsgReqBody();
-            msg.construct((long)(csproto.csprotoMacros.CS_REQ_ADD_LEARN_TIME));
+            msg.construct(csproto.csprotoMacros.CS_REQ_ADD_LEARN_TIME);
             msg.stReqAddLearnTimes.bReserve = 0;
             CNetSysEvent netEvt = null;
             bool sendFinish = false;
-            CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_ADD_LEARN_TIME, msg, (int)csproto.csprotoMacros.CS_RES_ADD_LEARN_TIME, delegate (bool success, CNetSysEvent netEvt1)
+            CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_ADD_LEARN_TIME, msg, csproto.csprotoMacros.CS_RES_ADD_LEARN_TIME, delegate (bool success, CNetSysEvent netEvt1)
                 {
                     sendFinish = true;
                     netEvt = netEvt1;
@@ -414,7 +414,7 @@ public class CAttrTrainingSys : CGameSystem
 
         {
             csproto.CSMsgReqBody msg = new csproto.CSMsgReqBody();
-            msg.construct((long)(csproto.csprotoMacros.CS_REQ_LEARN_COURSE));
+            msg.construct(csproto.csprotoMacros.CS_REQ_LEARN_COURSE);
             // The request sends mLastCourseIdx, which must still match mSelectCourse; both are set
             // together in UpdateSelectCource.
             msg.stReqLearCourse.bCourseIndex = (byte)this.mLastCourseIdx;
@@ -422,7 +422,7 @@ public class CAttrTrainingSys : CGameSystem
             CNetSysEvent netEvt = null;
             {
                 bool sendFinish = false;
-                CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_LEARN_COURSE, msg, (int)csproto.csprotoMacros.CS_RES_LEARN_COURSE, delegate (bool success, CNetSysEvent netEvt1)
+                CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_LEARN_COURSE, msg, csproto.csprotoMacros.CS_RES_LEARN_COURSE, delegate (bool success, CNetSysEvent netEvt1)
                     {
                         sendFinish = true;
                         netEvt = netEvt1;

@@ -262,7 +262,7 @@ public class CBagSys : CGameSystem
     {
         csproto.CSMsgReqBody req = new csproto.CSMsgReqBody();
 
-        req.construct((long)csproto.csprotoMacros.CS_REQ_DELETE_BAG_EQUIP);
+        req.construct(csproto.csprotoMacros.CS_REQ_DELETE_BAG_EQUIP);
         req.stDeleteEquip.stEquip.iResID = m_listShowClothing[nIndex].iResID;
         req.stDeleteEquip.stEquip.wIndex = m_listShowClothing[nIndex].wIndex;
         CGameSystem.NetSys.SendMsg(req, csproto.csprotoMacros.CS_REQ_DELETE_BAG_EQUIP);
@@ -272,7 +272,7 @@ public class CBagSys : CGameSystem
     {
         csproto.CSMsgReqBody req = new csproto.CSMsgReqBody();
 
-        req.construct((long)csproto.csprotoMacros.CS_REQ_DELETE_BAG_PROP);
+        req.construct(csproto.csprotoMacros.CS_REQ_DELETE_BAG_PROP);
         req.stDeleteProp.iResID = m_listShowProps[nIndex].iResID;
         CGameSystem.NetSys.SendMsg(req, csproto.csprotoMacros.CS_REQ_DELETE_BAG_PROP);
     }

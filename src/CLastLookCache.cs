@@ -30,7 +30,7 @@ public class CLastLookCache : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData((int)csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnAccountLogin)
+            new SEventData(csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnAccountLogin)
         };
     }
 

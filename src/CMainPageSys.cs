@@ -27,10 +27,10 @@ public class CMainPageSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[] {
-        new SEventData((int)csprotoMacros.CS_NOTIFY_CONT_LOGIN_DAYS,NetResponse_NotifyLoginBonus),
-        new SEventData((int)csprotoMacros.CS_NOTIFY_SIGNIN_AWARD_INFO,NetResponse_NotifyLoginBonus14Day),
-        new SEventData((int)csprotoMacros.CS_RES_CONT_LOGIN_AWARD,NetResponse_LoginAward),
-        new SEventData((int)csprotoMacros.CS_NOTIFY_LEVEL_UP, OnNetNotify_LevelUp),
+        new SEventData(csprotoMacros.CS_NOTIFY_CONT_LOGIN_DAYS,NetResponse_NotifyLoginBonus),
+        new SEventData(csprotoMacros.CS_NOTIFY_SIGNIN_AWARD_INFO,NetResponse_NotifyLoginBonus14Day),
+        new SEventData(csprotoMacros.CS_RES_CONT_LOGIN_AWARD,NetResponse_LoginAward),
+        new SEventData(csprotoMacros.CS_NOTIFY_LEVEL_UP, OnNetNotify_LevelUp),
         new SEventData((int)ESysEvent.EnterLevelUp, OnEnterLevelUp),
         new SEventData((int)ESysEvent.LeaveLevelUp, OnLeaveLevelUp),
         new SEventData((int)ESysEvent.LoginOut, OnLogOut),
@@ -467,16 +467,16 @@ public class CMainPageSys : CGameSystem
     {
         // When a 14-day claim arrives after the flag has been cleared, it is treated as a repeated
         // click and nothing is sent. The flag is cleared on a successful claim.
-        if (type == (int)csprotoMacros.CS_LOGIN_AWARD_TYPE_FORTEEN && !m_bShowLoginBonus14Day)	// 14天登录是否已经显示
+        if (type == csprotoMacros.CS_LOGIN_AWARD_TYPE_FORTEEN && !m_bShowLoginBonus14Day)	// 14天登录是否已经显示
         {
             Debug.Log("NetRequest_LoginAward.CS_LOGIN_AWARD_TYPE_FORTEEN 重复点击");
             return;
         }
         CSMsgReqBody body = new CSMsgReqBody();
-        body.construct((int)csprotoMacros.CS_REQ_CONT_LOGIN_AWARD);
+        body.construct(csprotoMacros.CS_REQ_CONT_LOGIN_AWARD);
         body.stContLoginAward.chType = (sbyte)type;
         // 发送保证送达协议
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_CONT_LOGIN_AWARD, body, (int)csprotoMacros.CS_RES_CONT_LOGIN_AWARD, null);
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_CONT_LOGIN_AWARD, body, csprotoMacros.CS_RES_CONT_LOGIN_AWARD, null);
         Debug.Log("NetRequest_LoginAward");
     }
 
@@ -492,9 +492,9 @@ public class CMainPageSys : CGameSystem
 
             // A successful 14-day claim clears the flag and plays the receive effect, which hides
             // the panel itself after a delay. A successful 7-day claim hides its panel at once.
-            if (error == (int)csprotoMacros.CS_ERR_LOGIN_AWARD_SUCC)
+            if (error == csprotoMacros.CS_ERR_LOGIN_AWARD_SUCC)
             {
-                if (rsp.stBody.stContLoginAward.chType == (int)csprotoMacros.CS_LOGIN_AWARD_TYPE_FORTEEN)
+                if (rsp.stBody.stContLoginAward.chType == csprotoMacros.CS_LOGIN_AWARD_TYPE_FORTEEN)
                 {
                     m_bShowLoginBonus14Day = false;
                     StartCoroutine(ShowEffectRecieve());
@@ -511,7 +511,7 @@ public class CMainPageSys : CGameSystem
             {
                 // On failure, whichever panel matches the claim type is hidden before the error
                 // tip is shown.
-                if (rsp.stBody.stContLoginAward.chType == (int)csprotoMacros.CS_LOGIN_AWARD_TYPE_FORTEEN)
+                if (rsp.stBody.stContLoginAward.chType == csprotoMacros.CS_LOGIN_AWARD_TYPE_FORTEEN)
                 {
                     m_loginBonus14DayObj.SetActive(false);
                 }
@@ -1181,7 +1181,7 @@ public class CMainPageSys : CGameSystem
                 CTaskSys tsys = CGameRoot.GetGameSystem<CTaskSys>();
                 if (tsys != null)
                 {
-                    tsys.FilterTaskEvent((int)csproto.csprotoMacros.CS_TASK_EVENT_FINISH_NEWBIE, 0);
+                    tsys.FilterTaskEvent(csproto.csprotoMacros.CS_TASK_EVENT_FINISH_NEWBIE, 0);
                 }
             }
         }

@@ -181,10 +181,10 @@ public class CNetSys : CGameSystem
     {
         CSMsgReqBody CSReqMsg = new CSMsgReqBody();
 
-        CSReqMsg.construct((long)csproto.csprotoMacros.CS_REQ_HELLO);
+        CSReqMsg.construct(csproto.csprotoMacros.CS_REQ_HELLO);
         CSReqMsg.stHello.chReserve = (sbyte)(0);
 
-        SendMsg(CSReqMsg, (int)csproto.csprotoMacros.CS_REQ_HELLO);
+        SendMsg(CSReqMsg, csproto.csprotoMacros.CS_REQ_HELLO);
     }
 
     /// <summary>

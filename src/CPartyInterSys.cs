@@ -20,19 +20,19 @@ public class CPartyInterSys : CGameSystem {
 	public override SEventData[] GetEventMap() {
 		return new SEventData[] {
 			new SEventData(
-				(int)csproto.csprotoMacros.CS_NOTIFY_ROOM_OPERATE,
+				csproto.csprotoMacros.CS_NOTIFY_ROOM_OPERATE,
 				OnNotifyRoomOperate),
 			new SEventData(
-				(int)csproto.csprotoMacros.CS_NOTIFY_ROOM_SEND_GIFT,
+				csproto.csprotoMacros.CS_NOTIFY_ROOM_SEND_GIFT,
 				OnNotifyRoomSendGift),
 			new SEventData(
-				(int)csproto.csprotoMacros.CS_RES_ROOM_OPERATE,
+				csproto.csprotoMacros.CS_RES_ROOM_OPERATE,
 				OnResRoomOperate),
 			new SEventData(
-				(int)csproto.csprotoMacros.CS_NOTIFY_ROOM_OPERATE_ASK,
+				csproto.csprotoMacros.CS_NOTIFY_ROOM_OPERATE_ASK,
 				OnNotifyRoomOperateAsk),
 			new SEventData(
-				(int)csproto.csprotoMacros.CS_NOTIFY_ROOM_OPERATE_RESULT,
+				csproto.csprotoMacros.CS_NOTIFY_ROOM_OPERATE_RESULT,
 				OnNotifyRoomOperateResult),
 		};
 	}
@@ -48,7 +48,7 @@ public class CPartyInterSys : CGameSystem {
 	/// <param name="giftID">the GiftID in ResTable.RoomAction_Client</param>
 	public void ReqOperate(int actionId, ulong interId, int giftID) {
 		var msgBody = new csproto.CSMsgReqBody();
-		msgBody.construct((long)csproto.csprotoMacros.CS_REQ_ROOM_OPERATE);
+		msgBody.construct(csproto.csprotoMacros.CS_REQ_ROOM_OPERATE);
 		// The action id is cut to a byte, so ids above 255 wrap on the wire.
 		msgBody.stRoomOperate.bActionId = (byte)actionId;
 		// State 1 asks; the reply from the target uses 2 for yes and 3 for no.
@@ -60,7 +60,7 @@ public class CPartyInterSys : CGameSystem {
 		CGameSystem.NetSys.SendMsg(
 			ENetConnectType.RoomConnection,
 			msgBody,
-			(int)csproto.csprotoMacros.CS_REQ_ROOM_OPERATE);
+			csproto.csprotoMacros.CS_REQ_ROOM_OPERATE);
 	}
 
 	private bool OnNotifyRoomOperateAsk(IEvent evt) {
@@ -99,7 +99,7 @@ public class CPartyInterSys : CGameSystem {
 			(EMsgBoxBtnType btnType, bool hideByCode) => {
 				// Response to server
 				var msgBody = new csproto.CSMsgReqBody();
-				msgBody.construct((long)csproto.csprotoMacros.CS_REQ_ROOM_OPERATE);
+				msgBody.construct(csproto.csprotoMacros.CS_REQ_ROOM_OPERATE);
 				msgBody.stRoomOperate.bActionId = operInfo.bActionId;
 				msgBody.stRoomOperate.bActionState =
 					btnType == EMsgBoxBtnType.Yes ? (byte)2 : (byte)3; // Yes为同意交互，No为拒绝交互
@@ -109,7 +109,7 @@ public class CPartyInterSys : CGameSystem {
 				CGameSystem.NetSys.SendMsg(
 					ENetConnectType.RoomConnection,
 					msgBody,
-					(int)csproto.csprotoMacros.CS_REQ_ROOM_OPERATE);
+					csproto.csprotoMacros.CS_REQ_ROOM_OPERATE);
 			}
 		);
 		return true;

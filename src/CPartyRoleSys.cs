@@ -19,9 +19,9 @@ public class CPartyRoleSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[] {
-            new SEventData((int)csprotoMacros.CS_NOTIFY_ROOM_INFO, (DGameEventHandle)OnNotifyRoomInfo),
-            new SEventData((int)csprotoMacros.CS_NOTIFY_ROOM_LOGIN, (DGameEventHandle)OnNotifyRoomLogin),
-            new SEventData((int)csprotoMacros.CS_NOTIFY_ROOM_LOGOUT, (DGameEventHandle)OnNotifyRoomLogout)
+            new SEventData(csprotoMacros.CS_NOTIFY_ROOM_INFO, (DGameEventHandle)OnNotifyRoomInfo),
+            new SEventData(csprotoMacros.CS_NOTIFY_ROOM_LOGIN, (DGameEventHandle)OnNotifyRoomLogin),
+            new SEventData(csprotoMacros.CS_NOTIFY_ROOM_LOGOUT, (DGameEventHandle)OnNotifyRoomLogout)
         };
     }
 
@@ -32,7 +32,7 @@ public class CPartyRoleSys : CGameSystem
 
         // Clamps the server count to 0..PT_MAX_PARTNER_NUM so indexing astPartnerList never goes
         // past the fixed array; a count of 200 with a cap of 50 reads 50 entries.
-        var num = Mathf.Max(0, Mathf.Min((int)csprotoMacros.MAX_PARTNER_NUM, (int)msg.bPartnerNum));
+        var num = Mathf.Max(0, Mathf.Min(csprotoMacros.MAX_PARTNER_NUM, (int)msg.bPartnerNum));
         Debug.Log("OnNotifyRoomInfo num: " + num);
 
         for (var i = 0; i < num; ++i)

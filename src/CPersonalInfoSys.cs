@@ -74,12 +74,12 @@ public class CPersonalInfoSys : CGameSystem
     public void NetRequest_Person(UInt64 uId)
     {
         csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-        reqBody.construct((int)csprotoMacros.CS_REQ_HOME_PAGE);
+        reqBody.construct(csprotoMacros.CS_REQ_HOME_PAGE);
         reqBody.stHomepage.ullPlayerGID = uId;
         // The reply arrives later, in NetResponse_Person, which redraws the page after updating
         // the cached player.
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_HOME_PAGE, reqBody, 
-            (int)csprotoMacros.CS_RES_HOME_PAGE, NetResponse_Person);
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_HOME_PAGE, reqBody, 
+            csprotoMacros.CS_RES_HOME_PAGE, NetResponse_Person);
     }
 
     private void NetResponse_Person(bool seccuss, CNetSysEvent netEvt)
@@ -264,9 +264,9 @@ public class CPersonalInfoSys : CGameSystem
     public void NetRequest_GiftRank(UInt64 uId)
     {
         csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-        reqBody.construct((int)csprotoMacros.CS_REQ_GIFT_VALUE_RANK);
+        reqBody.construct(csprotoMacros.CS_REQ_GIFT_VALUE_RANK);
         reqBody.stGiftValueRank.ullPlayerGID = uId;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_GIFT_VALUE_RANK, reqBody, (int)csprotoMacros.CS_RES_GIFT_VALUE_RANK, NetResponse_GiftRank);
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_GIFT_VALUE_RANK, reqBody, csprotoMacros.CS_RES_GIFT_VALUE_RANK, NetResponse_GiftRank);
     }
 
     private void NetResponse_GiftRank(bool seccuss, CNetSysEvent netEvt)

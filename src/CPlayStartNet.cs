@@ -26,7 +26,7 @@ public class CPlayStartNet : CGameSystem
     public void RhythmStart(ushort floorId, ulong[] friends, DStartCallBack callBack)
     {
         // Also passed with the UpdateBGM event once the server accepts the start.
-        mGameType = (SByte)((int)csproto.csprotoMacros.CS_STAGE_GAME_RHYTHM);
+        mGameType = (SByte)(csproto.csprotoMacros.CS_STAGE_GAME_RHYTHM);
         mFloorId = floorId;
         mFriends = friends;
 
@@ -39,12 +39,12 @@ public class CPlayStartNet : CGameSystem
         var hs = CGameRoot.GetGameSystem<CHistoryScoreSys>();
         // The high score comes back asynchronously, so RhythmCurHistoryScore holds the previous
         // value until this reply arrives.
-        hs.GetSongHighScore(songId, (int)csproto.csprotoMacros.CS_STAGE_GAME_RHYTHM, (int songId1,csproto.CSResGetSongHighScore score) => {
+        hs.GetSongHighScore(songId, csproto.csprotoMacros.CS_STAGE_GAME_RHYTHM, (int songId1,csproto.CSResGetSongHighScore score) => {
             mRhythmCurHistoryScore = score.iHighScore;
         });
         var cfs = CGameRoot.GetGameSystem<CRhythmFloorSys>();
         var msg = new csproto.CSMsgReqBody();
-        msg.construct((int)csproto.csprotoMacros.CS_REQ_START_RHYTHM_FLOOR);
+        msg.construct(csproto.csprotoMacros.CS_REQ_START_RHYTHM_FLOOR);
         // The floor sent is the one CRhythmFloorSys is playing, not the floorId argument; only the
         // song lookup uses floorId.
         msg.stStartRhythmFloor.wFloorID = (ushort)cfs.CurPlayingFloorId;
@@ -60,7 +60,7 @@ public class CPlayStartNet : CGameSystem
         if (rLog != null) rLog.BeginRhythm();
         // On a failed send the callback is never called, so callers must not wait on it for that
         // case.
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_START_RHYTHM_FLOOR, msg, (int)csproto.csprotoMacros.CS_RES_START_RHYTHM_FLOOR, (bool success, CNetSysEvent netEvt) =>
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_START_RHYTHM_FLOOR, msg, csproto.csprotoMacros.CS_RES_START_RHYTHM_FLOOR, (bool success, CNetSysEvent netEvt) =>
         {
             if (success)
             {
@@ -114,7 +114,7 @@ public class CPlayStartNet : CGameSystem
 
     public void SongStart(UInt16 songId, ulong[] friends, DStartCallBack callBack)
     {
-        mGameType = (SByte)((int)csproto.csprotoMacros.CS_STAGE_GAME_VOICE);
+        mGameType = (SByte)(csproto.csprotoMacros.CS_STAGE_GAME_VOICE);
         mSongId = songId;
         mFriends = friends;
 
@@ -122,12 +122,12 @@ public class CPlayStartNet : CGameSystem
         var hs = CGameRoot.GetGameSystem<CHistoryScoreSys>();
         // Asynchronous like the rhythm case, so SoundCurHistoryScore may still hold the old value
         // when loading starts.
-        hs.GetSongHighScore(songId, (int)csproto.csprotoMacros.CS_STAGE_GAME_VOICE, (int songId1, csproto.CSResGetSongHighScore score) => {
+        hs.GetSongHighScore(songId, csproto.csprotoMacros.CS_STAGE_GAME_VOICE, (int songId1, csproto.CSResGetSongHighScore score) => {
             mSoundCurHistoryScore = score.iHighScore;
         });
         //向服务器请求歌曲数据的接口
         var msg = new csproto.CSMsgReqBody();
-        msg.construct((int)csproto.csprotoMacros.CS_REQ_START_VOICE_STAGE);
+        msg.construct(csproto.csprotoMacros.CS_REQ_START_VOICE_STAGE);
         msg.stStartVoiceStage.iSongResID = mSongId;
         int dance = Mathf.Min(mFriends.Length, 2);
         msg.stStartVoiceStage.stDancer.wDanceCount = (ushort)(dance);
@@ -135,7 +135,7 @@ public class CPlayStartNet : CGameSystem
         {
             msg.stStartVoiceStage.stDancer.DanceFriend[i] = mFriends[i];
         }
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_START_VOICE_STAGE, msg, (int)csproto.csprotoMacros.CS_RES_START_VOICE_STAGE, (bool success, CNetSysEvent netEvt) =>
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_START_VOICE_STAGE, msg, csproto.csprotoMacros.CS_RES_START_VOICE_STAGE, (bool success, CNetSysEvent netEvt) =>
         {
 			if (success)
             {

@@ -365,14 +365,14 @@ public class CRhythmGaming : CGameSystem
         var msg = new csproto.CSMsgReqBody();
 
         //请求复活倒计时的接口
-        msg.construct((int)csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE_INFO);
+        msg.construct(csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE_INFO);
         msg.stRhythmFloorReliveInfo.wFloorID = (ushort)floorSys.CurPlayingFloorId;
 
         var reliveInfo = (csproto.CSResRhythmFloorReliveInfo)null;
         // The coroutine polls this flag every frame until the server reply arrives.
         var receive = false;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE_INFO, msg,
-        (int)csproto.csprotoMacros.CS_RES_RHYTHM_FLOOR_RELIVE_INFO, (bool success, CNetSysEvent netEvt1) =>
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE_INFO, msg,
+        csproto.csprotoMacros.CS_RES_RHYTHM_FLOOR_RELIVE_INFO, (bool success, CNetSysEvent netEvt1) =>
         {
             receive = true;
 
@@ -440,10 +440,10 @@ public class CRhythmGaming : CGameSystem
         if (selectYes)
         {
             var reliveMsg = new csproto.CSMsgReqBody();
-            reliveMsg.construct((int)csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE);
+            reliveMsg.construct(csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE);
             reliveMsg.stRhythmFloorRelive.wFloorID = (ushort)floorSys.CurPlayingFloorId;
-            CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE, reliveMsg,
-            (int)csproto.csprotoMacros.CS_RES_RHYTHM_FLOOR_RELIVE, (bool success, CNetSysEvent netEvt1) =>
+            CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_RHYTHM_FLOOR_RELIVE, reliveMsg,
+            csproto.csprotoMacros.CS_RES_RHYTHM_FLOOR_RELIVE, (bool success, CNetSysEvent netEvt1) =>
             {
                 // This reply is not waited on; the coroutine ends after sending.
                 receive = true;

@@ -40,9 +40,9 @@ public class CRoomHallSys : CGameSystem
 		// re-entered and the room list fetched again on the new server.
 		SEventData[] events = new SEventData [] {
 			//注册网络事件
-			new SEventData((int)csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnNetResponse_AccountLogin),
-			new SEventData((int)csproto.csprotoMacros.CS_NOTIFY_PLAYER_BEINVITE, NetNotify_Player_Beinvite),
-			new SEventData((int)csproto.csprotoMacros.CS_RES_ACCEPT_PLAYER_INVITE, NetRes_Accept_Player_Invite)
+			new SEventData(csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnNetResponse_AccountLogin),
+			new SEventData(csproto.csprotoMacros.CS_NOTIFY_PLAYER_BEINVITE, NetNotify_Player_Beinvite),
+			new SEventData(csproto.csprotoMacros.CS_RES_ACCEPT_PLAYER_INVITE, NetRes_Accept_Player_Invite)
 		};
 		
 		return events;
@@ -458,13 +458,13 @@ public class CRoomHallSys : CGameSystem
 	{
 		string strCutName = CUtility.GetCutString(strName);
 		csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-		reqBody.construct((int)csproto.csprotoMacros.CS_REQ_NEW_CREATE_ROOM);
+		reqBody.construct(csproto.csprotoMacros.CS_REQ_NEW_CREATE_ROOM);
 		CUtility.StringToTdrBytes(reqBody.stCreateRoom.szRoomName, strCutName);
 		CUtility.StringToTdrBytes(reqBody.stCreateRoom.szPasswd, strPassword);
 
 		CGameSystem.ReConnectSys.SendGuaranteedMsg(
-			(int)csproto.csprotoMacros.CS_REQ_NEW_CREATE_ROOM, reqBody,
-			(int)csproto.csprotoMacros.CS_RES_NEW_CREATE_ROOM,
+			csproto.csprotoMacros.CS_REQ_NEW_CREATE_ROOM, reqBody,
+			csproto.csprotoMacros.CS_RES_NEW_CREATE_ROOM,
 			(success, netEvt) => {
 				// The SysEnabled check drops responses that arrive after the hall was left,
 				// because m_RoomHallCtrl is null by then.
@@ -529,7 +529,7 @@ public class CRoomHallSys : CGameSystem
 	void ReqJoinRoom(uint uRoomID, string strPassword = null)
 	{
 		csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-		reqBody.construct((int)csproto.csprotoMacros.CS_REQ_NEW_JOIN_ROOM);
+		reqBody.construct(csproto.csprotoMacros.CS_REQ_NEW_JOIN_ROOM);
 		// Room ID 0 is the quick-start request (see OnBtnClick_QuickStart).
 		reqBody.stJoinRoom.dwRoomNum = uRoomID;
         
@@ -540,8 +540,8 @@ public class CRoomHallSys : CGameSystem
 			CUtility.StringToTdrBytes(reqBody.stJoinRoom.szPasswd, strPassword);
 		}
         CGameSystem.ReConnectSys.SendGuaranteedMsg(
-			(int)csproto.csprotoMacros.CS_REQ_NEW_JOIN_ROOM, reqBody,
-			(int)csproto.csprotoMacros.CS_RES_NEW_JOIN_ROOM,
+			csproto.csprotoMacros.CS_REQ_NEW_JOIN_ROOM, reqBody,
+			csproto.csprotoMacros.CS_RES_NEW_JOIN_ROOM,
 			(success, netEvt) => {
 				// This callback has no SysEnabled check, unlike the others, and it can enter a
 				// waiting room after the hall was left.
@@ -568,13 +568,13 @@ public class CRoomHallSys : CGameSystem
 	void ReqFindJoinRoom(uint roomnum)
 	{
 		csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-		reqBody.construct((int)csproto.csprotoMacros.CS_REQ_NEW_SEARCH_ROOM);
+		reqBody.construct(csproto.csprotoMacros.CS_REQ_NEW_SEARCH_ROOM);
 		reqBody.stSearchRoom.dwRoomNum = roomnum;
 
 		// 发送查找房间请求
 		CGameSystem.ReConnectSys.SendGuaranteedMsg(
-			(int)csproto.csprotoMacros.CS_REQ_NEW_SEARCH_ROOM, reqBody,
-			(int)csproto.csprotoMacros.CS_RES_NEW_SEARCH_ROOM,
+			csproto.csprotoMacros.CS_REQ_NEW_SEARCH_ROOM, reqBody,
+			csproto.csprotoMacros.CS_RES_NEW_SEARCH_ROOM,
 			(success, netEvt) => {
 				if (success && SysEnabled)
 				{
@@ -612,13 +612,13 @@ public class CRoomHallSys : CGameSystem
 	void ReqRoomList()
 	{
 		csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-		reqBody.construct((int)csproto.csprotoMacros.CS_REQ_NEW_GET_ROOMLIST);
+		reqBody.construct(csproto.csprotoMacros.CS_REQ_NEW_GET_ROOMLIST);
 		reqBody.stGetRoomList.bType = 0;	// 目前是不使用的
 
 		// 发送请求
 		CGameSystem.ReConnectSys.SendGuaranteedMsg(
-			(int)csproto.csprotoMacros.CS_REQ_NEW_GET_ROOMLIST, reqBody,
-			(int)csproto.csprotoMacros.CS_RES_NEW_GET_ROOMLIST,
+			csproto.csprotoMacros.CS_REQ_NEW_GET_ROOMLIST, reqBody,
+			csproto.csprotoMacros.CS_RES_NEW_GET_ROOMLIST,
 			(success, netEvt) => {
 				if (success && SysEnabled)
 				{
@@ -744,7 +744,7 @@ public class CRoomHallSys : CGameSystem
 		RoomNodeObj.transform.localRotation = Quaternion.identity;
 		
 		// 房间是否在游戏状态
-		if(stRoomData.bRoomState == (int)csproto.csprotoMacros.E_ROOM_STATE_PLAYING)
+		if(stRoomData.bRoomState == csproto.csprotoMacros.E_ROOM_STATE_PLAYING)
 		{
 			RoomNodeCtrl.m_GamingMask.gameObject.SetActive(true);
 			
@@ -805,70 +805,70 @@ public class CRoomHallSys : CGameSystem
 		NodeCtrl.m_Spt_Member4_Forbiden.gameObject.SetActive(false);
 		
 		// 依次判断4个位置显示
-		if(GenderList[0] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_EMPTY)
+		if(GenderList[0] == csproto.csprotoMacros.CS_POSITION_TYPE_EMPTY)
 		{
 			NodeCtrl.m_Spt_Member1_Empty.gameObject.SetActive(true);
 		}
-		else if(GenderList[0] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_MALE)      // 和服务器的结尾绑定
+		else if(GenderList[0] == csproto.csprotoMacros.CS_POSITION_TYPE_MALE)      // 和服务器的结尾绑定
 		{
 			NodeCtrl.m_Spt_Member1_Boy.gameObject.SetActive(true);
 		}
-		else if(GenderList[0] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_FEMALE)
+		else if(GenderList[0] == csproto.csprotoMacros.CS_POSITION_TYPE_FEMALE)
 		{
 			NodeCtrl.m_Spt_Member1_Girl.gameObject.SetActive(true);
 		}
-		else if(GenderList[0] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_LOCK)
+		else if(GenderList[0] == csproto.csprotoMacros.CS_POSITION_TYPE_LOCK)
 		{
 			NodeCtrl.m_Spt_Member1_Forbiden.gameObject.SetActive(true);
 		}
 		
-		if(GenderList[1] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_EMPTY)
+		if(GenderList[1] == csproto.csprotoMacros.CS_POSITION_TYPE_EMPTY)
 		{
 			NodeCtrl.m_Spt_Member2_Empty.gameObject.SetActive(true);
 		}
-		else if(GenderList[1] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_MALE)      // 和服务器的结尾绑定
+		else if(GenderList[1] == csproto.csprotoMacros.CS_POSITION_TYPE_MALE)      // 和服务器的结尾绑定
 		{
 			NodeCtrl.m_Spt_Member2_Boy.gameObject.SetActive(true);
 		}
-		else if(GenderList[1] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_FEMALE)
+		else if(GenderList[1] == csproto.csprotoMacros.CS_POSITION_TYPE_FEMALE)
 		{
 			NodeCtrl.m_Spt_Member2_Girl.gameObject.SetActive(true);
 		}
-		else if(GenderList[1] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_LOCK)
+		else if(GenderList[1] == csproto.csprotoMacros.CS_POSITION_TYPE_LOCK)
 		{
 			NodeCtrl.m_Spt_Member2_Forbiden.gameObject.SetActive(true);
 		}
 		
-		if(GenderList[2] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_EMPTY)
+		if(GenderList[2] == csproto.csprotoMacros.CS_POSITION_TYPE_EMPTY)
 		{
 			NodeCtrl.m_Spt_Member3_Empty.gameObject.SetActive(true);
 		}
-		else if(GenderList[2] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_MALE)      // 和服务器的结尾绑定
+		else if(GenderList[2] == csproto.csprotoMacros.CS_POSITION_TYPE_MALE)      // 和服务器的结尾绑定
 		{
 			NodeCtrl.m_Spt_Member3_Boy.gameObject.SetActive(true);
 		}
-		else if(GenderList[2] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_FEMALE)
+		else if(GenderList[2] == csproto.csprotoMacros.CS_POSITION_TYPE_FEMALE)
 		{
 			NodeCtrl.m_Spt_Member3_Girl.gameObject.SetActive(true);
 		}
-		else if(GenderList[2] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_LOCK)
+		else if(GenderList[2] == csproto.csprotoMacros.CS_POSITION_TYPE_LOCK)
 		{
 			NodeCtrl.m_Spt_Member3_Forbiden.gameObject.SetActive(true);
 		}
 		
-		if(GenderList[3] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_EMPTY)
+		if(GenderList[3] == csproto.csprotoMacros.CS_POSITION_TYPE_EMPTY)
 		{
 			NodeCtrl.m_Spt_Member4_Empty.gameObject.SetActive(true);
 		}
-		else if(GenderList[3] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_MALE)      // 和服务器的结尾绑定
+		else if(GenderList[3] == csproto.csprotoMacros.CS_POSITION_TYPE_MALE)      // 和服务器的结尾绑定
 		{
 			NodeCtrl.m_Spt_Member4_Boy.gameObject.SetActive(true);
 		}
-		else if(GenderList[3] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_FEMALE)
+		else if(GenderList[3] == csproto.csprotoMacros.CS_POSITION_TYPE_FEMALE)
 		{
 			NodeCtrl.m_Spt_Member4_Girl.gameObject.SetActive(true);
 		}
-		else if(GenderList[3] == (int)csproto.csprotoMacros.CS_POSITION_TYPE_LOCK)
+		else if(GenderList[3] == csproto.csprotoMacros.CS_POSITION_TYPE_LOCK)
 		{
 			NodeCtrl.m_Spt_Member4_Forbiden.gameObject.SetActive(true);
 		}
@@ -1044,12 +1044,12 @@ public class CRoomHallSys : CGameSystem
 			}			
 			
 			csproto.CSMsgReqBody stReqMsgBody = new csproto.CSMsgReqBody();
-			stReqMsgBody.construct((int)csproto.csprotoMacros.CS_REQ_ACCEPT_PLAYER_INVITE);
+			stReqMsgBody.construct(csproto.csprotoMacros.CS_REQ_ACCEPT_PLAYER_INVITE);
 			
 			// mRoomNum is the room from the last invite received, not necessarily the one named in
 			// the visible dialog.
 			stReqMsgBody.stAcceptPlayerInvite.iRoomNum = mRoomNum;
-			sys.SendMsg(stReqMsgBody, (int)csproto.csprotoMacros.CS_REQ_ACCEPT_PLAYER_INVITE);
+			sys.SendMsg(stReqMsgBody, csproto.csprotoMacros.CS_REQ_ACCEPT_PLAYER_INVITE);
 		}
 		
 	}
@@ -1069,10 +1069,10 @@ public class CRoomHallSys : CGameSystem
 		}			
 		
 		csproto.CSMsgReqBody stReqMsgBody = new csproto.CSMsgReqBody();
-		stReqMsgBody.construct((int)csproto.csprotoMacros.CS_REQ_ENTER_ROOM_HALL);
+		stReqMsgBody.construct(csproto.csprotoMacros.CS_REQ_ENTER_ROOM_HALL);
 		
 		stReqMsgBody.bEnterRoomHall = 1;
-		sys.SendMsg(stReqMsgBody, (int)csproto.csprotoMacros.CS_REQ_ENTER_ROOM_HALL);
+		sys.SendMsg(stReqMsgBody, csproto.csprotoMacros.CS_REQ_ENTER_ROOM_HALL);
 	}
 
 	void Leavehall()
@@ -1091,9 +1091,9 @@ public class CRoomHallSys : CGameSystem
 		}			
 		
 		csproto.CSMsgReqBody stReqMsgBody = new csproto.CSMsgReqBody();
-		stReqMsgBody.construct((int)csproto.csprotoMacros.CS_REQ_LEAVE_ROOM_HALL);
+		stReqMsgBody.construct(csproto.csprotoMacros.CS_REQ_LEAVE_ROOM_HALL);
 		
 		stReqMsgBody.bLeaveRoomHall = 1;
-		sys.SendMsg(stReqMsgBody, (int)csproto.csprotoMacros.CS_REQ_LEAVE_ROOM_HALL);
+		sys.SendMsg(stReqMsgBody, csproto.csprotoMacros.CS_REQ_LEAVE_ROOM_HALL);
 	}
 }

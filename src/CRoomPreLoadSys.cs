@@ -46,10 +46,10 @@ public class CRoomPreLoadSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[] {
-            new SEventData((int)csprotoMacros.CS_NOTIFY_ROOMLOAD_FINISH, NetResponse_NotifyRoomLoadFinish),
-            new SEventData((int)csprotoMacros.CS_RES_NEW_NOTIFY_PLAYER_CHG, NetResponse_NotifyPlayerChg),
-			new SEventData((int)csprotoMacros.CS_RES_REPORT_GAMELOAD_FINISH, NetResponse_ReportGameLoadFinish),
-			new SEventData((int)csprotoMacros.CS_NOTIFY_ROOMGAME_RESTART, NetResponse_NotifyRoomGameRestart),
+            new SEventData(csprotoMacros.CS_NOTIFY_ROOMLOAD_FINISH, NetResponse_NotifyRoomLoadFinish),
+            new SEventData(csprotoMacros.CS_RES_NEW_NOTIFY_PLAYER_CHG, NetResponse_NotifyPlayerChg),
+			new SEventData(csprotoMacros.CS_RES_REPORT_GAMELOAD_FINISH, NetResponse_ReportGameLoadFinish),
+			new SEventData(csprotoMacros.CS_NOTIFY_ROOMGAME_RESTART, NetResponse_NotifyRoomGameRestart),
         };
     }
 
@@ -146,9 +146,9 @@ public class CRoomPreLoadSys : CGameSystem
     public void NetRequest_ReqRoomLoadFinish()
     {
 		CSMsgReqBody reqMsg = new CSMsgReqBody();
-		reqMsg.construct((long)csprotoMacros.CS_REQ_REPORT_GAMELOAD_FINISH);
+		reqMsg.construct(csprotoMacros.CS_REQ_REPORT_GAMELOAD_FINISH);
 
-        CGameSystem.NetSys.SendMsg(reqMsg, (int)(int)csprotoMacros.CS_REQ_REPORT_GAMELOAD_FINISH);
+        CGameSystem.NetSys.SendMsg(reqMsg, csprotoMacros.CS_REQ_REPORT_GAMELOAD_FINISH);
     }
 
 	/// <summary>

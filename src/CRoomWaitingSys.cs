@@ -1263,7 +1263,7 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
 
                 if (CGameSystem.RemindNetResult(resBody.iResult) == true)
                 {
-                    if (resBody.iResult == (int)csproto.csprotoMacros.CS_ERR_ROOM_NOT_IN_ROOM)
+                    if (resBody.iResult == csproto.csprotoMacros.CS_ERR_ROOM_NOT_IN_ROOM)
                     {
                         ClearData();
                         CGameRoot.SwitchToState(EStateType.RoomHallSys);
@@ -1404,25 +1404,25 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
         string msg = string.Empty;
         switch (nChgType)
         {
-            case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_SYSTEM:
+            case csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_SYSTEM:
             {
                 msg = "您的网络延迟过高，已被强制返回大厅！";
             }
             break;
 
-            case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_KICK:
+            case csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_KICK:
             {
                 msg = "您被踢出了房间";
             }
             break;
 
-            case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_PLAY_TIMEOUT:
+            case csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_PLAY_TIMEOUT:
             {
                 msg = "游戏超时，已被强制返回大厅！";
             }
             break;
 
-            case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_LOAD_TIMEOUT:
+            case csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_LOAD_TIMEOUT:
             {
                 msg = "加载歌曲信息超时，已被强制返回大厅!";
             }
@@ -1439,7 +1439,7 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
             csproto.CSNotifyPlayerChg body = (evt2).mMsg.stBody.stNotifyPlayerChg;
             switch (body.bChgType)
             {
-                case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_JOIN: //增加玩家
+                case csproto.csprotoMacros.E_ROOM_PLAYER_CHG_JOIN: //增加玩家
                     {
                         if (mRoomData != null)
                         {
@@ -1454,11 +1454,11 @@ public class CRoomWaitingSys : CGameSystem, IActorDataContainer
                     }
                     break;
 
-                case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_SELF:
-                case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_SYSTEM:
-                case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_KICK:
-                case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_PLAY_TIMEOUT:
-                case (int)csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_LOAD_TIMEOUT:
+                case csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_SELF:
+                case csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_SYSTEM:
+                case csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_KICK:
+                case csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_PLAY_TIMEOUT:
+                case csproto.csprotoMacros.E_ROOM_PLAYER_CHG_LEAVE_LOAD_TIMEOUT:
                     {
                         ulong uselfid = CGameRoot.GetGameSystem<PlayerSys>().self.id;
                         // This returns the id itself if it is in the room, or 0 otherwise.

@@ -797,7 +797,7 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
         List<Player> friends = new List<Player>();
         CSMsgReqBody msg = new CSMsgReqBody();
 
-        msg.construct((int)csprotoMacros.CS_REQ_GET_WEAR_INFO);
+        msg.construct(csprotoMacros.CS_REQ_GET_WEAR_INFO);
 
         int num = cFetchNumFriend;
         ulong[] friendids = new ulong[num];
@@ -837,9 +837,9 @@ public class CSelectFriendsSys : CGameSystem, IActorDataContainer
             Log(ELogLevel.Verbose, ELogTag.SelectFriends, "SendGetFriendWearQuipMsgEveryTime  " + msg.stGetWearInfo.iPlayerNum + "\t\t\t\t" + mFetchCurrentIdx);
             //DGuaranteedMsgCallback    解决条子回调不至，导致界面被遮盖的问题。
             CGameSystem.ReConnectSys.SendGuaranteedMsg(
-                (int)csprotoMacros.CS_REQ_GET_WEAR_INFO,                                    // 预发送消息ID
+                csprotoMacros.CS_REQ_GET_WEAR_INFO,                                    // 预发送消息ID
                 msg,                                                            // 预发送消息内容
-                (int)csprotoMacros.CS_RES_GET_WEAR_INFO,                                 // 目标回复消息ID
+                csprotoMacros.CS_RES_GET_WEAR_INFO,                                 // 目标回复消息ID
                 (bool success, CNetSysEvent netEvt) =>                          // 网络消息回调方法
                 {
                     if (success)

@@ -242,7 +242,7 @@ public class CShareSys : CGameSystem {
                                     // info succeeded and the platform call was made.
                                     stReq.construct((uint)csproto.csprotoMacros.CS_REQ_SHARE_SONG);
                                     stReq.stShareSong.ullSongGID = ullSongGid;
-                                    CGameSystem.NetSys.SendMsg(stReq, (int)csproto.csprotoMacros.CS_REQ_SHARE_SONG);
+                                    CGameSystem.NetSys.SendMsg(stReq, csproto.csprotoMacros.CS_REQ_SHARE_SONG);
 
                                     if (callback != null)
                                     {

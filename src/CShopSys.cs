@@ -1687,7 +1687,7 @@ public class CShopSys : CGameSystem
 	private void SendWearClothingRequest(List<CSEquipBrief> listClothing)
 	{
 		CSMsgReqBody MarReqMsg = new CSMsgReqBody();
-		MarReqMsg.construct((int)csprotoMacros.CS_REQ_UPDATE_WEAR_EQUIP);
+		MarReqMsg.construct(csprotoMacros.CS_REQ_UPDATE_WEAR_EQUIP);
 		// The count goes out as a byte, so the list must hold fewer than 256 entries.
 		MarReqMsg.stUpdateWear.bCount = (byte)listClothing.Count;
 		MarReqMsg.stUpdateWear.astEquip = new CSEquipBrief[MarReqMsg.stUpdateWear.bCount];
@@ -1697,13 +1697,13 @@ public class CShopSys : CGameSystem
 			MarReqMsg.stUpdateWear.astEquip[i].iResID = listClothing[i].iResID;
 			MarReqMsg.stUpdateWear.astEquip[i].wIndex = listClothing[i].wIndex;
 		}
-		CGameSystem.NetSys.SendMsg(MarReqMsg, (int)csprotoMacros.CS_REQ_UPDATE_WEAR_EQUIP);
+		CGameSystem.NetSys.SendMsg(MarReqMsg, csprotoMacros.CS_REQ_UPDATE_WEAR_EQUIP);
 	}
 	
 	private void SendBuyClothingMsg(List<BuyClothingInfo> listBuyClothingInfo)
 	{
 		CSMsgReqBody MarReqMsg = new CSMsgReqBody();
-		MarReqMsg.construct((int)csprotoMacros.CS_REQ_MART_BUY_EQUIP);
+		MarReqMsg.construct(csprotoMacros.CS_REQ_MART_BUY_EQUIP);
 		// The request has a fixed number of sale slots. A longer list is refused with a message
 		// and nothing is sent.
 		if (listBuyClothingInfo.Count > MarReqMsg.stMartBuyEquip.astSaleEquip.Length)
@@ -1732,7 +1732,7 @@ public class CShopSys : CGameSystem
 		// An empty list sends nothing and leaves the page as it is.
 		if (listBuyClothingInfo.Count > 0)
 		{
-			CGameSystem.NetSys.SendMsg(MarReqMsg, (int)csprotoMacros.CS_REQ_MART_BUY_EQUIP);
+			CGameSystem.NetSys.SendMsg(MarReqMsg, csprotoMacros.CS_REQ_MART_BUY_EQUIP);
 			// The cart page closes as soon as the request is sent, without waiting for the reply.
 			if (PageType.ShopCart == m_CurPageType)
 			{
@@ -1746,13 +1746,13 @@ public class CShopSys : CGameSystem
 		ResTable.ResEquip stEquip = CGameSystem.RecordSys.GetRecord<ResTable.ResEquip>(CRecordMgrSys.cIdxEquip, nResID);
 		
 		CSMsgReqBody reqMsg = new CSMsgReqBody();
-		reqMsg.construct((int)csprotoMacros.CS_REQ_MART_RECHARGE_EQUIP);
+		reqMsg.construct(csprotoMacros.CS_REQ_MART_RECHARGE_EQUIP);
 		reqMsg.stRechargeEquip.iEquipID = nResID;
 		reqMsg.stRechargeEquip.stSaleEquip.iSaleID = nMartID;
 		reqMsg.stRechargeEquip.stSaleEquip.bPriceType = (byte)eTimeLimit;
 		reqMsg.stRechargeEquip.stSaleEquip.bMoneyType = (byte)stEquip.iMoneyType;
 		reqMsg.stRechargeEquip.stSaleEquip.iMoneyCount = nPrice;
-		CGameSystem.NetSys.SendMsg(reqMsg, (int)csprotoMacros.CS_REQ_MART_RECHARGE_EQUIP);
+		CGameSystem.NetSys.SendMsg(reqMsg, csprotoMacros.CS_REQ_MART_RECHARGE_EQUIP);
 	}
 	
 	//开始旋转
@@ -3149,7 +3149,7 @@ public class CShopSys : CGameSystem
 
 		//构建购买道具的协议
 		CSMsgReqBody stMsgReqBody = new CSMsgReqBody();
-		stMsgReqBody.construct((int)csprotoMacros.CS_REQ_MART_BUY_PROPS);
+		stMsgReqBody.construct(csprotoMacros.CS_REQ_MART_BUY_PROPS);
 		stMsgReqBody.stMartBuyProps.iPropsCount = (int)uCount;
 
 		//查找商城出售id
@@ -3166,7 +3166,7 @@ public class CShopSys : CGameSystem
 
 		if (0 < stMsgReqBody.stMartBuyProps.iMartSaleID)
 		{
-			CGameSystem.NetSys.SendMsg(stMsgReqBody, (int)csprotoMacros.CS_REQ_MART_BUY_PROPS);
+			CGameSystem.NetSys.SendMsg(stMsgReqBody, csprotoMacros.CS_REQ_MART_BUY_PROPS);
 			return true;
 		}
 		return false;

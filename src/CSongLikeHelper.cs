@@ -41,7 +41,7 @@ public class CSongLikeHelper : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData((int)csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnAccountLogin)
+            new SEventData(csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, OnAccountLogin)
         };
     }
 

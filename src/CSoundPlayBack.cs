@@ -98,8 +98,8 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
         { 
             new SEventData((int)ESysEvent.GamePause, OnGamePause),
             new SEventData((int)ESysEvent.AwakeFromPauseEnd, OnGameReture),
-            new SEventData((int)csprotoMacros.CS_RES_HOMEPAGE_GET_SONG_COMMENT, OnResHomePageGetSongComment),
-            new SEventData((int)csprotoMacros.CS_NOTIFY_ATTR_VALUE, OnNetNotify_AttributeValue)
+            new SEventData(csprotoMacros.CS_RES_HOMEPAGE_GET_SONG_COMMENT, OnResHomePageGetSongComment),
+            new SEventData(csprotoMacros.CS_NOTIFY_ATTR_VALUE, OnNetNotify_AttributeValue)
         };
     }
 
@@ -139,7 +139,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
 	public void NetRequest_Follow()
 	{
 		CSMsgReqBody reqBody = new CSMsgReqBody();
-		reqBody.construct((long)csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER);
+		reqBody.construct(csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER);
 
 		reqBody.stFollowPlayer.ullPlayerGID = OwnerId;
 
@@ -174,7 +174,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
 	public void NetRequest_UnFollowBtn()
 	{
 		CSMsgReqBody reqBody = new CSMsgReqBody();
-		reqBody.construct((long)csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER);
+		reqBody.construct(csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER);
 		
 		reqBody.stUnFollowPlayer.ullPlayerGID = OwnerId;
 		
@@ -211,7 +211,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
     public void NetRequest_LikeSong(ulong ulSongGID, int nType, DMsgReceiveCallback callBack)
     {
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct((long)csprotoMacros.CS_REQ_HOMEPAGE_LIKE_SONG);
+        reqBody.construct(csprotoMacros.CS_REQ_HOMEPAGE_LIKE_SONG);
 
         reqBody.stLikeSong.ullSongGID = ulSongGID;
         reqBody.stLikeSong.iLikeType = nType;
@@ -270,7 +270,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
     public void NetRequest_DisLikeSong(ulong ulSongGid, DMsgReceiveCallback callBack)
     {
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct((long)csprotoMacros.CS_REQ_HOMEPAGE_DISLIKE_SONG);
+        reqBody.construct(csprotoMacros.CS_REQ_HOMEPAGE_DISLIKE_SONG);
 
         reqBody.stDisLikeSong.ullSongGID = ulSongGid;
 
@@ -347,7 +347,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
     {
         CNetSys netSys = CGameRoot.GetGameSystem<CNetSys>();
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct((long)csprotoMacros.CS_REQ_HOMEPAGE_GET_SONG_COMMENT);
+        reqBody.construct(csprotoMacros.CS_REQ_HOMEPAGE_GET_SONG_COMMENT);
         // A GID of 0 marks a temporary recording with no server record, so no comment request is
         // sent.
         if (0 != m_SongGid)
@@ -407,7 +407,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
 		CTaskSys taskSys = CGameRoot.GetGameSystem<CTaskSys>();
 		if(taskSys != null)
 		{
-			taskSys.FilterTaskEvent((int)csproto.csprotoMacros.CS_TASK_EVENT_VIEW_SONG, 0);
+			taskSys.FilterTaskEvent(csproto.csprotoMacros.CS_TASK_EVENT_VIEW_SONG, 0);
 		}
 		return false;
     }
@@ -599,7 +599,7 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
     IEnumerator GetFriendWareInfoCo(List<ulong> idList, VoidDelegate Callback)
     {
         CGameRoot.GetGameSystem<CPlayerInfoSys>().NetRequest_GetWearInfo(idList);
-        CEvtWaiter waitNet = new CEvtWaiter((int)csprotoMacros.CS_RES_GET_WEAR_INFO);
+        CEvtWaiter waitNet = new CEvtWaiter(csprotoMacros.CS_RES_GET_WEAR_INFO);
         yield return StartCoroutine(CGameSystem.EventMgr.WaitEvent(waitNet));
         if (waitNet.mState == EEvtWaiterState.OutOfTime)
         {

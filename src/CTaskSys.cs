@@ -265,10 +265,10 @@ public class CTaskSys : CGameSystem
 		}
 
 		csproto.CSMsgReqBody send = new csproto.CSMsgReqBody();
-		send.construct((long)csproto.csprotoMacros.CS_REQ_GET_TASK_DATA);
+		send.construct(csproto.csprotoMacros.CS_REQ_GET_TASK_DATA);
 
 		send.stGetTaskDetail.bReserved = (byte)1;
-		netsys.SendMsg(send, (int)csproto.csprotoMacros.CS_REQ_GET_TASK_DATA);
+		netsys.SendMsg(send, csproto.csprotoMacros.CS_REQ_GET_TASK_DATA);
 	}
 
 	public bool OnGetTaskData(IEvent evt)
@@ -565,7 +565,7 @@ public class CTaskSys : CGameSystem
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
 
 		csproto.CSMsgReqBody send = new csproto.CSMsgReqBody();
-		send.construct((long)csproto.csprotoMacros.CS_REQ_GET_SINGLE_TASK_DATA);
+		send.construct(csproto.csprotoMacros.CS_REQ_GET_SINGLE_TASK_DATA);
 
 		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>(CRecordMgrSys.cIdxTask, taskid);
 		if (res != null)
@@ -574,8 +574,8 @@ public class CTaskSys : CGameSystem
 			send.stGetSingleTaskDetail.iTaskType = res.bType;
 
 			// Guaranteed messages are resent across reconnects. The handler runs only on success.
-			CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_GET_SINGLE_TASK_DATA, send,
-			 (int)csproto.csprotoMacros.CS_RES_GET_SINGLE_TASK_DATA, (bool success, CNetSysEvent netEvt) =>
+			CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_GET_SINGLE_TASK_DATA, send,
+			 csproto.csprotoMacros.CS_RES_GET_SINGLE_TASK_DATA, (bool success, CNetSysEvent netEvt) =>
 			  {
 				  if (success)
 					  OnGetOneTaskData(netEvt);
@@ -599,15 +599,15 @@ public class CTaskSys : CGameSystem
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
 
 		csproto.CSMsgReqBody send = new csproto.CSMsgReqBody();
-		send.construct((long)csproto.csprotoMacros.CS_REQ_DRAW_TASK_AWARD);
+		send.construct(csproto.csprotoMacros.CS_REQ_DRAW_TASK_AWARD);
 
 		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>(CRecordMgrSys.cIdxTask, id);
 		if (res != null)
 		{
 			send.stDrawTaskAward.iTaskID = id;
 			send.stDrawTaskAward.iTaskType = res.bType;
-			CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_DRAW_TASK_AWARD, send,
-			 (int)csproto.csprotoMacros.CS_RES_DRAW_TASK_AWARD, (bool success, CNetSysEvent netEvt) =>
+			CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_DRAW_TASK_AWARD, send,
+			 csproto.csprotoMacros.CS_RES_DRAW_TASK_AWARD, (bool success, CNetSysEvent netEvt) =>
 			 {
 				 if (success)
 					 OnDrawTaskAward(netEvt);
@@ -628,7 +628,7 @@ public class CTaskSys : CGameSystem
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
 
 		csproto.CSMsgReqBody send = new csproto.CSMsgReqBody();
-		send.construct((long)csproto.csprotoMacros.CS_REQ_INSTANT_FINISH_TASK);
+		send.construct(csproto.csprotoMacros.CS_REQ_INSTANT_FINISH_TASK);
 
 		ResTable.ResTask res = record.GetRecord<ResTable.ResTask>(CRecordMgrSys.cIdxTask, id);
 		if (res != null)
@@ -637,8 +637,8 @@ public class CTaskSys : CGameSystem
 
 			// Applies the new task data, updates the main page markers, and then redraws the panel
 			// for the last opened task.
-			CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_INSTANT_FINISH_TASK, send,
-			 (int)csproto.csprotoMacros.CS_RES_INSTANT_FINISH_TASK, (bool success, CNetSysEvent netEvt) =>
+			CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_INSTANT_FINISH_TASK, send,
+			 csproto.csprotoMacros.CS_RES_INSTANT_FINISH_TASK, (bool success, CNetSysEvent netEvt) =>
 			 {
 				 if (success)
 				 {
@@ -681,11 +681,11 @@ public class CTaskSys : CGameSystem
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
 
 		csproto.CSMsgReqBody send = new csproto.CSMsgReqBody();
-		send.construct((long)csproto.csprotoMacros.CS_REQ_REFRESH_AWARD_TASK);
+		send.construct(csproto.csprotoMacros.CS_REQ_REFRESH_AWARD_TASK);
 		send.stRefreshAwardTask.iTaskID = id;
 
-		CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_REFRESH_AWARD_TASK, send,
-		 (int)csproto.csprotoMacros.CS_RES_REFRESH_AWARD_TASK, (bool success, CNetSysEvent netEvt) =>
+		CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_REFRESH_AWARD_TASK, send,
+		 csproto.csprotoMacros.CS_RES_REFRESH_AWARD_TASK, (bool success, CNetSysEvent netEvt) =>
 		 {
 			 if (success)
 				 OnRefreshAwardTask(netEvt);
@@ -789,9 +789,9 @@ public class CTaskSys : CGameSystem
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
 
 		csproto.CSMsgReqBody send = new csproto.CSMsgReqBody();
-		send.construct((long)csproto.csprotoMacros.CS_REQ_OPEN_NEW_TASK);
+		send.construct(csproto.csprotoMacros.CS_REQ_OPEN_NEW_TASK);
 		send.stOpenNewTask.iTaskID = id;
-		netsys.SendMsg(send, (int)csproto.csprotoMacros.CS_REQ_OPEN_NEW_TASK);
+		netsys.SendMsg(send, csproto.csprotoMacros.CS_REQ_OPEN_NEW_TASK);
 	}
 
 	public void SendTriggerTaskEvent(int evettype , int param1)
@@ -805,11 +805,11 @@ public class CTaskSys : CGameSystem
 		CRecordMgrSys record = CGameRoot.GetGameSystem<CRecordMgrSys>();
 
 		csproto.CSMsgReqBody send = new csproto.CSMsgReqBody();
-		send.construct((long)csproto.csprotoMacros.CS_REQ_TRIGGER_TASK_EVENT);
+		send.construct(csproto.csprotoMacros.CS_REQ_TRIGGER_TASK_EVENT);
 
 		send.stTriggerTaskEvent.iEventType = evettype;
 		send.stTriggerTaskEvent.iParam1 = param1;
-		netsys.SendMsg(send, (int)csproto.csprotoMacros.CS_REQ_TRIGGER_TASK_EVENT);
+		netsys.SendMsg(send, csproto.csprotoMacros.CS_REQ_TRIGGER_TASK_EVENT);
 	}
 
 

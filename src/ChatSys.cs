@@ -92,10 +92,10 @@ public class ChatSys : CGameSystem
 	{
 		return new SEventData[] 
 		{
-			new SEventData((int)csprotoMacros.CS_NOTIFY_RECEIVE_CHAT_MSG
+			new SEventData(csprotoMacros.CS_NOTIFY_RECEIVE_CHAT_MSG
 			, new DGameEventHandle(this.OnNotifyRecvChatMsg)),
 			
-			new SEventData((int)csprotoMacros.CS_RES_CHAT
+			new SEventData(csprotoMacros.CS_RES_CHAT
 			, new DGameEventHandle(this.OnSendMsgOK)),
 			
 			new SEventData(csprotoMacros.CS_RES_NEW_EXIT_ROOM, new DGameEventHandle(this.OnLeaveRoom)),
@@ -572,7 +572,7 @@ public class ChatSys : CGameSystem
 	{
 		/*发送聊天信息*/
 		CSMsgReqBody body = new CSMsgReqBody();
-		body.construct((int)csprotoMacros.CS_REQ_CHAT);
+		body.construct(csprotoMacros.CS_REQ_CHAT);
 		body.stChatReq.bChatType = (byte)msgType;
 		body.stChatReq.stExtraParam.construct(msgType);
 
@@ -595,7 +595,7 @@ public class ChatSys : CGameSystem
 		}
         
 		CUtility.StringToTdrBytes(body.stChatReq.szMsgContent, strMsg);
-		CGameSystem.NetSys.SendMsg(body, (int)csprotoMacros.CS_REQ_CHAT);
+		CGameSystem.NetSys.SendMsg(body, csprotoMacros.CS_REQ_CHAT);
 	}
 
 	/// <summary>
@@ -616,10 +616,10 @@ public class ChatSys : CGameSystem
 		else
 		{
 			ThisLog("OnSendMsgOK error "+chatRes.iResult.ToString());
-			if (chatRes.iResult == (int)csprotoMacros.CS_ERR_CHAT_TSS_CHECK_EVIL)
+			if (chatRes.iResult == csprotoMacros.CS_ERR_CHAT_TSS_CHECK_EVIL)
 			{
 			}
-			else if (chatRes.iResult == (int)csprotoMacros.CS_ERR_CHAT_PLAYER_CHAT_TOO_FREQ)
+			else if (chatRes.iResult == csprotoMacros.CS_ERR_CHAT_PLAYER_CHAT_TOO_FREQ)
 			{
 			}
 		}
@@ -876,12 +876,12 @@ public class ChatSys : CGameSystem
     public void NetRequest_BuyLotteryProps(int propsID, int count)
     {
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct((int)csprotoMacros.CS_REQ_MART_BUY_PROPS);
+        reqBody.construct(csprotoMacros.CS_REQ_MART_BUY_PROPS);
         
         reqBody.stMartBuyProps.iMartSaleID = propsID;
         reqBody.stMartBuyProps.iPropsCount = count;
 
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_MART_BUY_PROPS, reqBody, (int)csprotoMacros.CS_RES_MART_BUY_PROPS, new DMsgReceiveCallback(NetResponse_BuyLotteryProps));
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_MART_BUY_PROPS, reqBody, csprotoMacros.CS_RES_MART_BUY_PROPS, new DMsgReceiveCallback(NetResponse_BuyLotteryProps));
     }
 
     /// <summary>

@@ -113,7 +113,7 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
     public override SEventData[] GetEventMap()
     {
         return new SEventData[] {
-            new SEventData((int)csprotoMacros.CS_RES_SONG_LIKE_RANK, new DGameEventHandle(OnNetResponse_LikeRank))
+            new SEventData(csprotoMacros.CS_RES_SONG_LIKE_RANK, new DGameEventHandle(OnNetResponse_LikeRank))
         };
     }
 
@@ -153,12 +153,12 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
     private void ReqCompositionInfo()
     {
         var netMsgReq = new CSMsgReqBody();
-        netMsgReq.construct((int)csprotoMacros.CS_REQ_HOMEPAGE_SONG_DETAIL);
+        netMsgReq.construct(csprotoMacros.CS_REQ_HOMEPAGE_SONG_DETAIL);
         netMsgReq.stSongDetail.bCount = 1;
         netMsgReq.stSongDetail.SongGIDList[0] = m_stBaseData.m_dwSongID;
         netMsgReq.stSongDetail.ullPlayerGID = m_stBaseData.m_dwSingerID;
 
-        ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_HOMEPAGE_SONG_DETAIL, netMsgReq, (int)csprotoMacros.CS_RES_HOMEPAGE_SONG_DETAIL, (bool success, CNetSysEvent netEvt) =>
+        ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_HOMEPAGE_SONG_DETAIL, netMsgReq, csprotoMacros.CS_RES_HOMEPAGE_SONG_DETAIL, (bool success, CNetSysEvent netEvt) =>
           {
               // A failed request, a missing body or a zero count all count as failure. The OK box
               // then leaves the screen through the Return handler.
@@ -184,10 +184,10 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
     private void ReqLikeRank()
     {
         var netMsgReq = new CSMsgReqBody();
-        netMsgReq.construct((int)csprotoMacros.CS_REQ_SONG_LIKE_RANK);
+        netMsgReq.construct(csprotoMacros.CS_REQ_SONG_LIKE_RANK);
         netMsgReq.stSongLikeRank.ullPlayerGID = m_stBaseData.m_dwSingerID;
         netMsgReq.stSongLikeRank.ullSongGID = m_stBaseData.m_dwSongID;
-        NetSys.SendMsg(netMsgReq, (int)csprotoMacros.CS_REQ_SONG_LIKE_RANK);
+        NetSys.SendMsg(netMsgReq, csprotoMacros.CS_REQ_SONG_LIKE_RANK);
     }
 
     /// <summary>
@@ -292,9 +292,9 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
         if (m_CompositionInfoCtrl.m_Lab_Follor.text == "加好友")
         {
             var netMsgReq = new CSMsgReqBody();
-            netMsgReq.construct((int)csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER);
+            netMsgReq.construct(csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER);
             netMsgReq.stFollowPlayer.ullPlayerGID = m_stBaseData.m_dwSingerID;
-            ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER, netMsgReq, (int)csprotoMacros.CS_RES_HOMEPAGE_FOLLOW_PLAYER, (bool success, CNetSysEvent netEvt) =>
+            ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_HOMEPAGE_FOLLOW_PLAYER, netMsgReq, csprotoMacros.CS_RES_HOMEPAGE_FOLLOW_PLAYER, (bool success, CNetSysEvent netEvt) =>
                 {
                     if (success)
                     {
@@ -308,9 +308,9 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
         else if (m_CompositionInfoCtrl.m_Lab_Follor.text == "已是好友")
         {
             var netMsgReq = new CSMsgReqBody();
-            netMsgReq.construct((int)csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER);
+            netMsgReq.construct(csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER);
             netMsgReq.stUnFollowPlayer.ullPlayerGID = m_stBaseData.m_dwSingerID;
-            ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER, netMsgReq, (int)csprotoMacros.CS_RES_HOMEPAGE_UNFOLLOW_PLAYER, (bool success, CNetSysEvent netEvt) =>
+            ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_HOMEPAGE_UNFOLLOW_PLAYER, netMsgReq, csprotoMacros.CS_RES_HOMEPAGE_UNFOLLOW_PLAYER, (bool success, CNetSysEvent netEvt) =>
                 {
                     if (success)
                     {
@@ -350,9 +350,9 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
     private void OnBtnClick_Comment(GameObject click)
     {
         var netMsgReq = new CSMsgReqBody();
-        netMsgReq.construct((int)csprotoMacros.CS_REQ_HOMEPAGE_GET_SONG_COMMENT);
+        netMsgReq.construct(csprotoMacros.CS_REQ_HOMEPAGE_GET_SONG_COMMENT);
         netMsgReq.stGetSongComment.ullSongGID = m_stBaseData.m_dwSongID;
-        ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_HOMEPAGE_GET_SONG_COMMENT, netMsgReq, (int)csprotoMacros.CS_RES_HOMEPAGE_GET_SONG_COMMENT, (bool success, CNetSysEvent netEvt) =>
+        ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_HOMEPAGE_GET_SONG_COMMENT, netMsgReq, csprotoMacros.CS_RES_HOMEPAGE_GET_SONG_COMMENT, (bool success, CNetSysEvent netEvt) =>
             {
                 if (success)
                 {
@@ -427,7 +427,7 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
         m_dtLastSendComment = DateTime.Now;
 
         var msgBody = new CSMsgReqBody();
-        msgBody.construct((int)csprotoMacros.CS_REQ_HOMEPAGE_WRITE_SONG_COMMENT);
+        msgBody.construct(csprotoMacros.CS_REQ_HOMEPAGE_WRITE_SONG_COMMENT);
         msgBody.stWriteSongComment.ullSongGID = m_stBaseData.m_dwSongID;
         msgBody.stWriteSongComment.ullGIDA = CGameRoot.GetGameSystem<PlayerSys>().self.id;
         msgBody.stWriteSongComment.ullGIDB = m_stBaseData.m_dwSingerID;
@@ -583,7 +583,7 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
                     return;
                 }
                 var netMsgReq = new CSMsgReqBody();
-                netMsgReq.construct((int)csprotoMacros.CS_REQ_DELETE_SONG_COMMENT);
+                netMsgReq.construct(csprotoMacros.CS_REQ_DELETE_SONG_COMMENT);
                 netMsgReq.stDeleteSongComment.ullSongGID = m_stBaseData.m_dwSongID;
                 netMsgReq.stDeleteSongComment.iNum = 1;
                 // The server comment index is looked up before the item is removed, because
@@ -591,7 +591,7 @@ public class CompositionInfoSys : CGameSystem, IFootprintSys
                 netMsgReq.stDeleteSongComment.Index[0] = (uint)m_CompositionInfoCtrl.GetCommentIndex(nIndex);
                 // Type 1 means the song owner deletes; type 2 is used for anyone else.
                 netMsgReq.stDeleteSongComment.bType = (byte)(m_stBaseData.m_dwSingerID == CGameRoot.GetGameSystem<PlayerSys>().self.id ? 1 : 2);
-                NetSys.SendMsg(netMsgReq, (int)csprotoMacros.CS_REQ_DELETE_SONG_COMMENT);
+                NetSys.SendMsg(netMsgReq, csprotoMacros.CS_REQ_DELETE_SONG_COMMENT);
                 // The item is removed right away without waiting for a server result. The request
                 // is not guaranteed.
                 item.DeleteItem();

@@ -36,7 +36,7 @@ public class EnergySys : CGameSystem
         reqBody.construct((csproto.csprotoMacros.CS_REQ_GIVE_FRIEND_LOVEPOINT));
 
         reqBody.stGiveFriendLovePoint.ullAccGid = id;
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(reqBody, (int)csproto.csprotoMacros.CS_REQ_GIVE_FRIEND_LOVEPOINT);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(reqBody, csproto.csprotoMacros.CS_REQ_GIVE_FRIEND_LOVEPOINT);
     }
 
     bool OnNetResponse_AccountLogin(IEvent evt)

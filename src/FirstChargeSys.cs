@@ -261,8 +261,8 @@ public class FirstChargeSys : CGameSystem
         {
             //领取钻石
             csproto.CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-            reqBody.construct((int)csproto.csprotoMacros.CS_REQ_GET_RECHARGE_REWARDS);
-            CGameRoot.GetGameSystem<CNetSys>().SendMsg(reqBody, (int)csproto.csprotoMacros.CS_REQ_GET_RECHARGE_REWARDS);
+            reqBody.construct(csproto.csprotoMacros.CS_REQ_GET_RECHARGE_REWARDS);
+            CGameRoot.GetGameSystem<CNetSys>().SendMsg(reqBody, csproto.csprotoMacros.CS_REQ_GET_RECHARGE_REWARDS);
 
             CloseLoginFirstSaleUI();
 

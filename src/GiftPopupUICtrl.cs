@@ -71,9 +71,9 @@ public class GiftPopupUICtrl : MonoBehaviour
         }
         msgBody.stMartBuyProps.iMartSaleID = MartID;
         msgBody.stMartBuyProps.iPropsCount = count;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_MART_BUY_PROPS,
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_MART_BUY_PROPS,
                                                     msgBody,
-                                                    (int)csproto.csprotoMacros.CS_RES_MART_BUY_PROPS,
+                                                    csproto.csprotoMacros.CS_RES_MART_BUY_PROPS,
                                                     new DMsgReceiveCallback(NetResponse_BuyGiftProps));
     }
 

@@ -20,8 +20,8 @@ public class GiftSys : CGameSystem
     {
         return new SEventData[]
 		{
-			new SEventData((int)csprotoMacros.CS_RES_GIVE_GIFTS, new DGameEventHandle(NetResponse_SendGift)),
-            new SEventData((int)csprotoMacros.CS_RES_GET_PLAYER_GIFTS, new DGameEventHandle(NetResponse_GiftList)),
+			new SEventData(csprotoMacros.CS_RES_GIVE_GIFTS, new DGameEventHandle(NetResponse_SendGift)),
+            new SEventData(csprotoMacros.CS_RES_GET_PLAYER_GIFTS, new DGameEventHandle(NetResponse_GiftList)),
 		};
     }
 
@@ -46,13 +46,13 @@ public class GiftSys : CGameSystem
     public void NetRequest_SendGift(ulong playerID, int giftID)
     {
         var netMsgReq = new CSMsgReqBody();
-        netMsgReq.construct((int)csprotoMacros.CS_REQ_GIVE_GIFTS);
+        netMsgReq.construct(csprotoMacros.CS_REQ_GIVE_GIFTS);
         netMsgReq.stGetGiveGifts.ullPlayerGID = playerID;    // 玩家id
         netMsgReq.stGetGiveGifts.dwGiftID = (uint)giftID;         // 礼物id
         netMsgReq.stGetGiveGifts.dwGiftNum = 1;
 
         //通过断线重连系统发出的消息，网络模块会保证这个命令发出去，也必然会有返回数据。  
-        ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_GIVE_GIFTS, netMsgReq, (int)csprotoMacros.CS_RES_GIVE_GIFTS, null); // 第四个参数是收到消息后的回调
+        ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_GIVE_GIFTS, netMsgReq, csprotoMacros.CS_RES_GIVE_GIFTS, null); // 第四个参数是收到消息后的回调
 
         Debug.Log("NetRequest_SendGift");
     }
@@ -90,13 +90,13 @@ public class GiftSys : CGameSystem
     public void NetRequest_GiftList()
     {
         var netMsgReq = new CSMsgReqBody();
-        netMsgReq.construct((int)csprotoMacros.CS_REQ_GET_PLAYER_GIFTS);
+        netMsgReq.construct(csprotoMacros.CS_REQ_GET_PLAYER_GIFTS);
         PlayerSys playerSys = CGameRoot.GetGameSystem<PlayerSys>();
         if (playerSys != null)
         {
             netMsgReq.stGetPlayerGifts.ullPlayerGID = playerSys.self.id;
             CNetSys netSys = CGameRoot.GetGameSystem<CNetSys>();
-            netSys.SendMsg(netMsgReq, (int)csprotoMacros.CS_REQ_GET_PLAYER_GIFTS);
+            netSys.SendMsg(netMsgReq, csprotoMacros.CS_REQ_GET_PLAYER_GIFTS);
 
             Debug.Log("NetRequest_GiftList");
         }

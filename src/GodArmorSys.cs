@@ -130,7 +130,7 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 		return new SEventData[]
 		{
 			new SEventData((int)ESysEvent.BagClothingChange, OnBagEquipChange),
-			new SEventData((int)csproto.csprotoMacros.CS_NOTIFY_BAG_EQUIP_UPDATE, OnNetRequest_UpdateOneEquip),
+			new SEventData(csproto.csprotoMacros.CS_NOTIFY_BAG_EQUIP_UPDATE, OnNetRequest_UpdateOneEquip),
 		};
 	}
 
@@ -752,7 +752,7 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 			yield break;
 		}
 		csproto.CSMsgReqBody msgBody = new csproto.CSMsgReqBody();
-		msgBody.construct((int)csproto.csprotoMacros.CS_REQ_EQUIP_LEVEL_UP);
+		msgBody.construct(csproto.csprotoMacros.CS_REQ_EQUIP_LEVEL_UP);
 		
 		m_equipUpgradeMode = csproto.CS_EQUIP_LEVEL_UP_MODE.CS_EQUIP_LEVEL_UP_BY_AVATAR;
 		// With no materials selected the level-up is paid with money. The request is sent only
@@ -802,8 +802,8 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 			material.iCount = item.Value.m_selectCount;
 			materialCount++;
 		}
-		CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_EQUIP_LEVEL_UP, msgBody,
-		                                           (int)csproto.csprotoMacros.CS_RES_EQUIP_LEVEL_UP,
+		CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_EQUIP_LEVEL_UP, msgBody,
+		                                           csproto.csprotoMacros.CS_RES_EQUIP_LEVEL_UP,
 		                                           NetResponse_EquipUpgrade);
 	}
 
@@ -856,12 +856,12 @@ public class GodArmorSys : CGameSystem, IFootprintSys
 		}
 		s_advanceEquipInfo.nextStepEquipID = equipUpgrade.iStepEquipID;
 		csproto.CSMsgReqBody msgBody = new csproto.CSMsgReqBody ();
-		msgBody.construct ((int)csproto.csprotoMacros.CS_REQ_EQUIP_STEP_UP);
+		msgBody.construct (csproto.csprotoMacros.CS_REQ_EQUIP_STEP_UP);
 		msgBody.stEquipStepUp.iEquipID = itemContainer.clientEquip.iResID;
 		msgBody.stEquipStepUp.wIndex = itemContainer.clientEquip.wIndex;
 		
-		CGameSystem.ReConnectSys.SendGuaranteedMsg ((int)csproto.csprotoMacros.CS_REQ_EQUIP_STEP_UP, msgBody,
-		                                           (int)csproto.csprotoMacros.CS_RES_EQUIP_STEP_UP,
+		CGameSystem.ReConnectSys.SendGuaranteedMsg (csproto.csprotoMacros.CS_REQ_EQUIP_STEP_UP, msgBody,
+		                                           csproto.csprotoMacros.CS_RES_EQUIP_STEP_UP,
 		                                           NetResponse_EquipAdvance);
 	}
 	

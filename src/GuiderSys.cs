@@ -66,8 +66,8 @@ public class GuiderSys : CGameSystem
 			{
 				new SEventData((int)ESysEvent.RhythmTrackEnd, OnRhythmTrackEnd),
 				new SEventData((int)ESysEvent.SoundGamingEnd, OnSoundGamingEnd),
-				new SEventData((int)csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, NetResponse_AccountLogin),
-				new SEventData((int)csproto.csprotoMacros.CS_RES_NEWBIE_TEACH_CHOOSE, NetResponse_GetGuiderReward),
+				new SEventData(csproto.csprotoMacros.CS_RES_ACCOUNT_LOGIN, NetResponse_AccountLogin),
+				new SEventData(csproto.csprotoMacros.CS_RES_NEWBIE_TEACH_CHOOSE, NetResponse_GetGuiderReward),
 			};
     }
 
@@ -271,10 +271,10 @@ public class GuiderSys : CGameSystem
         // Remembered so the response can choose the skip reward row over the enter reward row.
         m_isRewardSkip = isSkip;
         CSMsgReqBody reqMsgBody = new CSMsgReqBody();
-        reqMsgBody.construct((int)csproto.csprotoMacros.CS_REQ_NEWBIE_TEACH_CHOOSE);
+        reqMsgBody.construct(csproto.csprotoMacros.CS_REQ_NEWBIE_TEACH_CHOOSE);
         reqMsgBody.stNewbieTeachChoose.bType = (byte)type;
         reqMsgBody.stNewbieTeachChoose.bIsIgnore = (byte)(isSkip ? 1 : 0);
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(reqMsgBody, (int)csproto.csprotoMacros.CS_REQ_NEWBIE_TEACH_CHOOSE);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(reqMsgBody, csproto.csprotoMacros.CS_REQ_NEWBIE_TEACH_CHOOSE);
 
         Debug.Log("NetRequest_GetGuiderReward");
     }

@@ -22,8 +22,8 @@ public class CHistoryScoreSys : CGameSystem
 	{
 		return new SEventData[] 
         {
-			new SEventData((int)csprotoMacros.CS_RES_GET_SONG_HIGH_SCORE, (DGameEventHandle)OnSongHighScore),
-			new SEventData((int)csprotoMacros.CS_RES_ACCOUNT_LOGIN, (DGameEventHandle)OnLogin),	
+			new SEventData(csprotoMacros.CS_RES_GET_SONG_HIGH_SCORE, (DGameEventHandle)OnSongHighScore),
+			new SEventData(csprotoMacros.CS_RES_ACCOUNT_LOGIN, (DGameEventHandle)OnLogin),	
         };
 	}
 
@@ -131,7 +131,7 @@ public class CHistoryScoreSys : CGameSystem
 	/// </summary>
 	public void GetSongHighScore(int songId, int gameType, DHistoryScore callback)
 	{
-        if (gameType == (int)csproto.csprotoMacros.CS_STAGE_GAME_RHYTHM)
+        if (gameType == csproto.csprotoMacros.CS_STAGE_GAME_RHYTHM)
         {
             if (mRhySongHighScores.ContainsKey(songId))
             {
@@ -158,14 +158,14 @@ public class CHistoryScoreSys : CGameSystem
                 mRhyCallBacks.Add(songId, callbacks);
 
                 var pkg = new CSMsgReqBody();
-                pkg.construct((int)csprotoMacros.CS_REQ_GET_SONG_HIGH_SCORE);
+                pkg.construct(csprotoMacros.CS_REQ_GET_SONG_HIGH_SCORE);
                 pkg.stGetSongScore.iSongResID = (int)songId;
                 pkg.stGetSongScore.chGameType = (SByte)gameType;
 
-                NetSys.SendMsg(ENetConnectType.ConnectTypeStart, pkg, (int)csprotoMacros.CS_REQ_GET_SONG_HIGH_SCORE);
+                NetSys.SendMsg(ENetConnectType.ConnectTypeStart, pkg, csprotoMacros.CS_REQ_GET_SONG_HIGH_SCORE);
             }
         }
-        else if (gameType == (int)csproto.csprotoMacros.CS_STAGE_GAME_VOICE)
+        else if (gameType == csproto.csprotoMacros.CS_STAGE_GAME_VOICE)
         {
             if (mSouSongHighScores.ContainsKey(songId))
             {
@@ -192,11 +192,11 @@ public class CHistoryScoreSys : CGameSystem
                 mSouCallBacks.Add(songId, callbacks);
 
                 var pkg = new CSMsgReqBody();
-                pkg.construct((int)csprotoMacros.CS_REQ_GET_SONG_HIGH_SCORE);
+                pkg.construct(csprotoMacros.CS_REQ_GET_SONG_HIGH_SCORE);
                 pkg.stGetSongScore.iSongResID = (int)songId;
                 pkg.stGetSongScore.chGameType = (SByte)gameType;
 
-                NetSys.SendMsg(ENetConnectType.ConnectTypeStart, pkg, (int)csprotoMacros.CS_REQ_GET_SONG_HIGH_SCORE);
+                NetSys.SendMsg(ENetConnectType.ConnectTypeStart, pkg, csprotoMacros.CS_REQ_GET_SONG_HIGH_SCORE);
 
                 Debug.Log("CS_REQ_GET_SONG_HIGH_SCORE SOUND: " + songId);
             }

@@ -121,11 +121,11 @@ public class MailSys : CGameSystem
 	public override SEventData[] GetEventMap()
 	{
 		return new SEventData[]{
-			new SEventData( (int)csprotoMacros.CS_RES_GET_MAIL_LIST, OnNetResponse_GetMailList),
-			new SEventData( (int)csprotoMacros.CS_RES_GET_MAILACCESSORY, OnNetResponse_GetMailResult),
-			new SEventData( (int)csprotoMacros.CS_RES_ACCOUNT_LOGOUT, OnLogOut),
+			new SEventData( csprotoMacros.CS_RES_GET_MAIL_LIST, OnNetResponse_GetMailList),
+			new SEventData( csprotoMacros.CS_RES_GET_MAILACCESSORY, OnNetResponse_GetMailResult),
+			new SEventData( csprotoMacros.CS_RES_ACCOUNT_LOGOUT, OnLogOut),
 			new SEventData( (int)ESysEvent.LoginOut, OnLogOut),
-			new SEventData( (int)csprotoMacros.CS_NOTIFY_ACCOUNT_LOGOUT, OnLogOut),
+			new SEventData( csprotoMacros.CS_NOTIFY_ACCOUNT_LOGOUT, OnLogOut),
 		};
 	}
 
@@ -1867,7 +1867,7 @@ public class MailSys : CGameSystem
 		CNetSys sys = CGameRoot.GetGameSystem<CNetSys>();
 		if (sys != null)
 		{
-			sys.SendMsg(body, (int)csprotoMacros.CS_REQ_DELETE_MAIL);
+			sys.SendMsg(body, csprotoMacros.CS_REQ_DELETE_MAIL);
 		}
 	}
 
@@ -1896,7 +1896,7 @@ public class MailSys : CGameSystem
 		CNetSys sys = CGameRoot.GetGameSystem<CNetSys>();
 		if (sys != null)
 		{
-			sys.SendMsg(body, (int)csprotoMacros.CS_REQ_GET_MAILACCESSORY);
+			sys.SendMsg(body, csprotoMacros.CS_REQ_GET_MAILACCESSORY);
 		}
 	}
 
@@ -1963,7 +1963,7 @@ public class MailSys : CGameSystem
 				if (sys != null)
 				{
 					Debug.Log("RequestGetAllMailByType ok");
-					sys.SendMsg(body, (int)csprotoMacros.CS_REQ_BATGET_MAILACCESSORY);
+					sys.SendMsg(body, csprotoMacros.CS_REQ_BATGET_MAILACCESSORY);
 				}
 			}
 		}

@@ -1022,12 +1022,12 @@ public class MusicBoxSys : CGameSystem
     public void NetRequest_BuyLotteryProps(int propsID, int count)
     {
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct((long)csprotoMacros.CS_REQ_MART_BUY_PROPS);
+        reqBody.construct(csprotoMacros.CS_REQ_MART_BUY_PROPS);
         reqBody.stMartBuyProps.iMartSaleID = propsID;
         reqBody.stMartBuyProps.iPropsCount = count;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_MART_BUY_PROPS
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_MART_BUY_PROPS
                                       , reqBody
-                                      , (int)csprotoMacros.CS_RES_MART_BUY_PROPS
+                                      , csprotoMacros.CS_RES_MART_BUY_PROPS
                                       , NetResponse_BuyLotteryProps);
     }
 
@@ -1064,11 +1064,11 @@ public class MusicBoxSys : CGameSystem
         // are cached rather than shown.
         m_musicBoxCtrl.m_awardStage = MusicBoxCtrl.SHOW_AWARD_STAGE.SAS_PREPARE_LOTTERY;
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct((long)csprotoMacros.CS_REQ_LOTTERY);
+        reqBody.construct(csprotoMacros.CS_REQ_LOTTERY);
         reqBody.stLottery.iLotteryResID = m_currentLotteryID;
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_LOTTERY
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_LOTTERY
                                       , reqBody
-                                      , (int)csprotoMacros.CS_RES_LOTTERY
+                                      , csprotoMacros.CS_RES_LOTTERY
                                       , NetResponse_Lottery);
     }
 
@@ -1124,10 +1124,10 @@ public class MusicBoxSys : CGameSystem
     public void NetRequest_LotteryCount()
     {
         CSMsgReqBody reqBody = new CSMsgReqBody();
-        reqBody.construct((long)csprotoMacros.CS_REQ_GET_DAILYLOTTERY);
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_GET_DAILYLOTTERY
+        reqBody.construct(csprotoMacros.CS_REQ_GET_DAILYLOTTERY);
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_GET_DAILYLOTTERY
                                       , reqBody
-                                      , (int)csprotoMacros.CS_RES_GET_DAILYLOTTERY
+                                      , csprotoMacros.CS_RES_GET_DAILYLOTTERY
                                       , NetResponse_LotteryCount);
     }
 

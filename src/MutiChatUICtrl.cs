@@ -288,15 +288,15 @@ public class MutiChatUICtrl : MonoBehaviour
 
         int nChatChannel = sys.m_CurChatChannel;
         // Any other channel value leaves the label showing its previous text.
-        if (nChatChannel == (int)csproto.csprotoMacros.CS_CHAT_TYPE_ROOM)
+        if (nChatChannel == csproto.csprotoMacros.CS_CHAT_TYPE_ROOM)
         {
             GetCurControlInfo().m_ChatChannelLabal.text = "房间";
         }
-        else if (nChatChannel == (int)csproto.csprotoMacros.CS_CHAT_TYPE_NEARBY)
+        else if (nChatChannel == csproto.csprotoMacros.CS_CHAT_TYPE_NEARBY)
         {
             GetCurControlInfo().m_ChatChannelLabal.text = "附近";
         }
-        else if (nChatChannel == (int)csproto.csprotoMacros.CS_CHAT_TYPE_PAY)
+        else if (nChatChannel == csproto.csprotoMacros.CS_CHAT_TYPE_PAY)
         {
             GetCurControlInfo().m_ChatChannelLabal.text = "喇叭";
         }

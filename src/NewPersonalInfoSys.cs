@@ -71,8 +71,8 @@ public class NewPersonalInfoSys : CGameSystem,IFootprintSys
 	public override SEventData[] GetEventMap()
 	{
 		return new SEventData[]{
-			new SEventData((int)csprotoMacros.CS_RES_GET_PLAYER_GIFTS, OnNetResponse_GIFT),
-			new SEventData((int)csprotoMacros.CS_RES_GET_PLAYER_GIFTS_LIST, OnNetResponse_GIFTLIST),
+			new SEventData(csprotoMacros.CS_RES_GET_PLAYER_GIFTS, OnNetResponse_GIFT),
+			new SEventData(csprotoMacros.CS_RES_GET_PLAYER_GIFTS_LIST, OnNetResponse_GIFTLIST),
 		};
 	}
 
@@ -90,7 +90,7 @@ public class NewPersonalInfoSys : CGameSystem,IFootprintSys
 		// The request always carries the viewed player's id, so the responses are filed under that
 		// player in m_giftMap.
 		stReq.stGetPlayerGifts.ullPlayerGID = m_currentState.playerID;
-		CGameRoot.GetGameSystem<CNetSys>().SendMsg(stReq, (int)csprotoMacros.CS_REQ_GET_PLAYER_GIFTS);
+		CGameRoot.GetGameSystem<CNetSys>().SendMsg(stReq, csprotoMacros.CS_REQ_GET_PLAYER_GIFTS);
 		Debug.Log("NetRequest_Gifts");
 	}
 	
@@ -717,7 +717,7 @@ public class NewPersonalInfoSys : CGameSystem,IFootprintSys
 			CTaskSys taskSys = CGameRoot.GetGameSystem<CTaskSys>();
 			if(taskSys!=null)
 			{
-				taskSys.FilterTaskEvent((int)csproto.csprotoMacros.CS_TASK_EVENT_VIEW_PLAYER_HOMEPAGE,0);
+				taskSys.FilterTaskEvent(csproto.csprotoMacros.CS_TASK_EVENT_VIEW_PLAYER_HOMEPAGE,0);
 			}
 		}
 
@@ -748,7 +748,7 @@ public class NewPersonalInfoSys : CGameSystem,IFootprintSys
 		
 		// Guaranteed send; the UI and the cached Player update only when the server echoes the
 		// text back.
-		CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_UPDATE_SELF_INTRODUCTION, stReq, (int)csprotoMacros.CS_RES_UPDATE_SELF_INTRODUCTION, new DMsgReceiveCallback(NetResponse_SelfIntroduction));
+		CGameSystem.ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_UPDATE_SELF_INTRODUCTION, stReq, csprotoMacros.CS_RES_UPDATE_SELF_INTRODUCTION, new DMsgReceiveCallback(NetResponse_SelfIntroduction));
 
 	}
 	
@@ -783,7 +783,7 @@ public class NewPersonalInfoSys : CGameSystem,IFootprintSys
 		CSMsgReqBody stReq = new CSMsgReqBody();
 		stReq.construct((uint)csprotoMacros.CS_REQ_GIFT_VALUE_RANK);
 		stReq.stGiftValueRank.ullPlayerGID = uId;
-		CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_GIFT_VALUE_RANK, stReq, (int)csprotoMacros.CS_RES_GIFT_VALUE_RANK, new DMsgReceiveCallback(NetResponse_GiftRank));
+		CGameSystem.ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_GIFT_VALUE_RANK, stReq, csprotoMacros.CS_RES_GIFT_VALUE_RANK, new DMsgReceiveCallback(NetResponse_GiftRank));
 	}
 	
 	void NetResponse_GiftRank(bool seccuss,CNetSysEvent netEvt)
@@ -900,7 +900,7 @@ public class NewPersonalInfoSys : CGameSystem,IFootprintSys
 		CSMsgReqBody stReq = new CSMsgReqBody();
 		stReq.construct((uint)csprotoMacros.CS_REQ_HOME_PAGE);
 		stReq.stHomepage.ullPlayerGID = uId;
-		CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_HOME_PAGE, stReq, (int)csprotoMacros.CS_RES_HOME_PAGE, new DMsgReceiveCallback(NetResponse_HomePage));
+		CGameSystem.ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_HOME_PAGE, stReq, csprotoMacros.CS_RES_HOME_PAGE, new DMsgReceiveCallback(NetResponse_HomePage));
 		Debug.Log(uId.ToString());
 	}
 

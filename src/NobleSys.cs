@@ -70,8 +70,8 @@ public class NobleSys : CGameSystem, IDargCallback
     {
         SEventData[] aData =
         {
-            new SEventData((int)csproto.csprotoMacros.CS_NOTIFY_ATTR_VALUE, OnNetNotify_AttributeValue),
-            new SEventData((int)csproto.csprotoMacros.CS_NOTIFY_VIP_LEVEL_CHANGE, OnNetResponse_VipLevelChange)
+            new SEventData(csproto.csprotoMacros.CS_NOTIFY_ATTR_VALUE, OnNetNotify_AttributeValue),
+            new SEventData(csproto.csprotoMacros.CS_NOTIFY_VIP_LEVEL_CHANGE, OnNetResponse_VipLevelChange)
         };
         return aData;
     }

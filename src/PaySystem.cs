@@ -26,7 +26,7 @@ public class PaySystem : CGameSystem
         if (netSys != null)
         {
             Debug.Log("ReqQueryDiamond");
-            netSys.SendMsg(reqBody, (int)csprotoMacros.CS_REQ_QUERY_DIAMOND);
+            netSys.SendMsg(reqBody, csprotoMacros.CS_REQ_QUERY_DIAMOND);
         }
     }
 }

@@ -35,10 +35,10 @@ public class PushSys : CGameSystem
     private void SendRequest_GetAccountOpenID(ulong id)
     {
         var req = new csproto.CSMsgReqBody();
-        req.construct((long)csproto.csprotoMacros.CS_REQ_GET_ACCOUNT_OPENID);
+        req.construct(csproto.csprotoMacros.CS_REQ_GET_ACCOUNT_OPENID);
         req.stGetAccountOpenID.ullPlayerGID = id;
 
-        CGameSystem.NetSys.SendMsg(req, (int)csproto.csprotoMacros.CS_REQ_GET_ACCOUNT_OPENID);
+        CGameSystem.NetSys.SendMsg(req, csproto.csprotoMacros.CS_REQ_GET_ACCOUNT_OPENID);
     }
 
     private bool OnNetResponse_GetAccountOpenId(IEvent evt)

@@ -815,12 +815,12 @@ public class RankSys : CGameSystem {
         if (null == mGlobalRankInfo[uiType] || mGlobalRankInfo[uiType].bDataNum == 0)
         {
             CSMsgReqBody body = new CSMsgReqBody();
-            body.construct((int)csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW);
+            body.construct(csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW);
             body.stGetGlobalRankNew.dwRankID = 0;
             body.stGetGlobalRankNew.dwRankType = uiType;
 
-            CGameSystem.ReConnectSys.SendWaitReceiveMsg((int)csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW, body,
-                (int)csprotoMacros.CS_RES_GET_GLOB_RANK_NEW, (success, netEvt) =>
+            CGameSystem.ReConnectSys.SendWaitReceiveMsg(csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW, body,
+                csprotoMacros.CS_RES_GET_GLOB_RANK_NEW, (success, netEvt) =>
                 {
                     if (success)
                         OnNetResponse_GlobalRank(netEvt);
@@ -923,7 +923,7 @@ public class RankSys : CGameSystem {
 
         mSongGIDList.Clear();
         CSMsgReqBody body = new CSMsgReqBody();
-        body.construct((int)csprotoMacros.CS_REQ_SONG_SIMPLE_INFO_LIST);
+        body.construct(csprotoMacros.CS_REQ_SONG_SIMPLE_INFO_LIST);
         body.stSongSimpleInfo.iCount = GlobalRankInfo.bDataNum;
         for (int i = 0; i < GlobalRankInfo.bDataNum; ++i)
         {
@@ -933,8 +933,8 @@ public class RankSys : CGameSystem {
 			mSongGIDList.Add(GlobalRankInfo.astRankList[i].ullReserved1);
         }
 
-        CGameSystem.ReConnectSys.SendWaitReceiveMsg((int)csprotoMacros.CS_REQ_SONG_SIMPLE_INFO_LIST, body,
-                (int)csprotoMacros.CS_RES_SONG_SIMPLE_INFO_LIST, (success, netEvt) =>
+        CGameSystem.ReConnectSys.SendWaitReceiveMsg(csprotoMacros.CS_REQ_SONG_SIMPLE_INFO_LIST, body,
+                csprotoMacros.CS_RES_SONG_SIMPLE_INFO_LIST, (success, netEvt) =>
                 {
                     if (success)
                         OnNetResponse_GlobalSongRank(netEvt);
@@ -1084,13 +1084,13 @@ public class RankSys : CGameSystem {
 	private void RequestFriendSongScore()
 	{
 		CSMsgReqBody body = new CSMsgReqBody();
-		body.construct((int)csprotoMacros.CS_REQ_GET_FRIEND_SONGSCORE);
+		body.construct(csprotoMacros.CS_REQ_GET_FRIEND_SONGSCORE);
 		PlayerSys sys = CGameRoot.GetGameSystem<PlayerSys>();
 
 		body.stGetFriendSongScore.iGameType = 1;
 		body.stGetFriendSongScore.iSongResID = 1;
 
-		CGameRoot.GetGameSystem<CNetSys>().SendMsg(body, (int)csprotoMacros.CS_REQ_GET_FRIEND_SONGSCORE);
+		CGameRoot.GetGameSystem<CNetSys>().SendMsg(body, csprotoMacros.CS_REQ_GET_FRIEND_SONGSCORE);
 	}
 
 	//好友分数回应

@@ -102,8 +102,8 @@ public class RoomSelectSongSys : CGameSystem
     public override SEventData[] GetEventMap()
     {
         return new SEventData[] { 
-            new SEventData((int)csprotoMacros.CS_NOTIFY_ROOM_GAMEINFO, new DGameEventHandle(this.NetResponse_NotifyRoomGameInfo)),
-            new SEventData((int)csprotoMacros.CS_NOTIFY_ROOMGAME_BEGIN, new DGameEventHandle(this.NetResponse_NotifyRoomGameStart))
+            new SEventData(csprotoMacros.CS_NOTIFY_ROOM_GAMEINFO, new DGameEventHandle(this.NetResponse_NotifyRoomGameInfo)),
+            new SEventData(csprotoMacros.CS_NOTIFY_ROOMGAME_BEGIN, new DGameEventHandle(this.NetResponse_NotifyRoomGameStart))
         };
     }
 
@@ -156,7 +156,7 @@ public class RoomSelectSongSys : CGameSystem
     void NetRequest_SetRoomGameInfo(int nSceneID, int nHitMode, int SongResId)
     {
         CSMsgReqBody reqBody = new csproto.CSMsgReqBody();
-        reqBody.construct((int)csprotoMacros.CS_REQ_SET_ROOM_GAMEINFO);
+        reqBody.construct(csprotoMacros.CS_REQ_SET_ROOM_GAMEINFO);
 
         reqBody.stSetRoomGameInfo.stRoomGameInfo.dwSceneResID = (uint)nSceneID;
         reqBody.stSetRoomGameInfo.stRoomGameInfo.dwSongResID = (uint)SongResId;
@@ -167,7 +167,7 @@ public class RoomSelectSongSys : CGameSystem
 
         // The local state changes only after the server confirms. A failed send or a result that
         // RemindNetResult reports leaves the selection untouched.
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_SET_ROOM_GAMEINFO,reqBody, (int)csprotoMacros.CS_RES_SET_ROOM_GAMEINFO, delegate(bool bSucess ,CNetSysEvent netEvt)
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_SET_ROOM_GAMEINFO,reqBody, csprotoMacros.CS_RES_SET_ROOM_GAMEINFO, delegate(bool bSucess ,CNetSysEvent netEvt)
         { 
             if(bSucess)
             {

@@ -70,7 +70,7 @@ public class SelectSongSys : CGameSystem
         //筛选任务事件
         CTaskSys task = CGameRoot.GetGameSystem<CTaskSys>();
         if (task != null)
-            task.FilterTaskEvent((int)csproto.csprotoMacros.CS_TASK_EVENT_OPEN_CHOOSE_SONG_UI, 0);
+            task.FilterTaskEvent(csproto.csprotoMacros.CS_TASK_EVENT_OPEN_CHOOSE_SONG_UI, 0);
 
         // The prefab must be instantiated before any handler is wired, since every registration
         // below reaches through mUICtrl.

@@ -157,7 +157,7 @@ public class ShowOnePlayer : MonoBehaviour
         req.stGetWearInfo.PlayerGID = new ulong[1];
         req.stGetWearInfo.PlayerGID[0] = id;
 
-        CGameSystem.ReConnectSys.SendGuaranteedMsg((int)csproto.csprotoMacros.CS_REQ_GET_WEAR_INFO, req, (int)csproto.csprotoMacros.CS_RES_GET_WEAR_INFO, (bool success, CNetSysEvent netEvt) =>
+        CGameSystem.ReConnectSys.SendGuaranteedMsg(csproto.csprotoMacros.CS_REQ_GET_WEAR_INFO, req, csproto.csprotoMacros.CS_RES_GET_WEAR_INFO, (bool success, CNetSysEvent netEvt) =>
         {
             if (success)
             {

@@ -22,8 +22,8 @@ public class SongRankSys : CGameSystem
     {
         return new SEventData[]
         {
-            new SEventData( (int)csprotoMacros.CS_RES_GET_GLOB_RANK_NEW, 	OnNetResponse_GetGlobalRankNew  ),
-            new SEventData( (int)csprotoMacros.CS_RES_GET_FRIEND_SONGSCORE, 	OnNetResponse_GetFriendSongScore),
+            new SEventData( csprotoMacros.CS_RES_GET_GLOB_RANK_NEW, 	OnNetResponse_GetGlobalRankNew  ),
+            new SEventData( csprotoMacros.CS_RES_GET_FRIEND_SONGSCORE, 	OnNetResponse_GetFriendSongScore),
         };
     }
 
@@ -110,13 +110,13 @@ public class SongRankSys : CGameSystem
     #region Global Rank New
     public void SendRequest_GetGlobalRankNew(uint id){
         CSMsgReqBody sendMsg = new CSMsgReqBody();
-        sendMsg.construct((long)csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW);
+        sendMsg.construct(csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW);
 
         sendMsg.stGetGlobalRankNew.dwRankID = id;
         // The same rank type value is checked again in the response; both must change together.
         sendMsg.stGetGlobalRankNew.dwRankType = 1000000;
 
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(sendMsg, (int)csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(sendMsg, csprotoMacros.CS_REQ_GET_GLOB_RANK_NEW);
     }
     // 13015 Get_Global_Rank_New
     bool OnNetResponse_GetGlobalRankNew(IEvent evt){
@@ -198,12 +198,12 @@ public class SongRankSys : CGameSystem
     #region Friend Song Score
     public void SendRequest_GetFriendSongScore(uint id){
         CSMsgReqBody sendMsg = new CSMsgReqBody();
-        sendMsg.construct((long)csprotoMacros.CS_REQ_GET_FRIEND_SONGSCORE);
+        sendMsg.construct(csprotoMacros.CS_REQ_GET_FRIEND_SONGSCORE);
         
         sendMsg.stGetFriendSongScore.iGameType = 1;
         sendMsg.stGetFriendSongScore.iSongResID = (int)id;
         
-        CGameRoot.GetGameSystem<CNetSys>().SendMsg(sendMsg, (int)csprotoMacros.CS_REQ_GET_FRIEND_SONGSCORE);
+        CGameRoot.GetGameSystem<CNetSys>().SendMsg(sendMsg, csprotoMacros.CS_REQ_GET_FRIEND_SONGSCORE);
     }
     bool OnNetResponse_GetFriendSongScore(IEvent evt){
         if( mUICtrl == null )

@@ -42,7 +42,7 @@ public class StreamMediaSys : CGameSystem
     /// </summary>
     IEnumerator WaitingForCheckCompleteCo(LocalSongInfo songInfo)
     {
-        CEvtWaiter evtWaiter = new CEvtWaiter((int)csprotoMacros.CS_RES_MEDIA_CHECK_COMPLETE);
+        CEvtWaiter evtWaiter = new CEvtWaiter(csprotoMacros.CS_RES_MEDIA_CHECK_COMPLETE);
         yield return this.StartCoroutine(CGameRoot.GetGameSystem<CEventMgr>().WaitEvent(evtWaiter));
 
         if (evtWaiter.mState == EEvtWaiterState.OutOfTime)
@@ -107,7 +107,7 @@ public class StreamMediaSys : CGameSystem
         {
             body.stMediaCheckComplete.iPartnerNum = 0;
         }
-        NetSys.SendMsg(body, (int)csprotoMacros.CS_REQ_MEDIA_CHECK_COMPLETE);
+        NetSys.SendMsg(body, csprotoMacros.CS_REQ_MEDIA_CHECK_COMPLETE);
         // The waiter is started after sending, so the reply is handled by
         // WaitingForCheckCompleteCo.
         StartCoroutine(WaitingForCheckCompleteCo(songInfo));
@@ -135,7 +135,7 @@ public class StreamMediaSys : CGameSystem
 
         Array.Copy(fileMd5, body.stMediaGetUploadInfo.szFileMd5, fileMd5.Length);
 
-        ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_MEDIA_UPLOAD_INFO, body, (int)csprotoMacros.CS_RES_MEDIA_UPLOAD_INFO,
+        ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_MEDIA_UPLOAD_INFO, body, csprotoMacros.CS_RES_MEDIA_UPLOAD_INFO,
         (success, netEvt) =>
         {
             if (success)
@@ -182,7 +182,7 @@ public class StreamMediaSys : CGameSystem
         body.stMediaGetDownloadInfo.iUserIP = userIp;
         body.stMediaGetDownloadInfo.iPlatform = platform;
         body.stMediaGetDownloadInfo.ullFileGID = uSongGid;
-        ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_MEDIA_DOWNLOAD_INFO, body, (int)csprotoMacros.CS_RES_MEDIA_DOWNLOAD_INFO,
+        ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_MEDIA_DOWNLOAD_INFO, body, csprotoMacros.CS_RES_MEDIA_DOWNLOAD_INFO,
             (success, netEvt) =>
             {
                 string StrDownload = string.Empty;
@@ -229,7 +229,7 @@ public class StreamMediaSys : CGameSystem
         body.construct(csprotoMacros.CS_REQ_MEDIA_DEL_FILE);
         body.stMediaDelFile.ullFileGID = ufileGId;
 
-        ReConnectSys.SendGuaranteedMsg((int)csprotoMacros.CS_REQ_MEDIA_DEL_FILE,body, (int)csprotoMacros.CS_RES_MEDIA_DEL_FILE,
+        ReConnectSys.SendGuaranteedMsg(csprotoMacros.CS_REQ_MEDIA_DEL_FILE,body, csprotoMacros.CS_RES_MEDIA_DEL_FILE,
             (sucess, netEvt) =>
             {
                 if (sucess)

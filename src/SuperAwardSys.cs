@@ -225,11 +225,11 @@ public class SuperAwardSys : CGameSystem
     private void SendBuy()
     {
         csproto.CSMsgReqBody stReqBuy = new csproto.CSMsgReqBody();
-        stReqBuy.construct((long)csproto.csprotoMacros.CS_REQ_GET_MONTH_REBATE);
+        stReqBuy.construct(csproto.csprotoMacros.CS_REQ_GET_MONTH_REBATE);
         // The card is named by the value from the last month-info notify.
         CUtility.StringToTdrBytes(stReqBuy.stGetMonthRebate.szCardName, m_CardName);
 
-        CGameSystem.NetSys.SendMsg(stReqBuy, (int)csproto.csprotoMacros.CS_REQ_GET_MONTH_REBATE);
+        CGameSystem.NetSys.SendMsg(stReqBuy, csproto.csprotoMacros.CS_REQ_GET_MONTH_REBATE);
     }
     /// <summary>
     /// 领取月卡奖励应答
