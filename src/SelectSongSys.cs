@@ -440,11 +440,7 @@ public class SelectSongSys : CGameSystem
         // Stored history is read first when the History tab has not loaded it yet, so saving keeps
         // the earlier entries.
         if (historySong.Count == 0)
-        {
-            string path = Application.persistentDataPath + "/" + CGameRoot.GetGameSystem<PlayerSys>().self.id + "/SelectSongHistory";
-            if (System.IO.File.Exists(path))
-                this.historySong = XMLHelper.DeSerializerObject(path, typeof(List<string>)) as List<string>;
-        }
+            ReadHistory();
 
         // Moving an existing entry to the front keeps names unique, so re-selecting a song never
         // grows the list.
@@ -472,14 +468,22 @@ public class SelectSongSys : CGameSystem
 
     private void LoadHistory()
     {
+        if (ReadHistory() == false)
+            return;
+
+        InitHistoryList();
+    }
+
+    private bool ReadHistory()
+    {
         string path = Application.persistentDataPath + "/" + CGameRoot.GetGameSystem<PlayerSys>().self.id + "/SelectSongHistory";
         if (System.IO.File.Exists(path) == false)
-            return;
+            return false;
 
         // Replaces the in-memory list wholesale; a null result from a bad file would break the
         // next Contains call.
         this.historySong = XMLHelper.DeSerializerObject(path, typeof(List<string>)) as List<string>;
-        InitHistoryList();
+        return true;
     }
     #endregion
 }
