@@ -24,13 +24,18 @@ public sealed class GameRun : IDisposable
 	{
 		PlayerLoopHost.LogMessage += OnLog;
 		PlayerLoopHost.Reset();
-		// A new process starts with the Android bridge not yet bound; the earlier run's binding stays in a static.
-		typeof(PlatformAndroidFunction).GetField("bInit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		UnbindAndroidBridge();
 		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(mDevice, "device"));
 		string folder = Path.Combine(mDevice, "replies");
 		CopyReplies(folder, "existing");
 		CopyReplies(folder, replies);
 		PlayerHost.Start(folder);
+	}
+
+	// A new process starts with the Android bridge not yet bound; the earlier run's binding stays in a static.
+	static void UnbindAndroidBridge()
+	{
+		typeof(PlatformAndroidFunction).GetField("bInit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 	}
 
 	// Copies the replies of runs/<name> for each name into the folder, a later one's over an earlier one's.
@@ -59,7 +64,7 @@ public sealed class GameRun : IDisposable
 	public void Restart()
 	{
 		PlayerHost.Stop();
-		typeof(PlatformAndroidFunction).GetField("bInit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		UnbindAndroidBridge();
 		PlayerHost.Start(Path.Combine(mDevice, "replies"));
 	}
 
