@@ -16,6 +16,8 @@ public class CPartyInterSys : CGameSystem {
 	private bool mShowCoRuning;
 	// 上一个执行的交互动作完成前的额外交互队列，不考虑多次后来交互动作发生的情况，冲突丢弃
 	private Queue<csproto.CSNotifyRoomOperate> mShowQueue = new Queue<csproto.CSNotifyRoomOperate>();
+	// The copied avatars of the scene being shown, for SysLeave to clear when it cuts the scene short.
+	private CCharacter mShowOper, mShowOpee;
 
 	public override SEventData[] GetEventMap() {
 		return new SEventData[] {
@@ -246,10 +248,10 @@ public class CPartyInterSys : CGameSystem {
 				break;
 			}
 			// 创建新的Role
-			CCharacter charOper = CCharacter.Create(oper.mId, oper.mGender, oper.mIsSelf);
+			CCharacter charOper = this.mShowOper = CCharacter.Create(oper.mId, oper.mGender, oper.mIsSelf);
 			charOper.AvatarList.AddRange(oper.Character.AvatarList);
 			charOper.ChangeShowLevel(EAvatarShowLevel.Full);
-			CCharacter charOpee = CCharacter.Create(opee.mId, opee.mGender, opee.mIsSelf);
+			CCharacter charOpee = this.mShowOpee = CCharacter.Create(opee.mId, opee.mGender, opee.mIsSelf);
 			charOpee.AvatarList.AddRange(opee.Character.AvatarList);
 			charOpee.ChangeShowLevel(EAvatarShowLevel.Full);
 			// 设置位置，场景坐标无下标-1
@@ -293,8 +295,15 @@ public class CPartyInterSys : CGameSystem {
 
 	public override void SysLeave() {
 		if (this.mShowCoRuning) {
-			// Stopping mid-scene skips the camera exit and avatar cleanup for that scene.
+			// Stopping mid-scene does here what the scene's own end does, and drops the scenes
+			// queued after it.
 			StopAllCoroutines();
+			CGameRoot.GetGameSystem<CPartyCamSys>().LeaveChildSceneCam();
+			this.mShowOper.Clear();
+			this.mShowOpee.Clear();
+			CGameSystem.EventMgr.TriggerEvent(new CGameEvent((int)ESysEvent.PartyInterShowEnd));
+			this.mShowQueue.Clear();
+			this.mShowCoRuning = false;
 		}
 	}
 
