@@ -454,11 +454,13 @@ public class CPartyBSMSys : CGameSystem
     }
 
     /// <summary>
-    /// Stops the AI coroutine first so that it cannot touch cleared state.
+    /// Stops the AI coroutine first so that it cannot touch cleared state, and clears its flag so
+    /// that SysUpdate starts it again after the next enter.
     /// </summary>
     public override void SysLeave()
     {
         StopAllCoroutines();
+        mOtherAIProcessing = false;
         mSelf = null;
         mMoveToInteractObj = null;
         mOtherStates.Clear();
