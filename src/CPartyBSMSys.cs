@@ -260,8 +260,7 @@ public class CPartyBSMSys : CGameSystem
         else if(other.BehavContainer.CurExcBehav.BehavID == cBehavIdNavi)
         {
             other.BehavContainer.DoExcBehav(cBehavIdIdle);
-            // Only the LookRotation sign differs between these two branches.
-            other.transform.rotation = Quaternion.LookRotation(face);
+            other.transform.rotation = Quaternion.LookRotation(-face);
         }
 
         if(mSelf.CurExcBehav.BehavID == cBehavIdNavi)
