@@ -82,15 +82,15 @@ public class CTaskSys : CGameSystem
 	/// </summary>
 	public override void SysLeave()
 	{
-		EventDelegate.Remove(mUICtrl.mButtonClose.onClick, ClostTaskClicked);
-		EventDelegate.Remove(mUICtrl.mButtonRefresh.onClick, RefreshTask);
-		EventDelegate.Remove(mUICtrl.mTaskOver.onClick, TaskOver);
-		EventDelegate.Remove(mUICtrl.mButtonSum.onClick, TaskSum);
-		EventDelegate.Remove(mUICtrl.mTaskGo.onClick, GoToTask);
-
 		//重要：释放任务面具相关的资源！！！否则一旦掉线，资源将会被重复加载！！
 		if (mUICtrl != null)
 		{
+			EventDelegate.Remove(mUICtrl.mButtonClose.onClick, ClostTaskClicked);
+			EventDelegate.Remove(mUICtrl.mButtonRefresh.onClick, RefreshTask);
+			EventDelegate.Remove(mUICtrl.mTaskOver.onClick, TaskOver);
+			EventDelegate.Remove(mUICtrl.mButtonSum.onClick, TaskSum);
+			EventDelegate.Remove(mUICtrl.mTaskGo.onClick, GoToTask);
+
 			mAstAward = null;
 			mAwardCount = 0;
 			mUICtrl.ReleaseTexture();
@@ -234,15 +234,15 @@ public class CTaskSys : CGameSystem
 
 	void Jump()
 	{
-		EventDelegate.Remove(mUICtrl.mButtonClose.onClick, ClostTaskClicked);
-		EventDelegate.Remove(mUICtrl.mButtonRefresh.onClick, RefreshTask);
-		EventDelegate.Remove(mUICtrl.mTaskOver.onClick, TaskOver);
-		EventDelegate.Remove(mUICtrl.mButtonSum.onClick, TaskSum);
-		EventDelegate.Remove(mUICtrl.mTaskGo.onClick, GoToTask);
-
 		//重要：释放任务面具相关的资源！！！否则一旦掉线，资源将会被重复加载！！
 		if (mUICtrl != null)
 		{
+			EventDelegate.Remove(mUICtrl.mButtonClose.onClick, ClostTaskClicked);
+			EventDelegate.Remove(mUICtrl.mButtonRefresh.onClick, RefreshTask);
+			EventDelegate.Remove(mUICtrl.mTaskOver.onClick, TaskOver);
+			EventDelegate.Remove(mUICtrl.mButtonSum.onClick, TaskSum);
+			EventDelegate.Remove(mUICtrl.mTaskGo.onClick, GoToTask);
+
 			mUICtrl.ReleaseTexture();
 			Destroy(mUICtrl.gameObject);
 			mUICtrl = null;
