@@ -1130,7 +1130,7 @@ public class CTaskSys : CGameSystem
         CResourceSys resourceSys = CGameRoot.GetGameSystem<CResourceSys>();
         resourceSys.LoadIcon(EIconPoolType.Task, path, delegate (Texture2D tex)
         {
-            if (tex != null)
+            if (tex != null && mUICtrl != null)
             {
                 mUICtrl.mTextureNpc.mainTexture = tex;
                 mUICtrl.mTextureNpc.SetDirty();
@@ -1411,9 +1411,9 @@ public class CTaskSys : CGameSystem
 					CGameSystem.ResourceSys.LoadIcon(EIconPoolType.Task, tupianDir, delegate (Texture2D tex)
 					{
 						// The icon may arrive after the panel was destroyed by Jump or SysLeave.
-						// The callback therefore checks the target widget again before assigning
-						// the texture.
-						if (mUICtrl.mTextureAward[index] != null && mUICtrl.mTextureAward[index].gameObject != null && tex != null)
+						// The callback therefore checks the controller and the target widget again
+						// before assigning the texture.
+						if (mUICtrl != null && mUICtrl.mTextureAward[index] != null && mUICtrl.mTextureAward[index].gameObject != null && tex != null)
 						{
 							mUICtrl.mTextureAward[index].mainTexture = tex;
 							mUICtrl.mTextureAward[index].SetDirty();

@@ -56,6 +56,20 @@ public class MainPageTests
 	}
 
 	[Fact]
+	public void ATaskLeftForTheShopBeforeItsOutfitIconLoadsGoesThere()
+	{
+		using (new GameRun("task-outfit"))
+		{
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.FramesUntil(() => Rows().Length == 1, 100));
+			Assert.True(PlayerHost.Tap("button_Task"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Tap("mTaskGo"), 100));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("Task2(Clone)") == null, 100));
+			Assert.True(PlayerHost.FramesUntil(() => CGameRoot.CurState == EStateType.Shop, 300));
+		}
+	}
+
+	[Fact]
 	public void TheLoginBonusShowsThePushedDaysAndSendsTheFourteenDayClaim()
 	{
 		using (new GameRun("loginbonus"))
