@@ -296,9 +296,9 @@ public class CTaskSys : CGameSystem
 
 	/// <summary>
 	/// Handles the single-task reply. It patches the matching entry in the cached task data and
-	/// then builds a fresh panel for that task. mTaskData must already hold the full task list,
-	/// because the loops index into it. Types 1, 2, 3 and 4 are daily, bounty, main and
-	/// skill-attribute tasks.
+	/// then closes any panel shown and builds a fresh one for that task. mTaskData must already
+	/// hold the full task list, because the loops index into it. Types 1, 2, 3 and 4 are daily,
+	/// bounty, main and skill-attribute tasks.
 	/// </summary>
 	public bool OnGetOneTaskData(CNetSysEvent netEvt)
 	{
@@ -376,6 +376,7 @@ public class CTaskSys : CGameSystem
 		}
 
 		// 创建任务UI
+		CloseTask();
 		GameObject taskobj = Resources.Load(cUIPerfabPath, typeof(GameObject)) as GameObject;
 		mTaskObj = (GameObject)Instantiate(taskobj);
 		mUICtrl = mTaskObj.GetComponentInChildren<TaskUICtrl>();

@@ -56,6 +56,25 @@ public class MainPageTests
 	}
 
 	[Fact]
+	public void AnotherTaskOpenedOverAnOpenOneTakesItsPlaceAndCloses()
+	{
+		using (new GameRun("tasks"))
+		{
+			GameRun.ToMainPage();
+			Assert.True(PlayerHost.FramesUntil(() => Rows().Length == 2, 100));
+			Assert.True(PlayerHost.Tap("button_Task"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("mTaskNpcName") == "节奏达人", 100));
+			GameObject first = PlayerHost.FindActive("Task2(Clone)");
+
+			Assert.True(PlayerHost.Tap("button_Task", 2));
+			Assert.True(PlayerHost.FramesUntil(() => first == null && GameRun.Label("mTaskNpcName") == "节奏达人", 100));
+			Assert.Null(PlayerHost.FindActive("Task2(Clone)", 2));
+			Assert.True(PlayerHost.Tap("mButtonClose"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive("Task2(Clone)") == null, 100));
+		}
+	}
+
+	[Fact]
 	public void ATaskLeftForTheShopBeforeItsOutfitIconLoadsGoesThere()
 	{
 		using (new GameRun("task-outfit"))
