@@ -1170,7 +1170,7 @@ public class CMainPageSys : CGameSystem
         {
             for (int i = 0; i < g.m_bIsEnable.Length; ++i)
             {
-                if (!g.m_bIsEnable[i])
+                if (g.m_bIsEnable[i])
                 {
                     bGuiderFinish = false;
                     break;
