@@ -22,9 +22,6 @@ public class MaterialPrefabCtrl : CBaseUICtrl
     void Start()
     {
         m_clickEL.onClick = onClick;
-        // -1 marks the slot as empty. Note that Start runs after the first frame, so it wipes any
-        // itemID set by an earlier updateUI call.
-        m_itemID = -1;
     }
 
     void Update()
