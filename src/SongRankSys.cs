@@ -58,15 +58,13 @@ public class SongRankSys : CGameSystem
 
     public override void       SysLeave()
     {
-        mUICtrl.listController_Friend.item_OnClick -= SongRankListController_Item_OnClick;
-        mUICtrl.listController_World.item_OnClick -= SongRankListController_Item_OnClick;
-        EventDelegate.Remove (mUICtrl.button_Back.onClick, SongRankController_Button_Back_OnClick);
-        EventDelegate.Remove (mUICtrl.toggle_Friend.onChange, SongRankController_Toggle_Friend_OnChange);
-        EventDelegate.Remove (mUICtrl.toggle_World.onChange, SongRankController_Toggle_World_OnChange);
-        // The handler removals above already dereference mUICtrl, so this check does not cover a
-        // leave without an entered UI.
         if( mUICtrl != null )
         {
+            mUICtrl.listController_Friend.item_OnClick -= SongRankListController_Item_OnClick;
+            mUICtrl.listController_World.item_OnClick -= SongRankListController_Item_OnClick;
+            EventDelegate.Remove (mUICtrl.button_Back.onClick, SongRankController_Button_Back_OnClick);
+            EventDelegate.Remove (mUICtrl.toggle_Friend.onChange, SongRankController_Toggle_Friend_OnChange);
+            EventDelegate.Remove (mUICtrl.toggle_World.onChange, SongRankController_Toggle_World_OnChange);
             mUICtrl.ReleaseTexture();
             mUICtrl = null;
             GameObject.Destroy(root);
