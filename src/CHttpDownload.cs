@@ -263,6 +263,7 @@ public class CHttpDownload
         }
         else
         {
+            mFlag = EHttpDownloadFlag.EFlag_Error;
             LastErroStr = string.Format("mRecvSize({0}) < mFileSize({1})", mRecvSize, mFileSize);
         }
     }

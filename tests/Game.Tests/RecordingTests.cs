@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
 using csproto;
 using UnityEngine;
 using Xunit;
@@ -64,6 +67,54 @@ public class RecordingTests
 			Transform localRow = PlayerHost.FindActive(Rows + "0/uploadEventListener").transform.parent;
 			Assert.Equal("晴天", localRow.Find("lblSongName").GetComponent<UILabel>().text);
 		}
+	}
+
+	// The download server of runs/download-cut and runs/download-queue (127.0.0.1:47003): it reads each request and
+	// answers 10 bytes of a 100-byte file, then closes; with hold, it answers nothing and keeps the connection until stopped.
+	sealed class CutMediaServer : GameServer
+	{
+		readonly bool mHold;
+		public int Requests;
+
+		public CutMediaServer(bool hold) : base(47003, ".") { mHold = hold; }
+
+		protected override void Serve(TcpClient client)
+		{
+			try
+			{
+				NetworkStream stream = client.GetStream();
+				StringBuilder head = new StringBuilder();
+				int b;
+				while (!head.ToString().EndsWith("\r\n\r\n") && (b = stream.ReadByte()) >= 0) head.Append((char)b);
+				Interlocked.Increment(ref Requests);
+				if (mHold) return;
+				byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 100\r\n\r\n0123456789");
+				stream.Write(answer, 0, answer.Length);
+			}
+			catch (IOException) { }
+			client.Close();
+		}
+	}
+
+	[Fact]
+	public void ADownloadThatTheServerCutsShortEndsAndTheRowOffersTheDownloadAgain()
+	{
+		CutMediaServer media = new CutMediaServer(false);
+		media.Start();
+		try
+		{
+			using (new GameRun("mysongs", "download-cut"))
+			{
+				OpenMySongs("lblLikes");
+				Assert.True(PlayerHost.Tap(Rows + "1/DeleteUploadSongEventListener"));
+				Assert.True(PlayerHost.Tap("button_OK"));
+				Assert.True(PlayerHost.FramesUntil(() => media.Requests == 1, 300));
+				Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive(Rows + "1/goDownload") != null, 300));
+				Assert.Null(PlayerHost.FindActive(Rows + "1/goProgressCnt"));
+				Assert.Equal("上传2/2", GameRun.Label("m_uploadAllLabel"));
+			}
+		}
+		finally { media.Stop(); }
 	}
 
 	[Fact]
