@@ -77,13 +77,14 @@ public class WebSongInfo
             // The file is saved as the song id followed by ".mp3" in the local song folder.
             mMSDownLoad.Download(strUrl, string.Format("{0}/{1}", CResPathMgr.GetLocalSongPath(), strFileName));
             CGameRoot.GetGameSystem<StreamMediaSys>().AddDownloadTask(this);
+            nCurDownloadCount++;
         }
     }
 
     public bool Download()
     {
-        // The limit is checked against a shared static count of five, but nothing shown here
-        // changes that count.
+        // The shared count holds the tasks in the download list: it rises as a task is added and
+        // falls as the list drops it.
         if (nCurDownloadCount >= nMaxDownloadCount)
         {
             CUtility.ShowTips("对不起，下载队列已经达到上限！", null);
@@ -164,6 +165,11 @@ public class WebSongInfo
             string strFileName = String.Format("{0}.mp3", songInfo.ullSongGID.ToString());
             CGameRoot.GetGameSystem<LocalSongSys>().AddLocalSong((uint)songInfo.iSongResID, songInfo.ullSongGID, songInfo.iScore, songInfo.iGrade, strFileName, DateTime.Now.Ticks, true);
         }
+        // The list drops the task after this call once it is no longer downloading.
+        if (!IsDownloading)
+        {
+            nCurDownloadCount--;
+        }
     }
 
     public void StopDownload()
@@ -171,6 +177,8 @@ public class WebSongInfo
         if (mMSDownLoad != null)
         {
             mMSDownLoad.IsTerminate = true;
+            // Called for each task of the list just before the list is cleared.
+            nCurDownloadCount--;
         }
     }
 }

@@ -118,6 +118,31 @@ public class RecordingTests
 	}
 
 	[Fact]
+	public void ASixthDownloadWhileFiveRunIsRefusedAndTheFiveEndWhenTheServerCloses()
+	{
+		CutMediaServer media = new CutMediaServer(true);
+		media.Start();
+		try
+		{
+			using (new GameRun("download-queue"))
+			{
+				OpenMySongs("lblLikes");
+				for (int i = 0; i < 6; i++)
+				{
+					Assert.True(PlayerHost.Tap(Rows + i + "/DeleteUploadSongEventListener"));
+					Assert.True(PlayerHost.Tap("button_OK"));
+					Assert.True(PlayerHost.FramesUntil(() => media.Requests == Math.Min(i + 1, 5), 300));
+				}
+				Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("m_labelContent") == "对不起，下载队列已经达到上限！", 100));
+				Assert.Equal(5, media.Requests);
+				media.Stop();
+				Assert.True(PlayerHost.FramesUntil(() => PlayerHost.FindActive(Rows + "4/goDownload") != null, 300));
+			}
+		}
+		finally { media.Stop(); }
+	}
+
+	[Fact]
 	public void UploadingALocalTakeSendsItToTheRepliedMediaServerAndTheRowBecomesAnUploadedOne()
 	{
 		using (new GameRun("upload"))
