@@ -35,6 +35,7 @@ public class StreamMediaUpload
     public int mPort = 0;
     string mProxyHost = "203.0.113.10";
     int mProxyPort = 8080;
+    string mProxyAuthor = string.Empty;
 
     public ulong mOffset = 0;
     public ulong mFileSize = 0;
@@ -198,10 +199,14 @@ public class StreamMediaUpload
         return mUseProxy ? mProxyPort : mPort;
     }
 
-    public void SetProxy(string strHost, int port)
+    /// <summary>
+    /// strAuthor is the proxy's "user:password", given by the caller and sent as basic auth.
+    /// </summary>
+    public void SetProxy(string strHost, int port, string strAuthor)
     {
         mProxyHost = strHost;
         mProxyPort = port;
+        mProxyAuthor = strAuthor;
         mUseProxy = true;
     }
 
@@ -220,7 +225,7 @@ public class StreamMediaUpload
         requestHead.SetPathAndQuery("/ftn_handler");
         if (UseProxy)
         {
-            string base64Auth = Convert.ToBase64String(Encoding.ASCII.GetBytes("PROXY_USER:PROXY_PASSWORD"));
+            string base64Auth = Convert.ToBase64String(Encoding.ASCII.GetBytes(mProxyAuthor));
             requestHead.Set("Authorization", "Basic " + base64Auth);
         }
         return requestHead.ToString();
