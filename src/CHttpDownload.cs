@@ -25,7 +25,6 @@ public class CHttpDownload
     private const int cSendTimeOut = 30 * 1000;
     private const int cRecvTimeOut = 30 * 1000;
     private const int cRecvBuffSize = 64 * 1024;
-    private const string cAuthor = "PROXY_USER:PROXY_PASSWORD";
     private long mRecvSize = 0;
     private long mFileSize = 0;
     private long mHeadSize = 0;
@@ -35,6 +34,7 @@ public class CHttpDownload
     private bool mUseProxy = false;
     private string mProxyHost = "203.0.113.10";
     private int mProxyPort = 8080;
+    private string mProxyAuthor = string.Empty;
     private bool mTerminateFlag = false;
     private object mTerminateMutex;
     private Thread mDownloadThread = null;
@@ -92,10 +92,14 @@ public class CHttpDownload
     }
 
     public string LastErroStr = string.Empty;
-    public void SetProxy(string host, int port)
+    /// <summary>
+    /// author is the proxy's "user:password", given by the caller and sent as basic auth.
+    /// </summary>
+    public void SetProxy(string host, int port, string author)
     {
         mProxyHost = host;
         mProxyPort = port;
+        mProxyAuthor = author;
         UseProxy = true;
     }
 
@@ -288,7 +292,7 @@ public class CHttpDownload
 
         if (UseProxy)
         {
-            String encoding = System.Convert.ToBase64String(Encoding.ASCII.GetBytes(cAuthor));
+            String encoding = System.Convert.ToBase64String(Encoding.ASCII.GetBytes(mProxyAuthor));
             request.Set("Authorization", string.Format("Basic {0}", encoding));
         }
         return request.ToString();
