@@ -33,8 +33,8 @@ public class StreamMediaDownload : MonoBehaviour
             m_bDownloading = false;
             if (m_www.error == null)
             {
-                // Writes the whole response to a fixed path, replacing any file already there.
-                using (FileStream fs = File.Create("c:/test.mp3"))
+                // Writes the whole response to the local song folder under the URL's file name.
+                using (FileStream fs = File.Create(string.Format("{0}/{1}", CResPathMgr.GetLocalSongPath(), Path.GetFileName(new System.Uri(str_DownloadUrl).LocalPath))))
                 {
                     fs.Write(m_www.bytes, 0, m_www.bytes.Length);
                     fs.Close();
