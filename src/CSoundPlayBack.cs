@@ -745,38 +745,35 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
             return;
 
         //资讯请求
-        if (string.IsNullOrEmpty(websong.DownloadUrl))
+        // GetDownloadInfo answers at once with a URL already known, else asks the server; playback
+        // starts only when it succeeds, and a failed request leaves all state unchanged.
+        websong.GetDownloadInfo((bSuces, strUrl, ulGid) =>
         {
-            // Playback starts only when the download info arrives, and only if the URL is still
-            // empty on entry; a failed request leaves all state unchanged.
-            websong.GetDownloadInfo((bSuces, strUrl, ulGid) =>
+            if (bSuces)
             {
-                if (bSuces)
+                m_SongSourceType = ESongSourceType.EWebSong;
+                m_SongGid = websong.songInfo.ullSongGID;
+                m_bSaved = true;
+                m_OwnerID = uOwnerGID;
+                m_ParterIDs = websong.songInfo.PartnerGID;
+                m_strAudioFilePath = websong.DownloadUrl;
+                m_Song = new Song(songClient);
+                mEndCallBack = CallBack;
+
+                //判断playerSys里有没有他的穿戴信息
+                List<ulong> uIdList = new List<ulong>();
+
+                CheckWareInfo(OwnerId, websong.songInfo.PartnerGID, ref uIdList);
+                if (uIdList.Count != 0)
                 {
-                    m_SongSourceType = ESongSourceType.EWebSong;
-                    m_SongGid = websong.songInfo.ullSongGID;
-                    m_bSaved = true;
-                    m_OwnerID = uOwnerGID;
-                    m_ParterIDs = websong.songInfo.PartnerGID;
-                    m_strAudioFilePath = websong.DownloadUrl;
-                    m_Song = new Song(songClient);
-                    mEndCallBack = CallBack;
-
-                    //判断playerSys里有没有他的穿戴信息
-                    List<ulong> uIdList = new List<ulong>();
-
-                    CheckWareInfo(OwnerId, websong.songInfo.PartnerGID, ref uIdList);
-                    if (uIdList.Count != 0)
-                    {
-                        StartCoroutine(GetFriendWareInfoCo(uIdList, RealPlayBack));
-                    }
-                    else
-                    {
-                        RealPlayBack();
-                    }
+                    StartCoroutine(GetFriendWareInfoCo(uIdList, RealPlayBack));
                 }
-            });
-        }
+                else
+                {
+                    RealPlayBack();
+                }
+            }
+        });
     }
 
     #endregion

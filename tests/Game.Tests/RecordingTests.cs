@@ -264,6 +264,21 @@ public class RecordingTests
 	}
 
 	[Fact]
+	public void PlayingASongAfterSharingItStreamsItFromTheUrlTheShareFetched()
+	{
+		using (new GameRun("songpage"))
+		{
+			OpenSongPage();
+			Assert.True(PlayerHost.Tap("m_EL_Btn_Share"));
+			Assert.True(PlayerHost.Tap("button_OK"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_SHARE_SONG), 300));
+			Assert.True(PlayerHost.Tap("m_EL_Btn_Play"));
+			Assert.True(PlayerHost.FramesUntil(() => GameRun.Label("PlayBackUI(Clone)/lblSongName") == "小星星", 600));
+			Assert.Equal(EStateType.SoundPlayBack, CGameRoot.CurState);
+		}
+	}
+
+	[Fact]
 	public void SavingAtTheEarlyEndKeepsTheTakeOnTheDeviceAndShowsItAsALocalRow()
 	{
 		using (new GameRun("sing"))
