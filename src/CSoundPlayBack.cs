@@ -391,6 +391,8 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
         // callbacks.
         CGameRoot.GetGameSystem<PlayerSys>().playerChangeDelegate += PlayerSys_OnPlayerChange;
 
+        // A previous song's comments are dropped; this song's arrive with the reply to GetAllComment.
+        mResponseSongComment = null;
         GetAllComment();
         m_soundCore = CGameRoot.GetGameSystem<CSoundGamingCore>();
         m_soundCore.ShowTopLeftUI(false);
@@ -780,7 +782,8 @@ public class CSoundPlayBack : CGameSystem, IActorDataContainer
 
     public void PlayerSys_OnPlayerChange()
     {
-        if (m_UICtrl == null)
+        // Nothing to show before this playback's comment reply has arrived.
+        if (m_UICtrl == null || mResponseSongComment == null)
             return;
 
         List<string> commentNames = new List<string>();

@@ -279,6 +279,19 @@ public class RecordingTests
 	}
 
 	[Fact]
+	public void AScoreNoticeBeforeThePlaybacksCommentsArriveLeavesThePlaybackRunning()
+	{
+		using (new GameRun("songpage", "playback-score"))
+		{
+			OpenSongPage();
+			Assert.True(PlayerHost.Tap("m_EL_Btn_Play"));
+			Assert.True(PlayerHost.FramesUntil(() => PlayerHost.Server.Received(csprotoMacros.CS_REQ_HOMEPAGE_GET_SONG_COMMENT), 600));
+			PlayerHost.Frames(10);
+			Assert.Equal(EStateType.SoundPlayBack, CGameRoot.CurState);
+		}
+	}
+
+	[Fact]
 	public void SavingAtTheEarlyEndKeepsTheTakeOnTheDeviceAndShowsItAsALocalRow()
 	{
 		using (new GameRun("sing"))
