@@ -44,9 +44,8 @@ public class CRhythmSum : CGameSystem
             });
             mUICtrl.SongName = mSongInfo.songName;
             mUICtrl.Artist = mSongInfo.artist;
+            mUICtrl.SongInfo = mSongInfo.bpm.ToString();
         }
-        // This line is outside the null check, so it throws when the loader has no song.
-        mUICtrl.SongInfo = mSongInfo.bpm.ToString();
 
         //设置事件
         EventDelegate.Set(mUICtrl.Button_Back.onClick, delegate()              
