@@ -460,13 +460,13 @@ public class CBPMDataBinarySeachComparer : IComparer<CBPMData>
     }
 
     /// <summary>
-    /// Ignores x and ranks y only by its time against mTime, for use with BinarySearch over a
-    /// grid-sorted list.
+    /// Ranks the list element x by its time against mTime and ignores the search value y, for use
+    /// with BinarySearch over a grid-sorted list.
     /// </summary>
     public int Compare(CBPMData x, CBPMData y)
     {
-        float time = mTrackInfo.GetTimeFromGrid(y.mGrid);
-        if (time > mTime)
+        float time = mTrackInfo.GetTimeFromGrid(x.mGrid);
+        if (time < mTime)
             return -1;
         else if (time == mTime)
             return 0;
