@@ -27,17 +27,17 @@ public class CCameraStream : CTimeStream
         }
 
         /// <summary>
-        /// BinarySearch is called with a null key, so x is ignored and only y is compared with
-        /// mTime. The list is sorted by grid, so this only searches correctly while EndTime rises
-        /// with grid.
+        /// BinarySearch is called with a null key and hands the list element as x, so y is ignored
+        /// and only x is compared with mTime. The list is sorted by grid, so this only searches
+        /// correctly while EndTime rises with grid.
         /// </summary>
         public int Compare(CCamData x, CCamData y)
         {
-            if (y.EndTime > mTime)
+            if (x.EndTime < mTime)
             {
                 return -1;
             }
-            else if (y.EndTime == mTime)
+            else if (x.EndTime == mTime)
             {
                 return 0;
             }
@@ -61,11 +61,11 @@ public class CCameraStream : CTimeStream
 
         public int Compare(CTriggerData x, CTriggerData y)
         {
-            if (y.Time > mTime)
+            if (x.Time < mTime)
             {
                 return -1;
             }
-            else if (y.Time == mTime)
+            else if (x.Time == mTime)
             {
                 return 0;
             }
