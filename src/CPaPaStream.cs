@@ -206,7 +206,7 @@ public class CPaPaStream : CTimeStream
 
     public IEnumerator<CNoteBase> GetNoteEnumerator(float startTime, float endTime) {
         mNoteBinarySeachSomparer.mTime = startTime;
-        // The comparer ignores its first argument and compares the key time against each element,
+        // The comparer ignores its second argument and compares each element against the key time,
         // so null stands in for the search key.
         int startIdx = mNotes.BinarySearch(null, mNoteBinarySeachSomparer);
         if (startIdx < 0) {
@@ -609,11 +609,11 @@ public class CNoteBinarySeachComparer : IComparer<CNoteBase>
 
     public int Compare(CNoteBase x, CNoteBase y)
     {
-        if (y.VaildTimeEnd > mTime)
+        if (x.VaildTimeEnd < mTime)
         {
             return -1;
         }
-        else if (y.VaildTimeEnd == mTime)
+        else if (x.VaildTimeEnd == mTime)
         {
             return 0;
         }
@@ -637,11 +637,11 @@ public class CSectionBinarySeachComparer : IComparer<CSectionData>
     /// </summary>
     public int Compare(CSectionData x, CSectionData y)
     {
-        if (y.EndTime > mTime)
+        if (x.EndTime < mTime)
         {
             return -1;
         }
-        else if (y.EndTime == mTime)
+        else if (x.EndTime == mTime)
         {
             return 0;
         }
