@@ -943,16 +943,16 @@ public class CCameraMgr : CGameSystem,IDataEditSupportor, ITimingable
         }
 
         /// <summary>
-        /// Compares start Time rather than EndTime, unlike the stream's comparer; the key x is
+        /// Compares start Time rather than EndTime, unlike the stream's comparer; the key y is
         /// unused.
         /// </summary>
         public int Compare(CCamData x, CCamData y)
         {
-            if (y.Time > mTime)
+            if (x.Time < mTime)
             {
                 return -1;
             }
-            else if (y.Time == mTime)
+            else if (x.Time == mTime)
             {
                 return 0;
             }
@@ -978,11 +978,11 @@ public class CCameraMgr : CGameSystem,IDataEditSupportor, ITimingable
         /// </summary>
         public int Compare(CTriggerData x, CTriggerData y)
         {
-            if (y.Time > mTime)
+            if (x.Time < mTime)
             {
                 return -1;
             }
-            else if (y.Time == mTime)
+            else if (x.Time == mTime)
             {
                 return 0;
             }
