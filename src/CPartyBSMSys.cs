@@ -253,11 +253,13 @@ public class CPartyBSMSys : CGameSystem
         face.y = 0;
         // An idle guest turns to face the player. A walking guest is stopped first. Guests in
         // other behaviours keep their pose.
-        if(other.BehavContainer.CurExcBehav.BehavID == cBehavIdIdle)
+        if(other.BehavContainer.CurExcBehav != null &&
+            other.BehavContainer.CurExcBehav.BehavID == cBehavIdIdle)
         {
             other.transform.rotation = Quaternion.LookRotation(-face);
         }
-        else if(other.BehavContainer.CurExcBehav.BehavID == cBehavIdNavi)
+        else if(other.BehavContainer.CurExcBehav != null &&
+            other.BehavContainer.CurExcBehav.BehavID == cBehavIdNavi)
         {
             other.BehavContainer.DoExcBehav(cBehavIdIdle);
             other.transform.rotation = Quaternion.LookRotation(-face);
@@ -287,6 +289,7 @@ public class CPartyBSMSys : CGameSystem
     public bool OnInterUILeave(IEvent evt)
     {
         mDoingInterUI = false;
+        mInteringOther = null;
         return false;
     }
 
