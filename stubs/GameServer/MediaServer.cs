@@ -101,7 +101,7 @@ public class MediaServer : GameServer
 		return answer;
 	}
 
-	static string ReadHead(NetworkStream stream)
+	public static string ReadHead(NetworkStream stream)
 	{
 		StringBuilder head = new StringBuilder();
 		int b;

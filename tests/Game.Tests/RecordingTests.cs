@@ -83,9 +83,7 @@ public class RecordingTests
 			try
 			{
 				NetworkStream stream = client.GetStream();
-				StringBuilder head = new StringBuilder();
-				int b;
-				while (!head.ToString().EndsWith("\r\n\r\n") && (b = stream.ReadByte()) >= 0) head.Append((char)b);
+				MediaServer.ReadHead(stream);
 				Interlocked.Increment(ref Requests);
 				if (mHold) return;
 				byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 100\r\n\r\n0123456789");
